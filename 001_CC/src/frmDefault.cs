@@ -1,0 +1,672 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using CC.UI.Forms;
+using CC.code;
+using System.Diagnostics;
+using agsXMPP;
+using agsXMPP.protocol.client;
+using agsXMPP.Xml.Dom;
+using agsXMPP.protocol.iq.roster;
+using agsXMPP.ui.roster;
+using CC.Settings;
+using HtmlRenderer;
+using mshtml;
+using IMLibrary;
+using agsXMPP.protocol.iq.disco;
+using agsXMPP.protocol.x.muc;
+using CC.Common;
+using agsXMPP.image;
+using CC.UI.Misc;
+using agsXMPP.protocol.iq.agent;
+using agsXMPP.protocol.iq.vcard;
+using CC;
+using agsXMPP.protocol;
+using System.Net.Security;
+using System.Runtime.InteropServices;
+namespace CC
+{
+    public partial class frmDefault : ParentDefault
+    {
+        #region 私有变量
+
+        private const int IMAGE_PARTICIPANT = 3;
+        private const int IMAGE_CHATROOM = 4;
+        private const int IMAGE_SERVER = 5;
+        private int DefaultLogin = 0;
+        public agsXMPP.XmppClientConnection XmppCon = null;
+        private FileClientConnection XmppConFile = null;
+        private DiscoManager discoManager;
+        private string PassWord = "";
+        public string OpenUserName = "";
+        private string packetId = null;
+        private frmSendMsgLog frmmsglog;
+        public frmUserDetails frmuser;
+        private bool IsLogin = false;
+
+        public const int WM_SETTEXT = 0x000C;
+
+        [DllImport("user32.dll", EntryPoint = "GetCursorPos")]
+        public static extern void GetCursorPos(ref Point p);
+
+        private CC.UI.Misc.panel panel1;
+        private CC.UI.Misc.panel panel4;
+        private CC.UI.Misc.panel panel5;
+        private CC.UI.Misc.panel panel3;
+        private CC.UI.Misc.panel panel2;
+        private CC.UI.Misc.panel panel6;
+        private CC.UI.Misc.panel panel8;
+        public Label lblSig;
+        private Label lblUserName;
+        private PictureBox picNowNews;
+        private PictureBox picRepeat;
+        private PictureBox picManage;
+        private PictureBox picShop;
+        public PictureBox picHeader;
+        private PictureBox picJob;
+        private PictureBox picWuliu;
+        private PictureBox picActivity;
+        private PictureBox picNews;
+        private PictureBox picFriendList;
+        private PictureBox picMember;
+        private Label lblMsgLog;
+        private Label lblAddFriend;
+        private Button btnHide;
+        public CC.control.FriendList friendList1;
+        private CC.control.ucMember ucMember1;
+        private NotifyIcon notifyIcon1;
+        public ContextMenuStrip cmsRightMenu;
+        public ToolStripMenuItem tsmStealth;
+        public ToolStripSeparator toolStripSeparator3;
+        public ToolStripMenuItem tsmOpen;
+        public ToolStripMenuItem tsmOff;
+        public ToolStripMenuItem tsmOut;
+        public Timer timeSuoPing;
+        private ContextMenuStrip cmsStrangerRight;
+        private ToolStripMenuItem cmsSendMsg;
+        private ToolStripSeparator toolStripSeparator1;
+        private ToolStripMenuItem tsmAddFriend;
+        private ToolStripMenuItem tsmAddBack;
+        private ToolStripMenuItem tmsRemoveGroup;
+        private ToolStripSeparator toolStripSeparator6;
+        private ToolStripMenuItem tmsLookLinkInfo;
+        private ContextMenuStrip cmsBackRight;
+        private ToolStripMenuItem tsmAddBackFriend;
+        private ToolStripMenuItem tsmRemoveBackGroup;
+        private ToolStripSeparator toolStripSeparator7;
+        private ToolStripMenuItem tsmLookBackInfo;
+        private ToolTip toolTip1;
+        private ContextMenuStrip cmsNodeRight;
+        private ToolStripMenuItem tsmSendMsg;
+        private ToolStripSeparator toolStripSeparator4;
+        private ToolStripMenuItem tsmInWeb;
+        private ToolStripMenuItem tmsLookInfo;
+        private ToolStripMenuItem tsmLookMsgLog;
+        private ToolStripSeparator toolStripSeparator5;
+        private ToolStripMenuItem tmsMoveFriend;
+        private ToolStripMenuItem tsmMoveToBlack;
+        private ToolStripMenuItem tsmDeleteFriend;
+        private Timer timerDisPDetails;
+        private Timer timeNoti;
+        public ContextMenuStrip cmsStatus;
+        public ToolStripSeparator toolStripSeparator2;
+        public ToolStripMenuItem toolStripMenuItem7;
+        public CC.control.AutoDockManage autoDockManage1;
+        private System.ComponentModel.IContainer components;
+        private Timer timeGetGroupMsg;
+        private ContextMenuStrip cmsCsMemu;
+        private ToolStripMenuItem tmsiSendMsg1;
+        private ToolStripMenuItem tsmiLookInfo1;
+        private ToolStripMenuItem tsmiLookLogInfo;
+        private ToolStripMenuItem tsmSetAliasName;
+        /// <summary>
+        /// Group expand state for the roster tree, keyed by node text plus group id.
+        /// </summary>
+        private Hashtable SelectNode = new Hashtable();
+        private Hashtable htNode = new Hashtable();
+        private panel panel9;
+        private control.LogIn logIn1;
+        private control.Loging loging1;
+        private ToolStripMenuItem tsmiLive;
+        private ContextMenuStrip cmsAddGroup;
+        private ToolStripMenuItem tsmAddGroup;
+        private ToolStripMenuItem tsmAddFriends;
+        private ContextMenuStrip cmsAddGroup1;
+        private ToolStripMenuItem tsmAddGroup1;
+        private ToolStripMenuItem tsmAddFriends1;
+        private bool isAddGroup = true;
+        private ToolStripMenuItem tsmiReName;
+        private ToolStripMenuItem tsmDeleteGroup;
+        private LockMessager lm = new LockMessager();
+        private Timer timeMsgTime;
+        private Timer timeRepeaterTime;
+        private Timer timeRepeaterId;
+        private Hashtable hashMsg = new Hashtable();
+        private string MsgId = "";
+        private int getPressCount = 0;
+        private int SelNum = 0;
+        private bool isSuoPin = false;
+        private int width = -1;
+        private int IsLog = 0;
+        private string pId = "";
+        private ArrayList alRepeaterTime = new ArrayList();
+        private string pid1 = "";
+        #endregion
+
+        #region 构造函数
+        public frmDefault()
+        {
+            //设置无闪烁
+            this.SetStyle(ControlStyles.UserPaint
+                  | ControlStyles.AllPaintingInWmPaint
+                  | ControlStyles.OptimizedDoubleBuffer, true);
+            InitializeComponent();
+            // The repeat button image is read from a resource embedded in the UI assembly. The
+            // resource name must match exactly, or GetManifestResourceStream returns null.
+            picRepeat.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.dl_xx_A1.gif"));
+            //将主区域中的文件列表删除
+            plMidMid.Controls.Remove(panel1);
+            panel9.Show();
+
+            // The window handle is published as a number so that other parts of the program can
+            // find this form. Reading Handle forces the window to be created at this point.
+            CC.Config.ClassName.Default = (long)this.Handle;
+
+            XmppCon = new agsXMPP.XmppClientConnection();
+            XmppConFile = new FileClientConnection();
+            XmppConFile.JieTuImage += new FileClientConnection.jieTuImage(XmppConFile_JieTuImage);
+            XmppConFile.LoginImage += new FileClientConnection.loginImage(XmppConFile_LoginImage);
+
+            // The file connection is shared globally. It has to be assigned before any other form
+            // sends pictures through it.
+            FormAccess.clientScoket = XmppConFile;
+
+            XmppCon.SocketConnectionType = agsXMPP.net.SocketConnectionType.Direct;
+            XmppCon.OnReadXml += new agsXMPP.XmlHandler(XmppCon_OnReadXml);
+            XmppCon.OnWriteXml += new agsXMPP.XmlHandler(XmppCon_OnWriteXml);
+            XmppCon.OnRosterStart += new agsXMPP.ObjectHandler(XmppCon_OnRosterStart);
+            XmppCon.OnRosterEnd += new agsXMPP.ObjectHandler(XmppCon_OnRosterEnd);
+            XmppCon.OnRosterItem += new agsXMPP.XmppClientConnection.RosterHandler(XmppCon_OnRosterItem);
+            // The same handler is hooked to both the single-item roster event and the batched
+            // roster event.
+            XmppCon.OnRosterItems += new agsXMPP.XmppClientConnection.RosterHandlers(XmppCon_OnRosterItem);
+            XmppCon.OnBusinessDistrictStart += new agsXMPP.ObjectHandler(XmppCon_OnBusinessDistrictStart);
+            XmppCon.OnBusinessDistrictEnd += new agsXMPP.ObjectHandler(XmppCon_OnBusinessDistrictEnd);
+            XmppCon.OnBusinessDistrictItem += new agsXMPP.XmppClientConnection.BusinessDistrictHandler(XmppCon_OnBusinessDistrictItem);
+            XmppCon.OnAgentStart += new agsXMPP.ObjectHandler(XmppCon_OnAgentStart);
+            XmppCon.OnAgentEnd += new agsXMPP.ObjectHandler(XmppCon_OnAgentEnd);
+            XmppCon.OnAgentItem += new agsXMPP.XmppClientConnection.AgentHandler(XmppCon_OnAgentItem);
+            XmppCon.OnLogin += new ObjectHandler(XmppCon_OnLogin);
+            XmppCon.OnClose += new ObjectHandler(XmppCon_OnClose);
+            XmppCon.OnError += new ErrorHandler(XmppCon_OnError);
+            XmppCon.OnPresence += new agsXMPP.protocol.client.PresenceHandler(XmppCon_OnPresence);
+            XmppCon.OnMessage += new agsXMPP.protocol.client.MessageHandler(XmppCon_OnMessage);
+            XmppCon.OnIq += new agsXMPP.protocol.client.IqHandler(XmppCon_OnIq);
+            XmppCon.OnAuthError += new agsXMPP.XmppElementHandler(XmppCon_OnAuthError);
+            XmppCon.OnSocketError += new ErrorHandler(XmppCon_OnSocketError);
+            XmppCon.OnStreamError += new agsXMPP.XmppElementHandler(XmppCon_OnStreamError);
+
+
+            this.XmppCon.OnReadSocketData += new agsXMPP.net.BaseSocket.OnSocketDataHandler(ClientSocket_OnReceive);
+            this.XmppCon.OnWriteSocketData += new agsXMPP.net.BaseSocket.OnSocketDataHandler(ClientSocket_OnSend);
+            // Certificate checks for the XMPP socket go to ClientSocket_OnValidateCertificate. The
+            // handler is attached before any connection is opened.
+            this.XmppCon.ClientSocket.OnValidateCertificate += new RemoteCertificateValidationCallback(ClientSocket_OnValidateCertificate);
+            this.XmppCon.OnXmppConnectionStateChanged +=new agsXMPP.XmppConnectionStateHandler(XmppCon_OnXmppConnectionStateChanged);
+            this.XmppCon.OnSaslStart += new agsXMPP.sasl.SaslEventHandler(XmppCon_OnSaslStart);
+
+
+            discoManager = new agsXMPP.protocol.iq.disco.DiscoManager(XmppCon);
+           
+            // Registers the custom "Login" element so that incoming XML with that tag is parsed as
+            // CC.Settings.Login. This has to be done before connecting.
+            agsXMPP.Factory.ElementFactory.AddElementType("Login", null, typeof(CC.Settings.Login));
+            LoadChatServers();
+            friendList1.rosterControl.treeView.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(treeView_NodeMouseDoubleClick);
+            friendList1.rosterControl.treeView.NodeMouseClick += new TreeNodeMouseClickEventHandler(treeView_NodeMouseClick);
+            friendList1.rosterControl.treeView.AfterLabelEdit += new NodeLabelEditEventHandler(treeView_AfterLabelEdit);
+            friendList1.rosterControl.treeView.MouseDown += new MouseEventHandler(treeView_MouseDown);
+            friendList1.tvRecent.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(tvRecent_NodeMouseDoubleClick);
+            friendList1.lvGroup.MouseDoubleClick +=new MouseEventHandler(lvGroup_MouseDoubleClick);
+            
+
+            friendList1.FrmDefault = this;
+            this.Closing += new System.ComponentModel.CancelEventHandler(frmDefault_Closing);
+            friendList1.tcUserList.SelectedIndexChanged += new EventHandler(tcUserList_SelectedIndexChanged);
+            this.minClick += new CC.UI.Forms.ParentDefault.MinClick(frmDefault_minClick);
+            this.closeClick += new CC.UI.Forms.ParentDefault.CloseClick(frmDefault_closeClick);
+
+            notifyIcon1.Icon = new System.Drawing.Icon(GetIcon());
+
+          
+            // The update check runs on a thread-pool thread through the delegate's BeginInvoke.
+            // CancelUpdateCC calls EndInvoke to complete the asynchronous call.
+            AsyncCallback ac = new AsyncCallback(CancelUpdateCC);
+            UpdateCC u = new UpdateCC(updateCC);
+            u.BeginInvoke(ac, u);
+
+            // The server time is fetched synchronously here, so the constructor waits for that
+            // call to finish. It is stored as the login time.
+            TimeServer.GetTime gt = new TimeServer.GetTime();
+            FormAccess.LogTime = gt.GetServerTime();
+            // The message timer ticks once per second.
+            timeMsgTime.Interval = 1000;
+            timeMsgTime.Start();
+
+        }
+
+        /// <summary>
+        /// Opens the main form for a given user name. It repeats the default setup, then marks the
+        /// login control as open and keeps the name in OpenUserName.
+        /// </summary>
+        public frmDefault(string Name)
+        {
+            InitializeComponent();
+            plMidMid.Controls.Remove(panel1);
+            panel9.Show();
+            //设置无闪烁
+            this.SetStyle(ControlStyles.UserPaint
+                | ControlStyles.AllPaintingInWmPaint
+                | ControlStyles.OptimizedDoubleBuffer, true);
+
+            CC.Config.ClassName.Default = (long)this.Handle;
+
+            XmppCon = new agsXMPP.XmppClientConnection();
+            XmppConFile = new FileClientConnection();
+            XmppConFile.JieTuImage += new FileClientConnection.jieTuImage(XmppConFile_JieTuImage);
+            XmppConFile.LoginImage += new FileClientConnection.loginImage(XmppConFile_LoginImage);
+            
+            FormAccess.clientScoket = XmppConFile;
+
+            XmppCon.SocketConnectionType = agsXMPP.net.SocketConnectionType.Direct;
+            XmppCon.OnReadXml += new agsXMPP.XmlHandler(XmppCon_OnReadXml);
+            XmppCon.OnWriteXml += new agsXMPP.XmlHandler(XmppCon_OnWriteXml);
+            XmppCon.OnRosterStart += new agsXMPP.ObjectHandler(XmppCon_OnRosterStart);
+            XmppCon.OnRosterEnd += new agsXMPP.ObjectHandler(XmppCon_OnRosterEnd);
+            XmppCon.OnRosterItem += new agsXMPP.XmppClientConnection.RosterHandler(XmppCon_OnRosterItem);
+            XmppCon.OnBusinessDistrictStart += new agsXMPP.ObjectHandler(XmppCon_OnBusinessDistrictStart);
+            XmppCon.OnBusinessDistrictEnd += new agsXMPP.ObjectHandler(XmppCon_OnBusinessDistrictEnd);
+            XmppCon.OnBusinessDistrictItem += new agsXMPP.XmppClientConnection.BusinessDistrictHandler(XmppCon_OnBusinessDistrictItem);
+            XmppCon.OnAgentStart += new agsXMPP.ObjectHandler(XmppCon_OnAgentStart);
+            XmppCon.OnAgentEnd += new agsXMPP.ObjectHandler(XmppCon_OnAgentEnd);
+            XmppCon.OnAgentItem += new agsXMPP.XmppClientConnection.AgentHandler(XmppCon_OnAgentItem);
+            XmppCon.OnLogin += new ObjectHandler(XmppCon_OnLogin);
+            XmppCon.OnClose += new ObjectHandler(XmppCon_OnClose);
+            XmppCon.OnError += new ErrorHandler(XmppCon_OnError);
+            XmppCon.OnPresence += new agsXMPP.protocol.client.PresenceHandler(XmppCon_OnPresence);
+            XmppCon.OnMessage += new agsXMPP.protocol.client.MessageHandler(XmppCon_OnMessage);
+            XmppCon.OnIq += new agsXMPP.protocol.client.IqHandler(XmppCon_OnIq);
+            XmppCon.OnAuthError += new agsXMPP.XmppElementHandler(XmppCon_OnAuthError);
+            XmppCon.OnSocketError += new ErrorHandler(XmppCon_OnSocketError);
+            XmppCon.OnStreamError += new agsXMPP.XmppElementHandler(XmppCon_OnStreamError);
+
+            this.XmppCon.OnReadSocketData += new agsXMPP.net.BaseSocket.OnSocketDataHandler(ClientSocket_OnReceive);
+            this.XmppCon.OnWriteSocketData += new agsXMPP.net.BaseSocket.OnSocketDataHandler(ClientSocket_OnSend);
+            this.XmppCon.ClientSocket.OnValidateCertificate += new RemoteCertificateValidationCallback(ClientSocket_OnValidateCertificate);
+            this.XmppCon.OnXmppConnectionStateChanged +=new agsXMPP.XmppConnectionStateHandler(XmppCon_OnXmppConnectionStateChanged);
+            this.XmppCon.OnSaslStart += new agsXMPP.sasl.SaslEventHandler(XmppCon_OnSaslStart);
+
+
+            discoManager = new agsXMPP.protocol.iq.disco.DiscoManager(XmppCon);
+            
+            agsXMPP.Factory.ElementFactory.AddElementType("Login", null, typeof(CC.Settings.Login));
+            LoadChatServers();
+            friendList1.rosterControl.treeView.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(treeView_NodeMouseDoubleClick);
+            friendList1.rosterControl.treeView.NodeMouseClick += new TreeNodeMouseClickEventHandler(treeView_NodeMouseClick);
+            friendList1.tvRecent.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(tvRecent_NodeMouseDoubleClick);
+            friendList1.lvGroup.MouseDoubleClick +=new MouseEventHandler(lvGroup_MouseDoubleClick);
+
+            friendList1.FrmDefault = this;
+            this.Closing += new System.ComponentModel.CancelEventHandler(frmDefault_Closing);
+            friendList1.tcUserList.SelectedIndexChanged += new EventHandler(tcUserList_SelectedIndexChanged);
+            this.minClick += new CC.UI.Forms.ParentDefault.MinClick(frmDefault_minClick);
+            this.closeClick += new CC.UI.Forms.ParentDefault.CloseClick(frmDefault_closeClick);
+            
+            notifyIcon1.Icon = new System.Drawing.Icon(GetIcon());
+            // Unlike the default constructor, this one does not hook AfterLabelEdit or MouseDown
+            // on the roster tree, and it does not subscribe to OnRosterItems.
+            logIn1.IsOpen = true;
+            this.OpenUserName = Name;
+
+            AsyncCallback ac = new AsyncCallback(CancelUpdateCC);
+            UpdateCC u = new UpdateCC(updateCC);
+            u.BeginInvoke(ac, u);
+
+            TimeServer.GetTime gt = new TimeServer.GetTime();
+            FormAccess.LogTime = gt.GetServerTime();
+            timeMsgTime.Interval = 1000;
+            timeMsgTime.Start();
+        }
+        #endregion
+
+
+      
+
+        //请求更新结果处理
+
+        #region 更新CC
+
+        private void CancelUpdateCC(IAsyncResult ir)
+        {
+            // AsyncState carries the delegate that was passed to BeginInvoke, so the cast always
+            // yields the caller's UpdateCC.
+            UpdateCC uc = ir.AsyncState as UpdateCC;
+            uc.EndInvoke(ir);
+        }
+
+        /// <summary>
+        /// Runs on a background thread. Any failure of the auto-updater is ignored, so a failed
+        /// update never stops the client.
+        /// </summary>
+        public void updateCC()
+        {
+            try
+            {
+                //启用自动更新
+                Iyond.Utility.AutoUpdater auto = new Iyond.Utility.AutoUpdater();
+                auto.Update();
+
+            }
+            catch { }
+        }
+
+        #endregion
+
+        #region 界面操作
+
+        /// <summary>
+        /// Closing from the title bar only hides the window. The connection and the tray icon stay
+        /// alive.
+        /// </summary>
+        private void frmDefault_closeClick()
+        {
+            this.Hide();
+
+
+        }
+
+        private void frmDefault_minClick()
+        {
+            hideWindow();
+        }
+
+        /// <summary>
+        /// When the tray setting IsShowIcon is true the window is minimized. Otherwise it is hidden
+        /// entirely.
+        /// </summary>
+        private void hideWindow()
+        {
+            if (CC.Common.config.IsShowIcon == true)
+            {
+                this.WindowState = FormWindowState.Minimized;
+            }
+            else
+            {
+                this.Hide();
+            }
+        }
+        #endregion
+        #region 图片操作
+        
+        /// <summary>
+        /// Runs when the file connection delivers a picture. It stores the bytes under
+        /// Users\Group\&lt;user&gt;\Activity for "GroupImg" messages and under
+        /// Users\&lt;user&gt;\Activity for all others. If a chat window for the sender is open, its
+        /// placeholder pictures are reloaded from disk. Any exception is swallowed, so a bad
+        /// message never reaches the caller.
+        /// </summary>
+        public void XmppConFile_JieTuImage(ImageMsg imsg)
+        {
+            try
+            {
+                
+                    // FileName holds one or more image names joined by '|'. Only the first part is
+                    // saved to disk here, but every part is searched for in the open chat window
+                    // below, e.g. "a|b" saves a.jpg and refreshes both pictures named a and b.
+                    string[] name = imsg.FileName.Split('|');
+                    string path;
+                    FileStream file;
+                    if (imsg.MsgHeader == "GroupImg")
+                    {
+                        path = Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\";
+                        if (!Directory.Exists(path))
+                        {
+                            Directory.CreateDirectory(path);
+
+                        }
+                        // The image is written only when it has bytes and the name built from
+                        // name[0] still resolves inside this user's Activity folder. An empty
+                        // payload or a name that steps outside the folder is skipped silently, and
+                        // no file is created.
+                        if (imsg.MsgImage.Length > 0 && IsInsideFolder(path, path + name[0] + ".jpg"))
+                        {
+                            file = File.Open(Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\" + name[0] + ".jpg", FileMode.OpenOrCreate);
+                            file.Write(imsg.MsgImage, 0, imsg.MsgImage.Length);
+                            file.Close();
+                        }
+                        
+                    }
+                    else
+                    {
+                        path = Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\Activity\\";
+                        if (!Directory.Exists(path))
+                        {
+                            Directory.CreateDirectory(path);
+
+                        }
+                        if (imsg.MsgImage.Length > 0 && IsInsideFolder(path, path + name[0] + ".jpg"))
+                        {
+                            file = File.Open(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\Activity\\" + name[0] + ".jpg", FileMode.OpenOrCreate);
+                            file.Write(imsg.MsgImage, 0, imsg.MsgImage.Length);
+                            file.Close();
+                        }
+                    }
+
+                    // The file must be written before this point, because the pictures below are
+                    // loaded from the path that was just saved.
+                    if (imsg.MsgHeader == "GroupImg")
+                    {
+                        // The window tables map a sender id to a window handle. The form is
+                        // recovered from that handle, so a handle whose form is already gone gives
+                        // null and ends in the catch.
+                        if (Util.GroupChatForms.Contains(imsg.SendId))
+                        {
+                            frmGroupSendMsg fsm = (frmGroupSendMsg)Control.FromHandle((IntPtr)Util.GroupChatForms[imsg.SendId]);
+                            
+                            for (int i = 0; i < name.Length; i++)
+                            {
+                                MyPicture pic = (fsm.RTBRecord as CC.UI.Forms.RichTextBoxEx).findPic(name[i]);
+                                if (pic != null)
+                                {
+                                    // This handler can run off the UI thread. Image and scroll
+                                    // updates are then marshalled to the control's own thread
+                                    // through Invoke.
+                                    if (pic.InvokeRequired)
+                                    {
+                                        AnsyPicImage ani = new AnsyPicImage(PicGroupImg);
+                                        pic.Invoke(ani, new object[] { pic });
+                                    }
+                                    else
+                                    {
+                                        // The picture is loaded by its ImageMD5 name, not by
+                                        // name[i]. It appears only if the two names match the file
+                                        // that was saved.
+                                        pic.Image = Image.FromFile(Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\" + pic.ImageMD5 + ".jpg");
+                                        pic.Invalidate();
+                                    }
+                                }
+                            }
+                            if (fsm.InvokeRequired)
+                            {
+                                AnsyFgsmIn afsm = new AnsyFgsmIn(FgsmIn);
+                                fsm.Invoke(afsm, new object[] { fsm });
+                            }
+                            else
+                                fsm.RTBRecord.Invalidate();
+                        }
+                    }
+                    else
+                    {
+                        // The one-to-one chat branch mirrors the group branch, but it uses
+                        // ChatForms and the per-user folder without the "Group" level.
+                        if (Util.ChatForms.Contains(imsg.SendId))
+                        {
+                            frmSendMessage fsm = (frmSendMessage)Control.FromHandle((IntPtr)Util.ChatForms[imsg.SendId]);
+                            for (int i = 0; i < name.Length; i++)
+                            {
+                                MyPicture pic = (fsm.RTBRecord as CC.UI.Forms.RichTextBoxEx).findPic(name[i]);
+                                if (pic != null)
+                                {
+                                    if (pic.InvokeRequired)
+                                    {
+                                        AnsyPicImage ani = new AnsyPicImage(PicImg);
+                                        pic.Invoke(ani, new object[] { pic });
+                                    }
+                                    else
+                                    {
+                                        pic.Image = Image.FromFile(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\Activity\\" + pic.ImageMD5 + ".jpg");
+                                        pic.Invalidate();
+                                    }
+                                }
+                            }
+                            if (fsm.InvokeRequired)
+                            {
+                                AnsyFsmIn afsm = new AnsyFsmIn(FsmIn);
+                                fsm.Invoke(afsm, new object[] { fsm });
+                            }
+                            else
+                                fsm.RTBRecord.Invalidate();
+
+
+                        }
+                    }
+                }
+                
+            
+            catch
+            {
+            }
+        }
+        /// <summary>
+        /// Returns true only when filePath, once made absolute, lies under folder. A trailing
+        /// separator is added to the base first, so a folder "...\Activity" does not also match a
+        /// sibling such as "...\ActivityX\a.jpg".
+        /// </summary>
+        private static bool IsInsideFolder(string folder, string filePath)
+        {
+            string baseFull = Path.GetFullPath(folder);
+            if (!baseFull.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                baseFull += Path.DirectorySeparatorChar;
+            string full = Path.GetFullPath(filePath);
+            // The comparison ignores case because Windows paths are case-insensitive. Both sides
+            // go through GetFullPath, so ".." segments in filePath are resolved before the prefix
+            // test.
+            return full.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase);
+        }
+        /// <summary>
+        /// Invoke target for one-to-one chats. The path must match the folder that
+        /// XmppConFile_JieTuImage writes to.
+        /// </summary>
+        public void PicImg(MyPicture pic)
+        {
+            pic.Image = Image.FromFile(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\Activity\\" + pic.ImageMD5 + ".jpg");
+            pic.Invalidate();
+        }
+        /// <summary>
+        /// Invoke target for group chats, using the Group folder.
+        /// </summary>
+        public void PicGroupImg(MyPicture pic)
+        {
+            pic.Image = Image.FromFile(Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\" + pic.ImageMD5 + ".jpg");
+            pic.Invalidate();
+        }
+
+        /// <summary>
+        /// Invalidates the record box, then moves the caret to the end and scrolls there, so a
+        /// newly loaded picture is in view. This must run on the UI thread.
+        /// </summary>
+        public void FsmIn(frmSendMessage fsm)
+        {
+            fsm.RTBRecord.Invalidate();
+            fsm.RTBRecord.Select(fsm.RTBRecord.TextLength, 0);
+            fsm.RTBRecord.ScrollToCaret();
+        }
+        /// <summary>
+        /// Group-window counterpart of FsmIn with the same steps.
+        /// </summary>
+        public void FgsmIn(frmGroupSendMsg fsm)
+        {
+            fsm.RTBRecord.Invalidate();
+            fsm.RTBRecord.Select(fsm.RTBRecord.TextLength, 0);
+            fsm.RTBRecord.ScrollToCaret();
+        }
+        //闪动
+        private bool flag = false;
+        private string headernum = "";
+        #endregion
+        /// <summary>
+        /// Called when the file connection needs to identify itself. It sends a "Link" header
+        /// carrying the XMPP user name, so XmppCon.Username must already be set before this is
+        /// raised.
+        /// </summary>
+        private void XmppConFile_LoginImage()
+        {
+            ImageMsg imsg = new ImageMsg();
+            imsg.SendId = XmppCon.Username;
+            imsg.MsgHeader = "Link";
+            XmppConFile.Send(imsg.msgBytes);
+        }
+
+        #region 左键事件
+        RosterItem RiFriend = null;
+        RosterNode selectGroupNode = null;
+        /// <summary>
+        /// 鼠标双击treeview时
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void treeView_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            // The node is taken from the click position, not from e.Node, and it must also be the
+            // selected node. Level 0 nodes are groups, and any deeper node is a contact whose chat
+            // window is opened.
+            RosterNode ro = (RosterNode)friendList1.rosterControl.treeView.GetNodeAt(e.X, e.Y);
+            if (ro != null && ro.IsSelected && ro.Level != 0 && e.Button == MouseButtons.Left)
+            {
+                
+                OpenMsgWin(ro.RosterItem.UserName);
+
+            }
+            if (ro != null && ro.IsSelected && ro.Level == 0 && e.Button == MouseButtons.Left)
+            {
+                // SelectNode tracks whether each group is expanded, keyed by "text|groupId", e.g.
+                // "Friends|12". The value "1" means expanded and "0" means collapsed. The first
+                // double-click on a group that is not yet tracked always expands it.
+                if (SelectNode.ContainsKey(ro.Text+"|"+ro.GroupId))
+                {
+                    if (SelectNode[ro.Text + "|" + ro.GroupId].ToString() == "1")
+                    {
+                        ro.Collapse();
+                        SelectNode[ro.Text + "|" + ro.GroupId] = "0";
+                    }
+                    else
+                    {
+                        ro.Expand();
+                        SelectNode[ro.Text + "|" + ro.GroupId] = "1";
+                    }
+                }
+                else
+                {
+                    ro.Expand();
+                    SelectNode.Add(ro.Text + "|" + ro.GroupId, "1");
+                }
+            }
+        }
+        #endregion
+    }
+}
