@@ -1,9 +1,6 @@
 using System.Windows.Forms;
 using CC.UI.Forms;
 using CC.UI.Controls;
-using CC.SysSetUp;
-using Config;
-using NetContent;
 using System.Web;
 
 namespace CC

@@ -12,7 +12,6 @@ namespace CC
     using CC.Common;
     using CC.Common.Model;
     using CC.control;
-    using CC.NET;
     using CC.Settings;
     using CC.UI;
     using CC.UI.Forms;

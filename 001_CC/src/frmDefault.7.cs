@@ -1,7 +1,5 @@
 using agsXMPP;
 using agsXMPP.Xml.Dom;
-using CaptureImageTool;
-using PolsNet.DBO;
 using System;
 using System.IO;
 using System.Drawing;
@@ -19,15 +17,9 @@ using agsXMPP.protocol.iq;
 using agsXMPP.protocol.extensions.shakeMessage;
 using agsXMPP.protocol.extensions.carbons;
 using agsXMPP.protocol.extensions.filetransfer;
-using CC.Server;
-using CC.Message;
 using CC.UI;
-using CC.Classes;
 using CC.msgbox;
-using CC.Utility;
 using CC.UI.Forms;
-using CC.UI.Xhtml;
-using CC.UI.Utils;
 using CC.UI.Shared;
 using CC.Controls;
 using CC.Config;
@@ -37,7 +29,6 @@ using CC.control;
 using Web.Common;
 using Web.NetContent;
 using Web.NetContent.Config;
-using IMLibrary4Net;
 
 namespace CC
 {

@@ -21,10 +21,7 @@ using CC.Common;
 using CC.UI;
 using Web.Common;
 using System.Data.OleDb;
-using PolsNet.DBO;
-using NetContent;
 using CC.control;
-using CC.pages;
 
 namespace CC
 {

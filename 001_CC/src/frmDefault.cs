@@ -15,8 +15,6 @@ using agsXMPP.Xml.Dom;
 using agsXMPP.protocol.iq.roster;
 using agsXMPP.ui.roster;
 using CC.Settings;
-using HtmlRenderer;
-using mshtml;
 using IMLibrary;
 using agsXMPP.protocol.iq.disco;
 using agsXMPP.protocol.x.muc;

@@ -167,7 +167,7 @@ namespace Web.NetContent
         public string StripHTML(string strHtml)
         {
             // Scripts go first so their bodies leave with their tags, then any tag, then entities.
-            // Because entities are decoded after tag removal, "&lt;b&gt;" ends as the text "<b>".
+            // The angle brackets and line breaks left after that are removed at the end.
             // The closing \7 matches a quoted attribute value to its own quote, so '>' inside
             // quotes does not end the tag.
             string[] aryReg ={
@@ -216,9 +216,9 @@ namespace Web.NetContent
                 Regex regex = new Regex(aryReg[i], RegexOptions.IgnoreCase);
                 strOutput = regex.Replace(strOutput, aryRep[i]);
             }
-            strOutput.Replace("<", "");
-            strOutput.Replace(">", "");
-            strOutput.Replace("\r\n", "");
+            strOutput = strOutput.Replace("<", "");
+            strOutput = strOutput.Replace(">", "");
+            strOutput = strOutput.Replace("\r\n", "");
             return strOutput.Trim();
         }
         /// <summary> 

@@ -11,17 +11,16 @@ using agsXMPP.protocol.client;
 using agsXMPP.protocol.iq.bind;
 using agsXMPP.protocol.iq.vcard;
 using agsXMPP.protocol.x.data;
-using CALMENO.code;
-using CALMENO.Common;
-using CALMENO.Config;
-using CALMENO.Panel;
-using CALMENO.Personal;
-using CALMENO.UI.Forms;
-using CALMENO.UI.Shared;
+using CC.code;
+using CC.Common;
+using CC.Config;
+using CC.Personal;
+using CC.UI.Forms;
+using CC.UI.Shared;
 using IMLibrary;
 using Message = agsXMPP.protocol.client.Message;
 
-namespace CALMENO
+namespace CC
 {
     public partial class frmDefault : ParentDefault
     {
@@ -346,7 +345,7 @@ namespace CALMENO
         private void toolStripMenuItem7_Click(object sender, EventArgs e)
         {
             lblUserName.Text = "  " + XmppCon.Username + " - 隐身";
-            lblUserName.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Status.zxzt_ys.gif"));
+            lblUserName.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ys.gif"));
             lblUserName.ImageAlign = ContentAlignment.MiddleLeft;
             // Every status item except separators loses its mark, then only the clicked item gets
             // the check image.
@@ -358,7 +357,7 @@ namespace CALMENO
                 }
             }
             ToolStripMenuItem toolItem = sender as ToolStripMenuItem;
-            toolItem.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            toolItem.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
             // DefaultLogin must be set before SendPresn and GetIcon, since both read it.
             DefaultLogin = (int)Show.StealthShow;
             SendPresn();
@@ -415,80 +414,80 @@ namespace CALMENO
         {
             // Hover shows image A3. On leave, A2 is shown when this tab is the selected one
             // (SelNum), otherwise A1.
-            picNews.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_zxsj_A3.gif"));
+            picNews.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_zxsj_A3.gif"));
         }
         private void picNews_MouseLeave(object sender, EventArgs e)
         {
             // SelNum values per tab: 0 friends, 1 member, 2 news, 3 activity, 4 wuliu, 5 job.
             if (SelNum == 2)
-                picNews.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_zxsj_A2.gif"));
+                picNews.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_zxsj_A2.gif"));
             else
-                picNews.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_zxsj_A1.gif"));
+                picNews.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_zxsj_A1.gif"));
         }
         private void picFriendList_MouseEnter(object sender, EventArgs e)
         {
-            picFriendList.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_hy_A3.gif"));
+            picFriendList.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_hy_A3.gif"));
         }
         private void picFriendList_MouseLeave(object sender, EventArgs e)
         {
             if (SelNum == 0)
             {
-                picFriendList.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_hy_A2.gif"));
+                picFriendList.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_hy_A2.gif"));
             }
             else
             {
-                picFriendList.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_hy_A1.gif"));
+                picFriendList.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_hy_A1.gif"));
             }
         }
         private void picMember_MouseLeave(object sender, EventArgs e)
         {
             if (SelNum == 1)
-                picMember.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_swzx_A2.gif"));
+                picMember.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_swzx_A2.gif"));
             else
-                picMember.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_swzx_A1.gif"));
+                picMember.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_swzx_A1.gif"));
         }
         private void picMember_MouseEnter(object sender, EventArgs e)
         {
-            picMember.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_swzx_A3.gif"));
+            picMember.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_swzx_A3.gif"));
         }
         private void picWuliu_MouseEnter(object sender, EventArgs e)
         {
-            picWuliu.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_wl_A3.gif"));
+            picWuliu.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_wl_A3.gif"));
         }
         private void picWuliu_MouseLeave(object sender, EventArgs e)
         {
             if (SelNum == 4)
             {
-                picWuliu.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_wl_A2.gif"));
+                picWuliu.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_wl_A2.gif"));
             }
             else
-                picWuliu.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_wl_A1.gif"));
+                picWuliu.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_wl_A1.gif"));
         }
         private void picJob_MouseEnter(object sender, EventArgs e)
         {
-            picJob.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_rc_A3.gif"));
+            picJob.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_rc_A3.gif"));
         }
         private void picJob_MouseLeave(object sender, EventArgs e)
         {
             if (SelNum == 5)
             {
-                picJob.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_rc_A2.gif"));
+                picJob.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_rc_A2.gif"));
             }
             else
             {
-                picJob.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_rc_A1.gif"));
+                picJob.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_rc_A1.gif"));
             }
         }
         private void picActivity_MouseEnter(object sender, EventArgs e)
         {
-            picActivity.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_zxhd_A3.gif"));
+            picActivity.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_zxhd_A3.gif"));
         }
         private void picActivity_MouseLeave(object sender, EventArgs e)
         {
             if (SelNum == 3)
-                picActivity.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_zxhd_A2.gif"));
+                picActivity.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_zxhd_A2.gif"));
             else
-                picActivity.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_zxhd_A1.gif"));
+                picActivity.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_zxhd_A1.gif"));
         }
 
         private void tcUserList_SelectedIndexChanged(object sender, EventArgs e)
@@ -496,11 +495,11 @@ namespace CALMENO
             // Tab 1 gets a different image for the add button than every other tab.
             if (friendList1.tcUserList.SelectedIndex == 1)
             {
-                lblAddFriend.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_tjsq_A1.gif"));
+                lblAddFriend.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_tjsq_A1.gif"));
             }
             else
             {
-                lblAddFriend.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Login.dl_tjhy_A1.gif"));
+                lblAddFriend.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_tjhy_A1.gif"));
             }
         }
         private void picRepeat_Click(object sender, EventArgs e)
@@ -513,7 +512,7 @@ namespace CALMENO
             }
             else
             {
-                CALMENO.manage.ReRelease form = new CALMENO.manage.ReRelease();
+                CC.manage.ReRelease form = new CC.manage.ReRelease();
                 form.Bind();
             }
         }
@@ -579,11 +578,11 @@ namespace CALMENO
         }
         private void picRepeat_MouseEnter(object sender, EventArgs e)
         {
-            picRepeat.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.dl_xx_A3.gif"));
+            picRepeat.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.dl_xx_A3.gif"));
         }
         private void picRepeat_MouseLeave(object sender, EventArgs e)
         {
-            picRepeat.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.dl_xx_A1.gif"));
+            picRepeat.BackgroundImage = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.dl_xx_A1.gif"));
         }
         /// <summary>
         /// 主界面

@@ -3,14 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using agsXMPP;
-using CALMENO;
-using CALMENO.Common;
+using CC;
+using CC.Common;
 using System.Drawing;
 using agsXMPP.protocol.iq.roster;
 using agsXMPP.Xml.Dom;
 using System.IO;
-using CALMENO.UI.Misc;
-using CALMENO.UI.Misc.Button;
+using CC.UI.Misc;
+using CC.UI.Misc.Button;
 using agsXMPP.protocol.iq.vcard;
 using agsXMPP.protocol.iq.businessdistrict;
 using System.Threading;
@@ -21,14 +21,14 @@ using System.Resources;
 using agsXMPP.protocol.client;
 using System.Runtime.InteropServices;
 
-namespace CALMENO
+namespace CC
 {
     /// <summary>
     /// One window per group. It lists members with their status, shows the notice and news pages,
     /// replays unread history and sends text, emoticons and pictures. It stays hidden until the
     /// group details reply arrives, and Closing removes it from Util.GroupChatForms.
     /// </summary>
-    public class frmGroupSendMsg : CALMENO.UI.Forms.UFrom
+    public class frmGroupSendMsg : CC.UI.Forms.UFrom
     {
 
         //系统设置
@@ -114,7 +114,7 @@ namespace CALMENO
         /// <summary>
         /// 当前选中的商圈成员
         /// </summary>
-        private CALMENO.Common.Model.BusinessFriend businessFriend = null;
+        private CC.Common.Model.BusinessFriend businessFriend = null;
         /// <summary>
         /// RosterItem of the row last right-clicked.
         /// </summary>
@@ -142,14 +142,14 @@ namespace CALMENO
             this.BackColor = Color.White; //透明
             this.TransparencyKey = Color.White;
             BindFont();
-            if (CALMENO.code.FormAccess.MsgFont == null)
-                CALMENO.code.FormAccess.MsgFont = RTBSend.Font;
+            if (CC.code.FormAccess.MsgFont == null)
+                CC.code.FormAccess.MsgFont = RTBSend.Font;
             else
-                RTBSend.Font = CALMENO.code.FormAccess.MsgFont;
-            tsbCut.Text = "屏幕截图" + CALMENO.Common.config.CutKeyStr;
-            tsbCut.ToolTipText = "屏幕截图" + CALMENO.Common.config.CutKeyStr;
+                RTBSend.Font = CC.code.FormAccess.MsgFont;
+            tsbCut.Text = "屏幕截图" + CC.Common.config.CutKeyStr;
+            tsbCut.ToolTipText = "屏幕截图" + CC.Common.config.CutKeyStr;
 
-            faceBitmap = new Bitmap(Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.button.lt_bq.gif")));
+            faceBitmap = new Bitmap(Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.button.lt_bq.gif")));
             TsbtnFace.Image = (Image)faceBitmap.Clone(new Rectangle(0, 0, 24, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
         }
 
@@ -169,8 +169,8 @@ namespace CALMENO
 
             // Opening the window clears this group's unread entry, which is keyed
             // "<groupId>|group".
-            if (CALMENO.code.FormAccess.NoReadMsg.ContainsKey(groupId + "|group"))
-                CALMENO.code.FormAccess.NoReadMsg.Remove(groupId + "|group");
+            if (CC.code.FormAccess.NoReadMsg.ContainsKey(groupId + "|group"))
+                CC.code.FormAccess.NoReadMsg.Remove(groupId + "|group");
             this.groupId = groupId;
             conn = xmppConn;
             BindFont();
@@ -180,10 +180,10 @@ namespace CALMENO
             // The first window seeds the shared message font from the designer font, and later
             // windows adopt it. A font change in one window therefore carries over to windows
             // opened afterwards.
-            if (CALMENO.code.FormAccess.MsgFont == null)
-                CALMENO.code.FormAccess.MsgFont = RTBSend.Font;
+            if (CC.code.FormAccess.MsgFont == null)
+                CC.code.FormAccess.MsgFont = RTBSend.Font;
             else
-                RTBSend.Font = CALMENO.code.FormAccess.MsgFont;
+                RTBSend.Font = CC.code.FormAccess.MsgFont;
             //删除消息个数信息
             SetNoRead();
             ShowDetail(conn);
@@ -192,11 +192,11 @@ namespace CALMENO
             BindCmsMsg();
             // The member list uses the shared image list, so composite status images added in
             // SetListViewItem persist across windows.
-            this.lvFriendList.SmallImageList = CALMENO.code.FormAccess.imgList;
+            this.lvFriendList.SmallImageList = CC.code.FormAccess.imgList;
             this.ctlFont1.Visible = false;
-            this.webBrowser3.Url = new Uri(CALMENO.code.FormAccess.WebUrl + "/chatweb/chatAd/GroupAd.htm");
+            this.webBrowser3.Url = new Uri(CC.code.FormAccess.WebUrl + "/chatweb/chatAd/GroupAd.htm");
 
-            faceBitmap = new Bitmap(Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.button.lt_bq.gif")));
+            faceBitmap = new Bitmap(Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.button.lt_bq.gif")));
             // Only the 24×22 top-left region of the gif is used as the button image.
             TsbtnFace.Image = (Image)faceBitmap.Clone(new Rectangle(0, 0, 24, 22), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
         }
@@ -212,7 +212,7 @@ namespace CALMENO
             try
             {
                 string urlnew = webBrowser1.Document.ActiveElement.GetAttribute("href");
-                CALMENO.Common.Utils.OpenUrl(Handle, urlnew);
+                CC.Common.Utils.OpenUrl(Handle, urlnew);
 
             }
             catch { }
@@ -228,7 +228,7 @@ namespace CALMENO
             try
             {
                 string urlnew = webBrowser2.Document.ActiveElement.GetAttribute("href");
-                CALMENO.Common.Utils.OpenUrl(Handle, urlnew);
+                CC.Common.Utils.OpenUrl(Handle, urlnew);
 
             }
             catch { }
@@ -244,7 +244,7 @@ namespace CALMENO
             try
             {
                 string urlnew = webBrowser3.Document.ActiveElement.GetAttribute("href");
-                CALMENO.Common.Utils.OpenUrl(Handle, urlnew);
+                CC.Common.Utils.OpenUrl(Handle, urlnew);
 
             }
             catch { }
@@ -327,7 +327,7 @@ namespace CALMENO
                     }
 
                     //用户IQ对象定义
-                    CALMENO.UI.Misc.listViewItem li = new CALMENO.UI.Misc.listViewItem(strdis, new CALMENO.Common.Model.BusinessFriend(item.UserId, item.UserName, item.IsShield, item.UserType, item.HeaderNum, item.IsValidate, item.Alias), str);
+                    CC.UI.Misc.listViewItem li = new CC.UI.Misc.listViewItem(strdis, new CC.Common.Model.BusinessFriend(item.UserId, item.UserName, item.IsShield, item.UserType, item.HeaderNum, item.IsValidate, item.Alias), str);
                     // Name is set to UserName so that lvFriendList.Items.Find can locate the row
                     // by user name after a role change.
                     li.Name = item.UserName;
@@ -356,7 +356,7 @@ namespace CALMENO
                             Image im = this.lvFriendList.SmallImageList.Images[numIndex];
                             // AddStrip returns the index of the image just added. The key is set
                             // on it so the next lookup finds it.
-                            Int32 num = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Status.zxzt_ml.gif"))));
+                            Int32 num = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
                             li.ImageIndex = num;
                             this.lvFriendList.SmallImageList.Images.SetKeyName(num, (numIndex + 50).ToString());
                         }
@@ -374,7 +374,7 @@ namespace CALMENO
                         else
                         {
                             Image im = this.lvFriendList.SmallImageList.Images[numIndex];
-                            Int32 num = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Status.zxzt_ml.gif"))));
+                            Int32 num = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
                             li.ImageIndex = num;
                             this.lvFriendList.SmallImageList.Images.SetKeyName(num, (numIndex + 75).ToString());
                         }
@@ -406,8 +406,8 @@ namespace CALMENO
             {
                 if (iq.Query != null)
                 {
-                    this.webBrowser1.Url = new Uri(CALMENO.code.FormAccess.WebUrl + "/chatweb/group/groupDynamic.aspx?gid=" + groupId);
-                    this.webBrowser2.Url = new Uri(CALMENO.code.FormAccess.WebUrl + "/chatweb/group/bulletin.aspx?gid=" + groupId);
+                    this.webBrowser1.Url = new Uri(CC.code.FormAccess.WebUrl + "/chatweb/group/groupDynamic.aspx?gid=" + groupId);
+                    this.webBrowser2.Url = new Uri(CC.code.FormAccess.WebUrl + "/chatweb/group/bulletin.aspx?gid=" + groupId);
 
                     //商圈设置完成处理
                     BusinessDistrict group = iq.Query as BusinessDistrict;
@@ -508,7 +508,7 @@ namespace CALMENO
         public void BindCmsMsg()
         {
 
-            AutoReplay aReplay = new AutoReplay(Application.StartupPath, CALMENO.code.FormAccess.auth.Username);
+            AutoReplay aReplay = new AutoReplay(Application.StartupPath, CC.code.FormAccess.auth.Username);
            System.Data.DataTable dt = aReplay.Sel(1);
             int i = 0;
             foreach (System.Data.DataRow dr in dt.Rows)
@@ -534,7 +534,7 @@ namespace CALMENO
         /// </summary>
         public void SetNoRead()
         {
-            MessageLog msgLog = new MessageLog(Application.StartupPath, CALMENO.code.FormAccess.auth.Username);
+            MessageLog msgLog = new MessageLog(Application.StartupPath, CC.code.FormAccess.auth.Username);
             System.Data.DataSet ds = msgLog.NoGroupRead(groupId);
 
             // An empty result leaves the record untouched.
@@ -550,7 +550,7 @@ namespace CALMENO
                     {
                         hs += item;
                     }
-                    hs = CALMENO.Common.Utils.CreateMD5Hash(hs);
+                    hs = CC.Common.Utils.CreateMD5Hash(hs);
                     if (hashMsg.ContainsKey(hs))
                     { }
                     else
@@ -567,10 +567,10 @@ namespace CALMENO
                         string sendTrueName = "";
                         // Own rows are headed in red with the local true name. Rows from others
                         // are headed in blue with the stored sender name.
-                        if (dr["senderusername"].ToString() == CALMENO.code.FormAccess.auth.Username)
+                        if (dr["senderusername"].ToString() == CC.code.FormAccess.auth.Username)
                         {
                             MyRTB.ForeColor = Color.Red;
-                            sendTrueName = CALMENO.code.FormAccess.auth.TrueName;
+                            sendTrueName = CC.code.FormAccess.auth.TrueName;
                         }
                         else
                         {
@@ -650,7 +650,7 @@ namespace CALMENO
                                         // elsewhere is shown as the error image.
                                         if (!IsInFolder(sendImageDir, sendImagePath))
                                         {
-                                            im = CALMENO.Util.imageError;
+                                            im = CC.Util.imageError;
                                         }
                                         else if (File.Exists(sendImagePath))
                                         {
@@ -660,7 +660,7 @@ namespace CALMENO
                                             }
                                             catch
                                             {
-                                                im = CALMENO.Util.imageError;
+                                                im = CC.Util.imageError;
                                             }
                                         }
                                         else
@@ -668,7 +668,7 @@ namespace CALMENO
                                             // A picture whose file is not there yet is shown with
                                             // the waiting image. A file that exists but cannot be
                                             // decoded falls back to the error image.
-                                            im = CALMENO.Util.imageWait;
+                                            im = CC.Util.imageWait;
                                         }
 
                                     }
@@ -678,7 +678,7 @@ namespace CALMENO
                                         string activityPath = activityDir + "\\" + str1[1] + ".jpg";
                                         if (!IsInFolder(activityDir, activityPath))
                                         {
-                                            im = CALMENO.Util.imageError;
+                                            im = CC.Util.imageError;
                                         }
                                         else if (File.Exists(activityPath))
                                         {
@@ -688,12 +688,12 @@ namespace CALMENO
                                             }
                                             catch
                                             {
-                                                im = CALMENO.Util.imageError;
+                                                im = CC.Util.imageError;
                                             }
                                         }
                                         else
                                         {
-                                            im = CALMENO.Util.imageWait;
+                                            im = CC.Util.imageWait;
                                         }
 
                                     }
@@ -708,11 +708,11 @@ namespace CALMENO
                                     {
                                         try
                                         {
-                                            im = System.Drawing.Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.face." + str1[1] + ".gif"));
+                                            im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + str1[1] + ".gif"));
                                         }
                                         catch
                                         {
-                                            im = CALMENO.Util.imageError;
+                                            im = CC.Util.imageError;
                                         }
                                     }
                                     else
@@ -849,8 +849,8 @@ namespace CALMENO
                 else
                     fs = FontStyle.Underline;
             }
-            CALMENO.code.FormAccess.MsgFont = new Font(RTBSend.Font, fs);//保存转换的字体模式
-            RTBSend.Font = CALMENO.code.FormAccess.MsgFont;
+            CC.code.FormAccess.MsgFont = new Font(RTBSend.Font, fs);//保存转换的字体模式
+            RTBSend.Font = CC.code.FormAccess.MsgFont;
         }
         private void btnItalic_Click(object sender, EventArgs e)
         {
@@ -872,8 +872,8 @@ namespace CALMENO
                 else
                     fs = FontStyle.Underline;
             }
-            CALMENO.code.FormAccess.MsgFont = new Font(RTBSend.Font, fs);
-            RTBSend.Font = CALMENO.code.FormAccess.MsgFont;
+            CC.code.FormAccess.MsgFont = new Font(RTBSend.Font, fs);
+            RTBSend.Font = CC.code.FormAccess.MsgFont;
         }
         private void btnUnderLine_Click(object sender, EventArgs e)
         {
@@ -895,8 +895,8 @@ namespace CALMENO
                 else
                     fs = FontStyle.Italic;
             }
-            CALMENO.code.FormAccess.MsgFont = new Font(RTBSend.Font, fs);
-            RTBSend.Font = CALMENO.code.FormAccess.MsgFont;
+            CC.code.FormAccess.MsgFont = new Font(RTBSend.Font, fs);
+            RTBSend.Font = CC.code.FormAccess.MsgFont;
         }
         private void btnColor_Click(object sender, EventArgs e)
         {
@@ -911,16 +911,16 @@ namespace CALMENO
             if (ctlFont1.cbFontName.SelectedIndex > -1)
             {
                 string fontname = ctlFont1.cbFontName.Text;//设置字体名称
-                CALMENO.code.FormAccess.MsgFont = new Font(fontname, RTBSend.Font.Size, RTBSend.Font.Style);
-                RTBSend.Font = CALMENO.code.FormAccess.MsgFont;
+                CC.code.FormAccess.MsgFont = new Font(fontname, RTBSend.Font.Size, RTBSend.Font.Style);
+                RTBSend.Font = CC.code.FormAccess.MsgFont;
             }
         }
         private void cbFontSize_SelectedIndexChanged(object sender, EventArgs e)
         {
             string fontsize = ctlFont1.cbFontSize.Text;
             // The size text must be a whole number, because Convert.ToInt32 throws otherwise.
-            CALMENO.code.FormAccess.MsgFont = new Font(RTBSend.Font.FontFamily.Name, Convert.ToInt32(fontsize), RTBSend.Font.Style);
-            RTBSend.Font = CALMENO.code.FormAccess.MsgFont;
+            CC.code.FormAccess.MsgFont = new Font(RTBSend.Font.FontFamily.Name, Convert.ToInt32(fontsize), RTBSend.Font.Style);
+            RTBSend.Font = CC.code.FormAccess.MsgFont;
         }
 
         #endregion
@@ -1130,8 +1130,8 @@ namespace CALMENO
         {
             //截图
             capture = new CaptureImageTool();
-            capture.SelectCursor = CALMENO.code.CursorManager.ArrowNew;
-            capture.DrawCursor = CALMENO.code.CursorManager.CrossNew;
+            capture.SelectCursor = CC.code.CursorManager.ArrowNew;
+            capture.DrawCursor = CC.code.CursorManager.CrossNew;
             if (capture.ShowDialog() == DialogResult.OK)
             {
                 System.Drawing.Image img = capture.Image;
@@ -1160,13 +1160,13 @@ namespace CALMENO
         {
             // -1 means no settings window exists yet; otherwise the stored handle is reused. The
             // last argument is passed through to that window's WM_SET_SHOWFORM handler.
-            if (CALMENO.Config.ClassName.SystemManage != -1)
+            if (CC.Config.ClassName.SystemManage != -1)
             {
-                Win32.SendMessage((IntPtr)CALMENO.Config.ClassName.SystemManage, (uint)WM_SET_SHOWFORM, 0, 1);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, (uint)WM_SET_SHOWFORM, 0, 1);
             }
             else
             {
-                CALMENO.manage.systemManage fs = new CALMENO.manage.systemManage();
+                CC.manage.systemManage fs = new CC.manage.systemManage();
                 Win32.SendMessage(fs.Handle, (uint)WM_SET_SHOWFORM, 0,1);
             }
 
@@ -1175,15 +1175,15 @@ namespace CALMENO
         private void tsbtnMsgLog_Click(object sender, EventArgs e)
         {
             // Set before the log window is asked to show, so that it opens on this group.
-            CALMENO.code.FormAccess.showMsgUName = groupId;
-            if (CALMENO.Config.ClassName.MessageLog != -1)
+            CC.code.FormAccess.showMsgUName = groupId;
+            if (CC.Config.ClassName.MessageLog != -1)
             {
-                Win32.SendMessage((IntPtr)CALMENO.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 3);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 3);
             }
             else
             {
-                CALMENO.frmSendMsgLog srg=new frmSendMsgLog(CALMENO.code.FormAccess.xmlConn);
-                Win32.SendMessage((IntPtr)CALMENO.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 3);
+                CC.frmSendMsgLog srg=new frmSendMsgLog(CC.code.FormAccess.xmlConn);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 3);
             }
 
         }      
@@ -1433,7 +1433,7 @@ namespace CALMENO
             // Sends the typed text and inline pictures as one group message, echoes it into the
             // record and writes it to the local log. While disconnected, it writes a notice into
             // the record instead.
-            if (CALMENO.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
+            if (CC.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
             {
                 IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTBSend = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                 //设置颜色和字体
@@ -1486,10 +1486,10 @@ namespace CALMENO
                         m.Body = RTBSend.Text;
                         // The same timestamp goes into the packet, the echoed header line and the
                         // log record, so all three agree.
-                        DateTime dr = CALMENO.code.FormAccess.LogTime;
+                        DateTime dr = CC.code.FormAccess.LogTime;
                         m.SendDate = dr.ToString();
-                        m.SenderId = CALMENO.code.FormAccess.auth.UserId;
-                        m.SendHead = CALMENO.code.FormAccess.auth.Header;
+                        m.SenderId = CC.code.FormAccess.auth.UserId;
+                        m.SendHead = CC.code.FormAccess.auth.Header;
                         m.OnLine = "1";
                         // MsgType "14" matches MessType 14 in the log record saved below.
                         m.MsgType = "14";
@@ -1497,7 +1497,7 @@ namespace CALMENO
                         m.ReceverId = groupId;
                         IMLibrary.gifCollections gifs = this.RTBSend.GetExistGifs();
 
-                        m.auth = CALMENO.code.FormAccess.auth;
+                        m.auth = CC.code.FormAccess.auth;
                         // m.face carries a "position,name|" pair for every inline picture and
                         // emoticon. The echo below reads the same data again from RTBSend.
                         m.face = this.RTBSend.GetImageInfo();
@@ -1551,7 +1551,7 @@ namespace CALMENO
                             {
                                 strEmot = strEmot + pic.ImageMD5 + "|";
                                 Stream stm = File.OpenRead(Application.StartupPath + "\\Users\\" + this.conn.MyJID.User + "\\sendImage\\" + pic.ImageMD5 + ".jpg");
-                                byte[] bytePic = CALMENO.Common.Utils.ConvertStreamToByteBuffer(stm);
+                                byte[] bytePic = CC.Common.Utils.ConvertStreamToByteBuffer(stm);
                                 // 204800 bytes is 200 × 1024. A larger file is re-encoded once
                                 // through ComImage.ImageGdi and is rejected only if it is still
                                 // larger.
@@ -1598,7 +1598,7 @@ namespace CALMENO
                         if (strEmot.Trim() != "")
                         {
                             // Runs only when at least one picture name was collected.
-                            CALMENO.Common.asyncCallback.DeleteSendImg GUIsendImg = new CALMENO.Common.asyncCallback.DeleteSendImg(SendImage);
+                            CC.Common.asyncCallback.DeleteSendImg GUIsendImg = new CC.Common.asyncCallback.DeleteSendImg(SendImage);
                             asyncCallback obj1 = new asyncCallback();                           
                             obj1.SendImg(GUIsendImg,strEmot, arrListEmot, groupId);
                         }
@@ -1607,7 +1607,7 @@ namespace CALMENO
                         IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTB = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                         MyRTB.ForeColor = Color.Red;
                         MyRTB.Font = new Font("宋体", 10);
-                        string sendTrueName = CALMENO.code.FormAccess.auth.TrueName + "(" + dr.ToString("HH:mm:ss") + ")";
+                        string sendTrueName = CC.code.FormAccess.auth.TrueName + "(" + dr.ToString("HH:mm:ss") + ")";
                         MyRTB.AppendText(sendTrueName);
                         //多次添加时会出现 和别人发送的信息的两个符号在一起的现象 就在这种情况下插入两个空格连接
                         RTBRecord.AppendRtf(MyRTB.Rtf);
@@ -1651,7 +1651,7 @@ namespace CALMENO
                                 else
                                 {
                                     if (RTBRecord.findPic(str1[1]) == null)
-                                        im = System.Drawing.Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.face." + str1[1] + ".gif"));
+                                        im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + str1[1] + ".gif"));
                                     else
                                         im = (RTBRecord.findPic(str1[1])).Image;
                                 }
@@ -1679,9 +1679,9 @@ namespace CALMENO
                         RTBSend.Text = "";
                         RTBSend.Focus();
                         //保存记录
-                        MessageLog mg = new MessageLog(Application.StartupPath, CALMENO.code.FormAccess.auth.Username)
+                        MessageLog mg = new MessageLog(Application.StartupPath, CC.code.FormAccess.auth.Username)
                         {
-                            SenderId = CALMENO.code.FormAccess.auth.UserId,
+                            SenderId = CC.code.FormAccess.auth.UserId,
                             ReceiverId = groupId,
                             ReceiverHeaderNum = "",
                             ReceiverUserName = "",
@@ -1689,8 +1689,8 @@ namespace CALMENO
                             MessageImg = m.face,
                             SendDate = m.SendDate,
                             MessType = 14,
-                            SenderHeaderNum = CALMENO.code.FormAccess.auth.Header,
-                            SenderUserName = CALMENO.code.FormAccess.auth.Username
+                            SenderHeaderNum = CC.code.FormAccess.auth.Header,
+                            SenderUserName = CC.code.FormAccess.auth.Username
                         };
                         // The record is built from m, so it keeps the text and picture list as
                         // they were sent even though the box is now empty.
@@ -1710,14 +1710,14 @@ namespace CALMENO
             for (int i = 0; i < FileName.Length; i++)
             {
                 agsXMPP.image.ImageMsg run = new agsXMPP.image.ImageMsg();
-                run.SendId = CALMENO.code.FormAccess.xmlConn.MyJID.User;
+                run.SendId = CC.code.FormAccess.xmlConn.MyJID.User;
                 run.ReceverId = userId;
                 run.MsgHeader = "GroupImg";
                 // The index lines up with the names because SendMsg builds both lists together.
                 run.MsgImage = (byte[])arrImg[i];
                 run.FileName = FileName[i];
                 run.Length = run.getMsgLength;
-                CALMENO.code.FormAccess.clientScoket.Send(run.msgBytes);
+                CC.code.FormAccess.clientScoket.Send(run.msgBytes);
                 // Waits one second after each picture, so n pictures hold the calling thread for
                 // at least n seconds.
                 System.Threading.Thread.Sleep(1000);
@@ -1732,7 +1732,7 @@ namespace CALMENO
         public void SendMsg(String sendmsg)
         {
             this.btnSend.Enabled = false;
-            if (CALMENO.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
+            if (CC.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
             {
                 IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTBSend = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                 //设置颜色和字体
@@ -1754,10 +1754,10 @@ namespace CALMENO
                 m.To = new Jid(groupId + "@127.0.0.1");
                 m.From = conn.MyJID;
                 m.Body = sendmsg;
-                DateTime dr = CALMENO.code.FormAccess.LogTime;
+                DateTime dr = CC.code.FormAccess.LogTime;
                 m.SendDate = dr.ToString();
-                m.SenderId = CALMENO.code.FormAccess.auth.UserId;
-                m.SendHead = CALMENO.code.FormAccess.auth.Header;
+                m.SenderId = CC.code.FormAccess.auth.UserId;
+                m.SendHead = CC.code.FormAccess.auth.Header;
                 m.OnLine = "1";
                 m.MsgType = "14";
                 m.ReceverId = groupId;
@@ -1765,7 +1765,7 @@ namespace CALMENO
                 IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTB = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                 MyRTB.ForeColor = Color.Red;
                 MyRTB.Font = new Font("宋体", 10);
-                string sendTrueName = CALMENO.code.FormAccess.auth.TrueName + "(" + dr.ToString("HH:mm:ss") + ")";
+                string sendTrueName = CC.code.FormAccess.auth.TrueName + "(" + dr.ToString("HH:mm:ss") + ")";
                 MyRTB.AppendText(sendTrueName);
                 RTBRecord.AppendRtf(MyRTB.Rtf);
                 RTBRecord.AppendText("  ");
@@ -1782,13 +1782,13 @@ namespace CALMENO
                 RTBSend.Text = "";
                 RTBSend.Focus();
 
-                RosterItem ritem = (RosterItem)CALMENO.code.FormAccess.FriendList[groupId];
-                if (CALMENO.Common.config.IsSaveLog == true)
+                RosterItem ritem = (RosterItem)CC.code.FormAccess.FriendList[groupId];
+                if (CC.Common.config.IsSaveLog == true)
                 {
                     //保存记录
-                    MessageLog mg = new MessageLog(Application.StartupPath, CALMENO.code.FormAccess.auth.Username)
+                    MessageLog mg = new MessageLog(Application.StartupPath, CC.code.FormAccess.auth.Username)
                     {
-                        SenderId = CALMENO.code.FormAccess.auth.UserId,
+                        SenderId = CC.code.FormAccess.auth.UserId,
                         ReceiverId = ritem.UserId,
                         ReceiverHeaderNum = ritem.Header,
                         ReceiverUserName = ritem.Name,
@@ -1796,7 +1796,7 @@ namespace CALMENO
                         MessageImg = m.face,
                         SendDate = m.SendDate,
                         MessType = 0,
-                        SenderHeaderNum = CALMENO.code.FormAccess.auth.Header,
+                        SenderHeaderNum = CC.code.FormAccess.auth.Header,
                         SenderUserName = groupId
                     };
                     mg.Save();
@@ -1838,13 +1838,13 @@ namespace CALMENO
             }
             // Only one item gets the check image here. enttsm_Click and ctlentertsm_Click clear
             // the other item.
-            if (CALMENO.code.FormAccess.IsEnter == true)
+            if (CC.code.FormAccess.IsEnter == true)
             {
-                enttsm.Image = System.Drawing.Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+                enttsm.Image = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
             }
             else
             {
-                ctlentertsm.Image = System.Drawing.Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+                ctlentertsm.Image = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
             }
             cmsEnter.Show(new Point(x, y));
         }
@@ -1872,7 +1872,7 @@ namespace CALMENO
                 if (e.Button == MouseButtons.Right)
                 {
                     //获取当前listview中当前选中的 Li 的ID 
-                    this.businessFriend = (CALMENO.Common.Model.BusinessFriend)(((CALMENO.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value);
+                    this.businessFriend = (CC.Common.Model.BusinessFriend)(((CC.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value);
                     // Members are remembered by UserId so that the promote and demote replies,
                     // which carry only the UserId, can find the row again.
                     if (!(htable.ContainsKey(this.businessFriend.UserId)))
@@ -1880,12 +1880,12 @@ namespace CALMENO
                         htable.Add(this.businessFriend.UserId, businessFriend);
                     }
                     // Kept for tsmSendMsg_Click, which registers it in FriendList.
-                    this.rItem = (RosterItem)(((CALMENO.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value2);
+                    this.rItem = (RosterItem)(((CC.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value2);
 
                     //根据用户身份显示对应菜单
                     this.cmsFriendMenu.Items.Clear();
                     //如果是自己
-                    if (this.businessFriend.UserId == CALMENO.code.FormAccess.auth.UserId)
+                    if (this.businessFriend.UserId == CC.code.FormAccess.auth.UserId)
                     {
                         this.cmsFriendMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
                         this.tsmInWeb,
@@ -1951,17 +1951,17 @@ namespace CALMENO
         {
             if (businessFriend != null)
             {
-                if (CALMENO.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
+                if (CC.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
                 {
-                    CALMENO.msgbox.MessageBox mb = new CALMENO.msgbox.MessageBox("请您先登录服务器!");
+                    CC.msgbox.MessageBox mb = new CC.msgbox.MessageBox("请您先登录服务器!");
                     mb.ShowDialog();
                 }
                 else
                 {
                     //如果存储好友容器里边不含有 就添加  
-                    if (!(CALMENO.code.FormAccess.FriendList.ContainsKey(businessFriend.UserName)))
+                    if (!(CC.code.FormAccess.FriendList.ContainsKey(businessFriend.UserName)))
                     {
-                        CALMENO.code.FormAccess.FriendList.Add(businessFriend.UserName, rItem);
+                        CC.code.FormAccess.FriendList.Add(businessFriend.UserName, rItem);
                     }
                     //在   聊天容器(用于存储聊天窗口) 里边获取查询   值        如果找到
                     bool showJudge = true;
@@ -1975,7 +1975,7 @@ namespace CALMENO
                     }
                     if (showJudge)
                     {
-                        if (businessFriend.UserName != CALMENO.code.FormAccess.auth.Username)
+                        if (businessFriend.UserName != CC.code.FormAccess.auth.Username)
                         {
                             frmSendMessage fsm = new frmSendMessage(businessFriend.UserName);
                             if (!Util.ChatForms.ContainsKey(businessFriend.UserName))
@@ -2002,11 +2002,11 @@ namespace CALMENO
                 // UserName becomes the subdomain.
                 if (businessFriend.UserType == "0" || businessFriend.UserType == "2")
                 {
-                    CALMENO.Common.Utils.OpenUrl(base.Handle, "http://" + businessFriend.UserName + ".ce.portal.example");
+                    CC.Common.Utils.OpenUrl(base.Handle, "http://" + businessFriend.UserName + ".ce.portal.example");
                 }
                 else
                 {
-                    CALMENO.Common.Utils.OpenUrl(base.Handle, "http://" + businessFriend.UserName + ".cn.portal.example");
+                    CC.Common.Utils.OpenUrl(base.Handle, "http://" + businessFriend.UserName + ".cn.portal.example");
                 }
             }
         }
@@ -2015,26 +2015,26 @@ namespace CALMENO
         {
             if (businessFriend != null)
             {
-                if (CALMENO.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
+                if (CC.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
                 {
-                    CALMENO.msgbox.MessageBox mb = new CALMENO.msgbox.MessageBox("请您先登录服务器!");
+                    CC.msgbox.MessageBox mb = new CC.msgbox.MessageBox("请您先登录服务器!");
                     mb.ShowDialog();
                 }
                 else
                 {
-                    CALMENO.Personal.FriendPersonal fps;
+                    CC.Personal.FriendPersonal fps;
                     // One profile window per user name is kept in Util.PersonalForms and
                     // reactivated on later requests.
                     if (Util.PersonalForms.ContainsKey(businessFriend.UserName))
                     {
-                        fps = (CALMENO.Personal.FriendPersonal)Util.PersonalForms[businessFriend.UserName];
+                        fps = (CC.Personal.FriendPersonal)Util.PersonalForms[businessFriend.UserName];
                         fps.SetRemark(false);
                         fps.Activate();
 
                     }
                     else
                     {
-                        fps = new CALMENO.Personal.FriendPersonal(CALMENO.code.FormAccess.xmlConn, businessFriend.UserName, false);                       
+                        fps = new CC.Personal.FriendPersonal(CC.code.FormAccess.xmlConn, businessFriend.UserName, false);                       
                         Util.PersonalForms.Add(businessFriend.UserName, fps);
                         fps.Show();
                     }
@@ -2046,9 +2046,9 @@ namespace CALMENO
         {
             if (businessFriend != null)
             {
-                if (CALMENO.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
+                if (CC.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
                 {
-                    CALMENO.msgbox.MessageBox mb = new CALMENO.msgbox.MessageBox("请您先登录服务器!");
+                    CC.msgbox.MessageBox mb = new CC.msgbox.MessageBox("请您先登录服务器!");
                     mb.ShowDialog();
                 }
                 else
@@ -2063,9 +2063,9 @@ namespace CALMENO
                     // to its own handler.
                     viq.Type = IqType.set;
                     packetId = viq.Id;
-                    if (CALMENO.code.FormAccess.xmlConn.IqGrabber != null)
-                        CALMENO.code.FormAccess.xmlConn.IqGrabber.Remove(packetId);
-                    CALMENO.code.FormAccess.xmlConn.IqGrabber.SendIq(viq, new IqCB(VcardSetManageResult), null);
+                    if (CC.code.FormAccess.xmlConn.IqGrabber != null)
+                        CC.code.FormAccess.xmlConn.IqGrabber.Remove(packetId);
+                    CC.code.FormAccess.xmlConn.IqGrabber.SendIq(viq, new IqCB(VcardSetManageResult), null);
                 }
             }
         }
@@ -2092,7 +2092,7 @@ namespace CALMENO
                         // rows are relabelled.
                         if (htable.ContainsKey(v.UName))
                         {
-                            CALMENO.Common.Model.BusinessFriend f = (CALMENO.Common.Model.BusinessFriend)htable[v.UName];
+                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)htable[v.UName];
                             // Find matches the item Name, which SetListViewItem set to the
                             // UserName.
                             ListViewItem[] items = lvFriendList.Items.Find(f.UserName, true);
@@ -2105,12 +2105,12 @@ namespace CALMENO
                     }
                     else if (vtype == "1")
                     {
-                        CALMENO.msgbox.MessageBox mb = new CALMENO.msgbox.MessageBox("设置失败!");
+                        CC.msgbox.MessageBox mb = new CC.msgbox.MessageBox("设置失败!");
                         mb.ShowDialog();
                     }
                     else if (vtype == "-1")
                     {
-                        CALMENO.msgbox.MessageBox mb = new CALMENO.msgbox.MessageBox("您最多设置两个管理员");
+                        CC.msgbox.MessageBox mb = new CC.msgbox.MessageBox("您最多设置两个管理员");
                         mb.ShowDialog();
                     }
                 }
@@ -2120,9 +2120,9 @@ namespace CALMENO
         {
             if (businessFriend != null)
             {
-                if (CALMENO.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
+                if (CC.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
                 {
-                    CALMENO.msgbox.MessageBox mb = new CALMENO.msgbox.MessageBox("请您先登录服务器!");
+                    CC.msgbox.MessageBox mb = new CC.msgbox.MessageBox("请您先登录服务器!");
                     mb.ShowDialog();
                 }
                 else
@@ -2134,9 +2134,9 @@ namespace CALMENO
                     viq.Vcard = vcard;
                     viq.Type = IqType.apply;
                     packetId = viq.Id;
-                    if (CALMENO.code.FormAccess.xmlConn.IqGrabber != null)
-                        CALMENO.code.FormAccess.xmlConn.IqGrabber.Remove(packetId);
-                    CALMENO.code.FormAccess.xmlConn.IqGrabber.SendIq(viq, new IqCB(VcardOutManageResult), null);
+                    if (CC.code.FormAccess.xmlConn.IqGrabber != null)
+                        CC.code.FormAccess.xmlConn.IqGrabber.Remove(packetId);
+                    CC.code.FormAccess.xmlConn.IqGrabber.SendIq(viq, new IqCB(VcardOutManageResult), null);
                 }
             }
         }
@@ -2160,7 +2160,7 @@ namespace CALMENO
                         Vcard v = iq.Vcard;
                         if (htable.ContainsKey(v.UName))
                         {
-                            CALMENO.Common.Model.BusinessFriend f = (CALMENO.Common.Model.BusinessFriend)htable[v.UName];
+                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)htable[v.UName];
                             ListViewItem[] items = lvFriendList.Items.Find(f.UserName, true);
                             for (int i = 0; i < items.Length; i++)
                             {
@@ -2170,12 +2170,12 @@ namespace CALMENO
                     }
                     else if (vtype == "-1")
                     {
-                        CALMENO.msgbox.MessageBox mb = new CALMENO.msgbox.MessageBox("设置失败!");
+                        CC.msgbox.MessageBox mb = new CC.msgbox.MessageBox("设置失败!");
                         mb.ShowDialog();
                     }
                     else if (vtype == "2")
                     {
-                        CALMENO.msgbox.MessageBox mb = new CALMENO.msgbox.MessageBox("必须保留一个管理员权限!");
+                        CC.msgbox.MessageBox mb = new CC.msgbox.MessageBox("必须保留一个管理员权限!");
                         mb.ShowDialog();
                     }
                 }
@@ -2185,15 +2185,15 @@ namespace CALMENO
         {
             if (businessFriend != null)
             {
-                if (CALMENO.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
+                if (CC.code.FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
                 {
-                    CALMENO.msgbox.MessageBox mb = new CALMENO.msgbox.MessageBox("请您先登录服务器!");
+                    CC.msgbox.MessageBox mb = new CC.msgbox.MessageBox("请您先登录服务器!");
                     mb.ShowDialog();
                 }
                 else
                 {
                     // Removal asks for confirmation first, and nothing is sent if it is cancelled.
-                    CALMENO.msgbox.MsgConfimBox mcb = new CALMENO.msgbox.MsgConfimBox("此操作将使该用户从本商圈中移除,确认是否继续?");
+                    CC.msgbox.MsgConfimBox mcb = new CC.msgbox.MsgConfimBox("此操作将使该用户从本商圈中移除,确认是否继续?");
                     if (mcb.ShowDialog() == DialogResult.OK)
                     {
                         Vcard vcard = new Vcard();
@@ -2203,9 +2203,9 @@ namespace CALMENO
                         viq.Vcard = vcard;
                         viq.Type = IqType.delete;
                         packetId = viq.Id;
-                        if (CALMENO.code.FormAccess.xmlConn.IqGrabber != null)
-                            CALMENO.code.FormAccess.xmlConn.IqGrabber.Remove(packetId);
-                        CALMENO.code.FormAccess.xmlConn.IqGrabber.SendIq(viq, new IqCB(VcardRemoveUserResult), null);
+                        if (CC.code.FormAccess.xmlConn.IqGrabber != null)
+                            CC.code.FormAccess.xmlConn.IqGrabber.Remove(packetId);
+                        CC.code.FormAccess.xmlConn.IqGrabber.SendIq(viq, new IqCB(VcardRemoveUserResult), null);
                     }
                 }
             }
@@ -2224,7 +2224,7 @@ namespace CALMENO
                     // from the list.
                     for (int i = 0; i < lvFriendList.Items.Count; i++)
                     {
-                        if (((CALMENO.Common.Model.BusinessFriend)((CALMENO.UI.Misc.listViewItem)lvFriendList.Items[i]).Value).UserId == businessFriend.UserId)
+                        if (((CC.Common.Model.BusinessFriend)((CC.UI.Misc.listViewItem)lvFriendList.Items[i]).Value).UserId == businessFriend.UserId)
                         {
                             lvFriendList.Items.Remove(lvFriendList.Items[i]);
                         }
@@ -2265,13 +2265,13 @@ namespace CALMENO
 
         private void picClose_MouseEnter(object sender, EventArgs e)
         {
-            this.picClose.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_gbAnniu02.gif"));
+            this.picClose.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_gbAnniu02.gif"));
             this.picClose.Refresh();
         }
 
         private void picClose_MouseLeave(object sender, EventArgs e)
         {
-            this.picClose.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_gbAnniu01.gif"));
+            this.picClose.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_gbAnniu01.gif"));
             this.picClose.Refresh();
         }
 
@@ -2282,12 +2282,12 @@ namespace CALMENO
 
         private void picMin_MouseEnter(object sender, EventArgs e)
         {
-            this.picMin.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_ycAnniu02.gif"));
+            this.picMin.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_ycAnniu02.gif"));
         }
 
         private void picMin_MouseLeave(object sender, EventArgs e)
         {
-            this.picMin.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_ycAnniu01.gif"));
+            this.picMin.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_ycAnniu01.gif"));
         }
 
         bool isMax = true;
@@ -2300,14 +2300,14 @@ namespace CALMENO
                 this.FormBorderStyle = FormBorderStyle.None;
                 this.WindowState = FormWindowState.Maximized;
                 isMax = false;
-                picMax.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_zxhAnniu01.gif"));
+                picMax.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_zxhAnniu01.gif"));
             }
             else
             {
                 
                 this.WindowState = FormWindowState.Normal;
                 isMax = true;
-                picMax.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_zdhAnniu01.gif"));
+                picMax.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_zdhAnniu01.gif"));
 
             }
             picMax.Refresh();
@@ -2317,9 +2317,9 @@ namespace CALMENO
         {
             // The hover images follow the same state as picMax_Click.
             if (isMax)
-                picMax.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_zdhAnniu02.gif"));
+                picMax.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_zdhAnniu02.gif"));
             else
-                picMax.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_zxhAnniu02.gif"));
+                picMax.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_zxhAnniu02.gif"));
 
             picMax.Refresh();
         }
@@ -2327,25 +2327,25 @@ namespace CALMENO
         private void picMax_MouseLeave(object sender, EventArgs e)
         {
             if (isMax)
-                picMax.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_zxhAnniu01.gif"));
+                picMax.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_zxhAnniu01.gif"));
             else
-                picMax.BackgroundImage = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.jslt_zdhAnniu01.gif"));
+                picMax.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.jslt_zdhAnniu01.gif"));
 
             picMax.Refresh();
         }
 
         private void setShortcut_Click(object sender, EventArgs e)
         {
-            if (CALMENO.Config.ClassName.SystemManage != -1)
+            if (CC.Config.ClassName.SystemManage != -1)
             {
-                Win32.SendMessage((IntPtr)CALMENO.Config.ClassName.SystemManage, (uint)WM_SET_SHOWFORM, 0, 6);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, (uint)WM_SET_SHOWFORM, 0, 6);
             }
             else
             {
-                CALMENO.manage.systemManage fs = new CALMENO.manage.systemManage();
+                CC.manage.systemManage fs = new CC.manage.systemManage();
                 // The new handle is stored so later clicks reuse this window instead of creating
                 // another.
-                CALMENO.Config.ClassName.SystemManage = (long)fs.Handle;
+                CC.Config.ClassName.SystemManage = (long)fs.Handle;
                 Win32.SendMessage(fs.Handle, (uint)WM_SET_SHOWFORM, 0, 6);
             }
         }
@@ -2354,27 +2354,27 @@ namespace CALMENO
         {
             // Enter now sends. config.Shortcut always holds the inverse of IsEnter and is saved at
             // once.
-            CALMENO.code.FormAccess.IsEnter = true;
-            enttsm.Image = System.Drawing.Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            CC.code.FormAccess.IsEnter = true;
+            enttsm.Image = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
             ctlentertsm.Image = null;
-            CALMENO.Common.config.Shortcut = false;
-            CALMENO.Common.config.SaveEnter();
+            CC.Common.config.Shortcut = false;
+            CC.Common.config.SaveEnter();
         }
 
         private void ctlentertsm_Click(object sender, EventArgs e)
         {
-            CALMENO.code.FormAccess.IsEnter = false;
-            ctlentertsm.Image = System.Drawing.Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            CC.code.FormAccess.IsEnter = false;
+            ctlentertsm.Image = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
             enttsm.Image = null;
-            CALMENO.Common.config.Shortcut = true;
-            CALMENO.Common.config.SaveEnter();
+            CC.Common.config.Shortcut = true;
+            CC.Common.config.SaveEnter();
         }
 
         private void RTBSend_KeyDown(object sender, KeyEventArgs e)
         {
             // IsEnter chooses between Enter and Ctrl+Enter. The key is swallowed only when a send
             // actually starts; with btnSend disabled it reaches the box as an ordinary newline.
-            if (CALMENO.code.FormAccess.IsEnter)
+            if (CC.code.FormAccess.IsEnter)
             {
                 if (e.KeyCode == (Keys.Return))
                 {
@@ -2416,10 +2416,10 @@ namespace CALMENO
                 if (e.Button == MouseButtons.Left)
                 {
                     //获取当前listview中当前选中的 Li 的ID 
-                    businessFriend = (CALMENO.Common.Model.BusinessFriend)(((CALMENO.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value);
-                    if (!(CALMENO.code.FormAccess.FriendList.ContainsKey(businessFriend.UserName)))
+                    businessFriend = (CC.Common.Model.BusinessFriend)(((CC.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value);
+                    if (!(CC.code.FormAccess.FriendList.ContainsKey(businessFriend.UserName)))
                     {
-                        CALMENO.code.FormAccess.FriendList.Add(businessFriend.UserName, ((CALMENO.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value2);
+                        CC.code.FormAccess.FriendList.Add(businessFriend.UserName, ((CC.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value2);
                     }
 
                 }
@@ -2436,7 +2436,7 @@ namespace CALMENO
                 }
                 if (showJudge)
                 {
-                    if (businessFriend.UserName != CALMENO.code.FormAccess.auth.Username)
+                    if (businessFriend.UserName != CC.code.FormAccess.auth.Username)
                     {
                         frmSendMessage fsm = new frmSendMessage(businessFriend.UserName);
                         if (!Util.ChatForms.ContainsKey(businessFriend.UserName))
@@ -2472,7 +2472,7 @@ namespace CALMENO
                 }
                 if (showJudge)
                 {
-                    if (strName != CALMENO.code.FormAccess.auth.Username)
+                    if (strName != CC.code.FormAccess.auth.Username)
                     {
                         frmSendMessage fsm = new frmSendMessage(strName);
                         if (!Util.ChatForms.ContainsKey(strName))
@@ -2626,12 +2626,12 @@ namespace CALMENO
                 string fileName = IMLibrary.Class.Hasher.GetMD5Hash(m);
                 fileName += Web.Common.Rand.Str(10);
 
-                string fileAllName = Application.StartupPath + "\\Users\\" + CALMENO.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\" + fileName + ".jpg";
-                string fileAllNameS = Application.StartupPath + "\\Users\\" + CALMENO.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\" + fileName + "_S.jpg";
+                string fileAllName = Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\" + fileName + ".jpg";
+                string fileAllNameS = Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\" + fileName + "_S.jpg";
                 //检查是否有该目录
-                if (!System.IO.Directory.Exists(Application.StartupPath + "\\Users\\" + CALMENO.code.FormAccess.xmlConn.MyJID.User + "\\sendImage"))
+                if (!System.IO.Directory.Exists(Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage"))
                 {
-                    System.IO.Directory.CreateDirectory(Application.StartupPath + "\\Users\\" + CALMENO.code.FormAccess.xmlConn.MyJID.User + "\\sendImage");
+                    System.IO.Directory.CreateDirectory(Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage");
                 }
                 if (!System.IO.File.Exists(fileAllName))
                 {
@@ -2679,39 +2679,39 @@ namespace CALMENO
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmGroupSendMsg));
-            this.panel1 = new CALMENO.UI.Misc.panel(this.components);
-            this.plTitle = new CALMENO.UI.Misc.panel(this.components);
+            this.panel1 = new CC.UI.Misc.panel(this.components);
+            this.plTitle = new CC.UI.Misc.panel(this.components);
             this.lblGroupName = new System.Windows.Forms.Label();
             this.picGroupImg = new System.Windows.Forms.PictureBox();
-            this.panel12 = new CALMENO.UI.Misc.panel(this.components);
-            this.panel14 = new CALMENO.UI.Misc.panel(this.components);
+            this.panel12 = new CC.UI.Misc.panel(this.components);
+            this.panel14 = new CC.UI.Misc.panel(this.components);
             this.webBrowser3 = new System.Windows.Forms.WebBrowser();
-            this.panel13 = new CALMENO.UI.Misc.panel(this.components);
+            this.panel13 = new CC.UI.Misc.panel(this.components);
             this.picMin = new System.Windows.Forms.PictureBox();
             this.picMax = new System.Windows.Forms.PictureBox();
             this.picClose = new System.Windows.Forms.PictureBox();
-            this.PlTopLeft = new CALMENO.UI.Misc.panel(this.components);
-            this.plTopRight = new CALMENO.UI.Misc.panel(this.components);
+            this.PlTopLeft = new CC.UI.Misc.panel(this.components);
+            this.plTopRight = new CC.UI.Misc.panel(this.components);
             this.webBrowser2 = new System.Windows.Forms.WebBrowser();
-            this.panel5 = new CALMENO.UI.Misc.panel(this.components);
-            this.plButtomMid = new CALMENO.UI.Misc.panel(this.components);
-            this.plButtomLeft = new CALMENO.UI.Misc.panel(this.components);
-            this.plButtomRight = new CALMENO.UI.Misc.panel(this.components);
-            this.panel11 = new CALMENO.UI.Misc.panel(this.components);
-            this.panel16 = new CALMENO.UI.Misc.panel(this.components);
-            this.panel18 = new CALMENO.UI.Misc.panel(this.components);
-            this.plMid = new CALMENO.UI.Misc.panel(this.components);
+            this.panel5 = new CC.UI.Misc.panel(this.components);
+            this.plButtomMid = new CC.UI.Misc.panel(this.components);
+            this.plButtomLeft = new CC.UI.Misc.panel(this.components);
+            this.plButtomRight = new CC.UI.Misc.panel(this.components);
+            this.panel11 = new CC.UI.Misc.panel(this.components);
+            this.panel16 = new CC.UI.Misc.panel(this.components);
+            this.panel18 = new CC.UI.Misc.panel(this.components);
+            this.plMid = new CC.UI.Misc.panel(this.components);
             this.RTBRecord = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
             this.panel7 = new System.Windows.Forms.Panel();
             this.panel6 = new System.Windows.Forms.Panel();
-            this.ctlFont1 = new CALMENO.control.ctlFont();
-            this.panel20 = new CALMENO.UI.Misc.panel(this.components);
-            this.panel22 = new CALMENO.UI.Misc.panel(this.components);
-            this.panel26 = new CALMENO.UI.Misc.panel(this.components);
-            this.panel4 = new CALMENO.UI.Misc.panel(this.components);
+            this.ctlFont1 = new CC.control.ctlFont();
+            this.panel20 = new CC.UI.Misc.panel(this.components);
+            this.panel22 = new CC.UI.Misc.panel(this.components);
+            this.panel26 = new CC.UI.Misc.panel(this.components);
+            this.panel4 = new CC.UI.Misc.panel(this.components);
             this.RTBSend = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
-            this.panel27 = new CALMENO.UI.Misc.panel(this.components);
-            this.panel2 = new CALMENO.UI.Misc.panel(this.components);
+            this.panel27 = new CC.UI.Misc.panel(this.components);
+            this.panel2 = new CC.UI.Misc.panel(this.components);
             this.toolStrip2 = new System.Windows.Forms.ToolStrip();
             this.TsbtnFace = new System.Windows.Forms.ToolStripButton();
             this.tsbtnFont = new System.Windows.Forms.ToolStripButton();
@@ -2719,23 +2719,23 @@ namespace CALMENO
             this.tsbtnTool = new System.Windows.Forms.ToolStripButton();
             this.tsbCut = new System.Windows.Forms.ToolStripButton();
             this.tsbtnMsgLog = new System.Windows.Forms.ToolStripButton();
-            this.panel25 = new CALMENO.UI.Misc.panel(this.components);
-            this.plSend = new CALMENO.UI.Misc.panel(this.components);
-            this.btnSend = new CALMENO.UI.Misc.Button.MButton();
-            this.btnClose = new CALMENO.UI.Misc.Button.Button();
-            this.btnEnter = new CALMENO.UI.Misc.Button.MButton1();
-            this.panel21 = new CALMENO.UI.Misc.panel(this.components);
-            this.panel15 = new CALMENO.UI.Misc.panel(this.components);
-            this.tabControlEx1 = new CALMENO.UI.Misc.tabControl();
+            this.panel25 = new CC.UI.Misc.panel(this.components);
+            this.plSend = new CC.UI.Misc.panel(this.components);
+            this.btnSend = new CC.UI.Misc.Button.MButton();
+            this.btnClose = new CC.UI.Misc.Button.Button();
+            this.btnEnter = new CC.UI.Misc.Button.MButton1();
+            this.panel21 = new CC.UI.Misc.panel(this.components);
+            this.panel15 = new CC.UI.Misc.panel(this.components);
+            this.tabControlEx1 = new CC.UI.Misc.tabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
-            this.panel3 = new CALMENO.UI.Misc.panel(this.components);
+            this.panel3 = new CC.UI.Misc.panel(this.components);
             this.lblGroupCount = new System.Windows.Forms.Label();
             this.lvFriendList = new System.Windows.Forms.ListView();
             this.tabPage2 = new System.Windows.Forms.TabPage();
             this.webBrowser1 = new System.Windows.Forms.WebBrowser();
-            this.panel17 = new CALMENO.UI.Misc.panel(this.components);
-            this.plMidLeft = new CALMENO.UI.Misc.panel(this.components);
-            this.plMidRight = new CALMENO.UI.Misc.panel(this.components);
+            this.panel17 = new CC.UI.Misc.panel(this.components);
+            this.plMidLeft = new CC.UI.Misc.panel(this.components);
+            this.plMidRight = new CC.UI.Misc.panel(this.components);
             this.cmsEnter = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.enttsm = new System.Windows.Forms.ToolStripMenuItem();
             this.ctlentertsm = new System.Windows.Forms.ToolStripMenuItem();
@@ -3683,43 +3683,43 @@ namespace CALMENO
 
         }
 
-        private CALMENO.UI.Misc.panel panel1;
-        private CALMENO.UI.Misc.panel plTitle;
-        private CALMENO.UI.Misc.panel PlTopLeft;
-        private CALMENO.UI.Misc.panel plTopRight;
-        private CALMENO.UI.Misc.panel panel5;
-        private CALMENO.UI.Misc.panel plButtomRight;
-        private CALMENO.UI.Misc.panel panel12;
-        private CALMENO.UI.Misc.panel panel14;
-        private CALMENO.UI.Misc.panel panel13;
-        private CALMENO.UI.Misc.panel plButtomMid;
-        private CALMENO.UI.Misc.panel plButtomLeft;
-        private CALMENO.UI.Misc.panel plMidRight;
-        private CALMENO.UI.Misc.panel plMidLeft;
-        private CALMENO.UI.Misc.panel panel11;
-        private CALMENO.UI.Misc.panel panel16;
-        private CALMENO.UI.Misc.panel panel18;
-        private CALMENO.UI.Misc.panel panel20;
-        private CALMENO.UI.Misc.panel panel22;
-        private CALMENO.UI.Misc.panel panel21;
-        private CALMENO.UI.Misc.panel plMid;
-        private CALMENO.UI.Misc.panel panel17;
-        private CALMENO.UI.Misc.panel panel15;
-        private CALMENO.UI.Misc.tabControl tabControlEx1;
+        private CC.UI.Misc.panel panel1;
+        private CC.UI.Misc.panel plTitle;
+        private CC.UI.Misc.panel PlTopLeft;
+        private CC.UI.Misc.panel plTopRight;
+        private CC.UI.Misc.panel panel5;
+        private CC.UI.Misc.panel plButtomRight;
+        private CC.UI.Misc.panel panel12;
+        private CC.UI.Misc.panel panel14;
+        private CC.UI.Misc.panel panel13;
+        private CC.UI.Misc.panel plButtomMid;
+        private CC.UI.Misc.panel plButtomLeft;
+        private CC.UI.Misc.panel plMidRight;
+        private CC.UI.Misc.panel plMidLeft;
+        private CC.UI.Misc.panel panel11;
+        private CC.UI.Misc.panel panel16;
+        private CC.UI.Misc.panel panel18;
+        private CC.UI.Misc.panel panel20;
+        private CC.UI.Misc.panel panel22;
+        private CC.UI.Misc.panel panel21;
+        private CC.UI.Misc.panel plMid;
+        private CC.UI.Misc.panel panel17;
+        private CC.UI.Misc.panel panel15;
+        private CC.UI.Misc.tabControl tabControlEx1;
         private System.Windows.Forms.TabPage tabPage1;
         private System.Windows.Forms.TabPage tabPage2;
         private System.Windows.Forms.Label lblGroupName;
         private System.Windows.Forms.PictureBox picGroupImg;
-        private CALMENO.UI.Misc.panel panel26;
-        private CALMENO.UI.Misc.panel panel25;
+        private CC.UI.Misc.panel panel26;
+        private CC.UI.Misc.panel panel25;
         private System.Windows.Forms.PictureBox picMin;
         private System.Windows.Forms.PictureBox picMax;
         private System.Windows.Forms.PictureBox picClose;
-        private CALMENO.UI.Misc.panel plSend;
-        private CALMENO.UI.Misc.Button.MButton btnSend;
-        private CALMENO.UI.Misc.Button.Button btnClose;
-        private CALMENO.UI.Misc.Button.MButton1 btnEnter;
-        private CALMENO.UI.Misc.panel panel27;
+        private CC.UI.Misc.panel plSend;
+        private CC.UI.Misc.Button.MButton btnSend;
+        private CC.UI.Misc.Button.Button btnClose;
+        private CC.UI.Misc.Button.MButton1 btnEnter;
+        private CC.UI.Misc.panel panel27;
         private System.Windows.Forms.ToolStrip toolStrip2;
         private System.Windows.Forms.ToolStripButton TsbtnFace;
         private System.Windows.Forms.ToolStripButton tsbtnFont;
@@ -3727,8 +3727,8 @@ namespace CALMENO
         private System.Windows.Forms.ToolStripButton tsbCut;
         private System.Windows.Forms.ToolStripButton tsbtnTool;
         private System.Windows.Forms.ToolStripButton tsbtnMsgLog;
-        private CALMENO.control.ctlFont ctlFont1;
-        private CALMENO.UI.Misc.panel panel2;
+        private CC.control.ctlFont ctlFont1;
+        private CC.UI.Misc.panel panel2;
         private System.Windows.Forms.ContextMenuStrip cmsEnter;
         private System.Windows.Forms.ToolStripMenuItem enttsm;
         private System.Windows.Forms.ToolStripMenuItem ctlentertsm;
@@ -3738,10 +3738,10 @@ namespace CALMENO
         private System.Windows.Forms.ToolStripMenuItem setShortcut;
         private System.Windows.Forms.WebBrowser webBrowser1;
         private System.Windows.Forms.WebBrowser webBrowser2;
-        private CALMENO.UI.Misc.panel panel3;
+        private CC.UI.Misc.panel panel3;
         private System.Windows.Forms.ListView lvFriendList;
         private System.Windows.Forms.Label lblGroupCount;
-        private CALMENO.UI.Misc.panel panel4;
+        private CC.UI.Misc.panel panel4;
         public IMLibrary.ExtRichTextBox.MyExtRichTextBox RTBRecord;
         private System.Windows.Forms.ContextMenuStrip cmsFriendMenu;
         private System.Windows.Forms.ToolStripMenuItem tsmSendMsg;

@@ -9,8 +9,6 @@ using System.Threading;
 using CC.code;
 using System.Resources;
 using CC.Common;
-using ValreRa.DBO;
-using CC.COMM;
 
 using agsXMPP;
 using agsXMPP.protocol.iq.vcard;

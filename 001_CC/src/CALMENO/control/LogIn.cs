@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace CALMENO.control
+namespace CC.control
 {
     public class LogIn : UserControl
     {
@@ -92,7 +92,7 @@ namespace CALMENO.control
 
         public void Bind()
         {
-            CALMENO.Common.UserInfo ui = new CALMENO.Common.UserInfo(Application.StartupPath);
+            CC.Common.UserInfo ui = new CC.Common.UserInfo(Application.StartupPath);
             System.Data.DataTable dt;
             if (this.IsOpen)
             {
@@ -106,7 +106,7 @@ namespace CALMENO.control
             {
                 if (Convert.ToInt32(dt.Rows[0]["isLogin"]) != 1)
                 {
-                    cltUserName1.picHeader.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.headerImg.head100.gif"));
+                    cltUserName1.picHeader.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.headerImg.head100.gif"));
                     cltUserName1.tbUserName.Text = dt.Rows[0]["UserName"].ToString();
                     tbPwd.Text = Web.Common.Encrypt.DES.Decode(dt.Rows[0]["password"].ToString());
                     DefaultLog = Convert.ToInt32(dt.Rows[0]["DefaultLogin"].ToString());
@@ -126,7 +126,7 @@ namespace CALMENO.control
         UserList ul;
         private void BindUList()
         {
-            CALMENO.Common.UserInfo ui = new CALMENO.Common.UserInfo(Application.StartupPath);
+            CC.Common.UserInfo ui = new CC.Common.UserInfo(Application.StartupPath);
             System.Data.DataTable dt = ui.select();
             ul = new UserList();
             ul.Height = 0;
@@ -138,7 +138,7 @@ namespace CALMENO.control
                     
                     if (i == 0)
                     {
-                        cltUserName1.picHeader.Image = CALMENO.Common.ComImage.HandleImages(Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.headerImg.head100.gif")), new Size(21, 21));
+                        cltUserName1.picHeader.Image = CC.Common.ComImage.HandleImages(Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.headerImg.head100.gif")), new Size(21, 21));
                         cltUserName1.tbUserName.Text = row["UserName"].ToString();
                         if (Convert.ToInt32(row["IsSavePassword"]) > 0)
                         {
@@ -156,7 +156,7 @@ namespace CALMENO.control
                     }
                     i++;
                     ctlUserList cul = new ctlUserList();
-                    CALMENO.Common.UserInfo cui = new CALMENO.Common.UserInfo(Application.StartupPath);
+                    CC.Common.UserInfo cui = new CC.Common.UserInfo(Application.StartupPath);
                     cui.UserName = row["UserName"].ToString(); ;
                     cui.PassWord = Web.Common.Encrypt.DES.Decode(row["password"].ToString());
                     cui.IsAutoLogin = row["IsAutoLogin"].ToString();
@@ -166,7 +166,7 @@ namespace CALMENO.control
                     cul.UI = cui;
 
 
-                    cul.picHeader.Image = new Bitmap(CALMENO.code.FormAccess.imgList.Images[Convert.ToInt32(row["HeaderNum"])], new Size(21, 21));
+                    cul.picHeader.Image = new Bitmap(CC.code.FormAccess.imgList.Images[Convert.ToInt32(row["HeaderNum"])], new Size(21, 21));
                     cul.lblUserName.Text = row["UserName"].ToString();
 
 
@@ -184,7 +184,7 @@ namespace CALMENO.control
             }
             else
             {
-                cltUserName1.picHeader.Image = CALMENO.Common.ComImage.HandleImages(Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.headerImg.head100.gif")), new Size(21, 21));
+                cltUserName1.picHeader.Image = CC.Common.ComImage.HandleImages(Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.headerImg.head100.gif")), new Size(21, 21));
                 ul.panel1.Height = 0;
                 ul.Height = ul.panel1.Height + 2;
                 ul.Show();
@@ -207,7 +207,7 @@ namespace CALMENO.control
         public void lblUserName_Click(object sender, EventArgs e)
         {
             ctlUserList cul = (sender as Label).Parent as ctlUserList;
-            cltUserName1.picHeader.Image = new Bitmap(CALMENO.code.FormAccess.imgList.Images[Convert.ToInt32(cul.UI.HeaderNum)],new Size(21,21));
+            cltUserName1.picHeader.Image = new Bitmap(CC.code.FormAccess.imgList.Images[Convert.ToInt32(cul.UI.HeaderNum)],new Size(21,21));
             cltUserName1.tbUserName.Text = cul.UI.UserName;
             if (Convert.ToInt32(cul.UI.IsSavePassWord) > 0)
             {
@@ -227,7 +227,7 @@ namespace CALMENO.control
         public void picHeader_Click(object sender, EventArgs e)
         {
             ctlUserList cul = (sender as PictureBox).Parent as ctlUserList;
-            cltUserName1.picHeader.Image = new Bitmap(CALMENO.code.FormAccess.imgList.Images[Convert.ToInt32(cul.UI.HeaderNum)],new Size(21,21));
+            cltUserName1.picHeader.Image = new Bitmap(CC.code.FormAccess.imgList.Images[Convert.ToInt32(cul.UI.HeaderNum)],new Size(21,21));
             cltUserName1.tbUserName.Text = cul.UI.UserName;
             if (Convert.ToInt32(cul.UI.IsSavePassWord) > 0)
             {
@@ -284,7 +284,7 @@ namespace CALMENO.control
         private void lblStatus_MouseClick(object sender, MouseEventArgs e)
         {
             Point pos = new Point();
-            CALMENO.Common.WinApi.GetCursorPos(ref pos);
+            CC.Common.WinApi.GetCursorPos(ref pos);
             contextMenuStrip1.Show(pos);
         }
 
@@ -299,7 +299,7 @@ namespace CALMENO.control
                 }
             }
             ToolStripMenuItem item = sender as ToolStripMenuItem;
-            item.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            item.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
         }
 
         private void toolStripMenuItem2_Click(object sender, EventArgs e)
@@ -313,7 +313,7 @@ namespace CALMENO.control
                 }
             }
             ToolStripMenuItem item = sender as ToolStripMenuItem;
-            item.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            item.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
         }
 
         private void toolStripMenuItem3_Click(object sender, EventArgs e)
@@ -327,7 +327,7 @@ namespace CALMENO.control
                 }
             }
             ToolStripMenuItem item = sender as ToolStripMenuItem;
-            item.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            item.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
         }
 
         private void toolStripMenuItem4_Click(object sender, EventArgs e)
@@ -341,7 +341,7 @@ namespace CALMENO.control
                 }
             }
             ToolStripMenuItem item = sender as ToolStripMenuItem;
-            item.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            item.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
         }
 
         private void toolStripMenuItem5_Click(object sender, EventArgs e)
@@ -355,7 +355,7 @@ namespace CALMENO.control
                 }
             }
             ToolStripMenuItem item = sender as ToolStripMenuItem;
-            item.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            item.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
         }
 
         private void toolStripMenuItem6_Click(object sender, EventArgs e)
@@ -369,7 +369,7 @@ namespace CALMENO.control
                 }
             }
             ToolStripMenuItem item = sender as ToolStripMenuItem;
-            item.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            item.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
         }
 
         private void toolStripMenuItem7_Click(object sender, EventArgs e)
@@ -383,7 +383,7 @@ namespace CALMENO.control
                 }
             }
             ToolStripMenuItem item = sender as ToolStripMenuItem;
-            item.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.szl_dh.png"));
+            item.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
         }
 
         public void SetStatus(int num)
@@ -398,37 +398,37 @@ namespace CALMENO.control
                     break;
                 case 2:
                     lblStatus.Text = "忙碌中  ";
-                    picStatus.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Status.zxzt_ml.gif"));
+                    picStatus.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"));
                     lblStatus.Left = 105; 
                     picStatus.Visible = true;
                     break;
                 case 3:
                     lblStatus.Text = "不在电脑旁  "; 
-                    picStatus.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Status.zxzt_lk.gif"));
+                    picStatus.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_lk.gif"));
                     lblStatus.Left = 105; 
                     picStatus.Visible = true;
                     break;
                 case 4:
                     lblStatus.Text = "接听电话中  "; 
-                    picStatus.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Status.zxzt_ml.gif"));
+                    picStatus.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"));
                     lblStatus.Left = 105; 
                     picStatus.Visible = true;
                     break;
                 case 5:
                     lblStatus.Text = "外出就餐  ";
-                    picStatus.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Status.zxzt_lk.gif"));
+                    picStatus.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_lk.gif"));
                     lblStatus.Left = 105; 
                     picStatus.Visible = true;
                     break;
                 case 6:
                     lblStatus.Text = "离开  ";
-                    picStatus.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Status.zxzt_ml.gif"));
+                    picStatus.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"));
                     lblStatus.Left = 105; 
                     picStatus.Visible = true;
                     break;
                 case 7:
                     lblStatus.Text = "隐身  ";
-                    picStatus.Image = Image.FromStream(CALMENO.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CALMENO.UI.Resources.From.Status.zxzt_ys.gif"));
+                    picStatus.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ys.gif"));
                     lblStatus.Left = 105; 
                     picStatus.Visible = true;
                     break;
@@ -447,12 +447,12 @@ namespace CALMENO.control
 
         private void lblRegister_Click(object sender, EventArgs e)
         {
-            CALMENO.Common.Utils.OpenUrl(this.Handle, "http://member-portal.example/member/registers2.aspx");
+            CC.Common.Utils.OpenUrl(this.Handle, "http://member-portal.example/member/registers2.aspx");
         }
 
         private void lblSearchPwd_Click(object sender, EventArgs e)
         {
-            CALMENO.Common.Utils.OpenUrl(this.Handle, "http://member-portal.example/member/PasswdHelp.html");
+            CC.Common.Utils.OpenUrl(this.Handle, "http://member-portal.example/member/PasswdHelp.html");
         }
 
         private void LogIn_Load(object sender, EventArgs e)
@@ -461,7 +461,7 @@ namespace CALMENO.control
 
         private void button1_Click(object sender, EventArgs e)
         {
-            CALMENO.UI.Forms.ParentFrom from = new CALMENO.UI.Forms.ParentFrom();
+            CC.UI.Forms.ParentFrom from = new CC.UI.Forms.ParentFrom();
             from.Show();
         }
 
@@ -518,18 +518,18 @@ namespace CALMENO.control
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.panel2 = new CALMENO.UI.Misc.panel(this.components);
+            this.panel2 = new CC.UI.Misc.panel(this.components);
             this.lblRegister = new System.Windows.Forms.Label();
             this.lblSearchPwd = new System.Windows.Forms.Label();
             this.lblSet = new System.Windows.Forms.Label();
-            this.panel1 = new CALMENO.UI.Misc.panel(this.components);
-            this.lbtnLogin = new CALMENO.UI.Misc.Button.LButton();
+            this.panel1 = new CC.UI.Misc.panel(this.components);
+            this.lbtnLogin = new CC.UI.Misc.Button.LButton();
             this.checkPassword = new System.Windows.Forms.CheckBox();
             this.picStatus = new System.Windows.Forms.PictureBox();
             this.label1 = new System.Windows.Forms.Label();
             this.lblStatus = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
-            this.plUList = new CALMENO.UI.Misc.panel(this.components);
+            this.plUList = new CC.UI.Misc.panel(this.components);
             this.tbPwd = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
             this.cbAutoLogin = new System.Windows.Forms.CheckBox();
@@ -841,9 +841,9 @@ namespace CALMENO.control
         private System.Windows.Forms.Label lblStatus;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem3;
         private System.Windows.Forms.Label label3;
-        private CALMENO.UI.Misc.panel plUList;
+        private CC.UI.Misc.panel plUList;
         public System.Windows.Forms.TextBox tbPwd;
-        private CALMENO.UI.Misc.panel panel1;
+        private CC.UI.Misc.panel panel1;
         public cltUserName cltUserName1;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label lblSet;
@@ -855,9 +855,9 @@ namespace CALMENO.control
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
-        private CALMENO.UI.Misc.panel panel2;
+        private CC.UI.Misc.panel panel2;
         private System.Windows.Forms.Label lblLogin;
-        private CALMENO.UI.Misc.Button.LButton lbtnLogin;
+        private CC.UI.Misc.Button.LButton lbtnLogin;
 
     }
 }

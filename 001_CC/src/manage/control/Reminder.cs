@@ -8,24 +8,8 @@ using System.Resources;
 using System.IO;
 using System.Media;
 using CC.Common;
-using CC.Common.Data;
-using CC.UI;
-using CC.UI.Base;
-using CC.UI.Control;
 using CC.UI.Misc;
-using CC.UI.Chat;
-using CC.UI.Target;
-using CC.UI.WebBrowser;
-using CC.UI.Update;
 using CC.code;
-using CC.control;
-using CC.Extention;
-using CC.Commom;
-using CC.Utility;
-using CC.Web;
-using Web.Common.BLL;
-using Web.Common.Common;
-using Web.Common.DAO;
 namespace CC.manage.control
 {
     public class Reminder : UserControl

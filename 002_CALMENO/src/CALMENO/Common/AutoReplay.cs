@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Pols;
 
-namespace CALMENO.Common
+namespace CC.Common
 {
     /// <summary>
     /// An automatic reply entry. Type holds the reply category as the text of an int.

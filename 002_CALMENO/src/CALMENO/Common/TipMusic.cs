@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Pols;
 
-namespace CALMENO.Common
+namespace CC.Common
 {
     /// <summary>
     /// A tip sound entry. Each instance either targets a user's database or carries one row's

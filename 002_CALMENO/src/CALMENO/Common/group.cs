@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-namespace CALMENO.Common
+namespace CC.Common
 {
     public class group
     {

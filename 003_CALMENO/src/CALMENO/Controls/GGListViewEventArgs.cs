@@ -1,11 +1,11 @@
 using System.Windows.Forms;
 using System.Drawing.Design;
 
-namespace CALMENO.Controls
+namespace CC.Controls
 {
     public delegate void ItemEventHandler(object sender, ItemEventArgs e);
     /// <summary>
-    /// Inside CALMENO.Controls this name takes precedence over
+    /// Inside CC.Controls this name takes precedence over
     /// System.Windows.Forms.DrawItemEventHandler.
     /// </summary>
     public delegate void DrawItemEventHandler(object sender, GListViewDrawItemEventArgs e);

@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Resources;
 
-namespace CALMENO.Controls
+namespace CC.Controls
 {
     public class GHeadControl
     {

@@ -4,8 +4,8 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using CALMENO.Utility.Exception;
-namespace CALMENO.Controls
+using CC.Utility.Exception;
+namespace CC.Controls
 {
     public class UT
     {
