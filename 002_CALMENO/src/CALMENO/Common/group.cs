@@ -18,8 +18,8 @@ namespace CC.Common
         public group(string connstr, string userName)
         {
             // Builds the per-user database path, e.g. connstr "C:\App" and userName "bob" give
-            // "C:\App\Users\bob\msg.db".
-            this.connstr = connstr + "\\Users\\" + userName + "\\msg.db";
+            // "C:\App/Users/bob/msg.db".
+            this.connstr = connstr + "/Users/" + userName + "/msg.db";
         }
 
         /// <summary>

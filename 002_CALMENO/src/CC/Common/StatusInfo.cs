@@ -38,7 +38,7 @@ namespace CC.Common
         }
         public StatusInfo(string ConnStr, string userName)
         {
-            connstr = ConnStr + @"\Users\" + userName + @"\msg.db";           
+            connstr = ConnStr + "/Users/" + userName + "/msg.db";           
         }
         public string ConnStr
         {
@@ -76,6 +76,8 @@ namespace CC.Common
         public void Del()
         {
             // Removes every row, not only this status.
+            System.Data.CLink.Source = "Data Source=" + connstr;
+            System.Data.CLink.SourceProviderName = source;
             string sql = "delete from statusinfo";
             Pols.Data.ExecuteNonQuery(sql);
         }
