@@ -326,7 +326,6 @@ namespace CC
             }
         }
 
-        private delegate void OnPresenceDelegate(object sender, Presence pres);
 
         private void XmppCon_OnPresence(object sender, Presence pres)
         {

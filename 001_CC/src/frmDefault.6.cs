@@ -137,7 +137,6 @@ namespace CC
             loging1.Show();
             this.Refresh();
         }
-        public delegate void openContent();
         public void OpenContent()
         {
             if (loging1.InvokeRequired)
@@ -633,7 +632,6 @@ namespace CC
             }
 
         }
-        public delegate void AnyFrnDetailsHide();
         /// <summary>
         /// 隐藏好友详细
         /// </summary>

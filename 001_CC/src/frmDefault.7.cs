@@ -418,26 +418,26 @@ namespace CC
             try
             {
                 // The config folder must exist before the legacy files are moved into it.
-                if (!Directory.Exists(Application.StartupPath + "\\config"))
+                if (!Directory.Exists(Application.StartupPath + "/config"))
                 {
-                    Directory.CreateDirectory(Application.StartupPath + "\\config");
+                    Directory.CreateDirectory(Application.StartupPath + "/config");
                 }
                 #region 判断配置文件是否已移到config文件夹
                 // A legacy file is moved only when the config copy is missing, so an existing
                 // config file is never overwritten. File.Move would throw if the destination
                 // already existed.
-                if (!File.Exists(Application.StartupPath + "\\config\\ini.config"))
+                if (!File.Exists(Application.StartupPath + "/config/ini.config"))
                 {
-                    if (File.Exists(Application.StartupPath + "\\face\\ini.config"))
+                    if (File.Exists(Application.StartupPath + "/face/ini.config"))
                     {
-                        File.Move(Application.StartupPath + "\\face\\ini.config", Application.StartupPath + "\\config\\ini.config");
+                        File.Move(Application.StartupPath + "/face/ini.config", Application.StartupPath + "/config/ini.config");
                     }
                 }
-                if (!File.Exists(Application.StartupPath + "\\config\\Path.config"))
+                if (!File.Exists(Application.StartupPath + "/config/Path.config"))
                 {
-                    if (File.Exists(Application.StartupPath + "\\face\\Path.config"))
+                    if (File.Exists(Application.StartupPath + "/face/Path.config"))
                     {
-                        File.Move(Application.StartupPath + "\\face\\Path.config", Application.StartupPath + "\\config\\Path.config");
+                        File.Move(Application.StartupPath + "/face/Path.config", Application.StartupPath + "/config/Path.config");
                     }
                 }
                 #endregion
@@ -445,11 +445,12 @@ namespace CC
 
                 // The batch file runs hidden, and startup does not wait for it to finish.
                 Process progress = new Process();
-                progress.StartInfo.FileName = Application.StartupPath + "\\regActiveX.bat";
+                progress.StartInfo.FileName = Application.StartupPath + "/regActiveX.bat";
                 progress.StartInfo.UseShellExecute = false;
                 progress.StartInfo.CreateNoWindow = true;
                 progress.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                progress.Start();
+                if (File.Exists(progress.StartInfo.FileName))
+                    progress.Start();
                 if (args.Length > 0)
                 {
                     Application.Run(new frmDefault());

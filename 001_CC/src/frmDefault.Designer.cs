@@ -10,53 +10,6 @@ namespace CC
 
     public partial class frmDefault : ParentDefault
     {
-        private System.Windows.Forms.Button btnHide;
-        private System.Windows.Forms.ContextMenuStrip cmsAddGroup;
-        private System.Windows.Forms.ToolStripMenuItem tsmAddFriends;
-        private System.Windows.Forms.ToolStripMenuItem tsmAddGroup;
-        private System.Windows.Forms.ContextMenuStrip cmsAddGroup1;
-        private System.Windows.Forms.ToolStripMenuItem tsmAddFriends1;
-        private System.Windows.Forms.ToolStripMenuItem tsmiReName;
-        private System.Windows.Forms.ToolStripMenuItem tsmDeleteGroup;
-        private System.Windows.Forms.ToolStripMenuItem tsmAddGroup1;
-        private System.Windows.Forms.ContextMenuStrip cmsBackRight;
-        private System.Windows.Forms.ToolStripMenuItem tsmAddBackFriend;
-        private System.Windows.Forms.ToolStripMenuItem tsmRemoveBackGroup;
-        private System.Windows.Forms.ContextMenuStrip cmsCsMemu;
-        private System.Windows.Forms.ToolStripMenuItem tsmiLookInfo1;
-        private System.Windows.Forms.ToolStripMenuItem tsmiLookLogInfo;
-        private System.Windows.Forms.ToolStripMenuItem tmsiSendMsg1;
-        private System.Windows.Forms.ContextMenuStrip cmsNodeRight;
-        private System.Windows.Forms.ToolStripMenuItem tsmSendMsg;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
-        private System.Windows.Forms.ToolStripMenuItem tsmInWeb;
-        private System.Windows.Forms.ToolStripMenuItem tmsLookInfo;
-        private System.Windows.Forms.ToolStripMenuItem tsmLookMsgLog;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
-        private System.Windows.Forms.ToolStripMenuItem tmsMoveFriend;
-        private System.Windows.Forms.ToolStripMenuItem tsmMoveToBlack;
-        private System.Windows.Forms.ToolStripMenuItem tsmDeleteFriend;
-        private System.Windows.Forms.ToolStripMenuItem tsmSetAliasName;
-        private System.Windows.Forms.ContextMenuStrip cmsRightMenu;
-        private System.Windows.Forms.ToolStripMenuItem tsmOpen;
-        private System.Windows.Forms.ToolStripMenuItem tsmOff;
-        private System.Windows.Forms.ToolStripMenuItem tsmOut;
-        private System.Windows.Forms.ContextMenuStrip cmsStatus;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem7;
-        private System.Windows.Forms.ToolStripMenuItem tsmiLive;
-        private ToolStripMenuItem tsmStealth;
-        private ToolStripSeparator toolStripSeparator2;
-        private ToolStripSeparator toolStripSeparator3;
-        private ContextMenuStrip cmsStrangerRight;
-        private ToolStripMenuItem cmsSendMsg;
-        private ToolStripSeparator toolStripSeparator1;
-        private ToolStripMenuItem tsmAddFriend;
-        private ToolStripMenuItem tsmAddBack;
-        private ToolStripMenuItem tmsRemoveGroup;
-        private ToolStripMenuItem tmsLookLinkInfo;
-        private ToolStripMenuItem tsmLookBackInfo;
-        private ToolStripSeparator toolStripSeparator6;
-        private ToolStripSeparator toolStripSeparator7;
 
         private void InitializeComponent()
         {

@@ -665,6 +665,228 @@ namespace CC
                 }
             }
         }
+
+        /// <summary>
+        /// 单击treeview时，记下所点的好友或分组，右键弹出相应的菜单
+        /// </summary>
+        private void treeView_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            RosterNode ro = e.Node as RosterNode;
+            if (ro == null)
+                return;
+            friendList1.rosterControl.treeView.SelectedNode = ro;
+            if (ro.Level == 0)
+            {
+                selectGroupNode = ro;
+                RiFriend = null;
+            }
+            else
+            {
+                selectGroupNode = (RosterNode)ro.Parent;
+                RiFriend = ro.RosterItem;
+            }
+            if (e.Button != MouseButtons.Right)
+                return;
+            // Groups get the group menu; contacts the menu of the group they are in.
+            ContextMenuStrip menu = cmsNodeRight;
+            if (ro.Level == 0)
+                menu = cmsAddGroup1;
+            else if (selectGroupNode.Name == "陌生人")
+                menu = cmsStrangerRight;
+            else if (selectGroupNode.Name.Contains("黑名单"))
+                menu = cmsBackRight;
+            menu.Show(friendList1.rosterControl.treeView, e.Location);
+        }
+
+        /// <summary>
+        /// 在空白处右击时弹出添加好友/分组菜单
+        /// </summary>
+        private void treeView_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right && friendList1.rosterControl.treeView.GetNodeAt(e.X, e.Y) == null)
+            {
+                cmsAddGroup.Show(friendList1.rosterControl.treeView, e.Location);
+            }
+        }
+
+        /// <summary>
+        /// 分组名编辑完成：新建或重命名分组，提交到服务器
+        /// </summary>
+        private void treeView_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
+        {
+            friendList1.rosterControl.treeView.LabelEdit = false;
+            RosterNode node = (RosterNode)e.Node;
+            if (string.IsNullOrEmpty(e.Label) || e.Label.Trim() == "")
+            {
+                e.CancelEdit = true;
+                if (isAddGroup)
+                    friendList1.rosterControl.treeView.Nodes.Remove(node);
+                else
+                    node.Text = node.Name + "[" + node.OnLinesCount + "/" + node.Nodes.Count + "]";
+                return;
+            }
+            // The same request as a group delete: a new group goes as set with no id, a rename
+            // as update with the group's id; the reply's Value is the group's id.
+            VcardIq gvi = new VcardIq();
+            gvi.Type = isAddGroup ? IqType.set : IqType.update;
+            gvi.To = XmppCon.MyJID;
+            gvi.Value = isAddGroup ? "" : node.GroupId;
+            gvi.AddTag("groupName", e.Label.Trim());
+            this.XmppCon.IqGrabber.SendIq(gvi, new IqCB(GroupNameVcardResult), new object[] { node, e.Label.Trim() });
+        }
+
+        private void GroupNameVcardResult(object sender, agsXMPP.protocol.client.IQ iq, object data)
+        {
+            if (this.InvokeRequired) this.BeginInvoke(new IqCB(GroupNameVcardResult), new object[] { sender, iq, data });
+            else
+            {
+                RosterNode node = (RosterNode)((object[])data)[0];
+                if (iq.Type == IqType.result)
+                {
+                    node.Name = (string)((object[])data)[1];
+                    node.GroupId = iq.Value;
+                    msgGroup gg = new msgGroup(Application.StartupPath, XmppCon.MyJID.User);
+                    gg.del(iq.Value);
+                    gg.GId = iq.Value;
+                    gg.GName = node.Name;
+                    gg.AddTime = DateTime.Now.ToString("yyyy-MM-dd");
+                    gg.Save();
+                }
+                else if (string.IsNullOrEmpty(node.GroupId))
+                {
+                    friendList1.rosterControl.treeView.Nodes.Remove(node);
+                    return;
+                }
+                node.Text = node.Name + "[" + node.OnLinesCount + "/" + node.Nodes.Count + "]";
+            }
+        }
+
+        /// <summary>
+        /// 双击最近联系人时打开聊天窗口
+        /// </summary>
+        private void tvRecent_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            // Tag is friendid, friendname, headernum, groupid (see XmppCon_OnRosterEnd).
+            string[] tag = e.Node.Tag as string[];
+            if (tag != null && e.Button == MouseButtons.Left)
+            {
+                OpenMsgWin(tag[1]);
+            }
+        }
+
+        /// <summary>
+        /// FriendList opens the group window on this double-click itself.
+        /// </summary>
+        private void lvGroup_MouseDoubleClick(object sender, MouseEventArgs e)
+        {
+        }
+
+        private void frmDefault_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            notifyIcon1.Visible = false;
+        }
+
+        /// <summary>
+        /// 打开与好友的聊天窗口，已打开的还原到前面
+        /// </summary>
+        public void OpenMsgWin(string userName)
+        {
+            if (Util.ChatForms.ContainsKey(userName))
+            {
+                Win32.ShowWindow((IntPtr)Util.ChatForms[userName], 1);
+            }
+            else if (userName != FormAccess.auth.Username)
+            {
+                frmSendMessage fsm = new frmSendMessage(userName);
+                Util.ChatForms.Add(userName, fsm.Handle);
+            }
+            else
+            {
+                MessageBox.Show("您不能和您自己聊天");
+            }
+        }
+
+        /// <summary>
+        /// 托盘单击或热键：有未读消息时打开最近的一条，否则显示主窗口
+        /// </summary>
+        public void ShowForm()
+        {
+            if (!FormAccess.NoReadMsg.ContainsKey(MsgId))
+            {
+                foreach (string key in FormAccess.NoReadMsg.Keys)
+                    MsgId = key;
+            }
+            if (!FormAccess.NoReadMsg.ContainsKey(MsgId))
+            {
+                tsmOpen_Click(null, null);
+                return;
+            }
+            agsXMPP.protocol.client.Message msg = (agsXMPP.protocol.client.Message)FormAccess.NoReadMsg[MsgId];
+            FormAccess.NoReadMsg.Remove(MsgId);
+            if (MsgId.EndsWith("|group"))
+            {
+                string groupId = msg.From.User;
+                if (Util.GroupChatForms.ContainsKey(groupId))
+                {
+                    Win32.ShowWindow((IntPtr)Util.GroupChatForms[groupId], 1);
+                }
+                else
+                {
+                    frmGroupSendMsg sendmsg = new frmGroupSendMsg(FormAccess.xmlConn, groupId, this);
+                    Util.GroupChatForms.Add(groupId, sendmsg.Handle);
+                    sendmsg.Show();
+                }
+            }
+            else if (msg.Type == agsXMPP.protocol.client.MessageType.groupchat)
+            {
+                // Group notices (MsgType 11-13) are join requests for a group I run.
+                new msgbox.AddGroup(msg, this).Show();
+            }
+            else if (msg.Type == agsXMPP.protocol.client.MessageType.system || msg.Type == agsXMPP.protocol.client.MessageType.roster)
+            {
+                new msgbox.MessageBox(msg.Body).Show();
+            }
+            else
+            {
+                OpenMsgWin(msg.From.User);
+            }
+        }
+
+        /// <summary>
+        /// 好友头像在列表中的图片序号：在线用头像，离开/忙碌等用叠加状态的图，离线用灰色头像
+        /// </summary>
+        public int SetUserIndex(RosterItem ri, bool isOnLine)
+        {
+            int header = Convert.ToInt32(ri.Header);
+            if (!isOnLine || ri.OnLine == "1")
+                return isOnLine ? header : header + 25;
+            int key = ri.OnLine == "2" || ri.OnLine == "4" || ri.OnLine == "6" ? header + 50 : ri.OnLine == "3" || ri.OnLine == "5" ? header + 75 : -1;
+            if (key == -1)
+                return header + 25;
+            int index = FormAccess.imgList.Images.IndexOfKey(key.ToString());
+            if (index == -1)
+            {
+                index = FormAccess.imgList.Images.AddStrip(ComImage.AddImageSignPic(FormAccess.imgList.Images[header], Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream(key < header + 75 ? "CC.UI.Resources.From.Status.zxzt_ml.gif" : "CC.UI.Resources.From.Status.zxzt_lk.gif"))));
+                FormAccess.imgList.Images.SetKeyName(index, key.ToString());
+            }
+            return index;
+        }
+
+        /// <summary>
+        /// 窗口图标随性别变化
+        /// </summary>
+        public void SetIcon()
+        {
+            this.Icon = new Icon(Application.StartupPath + "/icon/" + FormAccess.defaultIcon);
+        }
+
+        /// <summary>
+        /// 离线时窗口图标变灰
+        /// </summary>
+        public void SetHuiIcon()
+        {
+            this.Icon = new Icon(Application.StartupPath + "/icon/lxzt.ico");
+        }
         #endregion
     }
 }

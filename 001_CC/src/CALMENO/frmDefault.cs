@@ -61,7 +61,7 @@ namespace CC
         {
             // Presence is sent and the tray icon rebuilt from the new DefaultLogin, so the label,
             // server and tray show the same state.
-            DefaultLogin = (int) Show.StealthShow;
+            DefaultLogin = (int) CC.Show.StealthShow;
             SetLblName(sender as ToolStripMenuItem);
             SendPresn();
             notifyIcon1.Icon = new Icon(GetIcon());
@@ -74,7 +74,7 @@ namespace CC
         private void tsmOffline_Click(object sender, EventArgs e)
         {
             // Offline goes through the same order as stealth: state, label, presence, icon.
-            DefaultLogin = (int) Show.OfflineShow;
+            DefaultLogin = (int) CC.Show.OfflineShow;
             SetLblName(sender as ToolStripMenuItem);
             SendPresn();
             notifyIcon1.Icon = new Icon(GetIcon());
@@ -136,7 +136,7 @@ namespace CC
                         //如果是退出系统，将设置为离线
                         UserInfo user = new UserInfo(Application.StartupPath);
                         user.LogIn(XmppCon.Username);
-                        DefaultLogin = (int) Show.OfflineShow;
+                        DefaultLogin = (int) CC.Show.OfflineShow;
                         // Offline presence must go out before XmppCon.Close, because nothing can
                         // be sent once the stream is closed.
                         SendPresn();
@@ -175,7 +175,7 @@ namespace CC
                     //如果是退出系统，将设置为离线
                     UserInfo user = new UserInfo(Application.StartupPath);
                     user.LogIn(XmppCon.Username);
-                    DefaultLogin = (int) Show.OfflineShow;
+                    DefaultLogin = (int) CC.Show.OfflineShow;
                     SendPresn();
                     XmppCon.Close(); //关闭服务器链接
                     agsXMPP.image.ImageMsg imagemsg = new agsXMPP.image.ImageMsg();
@@ -359,7 +359,7 @@ namespace CC
             ToolStripMenuItem toolItem = sender as ToolStripMenuItem;
             toolItem.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
             // DefaultLogin must be set before SendPresn and GetIcon, since both read it.
-            DefaultLogin = (int)Show.StealthShow;
+            DefaultLogin = (int)CC.Show.StealthShow;
             SendPresn();
             notifyIcon1.Icon = new Icon(GetIcon());
         }
@@ -747,7 +747,7 @@ namespace CC
             // The connection is closed only after the UI is reset. DefaultLogin is then set to
             // offline so that GetIcon gives the offline tray icon.
             XmppCon.Close();
-            DefaultLogin = (int) Show.OfflineShow;
+            DefaultLogin = (int) CC.Show.OfflineShow;
             notifyIcon1.Icon = new Icon(GetIcon());
         }
         private void tsmSetAliasName_Click(object sender, EventArgs e)

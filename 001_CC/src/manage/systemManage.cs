@@ -61,7 +61,7 @@ namespace CC.manage
             msgLog1.IsUpdateMsgLog += new MsgLog.UpdateMsgLog(msgLog1_IsUpdateMsgLog);
 
             autoReplay1.Bind();
-            autoReplay1.IsUpdateAutoReplay += new AutoReplay.UpdateAutoReplay(autoReplay1_IsUpdateAutoReplay);
+            autoReplay1.IsUpdateAutoReplay += new CC.manage.control.AutoReplay.UpdateAutoReplay(autoReplay1_IsUpdateAutoReplay);
 
             signatures1.Bind();
             signatures1.IsUpdateSigNatures += new Signatures.UpdateSigNatures(signatures1_IsUpdateSigNatures);
@@ -594,7 +594,7 @@ namespace CC.manage
                     this.autoReplay1.Visible = true;
                     foreach (Control p in panel3.Controls)
                     {
-                        if (p.GetType() != typeof(AutoReplay))
+                        if (p.GetType() != typeof(CC.manage.control.AutoReplay))
                         {
                             p.Visible = false;
                             p.Location = new Point(0, 500);
