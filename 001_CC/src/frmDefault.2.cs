@@ -59,7 +59,7 @@ namespace CC
             get
             {
                 string directoryName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                return (directoryName + @"\Settings.xml");
+                return (directoryName + @"/Settings.xml");
             }
         }
 
@@ -275,16 +275,16 @@ namespace CC
                 // them. A missing database is created by copying the template msg.db from the
                 // startup folder. If that copy fails the client closes the connection and exits,
                 // because nothing after it can work without the file.
-                DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+                DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
                 if (!di.Exists)
                     di.Create();
 
-                if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                 {
                     try
                     {
-                        File.Copy(Application.StartupPath + "\\msg.db"
-                            , Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db");
+                        File.Copy(Application.StartupPath + "/msg.db"
+                            , Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db");
                     }
                     catch (Exception ex)
                     {
@@ -305,8 +305,8 @@ namespace CC
                 }
                 catch
                 {
-                    File.Copy(Application.StartupPath + "\\msg.db"
-                , Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db", true);
+                    File.Copy(Application.StartupPath + "/msg.db"
+                , Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db", true);
                 }
                 // Friend and group rows are cleared here so the roster items that follow rebuild
                 // them from the server's list.
@@ -332,16 +332,16 @@ namespace CC
                 friendList1.rosterControl.EndUpdate();
                 try
                 {
-                    DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+                    DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
                     if (!di.Exists)
                         di.Create();
 
-                    if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                    if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                     {
                         try
                         {
-                            File.Copy(Application.StartupPath + "\\msg.db"
-                                , Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db");
+                            File.Copy(Application.StartupPath + "/msg.db"
+                                , Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db");
                         }
                         catch (Exception ex)
                         {
@@ -449,7 +449,7 @@ namespace CC
                             headernum = RowmsgSend["sendheadernum"].ToString();
                             try
                             {
-                                notifyIcon1.Icon = new Icon(Application.StartupPath + "\\icon\\i" + headernum + ".ico");
+                                notifyIcon1.Icon = new Icon(Application.StartupPath + "/icon/i" + headernum + ".ico");
                             }
                             catch (Exception ex)
                             {
@@ -524,16 +524,16 @@ namespace CC
             {
                 try
                 {
-                    DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+                    DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
                     if (!di.Exists)
                         di.Create();
 
-                    if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                    if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                     {
                         try
                         {
-                            File.Copy(Application.StartupPath + "\\msg.db"
-                                , Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db");
+                            File.Copy(Application.StartupPath + "/msg.db"
+                                , Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db");
                         }
                         catch (Exception ex)
                         {
@@ -602,16 +602,16 @@ namespace CC
         {
             try
             {
-                DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+                DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
                 if (!di.Exists)
                     di.Create();
 
-                if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                 {
                     try
                     {
-                        File.Copy(Application.StartupPath + "\\msg.db"
-                                , Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db");
+                        File.Copy(Application.StartupPath + "/msg.db"
+                                , Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db");
                     }
                     catch (Exception ex)
                     {
@@ -724,16 +724,16 @@ namespace CC
                     this.friendList1.groupPanel1.Visible = false;
                 }
 
-                DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+                DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
                 if (!di.Exists)
                     di.Create();
 
-                if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                 {
                     try
                     {
-                        File.Copy(Application.StartupPath + "\\msg.db"
-                            , Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db");
+                        File.Copy(Application.StartupPath + "/msg.db"
+                            , Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db");
                     }
                     catch (Exception ex)
                     {
@@ -753,16 +753,16 @@ namespace CC
             }
             else
             {
-                DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+                DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
                 if (!di.Exists)
                     di.Create();
 
-                if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                 {
                     try
                     {
-                        File.Copy(Application.StartupPath + "\\msg.db"
-                            , Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db");
+                        File.Copy(Application.StartupPath + "/msg.db"
+                            , Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db");
                     }
                     catch (Exception ex)
                     {

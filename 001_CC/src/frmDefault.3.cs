@@ -72,14 +72,14 @@ namespace CC
                 notifyIcon1.Icon = new Icon(GetIcon());
                 // Each account keeps its data under Users\<username>; on first sign-in msg.db is
                 // copied from the template in the startup folder.
-                DirectoryInfo directory = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+                DirectoryInfo directory = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
                 if (!directory.Exists) directory.Create();
                 //判断是否存在本地记录数据
-                if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                 {
                     try 
                     {
-                        File.Copy(Application.StartupPath + "\\msg.db", Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"); 
+                        File.Copy(Application.StartupPath + "/msg.db", Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"); 
                     }
                     catch(Exception ex) 
                     {
@@ -335,12 +335,12 @@ namespace CC
             }
             else
             {
-                var directory = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+                var directory = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
                 if (!directory.Exists) directory.Create();
                 //判断是否存在本地记录数据
-                if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                 {
-                    try { File.Copy(Application.StartupPath + "\\msg.db", Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"); }
+                    try { File.Copy(Application.StartupPath + "/msg.db", Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"); }
                     catch (Exception ex) 
                     {
                         MessageBox.Show("程序出错！" + ex.ToString());
@@ -604,8 +604,8 @@ namespace CC
                                 {
 
                                 }
-                                else if (File.Exists(Application.StartupPath + "\\" + filename))
-                                    filename = Application.StartupPath + "\\" + filename;
+                                else if (File.Exists(Application.StartupPath + "/" + filename))
+                                    filename = Application.StartupPath + "/" + filename;
                                 if (filename != "")
                                 {
                                     SoundPlayer notify = new SoundPlayer(filename);
@@ -631,8 +631,8 @@ namespace CC
                             {
 
                             }
-                            else if (File.Exists(Application.StartupPath + "\\" + filename))
-                                filename = Application.StartupPath + "\\" + filename;
+                            else if (File.Exists(Application.StartupPath + "/" + filename))
+                                filename = Application.StartupPath + "/" + filename;
                             if (filename !="")
                             {
                                 SoundPlayer notify = new SoundPlayer(filename);

@@ -87,9 +87,9 @@ namespace CC
                                 if (System.IO.File.Exists(musicUrl))
                                 {
                                 }
-                                else if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"\" + musicUrl))
+                                else if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"/" + musicUrl))
                                 {
-                                    musicUrl = System.Windows.Forms.Application.StartupPath + @"\" + musicUrl;
+                                    musicUrl = System.Windows.Forms.Application.StartupPath + @"/" + musicUrl;
                                 }
                                 if (musicUrl != "")
                                 {
@@ -112,9 +112,9 @@ namespace CC
                                 if (System.IO.File.Exists(str3))
                                 {
                                 }
-                                else if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"\" + str3))
+                                else if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"/" + str3))
                                 {
-                                    str3 = System.Windows.Forms.Application.StartupPath + @"\" + str3;
+                                    str3 = System.Windows.Forms.Application.StartupPath + @"/" + str3;
                                 }
                                 if (str3 != "")
                                 {
@@ -188,7 +188,7 @@ namespace CC
                                 // icon\i<Header>.ico from the startup folder. For example, Header
                                 // "5" loads icon\i5.ico. If the file is missing, the error is
                                 // shown in a message box and the flashing still starts.
-                                this.notifyIcon1.Icon = new Icon(System.Windows.Forms.Application.StartupPath + @"\icon\i" + msg.auth.Header + ".ico");
+                                this.notifyIcon1.Icon = new Icon(System.Windows.Forms.Application.StartupPath + @"/icon/i" + msg.auth.Header + ".ico");
                             }
                             catch (Exception exception)
                             {
@@ -223,7 +223,7 @@ namespace CC
                             this.headernum = "";
                             try
                             {
-                                this.notifyIcon1.Icon = new Icon(System.Windows.Forms.Application.StartupPath + @"\icon\i" + msg.auth.Header + ".ico");
+                                this.notifyIcon1.Icon = new Icon(System.Windows.Forms.Application.StartupPath + @"/icon/i" + msg.auth.Header + ".ico");
                             }
                             catch (Exception exception2)
                             {
@@ -291,7 +291,7 @@ namespace CC
                                 this.headernum = "";
                                 try
                                 {
-                                    this.notifyIcon1.Icon = new Icon(System.Windows.Forms.Application.StartupPath + @"\icon\i" + msg.auth.Header + ".ico");
+                                    this.notifyIcon1.Icon = new Icon(System.Windows.Forms.Application.StartupPath + @"/icon/i" + msg.auth.Header + ".ico");
                                 }
                                 catch (Exception exception3)
                                 {

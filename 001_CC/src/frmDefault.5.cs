@@ -99,7 +99,7 @@ namespace CC
                             if (faceInfo[1].Length >= 32)
                             {
                                 //自定义图片
-                                string activityDir = Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\";
+                                string activityDir = Application.StartupPath + "/Users/Group/" + XmppCon.Username + "/Activity/";
                                 string imagePath = activityDir + faceInfo[1] + ".jpg";
                                 if (IsPathInFolder(activityDir, imagePath) && File.Exists(imagePath))
                                 {
@@ -188,7 +188,7 @@ namespace CC
                     headernum = "group";
                     try
                     {
-                        notifyIcon1.Icon = new Icon(Application.StartupPath + "\\icon\\igroup.ico");
+                        notifyIcon1.Icon = new Icon(Application.StartupPath + "/icon/igroup.ico");
                     }
                     catch (Exception ex)
                     {
@@ -500,39 +500,39 @@ namespace CC
                 switch (DefaultLogin)
                 {
                     case 1:
-                        return Application.StartupPath + "\\icon\\" + CC.code.FormAccess.defaultIcon;
+                        return Application.StartupPath + "/icon/" + CC.code.FormAccess.defaultIcon;
                     case 2:
                     case 4:
                     case 6:
-                        return Application.StartupPath + "\\icon\\blue_ml.ico";
+                        return Application.StartupPath + "/icon/blue_ml.ico";
                     case 3:
                     case 5:
-                        return Application.StartupPath + "\\icon\\blue_lk.ico";
+                        return Application.StartupPath + "/icon/blue_lk.ico";
                     case 7:
-                        return Application.StartupPath + "\\icon\\blue_ys.ico";
+                        return Application.StartupPath + "/icon/blue_ys.ico";
                     case 8:
-                        return Application.StartupPath + "\\icon\\lxzt.ico";
+                        return Application.StartupPath + "/icon/lxzt.ico";
                     default:
-                        return Application.StartupPath + "\\icon\\" + CC.code.FormAccess.defaultIcon;
+                        return Application.StartupPath + "/icon/" + CC.code.FormAccess.defaultIcon;
                 }
             }
             switch (DefaultLogin)
             {
                 case 1:
-                    return Application.StartupPath + "\\icon\\" + CC.code.FormAccess.defaultIcon;
+                    return Application.StartupPath + "/icon/" + CC.code.FormAccess.defaultIcon;
                 case 2:
                 case 4:
                 case 6:
-                    return Application.StartupPath + "\\icon\\red_ml.ico";
+                    return Application.StartupPath + "/icon/red_ml.ico";
                 case 3:
                 case 5:
-                    return Application.StartupPath + "\\icon\\red_lk.ico";
+                    return Application.StartupPath + "/icon/red_lk.ico";
                 case 7:
-                    return Application.StartupPath + "\\icon\\red_ys.ico";
+                    return Application.StartupPath + "/icon/red_ys.ico";
                 case 8:
-                    return Application.StartupPath + "\\icon\\lxzt.ico";
+                    return Application.StartupPath + "/icon/lxzt.ico";
                 default:
-                    return Application.StartupPath + "\\icon\\" + CC.code.FormAccess.defaultIcon;
+                    return Application.StartupPath + "/icon/" + CC.code.FormAccess.defaultIcon;
             }
         }
 
@@ -586,12 +586,12 @@ namespace CC
                                 if (capture.ShowDialog() == DialogResult.OK)
                                 {
                                     Image image = capture.Image;
-                                    DirectoryInfo dir = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\sendImage");
+                                    DirectoryInfo dir = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username + "/sendImage");
                                     if (!dir.Exists) dir.Create();
-                                    string tempPath = Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\temp.jpg";
+                                    string tempPath = Application.StartupPath + "/Users/" + CC.code.FormAccess.xmlConn.MyJID.User + "/sendImage/temp.jpg";
                                     image.Save(tempPath);
                                     string hash = IMLibrary.Class.Hasher.GetMD5Hash(tempPath);
-                                    string imagePath = Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\" + hash + ".jpg";
+                                    string imagePath = Application.StartupPath + "/Users/" + CC.code.FormAccess.xmlConn.MyJID.User + "/sendImage/" + hash + ".jpg";
                                     if (!File.Exists(imagePath))
                                     {
                                         File.Delete(tempPath);

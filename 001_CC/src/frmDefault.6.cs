@@ -166,13 +166,13 @@ namespace CC
             XmppCon.Capabilities.Node = "http://www.ag-software.de/CC/caps";
             SetDiscoInfo();
             SaveSettings();
-            DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+            DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
             if (!di.Exists)
                 di.Create();
 
-            if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+            if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
             {
-                try { File.Copy(Application.StartupPath + "\\msg.db", Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"); }
+                try { File.Copy(Application.StartupPath + "/msg.db", Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"); }
                 catch (Exception ex)
                 {
                     System.Windows.Forms.MessageBox.Show("程序出错！" + ex.StackTrace);
@@ -550,9 +550,9 @@ namespace CC
                 if (flag)
                 {
                     if (headernum != "" && headernum != "-1")
-                        notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "\\icon\\i" + headernum + ".ico");
+                        notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "/icon/i" + headernum + ".ico");
                     else
-                        notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "\\icon\\xttz16X16.ico");
+                        notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "/icon/xttz16X16.ico");
                     flag = false;
                 }
                 else

@@ -431,7 +431,7 @@ namespace CC
                     FileStream file;
                     if (imsg.MsgHeader == "GroupImg")
                     {
-                        path = Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\";
+                        path = Application.StartupPath + "/Users/Group/" + XmppCon.Username + "/Activity/";
                         if (!Directory.Exists(path))
                         {
                             Directory.CreateDirectory(path);
@@ -443,7 +443,7 @@ namespace CC
                         // no file is created.
                         if (imsg.MsgImage.Length > 0 && IsInsideFolder(path, path + name[0] + ".jpg"))
                         {
-                            file = File.Open(Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\" + name[0] + ".jpg", FileMode.OpenOrCreate);
+                            file = File.Open(Application.StartupPath + "/Users/Group/" + XmppCon.Username + "/Activity/" + name[0] + ".jpg", FileMode.OpenOrCreate);
                             file.Write(imsg.MsgImage, 0, imsg.MsgImage.Length);
                             file.Close();
                         }
@@ -451,7 +451,7 @@ namespace CC
                     }
                     else
                     {
-                        path = Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\Activity\\";
+                        path = Application.StartupPath + "/Users/" + XmppCon.Username + "/Activity/";
                         if (!Directory.Exists(path))
                         {
                             Directory.CreateDirectory(path);
@@ -459,7 +459,7 @@ namespace CC
                         }
                         if (imsg.MsgImage.Length > 0 && IsInsideFolder(path, path + name[0] + ".jpg"))
                         {
-                            file = File.Open(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\Activity\\" + name[0] + ".jpg", FileMode.OpenOrCreate);
+                            file = File.Open(Application.StartupPath + "/Users/" + XmppCon.Username + "/Activity/" + name[0] + ".jpg", FileMode.OpenOrCreate);
                             file.Write(imsg.MsgImage, 0, imsg.MsgImage.Length);
                             file.Close();
                         }
@@ -494,7 +494,7 @@ namespace CC
                                         // The picture is loaded by its ImageMD5 name, not by
                                         // name[i]. It appears only if the two names match the file
                                         // that was saved.
-                                        pic.Image = Image.FromFile(Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\" + pic.ImageMD5 + ".jpg");
+                                        pic.Image = Image.FromFile(Application.StartupPath + "/Users/Group/" + XmppCon.Username + "/Activity/" + pic.ImageMD5 + ".jpg");
                                         pic.Invalidate();
                                     }
                                 }
@@ -527,7 +527,7 @@ namespace CC
                                     }
                                     else
                                     {
-                                        pic.Image = Image.FromFile(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\Activity\\" + pic.ImageMD5 + ".jpg");
+                                        pic.Image = Image.FromFile(Application.StartupPath + "/Users/" + XmppCon.Username + "/Activity/" + pic.ImageMD5 + ".jpg");
                                         pic.Invalidate();
                                     }
                                 }
@@ -572,7 +572,7 @@ namespace CC
         /// </summary>
         public void PicImg(MyPicture pic)
         {
-            pic.Image = Image.FromFile(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\Activity\\" + pic.ImageMD5 + ".jpg");
+            pic.Image = Image.FromFile(Application.StartupPath + "/Users/" + XmppCon.Username + "/Activity/" + pic.ImageMD5 + ".jpg");
             pic.Invalidate();
         }
         /// <summary>
@@ -580,7 +580,7 @@ namespace CC
         /// </summary>
         public void PicGroupImg(MyPicture pic)
         {
-            pic.Image = Image.FromFile(Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\" + pic.ImageMD5 + ".jpg");
+            pic.Image = Image.FromFile(Application.StartupPath + "/Users/Group/" + XmppCon.Username + "/Activity/" + pic.ImageMD5 + ".jpg");
             pic.Invalidate();
         }
 

@@ -131,7 +131,7 @@ namespace CC
                     WindowState = FormWindowState.Minimized;
                     // msg.db under Users\<name> is taken as the sign that this user logged in on
                     // this machine. Only then is the user recorded and offline presence sent.
-                    if (File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                    if (File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                     {
                         //如果是退出系统，将设置为离线
                         UserInfo user = new UserInfo(Application.StartupPath);
@@ -163,7 +163,7 @@ namespace CC
             else
             {
                 //如果退出不提示，直接退出
-                if (!string.IsNullOrEmpty(XmppCon.Username) && File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                if (!string.IsNullOrEmpty(XmppCon.Username) && File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                 {
                     if (Rereplease.IsBuy || Rereplease.IsSale)
                     {

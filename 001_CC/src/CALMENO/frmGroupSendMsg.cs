@@ -642,8 +642,8 @@ namespace CC
                                     // Users\Group\<user>\Activity.
                                     if (dr["senderusername"].ToString() == this.conn.MyJID.User)
                                     {
-                                        string sendImageDir = Application.StartupPath + "\\Users\\" + this.conn.MyJID.User + "\\sendImage";
-                                        string sendImagePath = sendImageDir + "\\" + str1[1] + ".jpg";
+                                        string sendImageDir = Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage";
+                                        string sendImagePath = sendImageDir + "/" + str1[1] + ".jpg";
                                         // The file name comes from the stored record, so the
                                         // combined path is checked to stay inside the folder
                                         // before anything is opened. A name that resolves
@@ -674,8 +674,8 @@ namespace CC
                                     }
                                     else
                                     {
-                                        string activityDir = Application.StartupPath + "\\Users\\Group\\" + this.conn.MyJID.User + "\\Activity";
-                                        string activityPath = activityDir + "\\" + str1[1] + ".jpg";
+                                        string activityDir = Application.StartupPath + "/Users/Group/" + this.conn.MyJID.User + "/Activity";
+                                        string activityPath = activityDir + "/" + str1[1] + ".jpg";
                                         if (!IsInFolder(activityDir, activityPath))
                                         {
                                             im = CC.Util.imageError;
@@ -795,7 +795,7 @@ namespace CC
         {
             try
             {
-                string baseDir = Path.GetFullPath(folder).TrimEnd('\\') + "\\";
+                string baseDir = Path.GetFullPath(folder).TrimEnd('\\') + "/";
                 // The comparison ignores case because Windows paths are case-insensitive.
                 return Path.GetFullPath(file).StartsWith(baseDir, StringComparison.OrdinalIgnoreCase);
             }
@@ -1098,12 +1098,12 @@ namespace CC
                         // that length marks it as a picture rather than an emoticon when sending
                         // and replaying.
                         fileName += Web.Common.Rand.Str(10);
-                        string fileAllName = Application.StartupPath + "\\Users\\" + conn.MyJID.User + "\\sendImage\\" + fileName + ".jpg";
-                        string fileAllNameS = Application.StartupPath + "\\Users\\" + conn.MyJID.User + "\\sendImage\\" + fileName + "_S.jpg";
+                        string fileAllName = Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage/" + fileName + ".jpg";
+                        string fileAllNameS = Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage/" + fileName + "_S.jpg";
                         //检查是否有该目录
-                        if (!Directory.Exists(Application.StartupPath + "\\Users\\" + conn.MyJID.User + "\\sendImage"))
+                        if (!Directory.Exists(Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage"))
                         {
-                            Directory.CreateDirectory(Application.StartupPath + "\\Users\\" + conn.MyJID.User + "\\sendImage");
+                            Directory.CreateDirectory(Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage");
                         }
                         // A full copy and an "_S" copy are both written as JPEG, and existing
                         // files are not overwritten. The editor shows the "_S" copy.
@@ -1135,15 +1135,15 @@ namespace CC
             if (capture.ShowDialog() == DialogResult.OK)
             {
                 System.Drawing.Image img = capture.Image;
-                DirectoryInfo binDir = new DirectoryInfo(Application.StartupPath + "\\Users\\" + conn.MyJID.User + "\\sendImage");
+                DirectoryInfo binDir = new DirectoryInfo(Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage");
                 if (!binDir.Exists) binDir.Create();
 
-                string savepath = Application.StartupPath + "\\Users\\" + conn.MyJID.User + "\\sendImage\\temp.jpg";
+                string savepath = Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage/temp.jpg";
               
                 img.Save(savepath);
                
                 String Ssavepath = IMLibrary.Class.Hasher.GetMD5Hash(savepath);
-                string ImgPath = Application.StartupPath + "\\Users\\" + conn.MyJID.User + "\\sendImage\\" + Ssavepath + ".jpg";
+                string ImgPath = Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage/" + Ssavepath + ".jpg";
                 if(!System.IO.File.Exists(ImgPath))
                 {
                     System.IO.File.Delete(savepath);
@@ -1550,14 +1550,14 @@ namespace CC
                             if (pic.ImageMD5.Length >= 32)
                             {
                                 strEmot = strEmot + pic.ImageMD5 + "|";
-                                Stream stm = File.OpenRead(Application.StartupPath + "\\Users\\" + this.conn.MyJID.User + "\\sendImage\\" + pic.ImageMD5 + ".jpg");
+                                Stream stm = File.OpenRead(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage/" + pic.ImageMD5 + ".jpg");
                                 byte[] bytePic = CC.Common.Utils.ConvertStreamToByteBuffer(stm);
                                 // 204800 bytes is 200 × 1024. A larger file is re-encoded once
                                 // through ComImage.ImageGdi and is rejected only if it is still
                                 // larger.
                                 if (bytePic.Length > 204800)
                                 {
-                                    bytePic = ComImage.ImageGdi(((Bitmap)System.Drawing.Image.FromFile(Application.StartupPath + "\\Users\\" + this.conn.MyJID.User + "\\sendImage\\" + pic.ImageMD5 + ".jpg")));
+                                    bytePic = ComImage.ImageGdi(((Bitmap)System.Drawing.Image.FromFile(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage/" + pic.ImageMD5 + ".jpg")));
                                 }
                                 if (bytePic.Length > 204800)
                                 {
@@ -1586,7 +1586,7 @@ namespace CC
                             }
                         }
 
-                        DirectoryInfo myurs = new DirectoryInfo(Application.StartupPath + "\\Users\\" + this.conn.MyJID.User + "\\Activity");
+                        DirectoryInfo myurs = new DirectoryInfo(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/Activity");
                         if (!myurs.Exists) myurs.Create();
 
 
@@ -1645,7 +1645,7 @@ namespace CC
                                 // Paste.
                                 if (str1[1].Length >= 32)
                                 {
-                                    im = System.Drawing.Image.FromStream(File.OpenRead(Application.StartupPath + "\\Users\\" + this.conn.MyJID.User + "\\sendImage\\" + str1[1] + ".jpg"));
+                                    im = System.Drawing.Image.FromStream(File.OpenRead(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage/" + str1[1] + ".jpg"));
                                   
                                 }
                                 else
@@ -2626,12 +2626,12 @@ namespace CC
                 string fileName = IMLibrary.Class.Hasher.GetMD5Hash(m);
                 fileName += Web.Common.Rand.Str(10);
 
-                string fileAllName = Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\" + fileName + ".jpg";
-                string fileAllNameS = Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\" + fileName + "_S.jpg";
+                string fileAllName = Application.StartupPath + "/Users/" + CC.code.FormAccess.xmlConn.MyJID.User + "/sendImage/" + fileName + ".jpg";
+                string fileAllNameS = Application.StartupPath + "/Users/" + CC.code.FormAccess.xmlConn.MyJID.User + "/sendImage/" + fileName + "_S.jpg";
                 //检查是否有该目录
-                if (!System.IO.Directory.Exists(Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage"))
+                if (!System.IO.Directory.Exists(Application.StartupPath + "/Users/" + CC.code.FormAccess.xmlConn.MyJID.User + "/sendImage"))
                 {
-                    System.IO.Directory.CreateDirectory(Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage");
+                    System.IO.Directory.CreateDirectory(Application.StartupPath + "/Users/" + CC.code.FormAccess.xmlConn.MyJID.User + "/sendImage");
                 }
                 if (!System.IO.File.Exists(fileAllName))
                 {

@@ -459,7 +459,7 @@ namespace CC.control
             {
                 // The chosen file is copied into the emotion folder, overwriting any file with the
                 // same name. The Emotion created here still points at the source path.
-                string file = Path.Combine(Application.StartupPath, "emotion\\" + Path.GetFileName(f.FileName));
+                string file = Path.Combine(Application.StartupPath, "emotion/" + Path.GetFileName(f.FileName));
                 File.Copy(f.FileName, file, true);
                 Emotion emo = new Emotion();
                 emo.Image = Image.FromFile(f.FileName);

@@ -109,8 +109,8 @@ namespace CC.manage.control
                 // folder.
                 if (File.Exists(tbPlaySrc.Text))
                     url = tbPlaySrc.Text;
-                else if (File.Exists(Application.StartupPath + "\\" + tbPlaySrc.Text))
-                    url = Application.StartupPath + "\\" + tbPlaySrc.Text;
+                else if (File.Exists(Application.StartupPath + "/" + tbPlaySrc.Text))
+                    url = Application.StartupPath + "/" + tbPlaySrc.Text;
                 if (url != "")
                 {
                     SoundPlayer player = new SoundPlayer(url);
@@ -196,7 +196,7 @@ namespace CC.manage.control
             {
                 // For example, user "bob" maps to <StartupPath>\Users\bob\msg.db.
                 tm.ConnStr = Application.StartupPath +
-                    "\\Users\\" + FormAccess.auth.Username + "\\msg.db";
+                    "/Users/" + FormAccess.auth.Username + "/msg.db";
                 tm.Update();
             }
         }

@@ -27,7 +27,7 @@ namespace CC.Common
         }
         public AutoReplay(string connstr, string userName)
         {
-            this.connstr = connstr + "\\Users\\" + userName + "\\msg.db";
+            this.connstr = connstr + "/Users/" + userName + "/msg.db";
         }
 
         public string Id

@@ -24,7 +24,7 @@ namespace CC.Common
         /// <param name="userName">用户名</param>
         public TipMusic(string connstr, string userName)
         {
-            this.connstr = connstr + "\\Users\\" + userName + "\\msg.db";
+            this.connstr = connstr + "/Users/" + userName + "/msg.db";
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace CC.Common
         {
             // Builds the per-user database path, e.g. connstr "C:\App" and userName "bob" give
             // "C:\App\Users\bob\msg.db".
-            this.connstr = connstr + "\\Users\\" + userName + "\\msg.db";
+            this.connstr = connstr + "/Users/" + userName + "/msg.db";
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace CC.Common
         }
         public StatusInfo(string ConnStr, string userName)
         {
-            connstr = ConnStr + @"\Users\" + userName + @"\msg.db";           
+            connstr = ConnStr + @"/Users/" + userName + @"/msg.db";           
         }
         public string ConnStr
         {
