@@ -183,9 +183,7 @@ namespace agsXMPP
         public void Close()
         {
             TcpClient tcp = ClientSocket.Tcp;
-            if (tcp == null) return;
-            Send("</stream:stream>");
-            if (Drop(tcp))
+            if (tcp != null && Drop(tcp))
             {
                 SetState(XmppConnectionState.Disconnected);
                 OnClose?.Invoke(this);
@@ -252,12 +250,13 @@ namespace agsXMPP
             }
         }
 
-        /// <summary>Closes tcp if it is still the current connection; false if it was already dropped.</summary>
+        /// <summary>Ends the stream and closes tcp if it is still the current connection; false if it was already dropped.</summary>
         private bool Drop(TcpClient tcp)
         {
             lock (this)
             {
                 if (ClientSocket.Tcp != tcp) return false;
+                Send("</stream:stream>");
                 ClientSocket.Tcp = null;
                 stream = null;
             }
