@@ -173,7 +173,7 @@ namespace agsXMPP
         {
             TcpClient old = ClientSocket.Tcp;
             if (old != null) Drop(old);
-            uiContext = SynchronizationContext.Current;
+            uiContext = SynchronizationContext.Current ?? uiContext;
             TcpClient tcp = new TcpClient();
             ClientSocket.Tcp = tcp;
             SetState(XmppConnectionState.Connecting);
@@ -280,14 +280,8 @@ namespace agsXMPP
                     LoginReply(iq, tcp);
                 else if (IqGrabber.Handle(iq))
                     return;
-                else if (iq.Query is Roster && iq.Type == IqType.result)
-                {
-                    OnRosterStart?.Invoke(this);
-                    RaiseRosterItems(((Roster)iq.Query).GetRoster());
-                    OnRosterEnd?.Invoke(this);
-                }
-                else if (iq.Query is Roster && iq.Type == IqType.set)
-                    RaiseRosterItems(((Roster)iq.Query).GetRoster());
+                else if (iq.Query is Roster && (iq.Type == IqType.result || iq.Type == IqType.set))
+                    RaiseRoster(((Roster)iq.Query).GetRoster(), iq.Type == IqType.result);
                 else if (iq.Query is BusinessDistrict && iq.Type == IqType.result)
                 {
                     OnBusinessDistrictStart?.Invoke(this);
@@ -327,19 +321,27 @@ namespace agsXMPP
         }
 
         /// <summary>
-        /// The batch event when the client listens to it; otherwise one OnRosterItem per item, raised on
-        /// the thread that called Open (the client's single-item handler must run on the UI thread).
+        /// On the thread that called Open (the UI thread, when it has one): OnRosterStart, one OnRosterItem
+        /// per item, OnRosterEnd, in one go, so the client's single-item handler runs on its own thread and
+        /// every item is in before OnRosterEnd. Without that thread: the same with the batch event OnRosterItems.
+        /// A roster push (full false) raises only the items.
         /// </summary>
-        private void RaiseRosterItems(RosterItem[] items)
+        private void RaiseRoster(RosterItem[] items, bool full)
         {
-            if (OnRosterItems != null)
-                OnRosterItems(this, items);
-            else if (OnRosterItem != null)
-                foreach (RosterItem item in items)
+            SynchronizationContext ui = uiContext;
+            if (ui != null && OnRosterItem != null)
+                ui.Post(o =>
                 {
-                    if (uiContext == null) OnRosterItem(this, item);
-                    else uiContext.Post(o => OnRosterItem?.Invoke(this, (RosterItem)o), item);
-                }
+                    if (full) OnRosterStart?.Invoke(this);
+                    foreach (RosterItem item in items) OnRosterItem?.Invoke(this, item);
+                    if (full) OnRosterEnd?.Invoke(this);
+                }, null);
+            else
+            {
+                if (full) OnRosterStart?.Invoke(this);
+                OnRosterItems?.Invoke(this, items);
+                if (full) OnRosterEnd?.Invoke(this);
+            }
         }
     }
 }

@@ -71,9 +71,9 @@ namespace agsXMPP.Xml.Dom
             return Enum.TryParse(GetAttribute(name), out v) ? v : default(T);
         }
 
+        /// <summary>Adds e; it is not taken from another parent (Message.auth may be the login's Auth).</summary>
         public Element AddChild(Element e)
         {
-            if (e.Parent != null) e.Parent.RemoveChild(e);
             e.Parent = this;
             children.Add(e);
             return e;
@@ -81,7 +81,7 @@ namespace agsXMPP.Xml.Dom
 
         public void RemoveChild(Element e)
         {
-            if (children.Remove(e)) e.Parent = null;
+            if (children.Remove(e) && e.Parent == this) e.Parent = null;
         }
 
         public Element AddTag(string tag, string text) { return AddChild(new Element(tag, text)); }
