@@ -175,7 +175,7 @@ namespace agsXMPP
             if (old != null) Drop(old);
             uiContext = SynchronizationContext.Current ?? uiContext;
             TcpClient tcp = new TcpClient();
-            ClientSocket.Tcp = tcp;
+            lock (this) ClientSocket.Tcp = tcp;
             SetState(XmppConnectionState.Connecting);
             new Thread(() => Run(tcp)) { IsBackground = true, Name = "xmpp" }.Start();
         }

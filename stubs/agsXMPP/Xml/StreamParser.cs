@@ -45,7 +45,7 @@ namespace agsXMPP.Xml
             return e;
         }
 
-        /// <summary>The next stanza, or null once the peer closed the stream (or the socket).</summary>
+        /// <summary>The next stanza; null once the peer sent &lt;/stream:stream&gt;. A socket that ends inside the stream throws.</summary>
         public Element ReadStanza()
         {
             while (reader.Read())
