@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using agsXMPP;
 using agsXMPP.protocol.iq.roster;
-using agsXMPP.protocol.x.muc;
 using CC.UI;
 using System.Data;
 using agsXMPP.protocol.iq.auth;

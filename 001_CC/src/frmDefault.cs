@@ -17,7 +17,6 @@ using agsXMPP.ui.roster;
 using CC.Settings;
 using IMLibrary;
 using agsXMPP.protocol.iq.disco;
-using agsXMPP.protocol.x.muc;
 using CC.Common;
 using agsXMPP.image;
 using CC.UI.Misc;

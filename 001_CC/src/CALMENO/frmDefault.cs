@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using agsXMPP;
 using agsXMPP.net;
 using agsXMPP.protocol.client;
-using agsXMPP.protocol.iq.bind;
 using agsXMPP.protocol.iq.vcard;
 using agsXMPP.protocol.x.data;
 using CC.code;

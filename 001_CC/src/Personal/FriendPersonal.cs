@@ -875,7 +875,7 @@ namespace CC.Personal
         }
         #endregion
         #region 窗口消息
-        protected override void WndProc(ref Message m)
+        protected override void WndProc(ref System.Windows.Forms.Message m)
         {
             int Msg = m.Msg;
             switch (Msg)

@@ -342,7 +342,7 @@ namespace CC.manage
         }
 		
 		
-		protected override void WndProc(ref Message m)
+		protected override void WndProc(ref System.Windows.Forms.Message m)
 		{
 			switch (m.Msg)
 			{
