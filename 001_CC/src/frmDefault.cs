@@ -724,10 +724,10 @@ namespace CC
                     node.Text = node.Name + "[" + node.OnLinesCount + "/" + node.Nodes.Count + "]";
                 return;
             }
-            // The same request as a group delete: a new group goes as set with no id, a rename
-            // as update with the group's id; the reply's Value is the group's id.
+            // Like a group delete, but as set: a new group goes with no id, a rename with the
+            // group's id; the reply's Value is the group's id.
             VcardIq gvi = new VcardIq();
-            gvi.Type = isAddGroup ? IqType.set : IqType.update;
+            gvi.Type = IqType.set;
             gvi.To = XmppCon.MyJID;
             gvi.Value = isAddGroup ? "" : node.GroupId;
             gvi.AddTag("groupName", e.Label.Trim());
