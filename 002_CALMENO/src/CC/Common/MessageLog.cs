@@ -5,16 +5,19 @@ using System.IO;
 namespace CC.Common
 {
     /// <summary>
-    /// The message log. A row stays unread (isread 0) until NoGroupRead hands it out.
+    /// The signed-in user's message log. A row stays unread (isread 0) until NoRead or
+    /// NoGroupRead hands it out.
     /// </summary>
     public class MessageLog
     {
         private string connstr = "";
         private string source = "sqlite";
+        private string me;
 
         public MessageLog(string connstr, string userName)
         {
             this.connstr = Path.Combine(connstr, "Users", userName, "msg.db");
+            me = userName;
         }
 
         public string SenderId { get; set; }
@@ -68,6 +71,20 @@ namespace CC.Common
         }
 
         /// <summary>
+        /// The unread rows from a friend, which are marked read.
+        /// </summary>
+        public DataSet NoRead(string userName)
+        {
+            CLink.Source = "Data Source=" + connstr;
+            CLink.SourceProviderName = source;
+            string[,] param = new string[,] { { "@name", userName }, { "@me", me } };
+            string where = " where senderusername=@name and receiverusername=@me and isread=0";
+            DataSet ds = Pols.Data.ExecuteDataSet("select * from MessageLog" + where + " order by id", param);
+            Pols.Data.ExecuteNonQuery("update MessageLog set isread=1" + where, param);
+            return ds;
+        }
+
+        /// <summary>
         /// The unread rows of a group, every column as text, which are marked read.
         /// </summary>
         public DataSet NoGroupRead(string groupId)
@@ -80,6 +97,27 @@ namespace CC.Common
                 + " from MessageLog where receiver=@gid and isread=0 order by id", param);
             Pols.Data.ExecuteNonQuery("update MessageLog set isread=1 where receiver=@gid and isread=0", param);
             return ds;
+        }
+
+        /// <summary>
+        /// Every row between this user and a friend, oldest first.
+        /// </summary>
+        public DataSet UserLog(string userName)
+        {
+            CLink.Source = "Data Source=" + connstr;
+            CLink.SourceProviderName = source;
+            return Pols.Data.ExecuteDataSet("select * from MessageLog where (senderusername=@name and receiverusername=@me) or (senderusername=@me and receiverusername=@name) order by id",
+                new string[,] { { "@name", userName }, { "@me", me } });
+        }
+
+        /// <summary>
+        /// Every row of a group, oldest first.
+        /// </summary>
+        public DataSet GroupLog(string groupId)
+        {
+            CLink.Source = "Data Source=" + connstr;
+            CLink.SourceProviderName = source;
+            return Pols.Data.ExecuteDataSet("select * from MessageLog where receiver=@gid order by id", new string[,] { { "@gid", groupId } });
         }
     }
 }

@@ -71,36 +71,54 @@ namespace CC.Common
             LogOut = Convert.ToBoolean(row["LogOut"]);
         }
 
-        public static void SaveGeneral()
+        /// <summary>
+        /// Writes every stored setting.
+        /// </summary>
+        public static void Save()
         {
             Link();
-            Pols.Data.ExecuteNonQuery("update config set IsMap=@IsMap,StrangerCount=@StrangerCount,RecentCount=@RecentCount,Shortcut=@Shortcut",
+            Pols.Data.ExecuteNonQuery("update config set IsTop=@IsTop,IsShowIcon=@IsShowIcon,IsHide=@IsHide,IsLock=@IsLock,minute=@minute,"
+                + "MsgKeyStr=@MsgKeyStr,MsgKey=@MsgKey,CutKeyStr=@CutKeyStr,CutKey=@CutKey,Shortcut=@Shortcut,IsSound=@IsSound,"
+                + "IsNowWinSound=@IsNowWinSound,RemindMode=@RemindMode,IsChatWin=@IsChatWin,ChatWinCount=@ChatWinCount,IsAutoMsg=@IsAutoMsg,"
+                + "AutoMsgTitle=@AutoMsgTitle,IsMap=@IsMap,StrangerCount=@StrangerCount,RecentCount=@RecentCount,IsSaveLog=@IsSaveLog,LogOut=@LogOut",
                 new string[,] {
-                    { "@IsMap", Flag(IsMap) },
-                    { "@StrangerCount", StrangerCount.ToString() },
-                    { "@RecentCount", RecentCount.ToString() },
-                    { "@Shortcut", Flag(Shortcut) } });
-        }
-
-        public static void SaveRemind()
-        {
-            Link();
-            Pols.Data.ExecuteNonQuery("update config set RemindMode=@RemindMode,IsChatWin=@IsChatWin,ChatWinCount=@ChatWinCount,IsAutoMsg=@IsAutoMsg,"
-                + "AutoMsgTitle=@AutoMsgTitle,IsSound=@IsSound,IsNowWinSound=@IsNowWinSound",
-                new string[,] {
+                    { "@IsTop", Flag(IsTop) },
+                    { "@IsShowIcon", Flag(IsShowIcon) },
+                    { "@IsHide", Flag(IsHide) },
+                    { "@IsLock", Flag(IsLock) },
+                    { "@minute", minute.ToString() },
+                    { "@MsgKeyStr", MsgKeyStr },
+                    { "@MsgKey", ((int)MsgKey).ToString() },
+                    { "@CutKeyStr", CutKeyStr },
+                    { "@CutKey", ((int)CutKey).ToString() },
+                    { "@Shortcut", Flag(Shortcut) },
+                    { "@IsSound", Flag(IsSound) },
+                    { "@IsNowWinSound", Flag(IsNowWinSound) },
                     { "@RemindMode", RemindMode.ToString() },
                     { "@IsChatWin", Flag(IsChatWin) },
                     { "@ChatWinCount", ChatWinCount.ToString() },
                     { "@IsAutoMsg", Flag(IsAutoMsg) },
                     { "@AutoMsgTitle", AutoMsgTitle },
-                    { "@IsSound", Flag(IsSound) },
-                    { "@IsNowWinSound", Flag(IsNowWinSound) } });
+                    { "@IsMap", Flag(IsMap) },
+                    { "@StrangerCount", StrangerCount.ToString() },
+                    { "@RecentCount", RecentCount.ToString() },
+                    { "@IsSaveLog", Flag(IsSaveLog) },
+                    { "@LogOut", Flag(LogOut) } });
+        }
+
+        public static void SaveGeneral()
+        {
+            Save();
+        }
+
+        public static void SaveRemind()
+        {
+            Save();
         }
 
         public static void SaveEnter()
         {
-            Link();
-            Pols.Data.ExecuteNonQuery("update config set Shortcut=@Shortcut", new string[,] { { "@Shortcut", Flag(Shortcut) } });
+            Save();
         }
 
         private static string Flag(bool value)
