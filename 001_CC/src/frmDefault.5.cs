@@ -13,7 +13,6 @@ using CC.code;
 using System.Text.RegularExpressions;
 using CC.Config;
 using CC.Common;
-using CC.Common.Translator;
 using CC.UI.Forms;
 using System.IO;
 using System.Runtime.InteropServices;

@@ -58,7 +58,7 @@ namespace CC
                          Win32.SendMessage((IntPtr)Config.ClassName.ReRelease, 10001, 0, 1);
                         }
                         Double Interval = 3000;
-                        Utils.SetTimeout(Interval, SendBuyInfo, new object[] { null });
+                        CC.Common.Utils.SetTimeout(Interval, SendBuyInfo, new object[] { null });
                     }
                 }
             }
@@ -270,7 +270,7 @@ namespace CC
         private void picShop_Click(object sender, EventArgs e)
         {
 
-            Utils.OpenUrl(this.Handle, GetUrl(FormAccess.MemberUrl));
+            CC.Common.Utils.OpenUrl(this.Handle, GetUrl(FormAccess.MemberUrl));
         }
 
         private void picManage_MouseEnter(object sender, EventArgs e)

@@ -6,10 +6,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Resources;
 using System.Windows.Forms;
-using CC.Common.Config;
 using CC.Common.gowk;
 using CC.Controls;
-using CC.Model;
 using CC.Utility.Diagnostics;
 
 #endregion

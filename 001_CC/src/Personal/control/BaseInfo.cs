@@ -7,7 +7,6 @@ using agsXMPP;
 using CC.code;
 using agsXMPP.protocol.client;
 using CC.UI.Misc;
-using CC.Common.ItemEx;
 using System.Data;
 using agsXMPP.protocol.Base;
 
