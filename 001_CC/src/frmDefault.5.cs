@@ -28,6 +28,58 @@ namespace CC
     public partial class frmDefault : ParentDefault
     {
         /// <summary>
+        /// 处理收到的好友消息
+        /// 聊天窗口已打开时直接显示，否则在托盘中提示
+        /// </summary>
+        /// <param name="msg">好友消息</param>
+        /// <param name="msgType">消息类型</param>
+        public void SetMsg(agsXMPP.protocol.client.Message msg, string msgType)
+        {
+            CC.Common.MessageLog log = new CC.Common.MessageLog(Application.StartupPath, XmppCon.Username);
+            log.SenderId = msg.auth.UserId;
+            log.ReceiverId = CC.code.FormAccess.auth.UserId;
+            log.ReceiverHeaderNum = CC.code.FormAccess.auth.Header;
+            log.ReceiverUserName = CC.code.FormAccess.auth.Username;
+            log.Message = msg.Body;
+            log.MessageImg = msg.face;
+            log.SendDate = msg.SendDate;
+            log.MessType = Convert.ToInt32(msgType);
+            log.SenderHeaderNum = msg.auth.Header;
+            log.SenderUserName = msg.From.User;
+            log.FontName = msg.FontName;
+            log.SenderTrueName = msg.auth.TrueName;
+            log.ReceverTrueName = CC.code.FormAccess.auth.TrueName;
+            log.Save();
+
+            if (Util.ChatForms.Contains(msg.From.User))
+            {
+                // The open window shows the unread rows of its contact, this one among them.
+                IntPtr hWnd = (IntPtr)Util.ChatForms[msg.From.User];
+                ((frmSendMessage)Control.FromHandle(hWnd)).SetNoRead();
+                Win32.FlashWindow(hWnd, true);
+            }
+            else
+            {
+                if (!CC.code.FormAccess.NoReadMsg.ContainsKey(msg.From.User))
+                {
+                    CC.code.FormAccess.NoReadMsg.Add(msg.From.User, msg);
+                }
+                MsgId = msg.From.User;
+                flag = true;
+                headernum = msg.auth.Header;
+                try
+                {
+                    notifyIcon1.Icon = new Icon(Application.StartupPath + "/icon/i" + headernum + ".ico");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
+                timeNoti.Start();
+            }
+        }
+
+        /// <summary>
         /// 处理收到的群消息
         /// 群聊窗口已打开时直接显示，否则在托盘中提示
         /// </summary>
