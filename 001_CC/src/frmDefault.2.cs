@@ -16,7 +16,7 @@ namespace CC
     using CC.UI;
     using CC.UI.Forms;
     using CC.UI.Misc;
-    using CC.UI.Shared;
+    using static CC.UI.Shared;
     using IMLibrary;
     using System;
     using System.Collections.Generic;

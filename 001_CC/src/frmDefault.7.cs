@@ -14,7 +14,7 @@ using agsXMPP.protocol.iq;
 using CC.UI;
 using CC.msgbox;
 using CC.UI.Forms;
-using CC.UI.Shared;
+using static CC.UI.Shared;
 using CC.Controls;
 using CC.Config;
 using CC.code;

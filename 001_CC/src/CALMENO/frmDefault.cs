@@ -15,7 +15,7 @@ using CC.Common;
 using CC.Config;
 using CC.Personal;
 using CC.UI.Forms;
-using CC.UI.Shared;
+using static CC.UI.Shared;
 using IMLibrary;
 using Message = agsXMPP.protocol.client.Message;
 

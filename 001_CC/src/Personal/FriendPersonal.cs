@@ -7,7 +7,7 @@ using agsXMPP;
 using agsXMPP.protocol.iq.roster;
 using agsXMPP.protocol.client;
 using agsXMPP.protocol.iq.vcard;
-using CC.UI.Shared;
+using static CC.UI.Shared;
 using CC.code;
 using CC.UI.Forms;
 using CC.Common;

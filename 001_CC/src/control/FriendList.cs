@@ -17,7 +17,7 @@ using CC.msgbox;
 using agsXMPP.protocol.iq.agent;
 using agsXMPP.Xml.Dom;
 using CC.Common.Model;
-using CC.UI.Shared;
+using static CC.UI.Shared;
 using CC.UI.Misc;
 using agsXMPP.protocol.iq.disco;
 using MessageBox = CC.msgbox.MessageBox;

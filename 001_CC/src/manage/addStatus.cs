@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using CC.UI.Misc.Button;
-using CC.UI.Shared;
+using static CC.UI.Shared;
 
 namespace CC.manage
 {

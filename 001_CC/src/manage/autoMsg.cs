@@ -8,7 +8,7 @@ using IMLibrary.ClientService;
 using CC.UI.Misc;
 using IMLibrary.ExtRichTextBox;
 using System.Drawing.Text;
-using CC.UI.Shared;
+using static CC.UI.Shared;
 using System.Web.Services.Protocols;
 namespace CC.manage
 {

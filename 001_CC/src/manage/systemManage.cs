@@ -6,7 +6,7 @@ using CC.Common;
 using CC.Config;
 using CC.code;
 using CC.manage.control;
-using CC.UI.Shared;
+using static CC.UI.Shared;
 
 
 namespace CC.manage

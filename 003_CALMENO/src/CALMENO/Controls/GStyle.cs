@@ -52,7 +52,11 @@ namespace CC.Controls
         Dash,
         Dot,
         DashDot,
-        DashDotDot
+        DashDotDot,
+        None,
+        Flat,
+        Line,
+        Round
     }
 
     public enum GToolTipIcon

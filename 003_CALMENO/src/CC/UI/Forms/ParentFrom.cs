@@ -1,0 +1,119 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using CC.UI.Misc;
+
+namespace CC.UI.Forms
+{
+    /// <summary>
+    /// Borderless dialog frame: a 40-pixel title strip showing TitleName, dragged to move the
+    /// window, with minimise, maximise (shown per MinimizeBox/MaximizeBox) and close buttons;
+    /// the content panel plMidMid fills the rest one pixel in from the edges, so a subclass sets
+    /// ClientSize = plMidMid.Size + (2, 41).
+    /// </summary>
+    public class ParentFrom : UFrom
+    {
+        protected panel plMidMid;
+        internal Panel plTitle;
+        internal System.Windows.Forms.Button btnMin, btnMax, btnClose;
+        private string titleName;
+        private Point grip;
+
+        public ParentFrom()
+        {
+            plMidMid = new panel();
+            plMidMid.Dock = DockStyle.Fill;
+            plTitle = new Panel();
+            plTitle.Dock = DockStyle.Top;
+            plTitle.Height = 40;
+            plTitle.BackColor = Color.FromArgb(252, 156, 157);
+            plTitle.ForeColor = Color.White;
+            plTitle.Paint += new PaintEventHandler(plTitle_Paint);
+            plTitle.MouseDown += new MouseEventHandler(plTitle_MouseDown);
+            plTitle.MouseMove += new MouseEventHandler(plTitle_MouseMove);
+            FlowLayoutPanel buttons = new FlowLayoutPanel();
+            buttons.FlowDirection = FlowDirection.RightToLeft;
+            buttons.Dock = DockStyle.Right;
+            buttons.AutoSize = true;
+            btnClose = TitleButton("×", buttons);
+            btnMax = TitleButton("□", buttons);
+            btnMin = TitleButton("_", buttons);
+            plTitle.Controls.Add(buttons);
+            Padding = new Padding(1, 0, 1, 1);
+            Controls.Add(plMidMid);
+            Controls.Add(plTitle);
+        }
+
+        private System.Windows.Forms.Button TitleButton(string text, FlowLayoutPanel buttons)
+        {
+            System.Windows.Forms.Button button = new System.Windows.Forms.Button();
+            button.Text = text;
+            button.Size = new Size(24, 20);
+            button.FlatStyle = FlatStyle.Flat;
+            button.FlatAppearance.BorderSize = 0;
+            button.TabStop = false;
+            button.Click += new EventHandler(TitleButton_Click);
+            buttons.Controls.Add(button);
+            return button;
+        }
+
+        /// <summary>
+        /// The caption on the title strip; the form's Text until set.
+        /// </summary>
+        public string TitleName
+        {
+            get { return titleName ?? Text; }
+            set { titleName = value; plTitle.Invalidate(); }
+        }
+
+        protected virtual void OnMinimizeButton()
+        {
+            WindowState = FormWindowState.Minimized;
+        }
+
+        protected virtual void OnCloseButton()
+        {
+            Close();
+        }
+
+        private void TitleButton_Click(object sender, EventArgs e)
+        {
+            if (sender == btnClose)
+                OnCloseButton();
+            else if (sender == btnMin)
+                OnMinimizeButton();
+            else
+                WindowState = WindowState == FormWindowState.Maximized ? FormWindowState.Normal : FormWindowState.Maximized;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            btnMin.Visible = MinimizeBox;
+            btnMax.Visible = MaximizeBox;
+            base.OnLoad(e);
+        }
+
+        private void plTitle_Paint(object sender, PaintEventArgs e)
+        {
+            using (Brush brush = new SolidBrush(plTitle.ForeColor))
+                e.Graphics.DrawString(TitleName, Font, brush, 8, (plTitle.Height - Font.Height) / 2);
+        }
+
+        private void plTitle_MouseDown(object sender, MouseEventArgs e)
+        {
+            grip = e.Location;
+        }
+
+        private void plTitle_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left && WindowState == FormWindowState.Normal)
+                Location = new Point(Left + e.X - grip.X, Top + e.Y - grip.Y);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, plTitle.BackColor, ButtonBorderStyle.Solid);
+        }
+    }
+}

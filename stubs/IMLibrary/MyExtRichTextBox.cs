@@ -1,0 +1,39 @@
+// Stands in for the outside IMLibrary's rich text box with inline pictures, written from its
+// callers. The picture logic is the product's CC.UI.Forms.RichTextBoxEx, which callers cast it to.
+using System.Drawing;
+
+namespace IMLibrary.ExtRichTextBox
+{
+    public class MyExtRichTextBox : CC.UI.Forms.RichTextBoxEx
+    {
+        private RtfColor textColor = RtfColor.Black;
+        public RtfColor HiglightColor = RtfColor.White;
+
+        /// <summary>
+        /// The default text colour.
+        /// </summary>
+        public RtfColor TextColor
+        {
+            get { return textColor; }
+            set { textColor = value; ForeColor = Color.FromName(value.ToString()); }
+        }
+
+        /// <summary>
+        /// Adds rtf (as from another box's Rtf) at the end.
+        /// </summary>
+        public void AppendRtf(string rtf)
+        {
+            Select(TextLength, 0);
+            SelectedRtf = rtf;
+        }
+    }
+
+    /// <summary>
+    /// The 16 basic RTF colours; each name is also a known Color name.
+    /// </summary>
+    public enum RtfColor
+    {
+        Black, Maroon, Green, Olive, Navy, Purple, Teal, Gray,
+        Silver, Red, Lime, Yellow, Blue, Fuchsia, Aqua, White
+    }
+}
