@@ -11,8 +11,8 @@ namespace IMLibrary
     /// </summary>
     public class MyPicture : PictureBox
     {
-        public string ImageMD5;
-        internal char Slot;
+        public string ImageMD5 { get; set; }
+        internal char Slot { get; set; }
 
         public MyPicture()
         {
