@@ -15,7 +15,7 @@ namespace CC.UI.Forms
     {
         protected panel plMidMid;
         internal Panel plTitle;
-        internal System.Windows.Forms.Button btnMin, btnMax, btnClose;
+        internal Label btnMin, btnMax, btnClose;
         private string titleName;
         private Point grip;
 
@@ -31,29 +31,24 @@ namespace CC.UI.Forms
             plTitle.Paint += new PaintEventHandler(plTitle_Paint);
             plTitle.MouseDown += new MouseEventHandler(plTitle_MouseDown);
             plTitle.MouseMove += new MouseEventHandler(plTitle_MouseMove);
-            FlowLayoutPanel buttons = new FlowLayoutPanel();
-            buttons.FlowDirection = FlowDirection.RightToLeft;
-            buttons.Dock = DockStyle.Right;
-            buttons.AutoSize = true;
-            btnClose = TitleButton("×", buttons);
-            btnMax = TitleButton("□", buttons);
-            btnMin = TitleButton("_", buttons);
-            plTitle.Controls.Add(buttons);
+            btnClose = TitleButton("×");
+            btnMax = TitleButton("□");
+            btnMin = TitleButton("_");
             Padding = new Padding(1, 0, 1, 1);
+            SetStyle(ControlStyles.ResizeRedraw, true);
             Controls.Add(plMidMid);
             Controls.Add(plTitle);
         }
 
-        private System.Windows.Forms.Button TitleButton(string text, FlowLayoutPanel buttons)
+        private Label TitleButton(string text)
         {
-            System.Windows.Forms.Button button = new System.Windows.Forms.Button();
+            Label button = new Label();
             button.Text = text;
             button.Size = new Size(24, 20);
-            button.FlatStyle = FlatStyle.Flat;
-            button.FlatAppearance.BorderSize = 0;
-            button.TabStop = false;
+            button.TextAlign = ContentAlignment.MiddleCenter;
+            button.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             button.Click += new EventHandler(TitleButton_Click);
-            buttons.Controls.Add(button);
+            plTitle.Controls.Add(button);
             return button;
         }
 
@@ -86,10 +81,20 @@ namespace CC.UI.Forms
                 WindowState = WindowState == FormWindowState.Maximized ? FormWindowState.Normal : FormWindowState.Maximized;
         }
 
+        /// <summary>
+        /// Close at the right end of the strip, then maximise and minimise where the form has them.
+        /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             btnMin.Visible = MinimizeBox;
             btnMax.Visible = MaximizeBox;
+            int x = plTitle.Width;
+            foreach (Label button in new Label[] { btnClose, btnMax, btnMin })
+                if (button != btnMax || MaximizeBox)
+                {
+                    x -= button.Width + 2;
+                    button.Location = new Point(x, 2);
+                }
             base.OnLoad(e);
         }
 
