@@ -19,12 +19,18 @@ namespace IMLibrary.ExtRichTextBox
         }
 
         /// <summary>
-        /// Adds rtf (as from another box's Rtf) at the end.
+        /// Adds rtf (as from another box's Rtf) at the end, without its closing paragraph mark, so
+        /// what is appended next goes on the same line.
         /// </summary>
         public void AppendRtf(string rtf)
         {
             Select(TextLength, 0);
             SelectedRtf = rtf;
+            if (TextLength > 0 && base.Text.EndsWith("\n"))
+            {
+                Select(TextLength - 1, 1);
+                SelectedText = "";
+            }
         }
     }
 

@@ -82,10 +82,12 @@ namespace CC.UI.Forms
         }
 
         /// <summary>
-        /// Close at the right end of the strip, then maximise and minimise where the form has them.
+        /// Once the form is scaled to its font: close at the right end of the strip, then maximise
+        /// and minimise where the form has them.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             btnMin.Visible = MinimizeBox;
             btnMax.Visible = MaximizeBox;
             int x = plTitle.Width;
@@ -95,7 +97,6 @@ namespace CC.UI.Forms
                     x -= button.Width + 2;
                     button.Location = new Point(x, 2);
                 }
-            base.OnLoad(e);
         }
 
         private void plTitle_Paint(object sender, PaintEventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
@@ -7,49 +8,23 @@ using IMLibrary;
 namespace CC.UI.Forms
 {
     /// <summary>
-    /// A rich text box with inline pictures. Each picture is a MyPicture child laid over a
-    /// character of its own (its slot, from the private-use range), so it takes one position in
-    /// the text; the slot's font is as tall as the picture, so its line makes room. Text leaves
-    /// the slots out.
+    /// A rich text box with inline pictures. Each picture is a MyPicture child laid over one
+    /// character, its slot (an em space), so it takes one position in the text; it is shown at
+    /// the height of a line (this toolkit's box can't size one character's line to a picture).
+    /// Text leaves the slots out.
     /// </summary>
     public class RichTextBoxEx : RichTextBox
     {
-        private const char FirstSlot = '\uE000', LastSlot = '\uF8FF';
-        private char nextSlot = FirstSlot;
+        private const char Slot = '\u2003';
         public gifCollections gifs = new gifCollections();
+        private List<MyPicture> slots = new List<MyPicture>();
+        private string shown = "";
+        private MyPicture adding;
 
         public new string Text
         {
-            get
-            {
-                StringBuilder text = new StringBuilder();
-                foreach (char c in base.Text)
-                    if (c < FirstSlot || c > LastSlot)
-                        text.Append(c);
-                return text.ToString();
-            }
+            get { return base.Text.Replace(Slot.ToString(), ""); }
             set { base.Text = value; }
-        }
-
-        /// <summary>
-        /// Setting it keeps the pictures' slots as tall as their pictures.
-        /// </summary>
-        public new Font SelectionFont
-        {
-            get { return base.SelectionFont; }
-            set
-            {
-                int start = SelectionStart, end = start + SelectionLength;
-                base.SelectionFont = value;
-                string text = base.Text;
-                foreach (MyPicture pic in gifs)
-                {
-                    int at = text.IndexOf(pic.Slot);
-                    if (at >= start && at < end)
-                        SizeSlot(pic, at);
-                }
-                LayoutPictures();
-            }
         }
 
         /// <summary>
@@ -70,12 +45,11 @@ namespace CC.UI.Forms
         {
             MyPicture pic = new MyPicture();
             pic.ImageMD5 = name;
-            pic.Slot = nextSlot;
-            nextSlot = nextSlot == LastSlot ? FirstSlot : (char)(nextSlot + 1);
-            gifs.Add(pic);
-            SelectedText = pic.Slot.ToString();
-            Controls.Add(pic);
             pic.Image = img;
+            pic.Size = TextRenderer.MeasureText(Slot.ToString(), Font, Size.Empty, TextFormatFlags.NoPadding);
+            adding = pic;
+            Controls.Add(pic);
+            SelectedText = Slot.ToString();
         }
 
         /// <summary>
@@ -85,12 +59,12 @@ namespace CC.UI.Forms
         public string GetImageInfo()
         {
             StringBuilder info = new StringBuilder();
-            int position = 0;
-            foreach (char c in base.Text)
+            string text = base.Text;
+            for (int at = 0, k = 0, position = 0; at < text.Length; at++)
             {
-                if (c >= FirstSlot && c <= LastSlot)
+                if (text[at] == Slot)
                 {
-                    MyPicture pic = PictureOf(c);
+                    MyPicture pic = slots[k++];
                     if (pic == null)
                         continue;
                     info.Append(position).Append(',').Append(pic.ImageMD5).Append('|');
@@ -106,72 +80,74 @@ namespace CC.UI.Forms
         public gifCollections GetExistGifs()
         {
             gifCollections pictures = new gifCollections();
-            foreach (char c in base.Text)
-            {
-                MyPicture pic = c >= FirstSlot && c <= LastSlot ? PictureOf(c) : null;
-                if (pic != null)
-                    pictures.Add(pic);
-            }
+            pictures.AddRange(gifs);
             return pictures;
         }
 
-        private MyPicture PictureOf(char slot)
-        {
-            foreach (MyPicture pic in gifs)
-                if (pic.Slot == slot)
-                    return pic;
-            return null;
-        }
-
         /// <summary>
-        /// Sizes pic to its image, no wider than the box, and its slot and line to match.
+        /// Each picture over its slot (during an edit, before OnTextChanged, the new text may hold
+        /// more slots than are filed).
         /// </summary>
-        internal void FitPicture(MyPicture pic)
-        {
-            Size size = pic.Image == null ? new Size(16, 16) : pic.Image.Size;
-            int widest = Math.Max(16, ClientSize.Width - 24);
-            if (size.Width > widest)
-                size = new Size(widest, size.Height * widest / size.Width);
-            pic.Size = size;
-            int at = base.Text.IndexOf(pic.Slot);
-            if (at >= 0)
-                SizeSlot(pic, at);
-            LayoutPictures();
-        }
-
-        private void SizeSlot(MyPicture pic, int at)
-        {
-            int start = SelectionStart, length = SelectionLength;
-            Select(at, 1);
-            base.SelectionFont = new Font(Font.FontFamily, Math.Max(pic.Height, 1), GraphicsUnit.Pixel);
-            Select(start, length);
-        }
-
         private void LayoutPictures()
         {
             string text = base.Text;
-            foreach (MyPicture pic in gifs)
-            {
-                int at = text.IndexOf(pic.Slot);
-                if (at >= 0)
-                    pic.Location = GetPositionFromCharIndex(at);
-            }
+            for (int at = 0, k = 0; at < text.Length && k < slots.Count; at++)
+                if (text[at] == Slot && slots[k++] != null)
+                    slots[k - 1].Location = GetPositionFromCharIndex(at);
+        }
+
+        private static int SlotsIn(string text, int start, int length)
+        {
+            int count = 0;
+            for (int at = start; at < start + length; at++)
+                if (text[at] == Slot)
+                    count++;
+            return count;
         }
 
         /// <summary>
-        /// A picture whose slot has gone from the text goes too.
+        /// Matches the slots to the edit: the changed stretch lies between the common start and end
+        /// of the old and new text (its start no later than the caret); slots gone from it take
+        /// their pictures with them, and a slot put in by addGifControl gets its picture.
         /// </summary>
         protected override void OnTextChanged(EventArgs e)
         {
             string text = base.Text;
-            for (int i = gifs.Count - 1; i >= 0; i--)
-                if (text.IndexOf(gifs[i].Slot) < 0)
-                {
-                    Controls.Remove(gifs[i]);
-                    gifs.RemoveAt(i);
-                }
+            int start = 0, end = 0;
+            while (start < shown.Length && start < text.Length && shown[start] == text[start])
+                start++;
+            start = Math.Max(0, Math.Min(start, SelectionStart - Math.Max(0, text.Length - shown.Length)));
+            while (end < shown.Length - start && end < text.Length - start && shown[shown.Length - 1 - end] == text[text.Length - 1 - end])
+                end++;
+            int k = SlotsIn(shown, 0, start);
+            for (int gone = SlotsIn(shown, start, shown.Length - start - end); gone > 0; gone--)
+            {
+                if (slots[k] != null)
+                    Controls.Remove(slots[k]);
+                slots.RemoveAt(k);
+            }
+            for (int added = SlotsIn(text, start, text.Length - start - end); added > 0; added--)
+            {
+                slots.Insert(k++, adding);
+                adding = null;
+            }
+            adding = null;
+            shown = text;
+            gifs.Clear();
+            foreach (MyPicture pic in slots)
+                if (pic != null)
+                    gifs.Add(pic);
             LayoutPictures();
             base.OnTextChanged(e);
+        }
+
+        /// <summary>
+        /// Also after a change of font, which callers follow with a new selection.
+        /// </summary>
+        protected override void OnSelectionChanged(EventArgs e)
+        {
+            LayoutPictures();
+            base.OnSelectionChanged(e);
         }
 
         protected override void OnVScroll(EventArgs e)
