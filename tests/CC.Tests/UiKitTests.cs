@@ -1,0 +1,85 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Text.RegularExpressions;
+using CC.UI;
+using IMLibrary.ExtRichTextBox;
+using Xunit;
+
+namespace CC.Tests
+{
+    /// <summary>The UI kit's own rules: images found by the names the code uses, pictures counted
+    /// as one position each.</summary>
+    public class UiKitTests
+    {
+        private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+
+        private static string[] Sources()
+        {
+            return new[] { "001_CC/src", "002_CALMENO/src", "003_CALMENO/src" }
+                .SelectMany(d => Directory.GetFiles(Path.Combine(Root, d), "*.cs", SearchOption.AllDirectories)).ToArray();
+        }
+
+        [Fact]
+        public void EveryImageNameTheCodeLoadsIsEmbedded()
+        {
+            var names = Sources().SelectMany(f => Regex.Matches(File.ReadAllText(f), "\"(CC\\.UI\\.Resources\\.[^\"{]+\\.(gif|png|jpg))\"").Cast<Match>())
+                .Select(m => m.Groups[1].Value).ToList();
+            // Names the code builds: faces 1-63, avatars by header number 1-25 (head, head0, tx) and 100.
+            names.AddRange(Enumerable.Range(1, 63).Select(i => "CC.UI.Resources.face." + i + ".gif"));
+            names.AddRange(Enumerable.Range(1, 25).Concat(new[] { 100 }).Select(i => "CC.UI.Resources.headerImg.tx" + i + ".jpg"));
+            Assert.True(names.Count > 200);
+            foreach (string name in names.Distinct())
+                using (Stream s = Shared.AssemblyWinUI.GetManifestResourceStream(name))
+                {
+                    Assert.True(s != null, name);
+                    Assert.NotNull(Image.FromStream(s));
+                }
+            Assert.Null(Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face.64.gif"));
+        }
+
+        [Fact]
+        public void EveryDesignerImageIsInItsFormsResources()
+        {
+            int forms = 0;
+            foreach (string file in Sources())
+            {
+                string code = File.ReadAllText(file);
+                Match type = Regex.Match(code, @"ResourceManager\(typeof\((\w+)\)\)");
+                if (!type.Success)
+                    continue;
+                string name = Regex.Match(code, @"namespace ([\w.]+)").Groups[1].Value + "." + type.Groups[1].Value;
+                ResourceManager resources = new ResourceManager(name, typeof(Shared).Assembly);
+                forms++;
+                foreach (Match key in Regex.Matches(code, @"GetObject\(""([^""]+)""\)"))
+                    Assert.True(resources.GetObject(key.Groups[1].Value) != null, name + " " + key.Groups[1].Value);
+            }
+            Assert.Equal(17, forms);
+        }
+
+        [Fact]
+        public void PicturesTakeOnePositionAndStayOutOfText()
+        {
+            MyExtRichTextBox box = new MyExtRichTextBox();
+            Bitmap face = new Bitmap(24, 24);
+            box.AppendText("ab");
+            box.SelectionStart = box.TextLength;
+            box.addGifControl("1", face);
+            box.AppendText("cd");
+            box.SelectionStart = box.TextLength;
+            box.addGifControl("0123456789abcdef0123456789abcdef", face);
+            Assert.Equal("abcd", box.Text);
+            Assert.Equal("2,1|5,0123456789abcdef0123456789abcdef|", box.GetImageInfo());
+            Assert.Same(face, box.findPic("1").Image);
+            Assert.Null(box.findPic("2"));
+            box.Select(2, 1);
+            box.SelectedText = "";
+            Assert.Equal("4,0123456789abcdef0123456789abcdef|", box.GetImageInfo());
+            Assert.Single(box.GetExistGifs());
+            box.Text = "";
+            Assert.Empty(box.gifs);
+        }
+    }
+}
