@@ -1,0 +1,44 @@
+using System.Windows.Forms;
+
+namespace CC.control
+{
+    /// <summary>
+    /// Titled web page shown in the main panel in place of the friend list (member centre, news,
+    /// activities, logistics, jobs). The main form sets the title and the address.
+    /// </summary>
+    public class ucMember : UserControl
+    {
+        public ucMember()
+        {
+            this.lblTitle = new System.Windows.Forms.Label();
+            this.webBrowser1 = new System.Windows.Forms.WebBrowser();
+            this.SuspendLayout();
+            // 
+            // lblTitle
+            // 
+            this.lblTitle.BackColor = System.Drawing.Color.FromArgb(252, 221, 222);
+            this.lblTitle.Dock = System.Windows.Forms.DockStyle.Top;
+            this.lblTitle.Name = "lblTitle";
+            this.lblTitle.Size = new System.Drawing.Size(218, 22);
+            this.lblTitle.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // webBrowser1
+            // 
+            this.webBrowser1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.webBrowser1.MinimumSize = new System.Drawing.Size(20, 20);
+            this.webBrowser1.Name = "webBrowser1";
+            this.webBrowser1.ScriptErrorsSuppressed = true;
+            // 
+            // ucMember
+            // 
+            this.Controls.Add(this.webBrowser1);
+            this.Controls.Add(this.lblTitle);
+            this.Name = "ucMember";
+            this.Size = new System.Drawing.Size(218, 412);
+            this.ResumeLayout(false);
+        }
+
+        public System.Windows.Forms.Label lblTitle;
+        public System.Windows.Forms.WebBrowser webBrowser1;
+    }
+}
