@@ -42,7 +42,8 @@ namespace CC
         }
 
         /// <summary>
-        /// FORM_TYPE "-1" means already a member; otherwise the request waits for a manager.
+        /// FORM_TYPE "-2" means the request went to the managers, "-1" already a member, above 0
+        /// joined and "0" failed, as frmSeardUser reads it for an open circle.
         /// </summary>
         private void OnAddGroupResult(object sender, agsXMPP.protocol.client.IQ iq, object data)
         {
@@ -52,12 +53,15 @@ namespace CC
                 return;
             }
             Data xdata = iq.Query is agsXMPP.protocol.iq.search.Search ? (iq.Query as agsXMPP.protocol.iq.search.Search).Data : null;
-            if (xdata != null && xdata.GetField("FORM_TYPE") != null && xdata.GetField("FORM_TYPE").Value == "-1")
-                MessageBox.Show("您已经加入该商圈!");
-            else if (iq.Type == agsXMPP.protocol.client.IqType.result)
+            string code = xdata != null && xdata.GetField("FORM_TYPE") != null ? xdata.GetField("FORM_TYPE").Value : "0";
+            if (code == "-2")
                 MessageBox.Show("验证信息已发送,请等待商圈管理员审核!");
+            else if (code == "-1")
+                MessageBox.Show("您已经加入该商圈!");
+            else if (Web.Common.Utils.IsNumeric(code) && Convert.ToInt32(code) > 0)
+                MessageBox.Show("添加成功!");
             else
-                MessageBox.Show("发送失败!");
+                MessageBox.Show("添加失败!");
             Close();
         }
 
