@@ -17,7 +17,6 @@ using agsXMPP.ui.roster;
 using CC.Settings;
 using IMLibrary;
 using agsXMPP.protocol.iq.disco;
-using agsXMPP.protocol.x.muc;
 using CC.Common;
 using agsXMPP.image;
 using CC.UI.Misc;
@@ -725,10 +724,10 @@ namespace CC
                     node.Text = node.Name + "[" + node.OnLinesCount + "/" + node.Nodes.Count + "]";
                 return;
             }
-            // The same request as a group delete: a new group goes as set with no id, a rename
-            // as update with the group's id; the reply's Value is the group's id.
+            // Like a group delete, but as set: a new group goes with no id, a rename with the
+            // group's id; the reply's Value is the group's id.
             VcardIq gvi = new VcardIq();
-            gvi.Type = isAddGroup ? IqType.set : IqType.update;
+            gvi.Type = IqType.set;
             gvi.To = XmppCon.MyJID;
             gvi.Value = isAddGroup ? "" : node.GroupId;
             gvi.AddTag("groupName", e.Label.Trim());
