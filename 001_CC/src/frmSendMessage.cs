@@ -208,15 +208,8 @@ namespace CC
         }
 
         /// <summary>
-        /// Shows a message received from the contact while the window is open.
-        /// </summary>
-        public void AddMessage(agsXMPP.protocol.client.Message msg)
-        {
-            AppendMsg(RTBRecord, msg.auth.TrueName + "(" + Convert.ToDateTime(msg.SendDate).ToString("HH:mm:ss") + ")", Color.Blue, msg.Body, msg.face, msg.FontName, ActivityDir);
-        }
-
-        /// <summary>
-        /// Replays the contact's unread messages from the local log.
+        /// Shows the contact's unread messages from the local log, which marks them read; the
+        /// main form calls it again for each message that arrives while the window is open.
         /// </summary>
         public void SetNoRead()
         {
