@@ -7,15 +7,12 @@ using agsXMPP;
 using agsXMPP.protocol; 
 using agsXMPP.protocol.client;
 using agsXMPP.protocol.iq.roster;
-using agsXMPP.Collections;
 using agsXMPP.protocol.iq.search;
-using agsXMPP.protocol.iq.version;
 using agsXMPP.protocol.iq.rereplease;
 using CC.code;
 using System.Text.RegularExpressions;
 using CC.Config;
 using CC.Common;
-using CC.Common.Translator;
 using CC.UI.Forms;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -30,6 +27,58 @@ namespace CC
     /// </summary>
     public partial class frmDefault : ParentDefault
     {
+        /// <summary>
+        /// 处理收到的好友消息
+        /// 聊天窗口已打开时直接显示，否则在托盘中提示
+        /// </summary>
+        /// <param name="msg">好友消息</param>
+        /// <param name="msgType">消息类型</param>
+        public void SetMsg(agsXMPP.protocol.client.Message msg, string msgType)
+        {
+            CC.Common.MessageLog log = new CC.Common.MessageLog(Application.StartupPath, XmppCon.Username);
+            log.SenderId = msg.auth.UserId;
+            log.ReceiverId = CC.code.FormAccess.auth.UserId;
+            log.ReceiverHeaderNum = CC.code.FormAccess.auth.Header;
+            log.ReceiverUserName = CC.code.FormAccess.auth.Username;
+            log.Message = msg.Body;
+            log.MessageImg = msg.face;
+            log.SendDate = msg.SendDate;
+            log.MessType = Convert.ToInt32(msgType);
+            log.SenderHeaderNum = msg.auth.Header;
+            log.SenderUserName = msg.From.User;
+            log.FontName = msg.FontName;
+            log.SenderTrueName = msg.auth.TrueName;
+            log.ReceverTrueName = CC.code.FormAccess.auth.TrueName;
+            log.Save();
+
+            if (Util.ChatForms.Contains(msg.From.User))
+            {
+                // The open window shows the unread rows of its contact, this one among them.
+                IntPtr hWnd = (IntPtr)Util.ChatForms[msg.From.User];
+                ((frmSendMessage)Control.FromHandle(hWnd)).SetNoRead();
+                Win32.FlashWindow(hWnd, true);
+            }
+            else
+            {
+                if (!CC.code.FormAccess.NoReadMsg.ContainsKey(msg.From.User))
+                {
+                    CC.code.FormAccess.NoReadMsg.Add(msg.From.User, msg);
+                }
+                MsgId = msg.From.User;
+                flag = true;
+                headernum = msg.auth.Header;
+                try
+                {
+                    notifyIcon1.Icon = new Icon(Application.StartupPath + "/icon/i" + headernum + ".ico");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
+                timeNoti.Start();
+            }
+        }
+
         /// <summary>
         /// 处理收到的群消息
         /// 群聊窗口已打开时直接显示，否则在托盘中提示
@@ -99,7 +148,7 @@ namespace CC
                             if (faceInfo[1].Length >= 32)
                             {
                                 //自定义图片
-                                string activityDir = Application.StartupPath + "\\Users\\Group\\" + XmppCon.Username + "\\Activity\\";
+                                string activityDir = Application.StartupPath + "/Users/Group/" + XmppCon.Username + "/Activity/";
                                 string imagePath = activityDir + faceInfo[1] + ".jpg";
                                 if (IsPathInFolder(activityDir, imagePath) && File.Exists(imagePath))
                                 {
@@ -188,7 +237,7 @@ namespace CC
                     headernum = "group";
                     try
                     {
-                        notifyIcon1.Icon = new Icon(Application.StartupPath + "\\icon\\igroup.ico");
+                        notifyIcon1.Icon = new Icon(Application.StartupPath + "/icon/igroup.ico");
                     }
                     catch (Exception ex)
                     {
@@ -500,39 +549,39 @@ namespace CC
                 switch (DefaultLogin)
                 {
                     case 1:
-                        return Application.StartupPath + "\\icon\\" + CC.code.FormAccess.defaultIcon;
+                        return Application.StartupPath + "/icon/" + CC.code.FormAccess.defaultIcon;
                     case 2:
                     case 4:
                     case 6:
-                        return Application.StartupPath + "\\icon\\blue_ml.ico";
+                        return Application.StartupPath + "/icon/blue_ml.ico";
                     case 3:
                     case 5:
-                        return Application.StartupPath + "\\icon\\blue_lk.ico";
+                        return Application.StartupPath + "/icon/blue_lk.ico";
                     case 7:
-                        return Application.StartupPath + "\\icon\\blue_ys.ico";
+                        return Application.StartupPath + "/icon/blue_ys.ico";
                     case 8:
-                        return Application.StartupPath + "\\icon\\lxzt.ico";
+                        return Application.StartupPath + "/icon/lxzt.ico";
                     default:
-                        return Application.StartupPath + "\\icon\\" + CC.code.FormAccess.defaultIcon;
+                        return Application.StartupPath + "/icon/" + CC.code.FormAccess.defaultIcon;
                 }
             }
             switch (DefaultLogin)
             {
                 case 1:
-                    return Application.StartupPath + "\\icon\\" + CC.code.FormAccess.defaultIcon;
+                    return Application.StartupPath + "/icon/" + CC.code.FormAccess.defaultIcon;
                 case 2:
                 case 4:
                 case 6:
-                    return Application.StartupPath + "\\icon\\red_ml.ico";
+                    return Application.StartupPath + "/icon/red_ml.ico";
                 case 3:
                 case 5:
-                    return Application.StartupPath + "\\icon\\red_lk.ico";
+                    return Application.StartupPath + "/icon/red_lk.ico";
                 case 7:
-                    return Application.StartupPath + "\\icon\\red_ys.ico";
+                    return Application.StartupPath + "/icon/red_ys.ico";
                 case 8:
-                    return Application.StartupPath + "\\icon\\lxzt.ico";
+                    return Application.StartupPath + "/icon/lxzt.ico";
                 default:
-                    return Application.StartupPath + "\\icon\\" + CC.code.FormAccess.defaultIcon;
+                    return Application.StartupPath + "/icon/" + CC.code.FormAccess.defaultIcon;
             }
         }
 
@@ -586,12 +635,12 @@ namespace CC
                                 if (capture.ShowDialog() == DialogResult.OK)
                                 {
                                     Image image = capture.Image;
-                                    DirectoryInfo dir = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\sendImage");
+                                    DirectoryInfo dir = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username + "/sendImage");
                                     if (!dir.Exists) dir.Create();
-                                    string tempPath = Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\temp.jpg";
+                                    string tempPath = Application.StartupPath + "/Users/" + CC.code.FormAccess.xmlConn.MyJID.User + "/sendImage/temp.jpg";
                                     image.Save(tempPath);
                                     string hash = IMLibrary.Class.Hasher.GetMD5Hash(tempPath);
-                                    string imagePath = Application.StartupPath + "\\Users\\" + CC.code.FormAccess.xmlConn.MyJID.User + "\\sendImage\\" + hash + ".jpg";
+                                    string imagePath = Application.StartupPath + "/Users/" + CC.code.FormAccess.xmlConn.MyJID.User + "/sendImage/" + hash + ".jpg";
                                     if (!File.Exists(imagePath))
                                     {
                                         File.Delete(tempPath);

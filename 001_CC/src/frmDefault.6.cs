@@ -58,7 +58,7 @@ namespace CC
                          Win32.SendMessage((IntPtr)Config.ClassName.ReRelease, 10001, 0, 1);
                         }
                         Double Interval = 3000;
-                        Utils.SetTimeout(Interval, SendBuyInfo, new object[] { null });
+                        CC.Common.Utils.SetTimeout(Interval, SendBuyInfo, new object[] { null });
                     }
                 }
             }
@@ -137,7 +137,6 @@ namespace CC
             loging1.Show();
             this.Refresh();
         }
-        public delegate void openContent();
         public void OpenContent()
         {
             if (loging1.InvokeRequired)
@@ -167,13 +166,13 @@ namespace CC
             XmppCon.Capabilities.Node = "http://www.ag-software.de/CC/caps";
             SetDiscoInfo();
             SaveSettings();
-            DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "\\Users\\" + XmppCon.Username);
+            DirectoryInfo di = new DirectoryInfo(Application.StartupPath + "/Users/" + XmppCon.Username);
             if (!di.Exists)
                 di.Create();
 
-            if (!File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+            if (!File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
             {
-                try { File.Copy(Application.StartupPath + "\\msg.db", Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"); }
+                try { File.Copy(Application.StartupPath + "/msg.db", Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"); }
                 catch (Exception ex)
                 {
                     System.Windows.Forms.MessageBox.Show("程序出错！" + ex.StackTrace);
@@ -271,7 +270,7 @@ namespace CC
         private void picShop_Click(object sender, EventArgs e)
         {
 
-            Utils.OpenUrl(this.Handle, GetUrl(FormAccess.MemberUrl));
+            CC.Common.Utils.OpenUrl(this.Handle, GetUrl(FormAccess.MemberUrl));
         }
 
         private void picManage_MouseEnter(object sender, EventArgs e)
@@ -551,9 +550,9 @@ namespace CC
                 if (flag)
                 {
                     if (headernum != "" && headernum != "-1")
-                        notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "\\icon\\i" + headernum + ".ico");
+                        notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "/icon/i" + headernum + ".ico");
                     else
-                        notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "\\icon\\xttz16X16.ico");
+                        notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "/icon/xttz16X16.ico");
                     flag = false;
                 }
                 else
@@ -633,7 +632,6 @@ namespace CC
             }
 
         }
-        public delegate void AnyFrnDetailsHide();
         /// <summary>
         /// 隐藏好友详细
         /// </summary>

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using agsXMPP;
 using agsXMPP.net;
 using agsXMPP.protocol.client;
-using agsXMPP.protocol.iq.bind;
 using agsXMPP.protocol.iq.vcard;
 using agsXMPP.protocol.x.data;
 using CC.code;
@@ -61,7 +60,7 @@ namespace CC
         {
             // Presence is sent and the tray icon rebuilt from the new DefaultLogin, so the label,
             // server and tray show the same state.
-            DefaultLogin = (int) Show.StealthShow;
+            DefaultLogin = (int) CC.Show.StealthShow;
             SetLblName(sender as ToolStripMenuItem);
             SendPresn();
             notifyIcon1.Icon = new Icon(GetIcon());
@@ -74,7 +73,7 @@ namespace CC
         private void tsmOffline_Click(object sender, EventArgs e)
         {
             // Offline goes through the same order as stealth: state, label, presence, icon.
-            DefaultLogin = (int) Show.OfflineShow;
+            DefaultLogin = (int) CC.Show.OfflineShow;
             SetLblName(sender as ToolStripMenuItem);
             SendPresn();
             notifyIcon1.Icon = new Icon(GetIcon());
@@ -131,12 +130,12 @@ namespace CC
                     WindowState = FormWindowState.Minimized;
                     // msg.db under Users\<name> is taken as the sign that this user logged in on
                     // this machine. Only then is the user recorded and offline presence sent.
-                    if (File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                    if (File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                     {
                         //如果是退出系统，将设置为离线
                         UserInfo user = new UserInfo(Application.StartupPath);
                         user.LogIn(XmppCon.Username);
-                        DefaultLogin = (int) Show.OfflineShow;
+                        DefaultLogin = (int) CC.Show.OfflineShow;
                         // Offline presence must go out before XmppCon.Close, because nothing can
                         // be sent once the stream is closed.
                         SendPresn();
@@ -163,7 +162,7 @@ namespace CC
             else
             {
                 //如果退出不提示，直接退出
-                if (!string.IsNullOrEmpty(XmppCon.Username) && File.Exists(Application.StartupPath + "\\Users\\" + XmppCon.Username + "\\msg.db"))
+                if (!string.IsNullOrEmpty(XmppCon.Username) && File.Exists(Application.StartupPath + "/Users/" + XmppCon.Username + "/msg.db"))
                 {
                     if (Rereplease.IsBuy || Rereplease.IsSale)
                     {
@@ -175,7 +174,7 @@ namespace CC
                     //如果是退出系统，将设置为离线
                     UserInfo user = new UserInfo(Application.StartupPath);
                     user.LogIn(XmppCon.Username);
-                    DefaultLogin = (int) Show.OfflineShow;
+                    DefaultLogin = (int) CC.Show.OfflineShow;
                     SendPresn();
                     XmppCon.Close(); //关闭服务器链接
                     agsXMPP.image.ImageMsg imagemsg = new agsXMPP.image.ImageMsg();
@@ -359,7 +358,7 @@ namespace CC
             ToolStripMenuItem toolItem = sender as ToolStripMenuItem;
             toolItem.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
             // DefaultLogin must be set before SendPresn and GetIcon, since both read it.
-            DefaultLogin = (int)Show.StealthShow;
+            DefaultLogin = (int)CC.Show.StealthShow;
             SendPresn();
             notifyIcon1.Icon = new Icon(GetIcon());
         }
@@ -747,7 +746,7 @@ namespace CC
             // The connection is closed only after the UI is reset. DefaultLogin is then set to
             // offline so that GetIcon gives the offline tray icon.
             XmppCon.Close();
-            DefaultLogin = (int) Show.OfflineShow;
+            DefaultLogin = (int) CC.Show.OfflineShow;
             notifyIcon1.Icon = new Icon(GetIcon());
         }
         private void tsmSetAliasName_Click(object sender, EventArgs e)
