@@ -124,10 +124,11 @@ namespace CC.manage.control
                 text = (e.Control ? "Ctrl+" : "") + (e.Alt ? "Alt+" : "") + (e.Shift ? "Shift+" : "") + e.KeyCode;
             }
             tb.Text = text;
+            Keys key = text == "" ? Keys.None : e.KeyCode;
             if (tb == tbMsgKey)
-                msgKey = e.KeyCode;
+                msgKey = key;
             else
-                cutKey = e.KeyCode;
+                cutKey = key;
             if (IsUpdateHotKey != null) IsUpdateHotKey();
         }
 
