@@ -233,6 +233,21 @@ namespace CC.Tests
         [Fact]
         public void L09_ConfigInfoValuesAndCookieDomain()
         {
+            // The client's SOAP proxy (System.Web) takes over the configuration of the domain it
+            // ran in, so ConfigInfo reads its AppSettings in a domain of its own.
+            AppDomain domain = AppDomain.CreateDomain("L09", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(ConfigInfoValuesAndCookieDomain);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        static void ConfigInfoValuesAndCookieDomain()
+        {
             ConfigInfo ci = new ConfigInfo();
             Assert.Equal("CC test site", ci.SiteName);
             Assert.Equal("http://127.0.0.1/", ci.SiteUrl);

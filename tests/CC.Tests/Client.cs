@@ -1,0 +1,160 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+
+// One client and one server at a time: they share the ports and the program's statics.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CC.Tests
+{
+    /// <summary>
+    /// The client as the program starts it (frmDefault.Main on a UI thread of its own), against the
+    /// stand-in server started beside it on free ports (a copy of the server, and the client's
+    /// settings beside the tests, point at them). Code that touches the windows runs on the UI
+    /// thread (Ui).
+    /// </summary>
+    public sealed class Client : IDisposable
+    {
+        static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+        static readonly string ServerDir = Path.Combine(Path.GetTempPath(), "ccserver-" + Process.GetCurrentProcess().Id);
+        readonly Process server;
+        public readonly frmDefault Form;
+
+        static Client()
+        {
+            int xmpp = FreePort(), file = FreePort(), http = FreePort();
+            // Each run starts with no user's data and no saved accounts.
+            string users = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Users");
+            if (Directory.Exists(users))
+                Directory.Delete(users, true);
+            File.Copy(Path.Combine(Root, "001_CC/obj/Debug/net48/user.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "user.db"), true);
+            string ini = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config/ini.config");
+            string text = Regex.Replace(File.ReadAllText(ini), @"ServicePort=\d+", "ServicePort=" + xmpp);
+            text = Regex.Replace(text, @"FilePort=\d+", "FilePort=" + file);
+            File.WriteAllText(ini, Regex.Replace(text, @"127\.0\.0\.1:\d+", "127.0.0.1:" + http));
+            Directory.CreateDirectory(ServerDir);
+            foreach (string f in Directory.GetFiles(Path.Combine(Root, "stubs/CCServer/bin/Debug/net48")))
+                File.Copy(f, Path.Combine(ServerDir, Path.GetFileName(f)), true);
+            string config = Path.Combine(ServerDir, "CCServer.exe.config");
+            text = Regex.Replace(File.ReadAllText(config), "(\"XmppPort\" value=\")\\d+", "${1}" + xmpp);
+            text = Regex.Replace(text, "(\"FilePort\" value=\")\\d+", "${1}" + file);
+            File.WriteAllText(config, Regex.Replace(text, "(\"HttpPort\" value=\")\\d+", "${1}" + http));
+        }
+
+        /// <summary>
+        /// One UI thread runs Main once for each client: Mono's WinForms marshals through a control
+        /// made on the first thread that had one.
+        /// </summary>
+        static readonly AutoResetEvent start = new AutoResetEvent(false);
+        static readonly Thread ui = StartUi();
+
+        static Thread StartUi()
+        {
+            Thread t = new Thread(() =>
+            {
+                while (start.WaitOne())
+                    typeof(frmDefault).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.IsBackground = true;
+            t.Start();
+            return t;
+        }
+
+        static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        public Client()
+        {
+            server = Process.Start(new ProcessStartInfo("mono", "CCServer.exe")
+            {
+                WorkingDirectory = ServerDir,
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            server.OutputDataReceived += (s, e) => { lock (Log) Log.Add(e.Data); };
+            server.BeginOutputReadLine();
+            Until(() => { lock (Log) return Log.Any(l => l != null && l.Contains("server started")); });
+            start.Set();
+            try
+            {
+                Until(() => Application.OpenForms.OfType<frmDefault>().Any(f => f.Visible));
+            }
+            catch
+            {
+                server.Kill();
+                throw;
+            }
+            Form = Application.OpenForms.OfType<frmDefault>().First();
+        }
+
+        /// <summary>The server's log lines.</summary>
+        public readonly System.Collections.Generic.List<string> Log = new System.Collections.Generic.List<string>();
+
+        public T Ui<T>(Func<T> f)
+        {
+            return (T)Form.Invoke(f);
+        }
+
+        public void Ui(Action a)
+        {
+            Form.Invoke(a);
+        }
+
+        /// <summary>A private field of a window or control.</summary>
+        public static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        /// <summary>Calls a private method, such as an event handler, of a window or control.</summary>
+        public static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+        }
+
+        /// <summary>Types the account into the login panel and presses the login button.</summary>
+        public void Login(string user, string password)
+        {
+            Ui(() =>
+            {
+                CC.control.LogIn logIn = Field<CC.control.LogIn>(Form, "logIn1");
+                logIn.cltUserName1.tbUserName.Text = user;
+                logIn.tbPwd.Text = password;
+                Call(logIn, "lbtnLogin_Click", logIn, EventArgs.Empty);
+            });
+        }
+
+        public static void Until(Func<bool> condition, int ms = 20000)
+        {
+            for (int t = 0; t < ms; t += 100, Thread.Sleep(100))
+                if (condition())
+                    return;
+            throw new TimeoutException();
+        }
+
+        public void Dispose()
+        {
+            Ui(() =>
+            {
+                Field<agsXMPP.XmppClientConnection>(Form, "XmppCon").Close();
+                Form.Close();
+            });
+            server.Kill();
+            server.WaitForExit();
+        }
+    }
+}
