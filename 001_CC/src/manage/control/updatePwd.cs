@@ -81,8 +81,12 @@ namespace CC.manage.control
         private void btnUpdate_Click(object sender, EventArgs e)
         {
             frmDefault frm = (frmDefault)Control.FromHandle((IntPtr)ClassName.Default) ?? FormAccess.defaultFrom;
-            if (frm != null)
+            if (frm == null) return;
+            try
+            {
                 CC.Common.Utils.OpenUrl(this.Handle, frm.GetUrl(FormAccess.MemberUrl));
+            }
+            catch { }
         }
     }
 }
