@@ -117,14 +117,11 @@ namespace CC
         /// </summary>
         public static void AppendMsg(IMLibrary.ExtRichTextBox.MyExtRichTextBox box, string title, Color titleColor, string body, string face, string fontName, string imageDir)
         {
-            IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTB = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
-            MyRTB.ForeColor = titleColor;
-            MyRTB.Font = new Font("宋体", 10);
-            MyRTB.AppendText(title);
-            box.AppendRtf(MyRTB.Rtf);
-            box.AppendText("  ");
-            MyRTB.Clear();
-            MyRTB.Dispose();
+            int start = box.TextLength;
+            box.AppendText(title + "  ");
+            box.Select(start, title.Length);
+            box.SelectionColor = titleColor;
+            box.SelectionFont = new Font("宋体", 10);
             string msgtext = (body ?? "").Replace("<br />", "\n").Replace("<br/>", "\n").Replace("<br>", "\n");
             int seltextlen = box.TextLength;
             if (!string.IsNullOrEmpty(face))
@@ -228,14 +225,12 @@ namespace CC
         /// </summary>
         private void Notice(string text)
         {
-            IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTBSend = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
-            MyRTBSend.ForeColor = Color.Blue;
-            MyRTBSend.Font = new Font("宋体", 10);
-            MyRTBSend.AppendText(text);
-            RTBRecord.AppendRtf(MyRTBSend.Rtf);
-            RTBRecord.AppendText("  ");
-            MyRTBSend.Clear();
-            MyRTBSend.Dispose();
+            int start = RTBRecord.TextLength;
+            RTBRecord.AppendText(text + "  ");
+            RTBRecord.Select(start, text.Length);
+            RTBRecord.SelectionColor = Color.Blue;
+            RTBRecord.SelectionFont = new Font("宋体", 10);
+            RTBRecord.Select(RTBRecord.TextLength, 0);
         }
         #endregion
 
@@ -275,6 +270,7 @@ namespace CC
         {
             if (ctlFont1.colorDialog1.ShowDialog() == DialogResult.OK)
                 RTBSend.ForeColor = ctlFont1.colorDialog1.Color;
+            RTBSend.Focus();
         }
         private void cbFontName_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -317,6 +313,7 @@ namespace CC
                 {
                 }
             }
+            RTBSend.Focus();
         }
 
         private void InsertPicture(string fileName, Image img)
@@ -340,6 +337,7 @@ namespace CC
                 img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                 InsertPicture(IMLibrary.Class.Hasher.GetMD5Hash(ms) + Web.Common.Rand.Str(10), img);
             }
+            RTBSend.Focus();
         }
 
         private void tsbtnTool_Click(object sender, EventArgs e)

@@ -11,7 +11,7 @@ namespace CC.control
         public ucMember()
         {
             this.lblTitle = new System.Windows.Forms.Label();
-            this.webBrowser1 = new System.Windows.Forms.WebBrowser();
+            this.webBrowser1 = new SafeWebBrowser();
             this.SuspendLayout();
             // 
             // lblTitle
@@ -40,5 +40,24 @@ namespace CC.control
 
         public System.Windows.Forms.Label lblTitle;
         public System.Windows.Forms.WebBrowser webBrowser1;
+    }
+
+    /// <summary>
+    /// Mono refreshes every control of a form whose Enabled changes, as the main form's does
+    /// while a modal dialog is open, and its WebBrowser throws from Refresh when no web engine is
+    /// installed; that would end the program at the first dialog.
+    /// </summary>
+    public class SafeWebBrowser : System.Windows.Forms.WebBrowser
+    {
+        public override void Refresh()
+        {
+            try
+            {
+                base.Refresh();
+            }
+            catch (System.NullReferenceException)
+            {
+            }
+        }
     }
 }
