@@ -8,8 +8,8 @@ namespace CC
     /// <summary>
     /// Adds a user as a friend: pick one of the own contact groups and, when the user asks for
     /// it, type a verification message. The request goes out like the other friend actions, a
-    /// search form whose "sh" field is labelled "addFriend", with the group in GroupId; the new
-    /// friend comes back as a roster message.
+    /// search form whose "sh" field is labelled "addFriend", with the group in GroupId (none when
+    /// the user has no group yet); the new friend comes back as a roster message.
     /// </summary>
     public class fgroup : CC.UI.Forms.ParentFrom
     {
@@ -52,16 +52,12 @@ namespace CC
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            if (cbGroup.SelectedIndex < 0)
-            {
-                MessageBox.Show("请选择分组!");
-                return;
-            }
             agsXMPP.protocol.iq.search.SearchIq iq = new agsXMPP.protocol.iq.search.SearchIq();
             Data data = new Data(XDataFormType.submit);
             Field f = new Field("sh", "addFriend", FieldType.text_single);
             f.Value = user.UserName;
-            f.GroupId = groupIds[cbGroup.SelectedIndex];
+            if (cbGroup.SelectedIndex >= 0)
+                f.GroupId = groupIds[cbGroup.SelectedIndex];
             data.AddField(f);
             if (needValidate)
             {
