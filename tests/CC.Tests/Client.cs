@@ -77,8 +77,11 @@ namespace CC.Tests
             return port;
         }
 
+        static Client current;
+
         public Client()
         {
+            current = this;
             server = Process.Start(new ProcessStartInfo("mono", "CCServer.exe")
             {
                 WorkingDirectory = ServerDir,
@@ -143,7 +146,8 @@ namespace CC.Tests
             for (int t = 0; t < ms; t += 100, Thread.Sleep(100))
                 if (condition())
                     return;
-            throw new TimeoutException();
+            lock (current.Log)
+                throw new TimeoutException("the server's last lines:\n" + string.Join("\n", current.Log.Skip(Math.Max(0, current.Log.Count - 15))));
         }
 
         public void Dispose()
