@@ -19,7 +19,6 @@ namespace CC
     public class frmSendMessage : CC.UI.Forms.UFrom
     {
         private const int WM_SET_SHOWFORM = 10000;
-        private const int SB_VERT = 1;
 
         /// <summary>
         /// User name of the contact; the key of this window in Util.ChatForms.
@@ -29,8 +28,6 @@ namespace CC
         /// The contact's roster entry, or null when the contact is not in FormAccess.FriendList.
         /// </summary>
         private RosterItem friend;
-        private Bitmap faceBitmap;
-        private CaptureImageTool capture;
         private frmFace face;
         private Point mouseOffset;
         private bool isMouseDown = false;
@@ -56,7 +53,7 @@ namespace CC
             this.ctlFont1.Visible = false;
             tsbCut.Text = "屏幕截图" + CC.Common.config.CutKeyStr;
             tsbCut.ToolTipText = "屏幕截图" + CC.Common.config.CutKeyStr;
-            faceBitmap = new Bitmap(Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.button.lt_bq.gif")));
+            Bitmap faceBitmap = new Bitmap(Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.button.lt_bq.gif")));
             TsbtnFace.Image = (Image)faceBitmap.Clone(new Rectangle(0, 0, Math.Min(24, faceBitmap.Width), Math.Min(22, faceBitmap.Height)), System.Drawing.Imaging.PixelFormat.Format64bppPArgb);
 
             string name = friend != null && !string.IsNullOrEmpty(friend.Name) ? friend.Name : userName;
@@ -298,7 +295,8 @@ namespace CC
 
         /// <summary>
         /// Copies the chosen picture into sendImage under its MD5 plus ten random characters (a
-        /// name of 32 or more characters marks a picture) and inserts it into the input box.
+        /// name of 32 or more characters marks a picture) and inserts it into the input box. After
+        /// a dialog the input box takes the focus back, which Mono leaves elsewhere.
         /// </summary>
         private void tsbtnCutPic_Click(object sender, EventArgs e)
         {
@@ -327,7 +325,7 @@ namespace CC
 
         private void tsbCut_Click(object sender, EventArgs e)
         {
-            capture = new CaptureImageTool();
+            CaptureImageTool capture = new CaptureImageTool();
             capture.SelectCursor = CC.code.CursorManager.ArrowNew;
             capture.DrawCursor = CC.code.CursorManager.CrossNew;
             if (capture.ShowDialog() == DialogResult.OK)
