@@ -1,12 +1,16 @@
+using System;
+using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using IMLibrary.ExtRichTextBox;
 using Xunit;
 
 namespace CC.Tests
 {
-    /// <summary>The chat window's message layout, which its echo, its unread replay and the
-    /// history window share.</summary>
+    /// <summary>The one-to-one chat window, and its message layout, which its echo, its unread
+    /// replay and the history window share.</summary>
     public class ChatFormsTests
     {
         [Fact]
@@ -31,6 +35,29 @@ namespace CC.Tests
             box.Select(0, 3);
             Assert.Equal(Color.Blue.ToArgb(), box.SelectionColor.ToArgb());
             Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void ChatWindowSendsEchoesLogsAndUnregisters()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("alice", "123456");
+                Client.Until(() => c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").Visible));
+                c.Ui(() => c.Form.OpenMsgWin("bob"));
+                frmSendMessage fsm = c.Ui(() => (frmSendMessage)Control.FromHandle((IntPtr)Util.ChatForms["bob"]));
+                Assert.True(c.Ui(() => fsm.Visible));
+
+                c.Ui(() => { fsm.RTBSend.AppendText("hello bob"); fsm.SendMsg(); });
+                Client.Until(() => { lock (c.Log) return c.Log.Any(l => l != null && l.Contains("xmpp <- alice") && l.Contains("<body>hello bob</body>")); });
+                Assert.Contains("hello bob", c.Ui(() => fsm.RTBRecord.Text));
+                Assert.Equal("", c.Ui(() => fsm.RTBSend.Text));
+                DataSet log = new CC.Common.MessageLog(Application.StartupPath, "alice").UserLog("bob");
+                Assert.Contains(log.Tables[0].Rows.Cast<DataRow>(), r => r["message"].ToString() == "hello bob" && r["senderusername"].ToString() == "alice");
+
+                c.Ui(() => fsm.Close());
+                Assert.False(Util.ChatForms.ContainsKey("bob"));
+            }
         }
     }
 }
