@@ -16,25 +16,28 @@ namespace CC.Tests
         [Fact]
         public void AppendMsgRebuildsTextFacesAndPictures()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "cc-chat-" + System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string picture = "0123456789abcdef0123456789abcdefXYZ";
-            new Bitmap(30, 20).Save(Path.Combine(dir, picture + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
-            string missing = "fedcba9876543210fedcba9876543210";
-            MyExtRichTextBox box = new MyExtRichTextBox();
+            Client.OnUiThread(() =>
+            {
+                string dir = Path.Combine(Path.GetTempPath(), "cc-chat-" + System.Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir);
+                string picture = "0123456789abcdef0123456789abcdefXYZ";
+                new Bitmap(30, 20).Save(Path.Combine(dir, picture + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+                string missing = "fedcba9876543210fedcba9876543210";
+                MyExtRichTextBox box = new MyExtRichTextBox();
 
-            frmSendMessage.AppendMsg(box, "bob(10:00:00)", Color.Blue, "ab<br />cd", "2,1|6," + picture + "|7," + missing + "|", "Arial|255|0|0|255|12|0|0|1|", dir);
+                frmSendMessage.AppendMsg(box, "bob(10:00:00)", Color.Blue, "ab<br />cd", "2,1|6," + picture + "|7," + missing + "|", "Arial|255|0|0|255|12|0|0|1|", dir);
 
-            Assert.Equal("bob(10:00:00)  ab\ncd  \n", box.Text);
-            Assert.Equal("17,1|21," + picture + "|22," + missing + "|", box.GetImageInfo());
-            Assert.Equal(new Size(30, 20), box.findPic(picture).Image.Size);
-            Assert.Same(Util.imageWait, box.findPic(missing).Image);
-            box.Select(16, 1);
-            Assert.Equal(Color.Red.ToArgb(), box.SelectionColor.ToArgb());
-            Assert.True(box.SelectionFont.Bold);
-            box.Select(0, 3);
-            Assert.Equal(Color.Blue.ToArgb(), box.SelectionColor.ToArgb());
-            Directory.Delete(dir, true);
+                Assert.Equal("bob(10:00:00)  ab\ncd  \n", box.Text);
+                Assert.Equal("17,1|21," + picture + "|22," + missing + "|", box.GetImageInfo());
+                Assert.Equal(new Size(30, 20), box.findPic(picture).Image.Size);
+                Assert.Same(Util.imageWait, box.findPic(missing).Image);
+                box.Select(16, 1);
+                Assert.Equal(Color.Red.ToArgb(), box.SelectionColor.ToArgb());
+                Assert.True(box.SelectionFont.Bold);
+                box.Select(0, 3);
+                Assert.Equal(Color.Blue.ToArgb(), box.SelectionColor.ToArgb());
+                Directory.Delete(dir, true);
+            });
         }
 
         [Fact]

@@ -49,23 +49,39 @@ namespace CC.Tests
         }
 
         /// <summary>
-        /// One UI thread runs Main once for each client: Mono's WinForms marshals through a control
-        /// made on the first thread that had one.
+        /// One UI thread makes every control of the tests and runs Main once for each client: Mono's
+        /// WinForms marshals through a control made on the first thread that had one.
         /// </summary>
-        static readonly AutoResetEvent start = new AutoResetEvent(false);
+        static readonly System.Collections.Concurrent.BlockingCollection<Action> queue = new System.Collections.Concurrent.BlockingCollection<Action>();
         static readonly Thread ui = StartUi();
 
         static Thread StartUi()
         {
             Thread t = new Thread(() =>
             {
-                while (start.WaitOne())
-                    typeof(frmDefault).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+                foreach (Action a in queue.GetConsumingEnumerable())
+                    a();
             });
             t.SetApartmentState(ApartmentState.STA);
             t.IsBackground = true;
             t.Start();
             return t;
+        }
+
+        /// <summary>Runs a test's own controls on the UI thread, when no client is running.</summary>
+        public static void OnUiThread(Action a)
+        {
+            Exception error = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            queue.Add(() =>
+            {
+                try { a(); }
+                catch (Exception e) { error = e; }
+                done.Set();
+            });
+            done.WaitOne();
+            if (error != null)
+                throw new TargetInvocationException(error);
         }
 
         static int FreePort()
@@ -91,7 +107,7 @@ namespace CC.Tests
             server.OutputDataReceived += (s, e) => { lock (Log) Log.Add(e.Data); };
             server.BeginOutputReadLine();
             Until(() => { lock (Log) return Log.Any(l => l != null && l.Contains("server started")); });
-            start.Set();
+            queue.Add(() => typeof(frmDefault).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] }));
             try
             {
                 Until(() => Application.OpenForms.OfType<frmDefault>().Any(f => f.Visible));

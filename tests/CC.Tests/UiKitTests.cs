@@ -62,24 +62,27 @@ namespace CC.Tests
         [Fact]
         public void PicturesTakeOnePositionAndStayOutOfText()
         {
-            MyExtRichTextBox box = new MyExtRichTextBox();
-            Bitmap face = new Bitmap(24, 24);
-            box.AppendText("ab");
-            box.SelectionStart = box.TextLength;
-            box.addGifControl("1", face);
-            box.AppendText("cd");
-            box.SelectionStart = box.TextLength;
-            box.addGifControl("0123456789abcdef0123456789abcdef", face);
-            Assert.Equal("abcd", box.Text);
-            Assert.Equal("2,1|5,0123456789abcdef0123456789abcdef|", box.GetImageInfo());
-            Assert.Same(face, box.findPic("1").Image);
-            Assert.Null(box.findPic("2"));
-            box.Select(2, 1);
-            box.SelectedText = "";
-            Assert.Equal("4,0123456789abcdef0123456789abcdef|", box.GetImageInfo());
-            Assert.Single(box.GetExistGifs());
-            box.Text = "";
-            Assert.Empty(box.gifs);
+            Client.OnUiThread(() =>
+            {
+                MyExtRichTextBox box = new MyExtRichTextBox();
+                Bitmap face = new Bitmap(24, 24);
+                box.AppendText("ab");
+                box.SelectionStart = box.TextLength;
+                box.addGifControl("1", face);
+                box.AppendText("cd");
+                box.SelectionStart = box.TextLength;
+                box.addGifControl("0123456789abcdef0123456789abcdef", face);
+                Assert.Equal("abcd", box.Text);
+                Assert.Equal("2,1|5,0123456789abcdef0123456789abcdef|", box.GetImageInfo());
+                Assert.Same(face, box.findPic("1").Image);
+                Assert.Null(box.findPic("2"));
+                box.Select(2, 1);
+                box.SelectedText = "";
+                Assert.Equal("4,0123456789abcdef0123456789abcdef|", box.GetImageInfo());
+                Assert.Single(box.GetExistGifs());
+                box.Text = "";
+                Assert.Empty(box.gifs);
+            });
         }
     }
 }
