@@ -48,8 +48,7 @@ namespace CC
 
         public const int WM_SETTEXT = 0x000C;
 
-        [DllImport("user32.dll", EntryPoint = "GetCursorPos")]
-        public static extern void GetCursorPos(ref Point p);
+        public static void GetCursorPos(ref Point p) { CC.Common.WinApi.GetCursorPos(ref p); }
 
         private CC.UI.Misc.panel panel1;
         private CC.UI.Misc.panel panel4;

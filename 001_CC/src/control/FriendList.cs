@@ -66,8 +66,7 @@ namespace CC.control
         }
         public frmUserDetails frmuser;
 
-        [DllImport("user32.dll", EntryPoint = "GetCursorPos")]
-        public static extern void GetCursorPos(ref Point p);
+        public static void GetCursorPos(ref Point p) { CC.Common.WinApi.GetCursorPos(ref p); }
 
         private void picHeader_MouseEnter(object sender, EventArgs e)
         {
