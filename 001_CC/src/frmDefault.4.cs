@@ -252,18 +252,16 @@ namespace CC
                                     user.Save();
                                     if (msg.rosterItem.OnLine == "1")
                                     {
-                                        // The ContainsKey guards make a repeated roster notice
-                                        // leave the existing entries unchanged rather than
-                                        // throwing.
+                                        // The ContainsKey guard makes a repeated roster notice
+                                        // leave the existing entry unchanged rather than throwing.
                                         if (!CC.code.FormAccess.onLineUser.ContainsKey(msg.rosterItem.UserName))
                                         {
                                             CC.code.FormAccess.onLineUser.Add(msg.rosterItem.UserName, msg.rosterItem);
                                         }
                                     }
-                                    if (!CC.code.FormAccess.FriendList.ContainsKey(msg.rosterItem.UserName))
-                                    {
-                                        CC.code.FormAccess.FriendList.Add(msg.rosterItem.UserName, msg.rosterItem);
-                                    }
+                                    // A friend added back from the blacklist replaces the old
+                                    // entry, whose group would still drop the friend's messages.
+                                    CC.code.FormAccess.FriendList[msg.rosterItem.UserName] = msg.rosterItem;
                                 }
                                 CC.Common.MessageLog log3 = new CC.Common.MessageLog(System.Windows.Forms.Application.StartupPath, this.XmppCon.Username) {
                                     SenderId = msg.auth.UserId,

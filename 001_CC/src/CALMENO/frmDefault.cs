@@ -273,7 +273,7 @@ namespace CC
                 FormAccess.xmlConn.Send(search);
                 //删除本地friend
                 msgFriend friend = new msgFriend(Application.StartupPath, XmppCon.Username);
-                friend.delFriend(XmppCon.Username);
+                friend.delFriend(RiFriend.UserName);
                 // The roster JID is the trimmed user name plus "@localhost"; for example, "alice "
                 // becomes "alice@localhost".
                 friendList1.rosterControl.RemoveRosterItem(new Jid(Convert.ToString(RiFriend.UserName).Trim() + "@localhost"));
@@ -552,7 +552,7 @@ namespace CC
                 FormAccess.xmlConn.Send(search);
                 //删除本地friend
                 msgFriend friend = new msgFriend(Application.StartupPath, XmppCon.Username);
-                friend.delFriend(XmppCon.Username);
+                friend.delFriend(RiFriend.UserName);
                 friendList1.rosterControl.RemoveRosterItem(new Jid(Convert.ToString(RiFriend.UserName).Trim() + "@localhost"));
                 if (FormAccess.FriendList.ContainsKey(RiFriend.UserName))
                 {

@@ -10,7 +10,8 @@ namespace CC.msgbox
 {
     /// <summary>
     /// Edits the remark name of a friend. The alias is kept on the friend's roster item, where
-    /// incoming messages read it; the server is not told.
+    /// incoming messages read it, and saved on the server as FriendPersonal saves the remark (the
+    /// roster brings it back at the next login).
     /// </summary>
     public class SetAliasName : CC.UI.Forms.ParentFrom
     {
@@ -82,6 +83,12 @@ namespace CC.msgbox
             {
                 RosterItem ri = (RosterItem)FormAccess.FriendList[userName];
                 ri.Alias = tbAlias.Text.Trim();
+                agsXMPP.protocol.iq.vcard.Vcard vc = new agsXMPP.protocol.iq.vcard.Vcard();
+                vc.Remark = ri.Alias;
+                vc.Value = userName;
+                agsXMPP.protocol.iq.vcard.VcardIq vi = new agsXMPP.protocol.iq.vcard.VcardIq(agsXMPP.protocol.client.IqType.set, FormAccess.xmlConn.MyJID);
+                vi.Vcard = vc;
+                FormAccess.xmlConn.Send(vi);
                 frmDefault frm = (frmDefault)Control.FromHandle((IntPtr)ClassName.Default) ?? FormAccess.defaultFrom;
                 if (frm != null)
                 {
