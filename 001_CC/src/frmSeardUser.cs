@@ -133,7 +133,7 @@ namespace CC
 			this.rbGroupConditions = new System.Windows.Forms.RadioButton();
 			this.label6 = new System.Windows.Forms.Label();
 			this.plAd = new System.Windows.Forms.Panel();
-			this.webBrowser1 = new System.Windows.Forms.WebBrowser();
+			this.webBrowser1 = new CC.control.SafeWebBrowser();
 			this.lblPage = new System.Windows.Forms.Label();
 			this.plMidMid.SuspendLayout();
 			this.pnlResult.SuspendLayout();
@@ -882,7 +882,9 @@ namespace CC
 
 
 				// Each reply defines its own columns, so rows, table columns and grid columns are
-				// all cleared before rebuilding.
+				// all cleared before rebuilding; the grid lets go of the table first, or Mono keeps
+				// the old binding and shows a later page empty.
+				dgvResult.DataSource = null;
 				_dataTable.Rows.Clear();
 				_dataTable.Columns.Clear();
 				dgvResult.Columns.Clear();
@@ -902,7 +904,6 @@ namespace CC
                             column.DataPropertyName = field.Var;
                             column.HeaderText = field.Label;
                             column.Name = field.Var;
-                            column.Width = 0;
                             column.Visible = false;
                             dgvResult.Columns.Add(column);
                         }
@@ -1046,7 +1047,8 @@ namespace CC
 		private void btnLast_Click(object sender, System.EventArgs e)
 		{
 			// Returns from the results panel to the search tabs. The grid contents are kept until
-			// the next reply.
+			// the next reply, which starts again from page 1.
+			PageIndex = 1;
 			pnlResult.Visible = false;
 			pnlSearch.Visible = true;
             tabControlEx1.Visible = true;
