@@ -205,9 +205,11 @@ namespace CC
                 // The invisible entry is not stored in the database; it is built here with online
                 // type "7", the same code used for invisible contacts.
                 tsmStealth.Tag = new StatusInfo("隐身", "7", "-1");
+                tsmiLive.Tag = new StatusInfo("离线", "8", "-1");
 
                 cmsStatus.Items.Add(toolStripSeparator2);
                 cmsStatus.Items.Add(toolStripMenuItem7);
+                cmsStatus.Items.Add(tsmiLive);
 
                 cmsRightMenu.Items.Add(tsmStealth);
                 cmsRightMenu.Items.Add(toolStripSeparator3);
@@ -401,7 +403,7 @@ namespace CC
                         Win32.SendMessage((IntPtr)Util.ChatForms[pres.From.User], 10000, 0, 101);
                     }
                 }
-                else if (pres.Type == PresenceType.away || pres.Type == PresenceType.chat || pres.Type == PresenceType.dnd)
+                else if (pres.Type == PresenceType.away || pres.Type == PresenceType.chat || pres.Type == PresenceType.dnd || pres.Type == PresenceType.xa)
                 {
                     string ConStatus=GetPressIndex(pres.Type).ToString();
                     bool IsLog = false;

@@ -598,6 +598,7 @@ namespace CC
         /// </summary>
         private void timeSuoPing_Tick(object sender, EventArgs e)
         {
+            iTimeLen++;
             if (iTimeLen >= CC.Common.config.minute * 60)
             {
                 DefaultLogin = 3;

@@ -76,7 +76,7 @@ namespace CC
             switch (num)
             {
                 case 1: return PresenceType.available;
-                case 2: return PresenceType.invisible;
+                case 2: return PresenceType.busy;
                 case 3: return PresenceType.xa;
                 case 4: return PresenceType.dnd;
                 case 5: return PresenceType.away;
@@ -96,7 +96,7 @@ namespace CC
             switch (pres)
             {
                 case PresenceType.available: return 1;
-                case PresenceType.invisible: return 2;
+                case PresenceType.busy: return 2;
                 case PresenceType.xa: return 3;
                 case PresenceType.dnd: return 4;
                 case PresenceType.away: return 5;

@@ -485,6 +485,7 @@ namespace CC
             this.tsmiLive.Name = "tsmiLive";
             this.tsmiLive.Size = new Size(100, 0x16);
             this.tsmiLive.Text = "离线";
+            this.tsmiLive.Click += new EventHandler(this.tsmOffline_Click);
             this.timeGetGroupMsg.Interval = 0x7d0;
             this.timeGetGroupMsg.Tick += new EventHandler(this.timeGetGroupMsg_Tick);
             this.cmsCsMemu.Items.AddRange(new ToolStripItem[] { this.tmsiSendMsg1, this.tsmiLookInfo1, this.tsmiLookLogInfo });

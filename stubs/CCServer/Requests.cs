@@ -416,6 +416,16 @@ namespace CCServer
                     if (v.SigNatures != null) me.Signatures = v.SigNatures;
                 }
                 Reply(s, iq, IqType.result, null, null);
+                // A new avatar (frmHeaderImg) goes to the friends online as a result carrying the Auth.
+                if ((b == null || b == me) && v.HeaderNum != null)
+                    foreach (Account a in Store.Accounts.Values.Where(x => x.Friend(me.Name) != null))
+                    {
+                        Session r;
+                        if (!Xmpp.Online.TryGetValue(a.Name, out r)) continue;
+                        agsXMPP.protocol.iq.auth.Auth au = Xmpp.AuthOf(me);
+                        au.Header = v.HeaderNum;
+                        r.Send(new IQ(IqType.result) { From = Xmpp.JidOf(me.Name), To = Xmpp.JidOf(a.Name), Query = au });
+                    }
             }
         }
 

@@ -207,6 +207,7 @@ namespace CCServer
             {
                 case PresenceType.unavailable: s.Status = "0"; break;
                 case PresenceType.invisible: s.Status = "7"; break;
+                case PresenceType.busy: s.Status = "2"; break;
                 case PresenceType.xa: s.Status = "3"; break;
                 case PresenceType.dnd: s.Status = "4"; break;
                 case PresenceType.away: s.Status = "5"; break;

@@ -33,7 +33,6 @@ namespace CC.control
             this.lblCancel.Size = new System.Drawing.Size(250, 20);
             this.lblCancel.Text = "取消";
             this.lblCancel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.lblCancel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.lblCancel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lblCancel_LinkClicked);
             // 
             // Loging

@@ -447,12 +447,12 @@ namespace CC.control
 
         private void lblRegister_Click(object sender, EventArgs e)
         {
-            CC.Common.Utils.OpenUrl(this.Handle, "http://member-portal.example/member/registers2.aspx");
+            CC.Common.Utils.OpenUrl(this.Handle, CC.code.FormAccess.MemberUrl + "/member/registers2.aspx");
         }
 
         private void lblSearchPwd_Click(object sender, EventArgs e)
         {
-            CC.Common.Utils.OpenUrl(this.Handle, "http://member-portal.example/member/PasswdHelp.html");
+            CC.Common.Utils.OpenUrl(this.Handle, CC.code.FormAccess.MemberUrl + "/member/PasswdHelp.html");
         }
 
         private void LogIn_Load(object sender, EventArgs e)
