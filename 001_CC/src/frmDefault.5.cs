@@ -58,11 +58,35 @@ namespace CC
                 ((frmSendMessage)Control.FromHandle(hWnd)).SetNoRead();
                 Win32.FlashWindow(hWnd, true);
             }
+            else if (CC.Common.config.RemindMode == 0 && (!CC.Common.config.IsChatWin || Util.ChatForms.Count < CC.Common.config.ChatWinCount))
+            {
+                // 收到即时消息，同时弹出聊天窗口 (below the chat-window limit)
+                OpenMsgWin(msg.From.User);
+            }
             else
             {
                 if (!CC.code.FormAccess.NoReadMsg.ContainsKey(msg.From.User))
                 {
                     CC.code.FormAccess.NoReadMsg.Add(msg.From.User, msg);
+                    // 聊天窗口数量达到上限，自动回复被缓存的新消息: once per sender until it is read
+                    if (CC.Common.config.IsAutoMsg)
+                    {
+                        agsXMPP.protocol.client.Message reply = new agsXMPP.protocol.client.Message();
+                        reply.Type = agsXMPP.protocol.client.MessageType.chat;
+                        reply.To = new Jid(msg.From.User + "@" + XmppCon.Server);
+                        reply.From = XmppCon.MyJID;
+                        reply.Body = CC.Common.config.AutoMsgTitle;
+                        reply.SendDate = CC.code.FormAccess.LogTime.ToString();
+                        reply.SenderId = CC.code.FormAccess.auth.UserId;
+                        reply.SendHead = CC.code.FormAccess.auth.Header;
+                        reply.OnLine = "1";
+                        reply.MsgType = "0";
+                        reply.ReceverId = msg.auth.UserId;
+                        reply.auth = CC.code.FormAccess.auth;
+                        reply.face = "";
+                        reply.FontName = "";
+                        XmppCon.Send(reply);
+                    }
                 }
                 MsgId = msg.From.User;
                 flag = true;

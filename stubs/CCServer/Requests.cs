@@ -13,6 +13,8 @@
 //   form of type 16 plus a field "msg"; FORM_TYPE "-2" answers that the request went to the owner
 //   and admins, as a groupchat message with MsgType 11 (AddGroup's message); their answer reaches
 //   the requester as MsgType 12.
+// - change the password (updatePwd): jabber:iq:register set with username, oldpassword and
+//   password, DES-encoded; the account keeps the new one while the server runs.
 // - one-to-one chat (frmSendMessage): a chat message to friend@server; a one-to-one picture: any
 //   ImageMsg header other than Link/Close/GroupImg, ReceverId = the friend's user name.
 using System;
@@ -24,6 +26,7 @@ using agsXMPP;
 using agsXMPP.Xml.Dom;
 using agsXMPP.protocol.client;
 using agsXMPP.protocol.iq.businessdistrict;
+using agsXMPP.protocol.iq.register;
 using agsXMPP.protocol.iq.disco;
 using agsXMPP.protocol.iq.rereplease;
 using agsXMPP.protocol.iq.roster;
@@ -66,6 +69,13 @@ namespace CCServer
                 Search(s, iq, ((Search)q).Data);
             else if (iq.Vcard != null)
                 Card(s, iq, iq.Vcard);
+            else if (q is Register && iq.Type == IqType.set)
+            {
+                Register r = (Register)q;
+                bool ok = r.OldPassword != null && r.Password != null && Web.Common.Encrypt.DES.Decode(r.OldPassword) == s.Account.Password;
+                if (ok) s.Account.Password = Web.Common.Encrypt.DES.Decode(r.Password);
+                Reply(s, iq, ok ? IqType.result : IqType.error, null, null);
+            }
         }
 
         static void Reply(Session s, IQ iq, IqType type, Element query, string value)

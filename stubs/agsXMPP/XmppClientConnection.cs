@@ -10,6 +10,9 @@
 //   </query></iq>, password DES-encoded as the client holds it. Success: <iq type="result" id="ID">
 //   with a jabber:iq:auth query carrying the profile: <username/><userid/><header/><truename/><sex/>
 //   <issig/><signatures/><setupinfo/>. Failure: <iq type="error" id="ID"/> (OnAuthError).
+// - Password change (logged in): <iq type="set" id="ID"><query xmlns="jabber:iq:register"><username/>
+//   <oldpassword/><password/></query></iq>, both DES-encoded; <iq type="result"/>, or type="error"
+//   when the old password is wrong.
 // - Roster: after OnLogin the library sends <iq type="get"><query xmlns="jabber:iq:roster"/></iq>;
 //   a result raises OnRosterStart, the items, OnRosterEnd; an <iq type="set"> roster push raises only
 //   the items. Item: <item jid name subscription username header headernum userid online ftype alias

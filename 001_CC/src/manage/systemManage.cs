@@ -506,6 +506,7 @@ namespace CC.manage
 
             if (CC.Common.config.IsSignaturess)
             {
+                CC.Common.config.IsSignaturess = false;
                 signatures1.Save();
             }
 
@@ -516,7 +517,10 @@ namespace CC.manage
             }
 
             if (CC.Common.config.IsAntiDsiturb)
+            {
+                CC.Common.config.IsAntiDsiturb = false;
                 antiDsiturb1.Save();
+            }
             if (CC.Common.config.IsShield)
             {
                 CC.Common.config.IsShield = false;

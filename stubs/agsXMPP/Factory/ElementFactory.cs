@@ -16,6 +16,7 @@ namespace agsXMPP.Factory
             AddElementType("message", Namespaces.CLIENT, typeof(protocol.client.Message));
             AddElementType("presence", Namespaces.CLIENT, typeof(protocol.client.Presence));
             AddElementType("query", Namespaces.IQ_AUTH, typeof(protocol.iq.auth.Auth));
+            AddElementType("query", Namespaces.IQ_REGISTER, typeof(protocol.iq.register.Register));
             AddElementType("query", Namespaces.IQ_ROSTER, typeof(protocol.iq.roster.Roster));
             AddElementType("item", Namespaces.IQ_ROSTER, typeof(protocol.iq.roster.RosterItem));
             AddElementType("group", Namespaces.IQ_ROSTER, typeof(protocol.Base.Group));
@@ -66,6 +67,7 @@ namespace agsXMPP
         public const string CLIENT = "jabber:client";
         public const string STREAM = "http://etherx.jabber.org/streams";
         public const string IQ_AUTH = "jabber:iq:auth";
+        public const string IQ_REGISTER = "jabber:iq:register";
         public const string IQ_ROSTER = "jabber:iq:roster";
         public const string IQ_SEARCH = "jabber:iq:search";
         public const string IQ_AGENTS = "jabber:iq:agents";

@@ -109,8 +109,7 @@ namespace CC.manage.control
         }
 
         /// <summary>
-        /// Starts or stops the idle timer as OnLogin does. systemManage does not clear
-        /// IsAntiDsiturb, so it is cleared here.
+        /// Starts or stops the idle timer as OnLogin does.
         /// </summary>
         public void Save()
         {
@@ -124,7 +123,6 @@ namespace CC.manage.control
                 if (config.IsLock) frm.timeSuoPing.Start();
                 else frm.timeSuoPing.Stop();
             }
-            config.IsAntiDsiturb = false;
         }
     }
 }

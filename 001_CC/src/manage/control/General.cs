@@ -334,9 +334,10 @@ namespace CC.manage.control
                         ri.FType = "-1";
                        
                         ri.AddGroup("陌生人");
-                        FormAccess.onLineUser.Add(ri.Name, ri);
+                        if (!FormAccess.onLineUser.Contains(ri.Name))
+                            FormAccess.onLineUser.Add(ri.Name, ri);
 
-                        if (FormAccess.FriendList.Contains(ri.Name))
+                        if (!FormAccess.FriendList.Contains(ri.Name))
                         {
                             FormAccess.FriendList.Add(ri.Name, ri);
 
@@ -363,6 +364,7 @@ namespace CC.manage.control
                 #region 重板最近联系人
                 friend f = new friend(Application.StartupPath, FormAccess.auth.Username);
                 DataSet ds = f.select(83, config.RecentCount);
+                (Control.FromHandle(ClassName.Default) as frmDefault ?? FormAccess.defaultFrom).friendList1.tvRecent.Nodes.Clear();
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow drOn in ds.Tables[0].Rows)

@@ -126,8 +126,8 @@ namespace CC.manage.control
             {
                 if (openFileDialog1.FileName != "")
                 {
-                    // Only the text box changes here; listTM is not updated.
                     tbPlaySrc.Text = openFileDialog1.FileName;
+                    listTM[cbMsgType.SelectedIndex].MusicUrl = openFileDialog1.FileName;
                     if (isUpdateReminder != null)
                         isUpdateReminder();
                 }
@@ -199,6 +199,7 @@ namespace CC.manage.control
                     "/Users/" + FormAccess.auth.Username + "/msg.db";
                 tm.Update();
             }
+            FormAccess.listTM.Clear();
         }
 
         private void cbWin_Click(object sender, EventArgs e)

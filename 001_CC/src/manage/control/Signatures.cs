@@ -104,8 +104,7 @@ namespace CC.manage.control
         /// <summary>
         /// Updates config and the main panel as the profile window does, and stores both values
         /// on the server: the own vCard is fetched and sent back with them changed, so the other
-        /// profile fields stay as they are. systemManage does not clear IsSignaturess, so it is
-        /// cleared here.
+        /// profile fields stay as they are.
         /// </summary>
         public void Save()
         {
@@ -122,7 +121,6 @@ namespace CC.manage.control
 
             VcardIq vi = new VcardIq(IqType.get, FormAccess.xmlConn.MyJID);
             FormAccess.xmlConn.IqGrabber.SendIq(vi, new IqCB(VcardResult), null);
-            config.IsSignaturess = false;
         }
 
         private void VcardResult(object sender, IQ iq, object data)
