@@ -96,6 +96,8 @@ namespace CC.manage.control
             if (am.ShowDialog() == DialogResult.OK)
             {
                 tbMsg.Text = am.RTBRecord.Text;
+                if (isUpdateReminder != null)
+                    isUpdateReminder();
             }
         }
 
@@ -461,6 +463,7 @@ namespace CC.manage.control
             numWinCount.Size = new Size(52, 21);
             numWinCount.TabIndex = 24;
             numWinCount.KeyDown += new KeyEventHandler(numericUpDown1_KeyDown);
+            numWinCount.ValueChanged += new EventHandler(cbIsNowWinSound_CheckedChanged);
             // 
             // cbWinMsg
             // 
