@@ -219,7 +219,7 @@ namespace CC
                             {
                                 style |= FontStyle.Bold;
                             }
-                            groupForm.RTBRecord.SelectionFont = new Font(fontInfo[0], (float)Convert.ToInt32(fontInfo[5]), style);
+                            groupForm.RTBRecord.SelectionFont = new Font(fontInfo[0], (float)Convert.ToDouble(fontInfo[5]), style);
                         }
                     }
                     groupForm.RTBRecord.Select(groupForm.RTBRecord.TextLength, 0);

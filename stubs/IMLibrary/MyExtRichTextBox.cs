@@ -20,12 +20,13 @@ namespace IMLibrary.ExtRichTextBox
 
         /// <summary>
         /// Adds rtf (as from another box's Rtf) at the end, without its closing paragraph mark, so
-        /// what is appended next goes on the same line.
+        /// what is appended next goes on the same line. Mono writes a character above 0xFF as \' and
+        /// four hex digits, which it reads back as a byte and text; it goes in as \u instead.
         /// </summary>
         public void AppendRtf(string rtf)
         {
             Select(TextLength, 0);
-            SelectedRtf = rtf;
+            SelectedRtf = System.Text.RegularExpressions.Regex.Replace(rtf, @"\\'([0-9A-F]{4})", m => "\\u" + (short)System.Convert.ToInt32(m.Groups[1].Value, 16) + "?");
             if (TextLength > 0 && base.Text.EndsWith("\n"))
             {
                 Select(TextLength - 1, 1);

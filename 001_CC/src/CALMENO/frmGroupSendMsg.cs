@@ -32,8 +32,7 @@ namespace CC
     {
 
         //系统设置
-        [DllImport("user32", EntryPoint = "SendMessage", CharSet = CharSet.Auto)]
-        public static extern IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, POINT lParam);
+        public static IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, POINT lParam) { return (IntPtr)Win32.SendMessage(hWnd, msg, wParam, 0); }
 
         /// <summary>
         /// 获取RTF光标的
@@ -53,8 +52,7 @@ namespace CC
             public int y;
         }
 
-        [DllImport("User32")]
-        public static extern IntPtr SetScrollPos(IntPtr hWnd, int nBar, int nPos, bool bRedraw);
+        public static IntPtr SetScrollPos(IntPtr hWnd, int nBar, int nPos, bool bRedraw) { return (IntPtr)WinApi.SetScrollPos(hWnd, nBar, nPos, bRedraw); }
 
         private const int WM_SYSCOMMAND = 0x0112;
         /// <summary>
@@ -524,7 +522,8 @@ namespace CC
         private void tsmi_Click(object sender, EventArgs e)
         {
             ToolStripMenuItem tsmi = sender as ToolStripMenuItem;
-
+            RTBSend.Text = tsmi.Text;
+            SendMsg();
         }
 
         /// <summary>
@@ -773,7 +772,7 @@ namespace CC
                                 {
                                     fs = fs | System.Drawing.FontStyle.Bold;
                                 }
-                                RTBRecord.SelectionFont = new Font(fonts[0], Convert.ToInt32(fonts[5]), fs);
+                                RTBRecord.SelectionFont = new Font(fonts[0], (float)Convert.ToDouble(fonts[5]), fs);
                             }
                         }
                         //设置拦光标到记录末尾
@@ -2685,14 +2684,14 @@ namespace CC
             this.picGroupImg = new System.Windows.Forms.PictureBox();
             this.panel12 = new CC.UI.Misc.panel(this.components);
             this.panel14 = new CC.UI.Misc.panel(this.components);
-            this.webBrowser3 = new System.Windows.Forms.WebBrowser();
+            this.webBrowser3 = new CC.control.SafeWebBrowser();
             this.panel13 = new CC.UI.Misc.panel(this.components);
             this.picMin = new System.Windows.Forms.PictureBox();
             this.picMax = new System.Windows.Forms.PictureBox();
             this.picClose = new System.Windows.Forms.PictureBox();
             this.PlTopLeft = new CC.UI.Misc.panel(this.components);
             this.plTopRight = new CC.UI.Misc.panel(this.components);
-            this.webBrowser2 = new System.Windows.Forms.WebBrowser();
+            this.webBrowser2 = new CC.control.SafeWebBrowser();
             this.panel5 = new CC.UI.Misc.panel(this.components);
             this.plButtomMid = new CC.UI.Misc.panel(this.components);
             this.plButtomLeft = new CC.UI.Misc.panel(this.components);
@@ -2732,7 +2731,7 @@ namespace CC
             this.lblGroupCount = new System.Windows.Forms.Label();
             this.lvFriendList = new System.Windows.Forms.ListView();
             this.tabPage2 = new System.Windows.Forms.TabPage();
-            this.webBrowser1 = new System.Windows.Forms.WebBrowser();
+            this.webBrowser1 = new CC.control.SafeWebBrowser();
             this.panel17 = new CC.UI.Misc.panel(this.components);
             this.plMidLeft = new CC.UI.Misc.panel(this.components);
             this.plMidRight = new CC.UI.Misc.panel(this.components);

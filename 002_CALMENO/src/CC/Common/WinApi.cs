@@ -31,6 +31,20 @@ namespace CC.Common
         }
 
         /// <summary>
+        /// Moves a scrolling control's vertical bar to nPos within its range and returns the old
+        /// position; other controls have no bar of their own here (0).
+        /// </summary>
+        public static int SetScrollPos(IntPtr hWnd, int nBar, int nPos, bool bRedraw)
+        {
+            ScrollableControl scrollable = Control.FromHandle(hWnd) as ScrollableControl;
+            if (scrollable == null)
+                return 0;
+            int old = scrollable.VerticalScroll.Value;
+            scrollable.VerticalScroll.Value = Math.Max(scrollable.VerticalScroll.Minimum, Math.Min(nPos, scrollable.VerticalScroll.Maximum));
+            return old;
+        }
+
+        /// <summary>
         /// Sends WM_COPYDATA to a window of this program, the structure marshalled as user32 would.
         /// </summary>
         public static int SendMessage(int hWnd, int msg, int wParam, ref COPYDATASTRUCT lParam)

@@ -108,10 +108,11 @@ namespace agsXMPP.Xml.Dom
 
         public bool HasTag(Type type) { return SelectSingleElement(type) != null; }
 
+        /// <summary>The text of the first child named tag: "" when it is empty, null when there is none.</summary>
         public string GetTag(string tag)
         {
             Element e = SelectSingleElement(tag);
-            return e == null ? null : e.Value;
+            return e == null ? null : e.Value ?? "";
         }
 
         /// <summary>Sets the text of the first child named tag, creating it; null removes it.</summary>
