@@ -39,16 +39,16 @@ namespace CC
                 if (iq.Type == agsXMPP.protocol.client.IqType.result)
                 {
                     agsXMPP.protocol.iq.rereplease.Rereplease rerep = iq.Rereplease;
-                    if (rerep != null)
-                        Config.Rereplease.SendBuyPage = Convert.ToInt32(rerep.BuyPage);
-                    Config.Rereplease.SendSalePage = Convert.ToInt32(rerep.SalePage);
+                    if (rerep == null)
+                        return;
+                    Config.Rereplease.SendBuyPage = Convert.ToInt32(rerep.BuyPage);
 
                     if (rerep.BuyPage == "-1")
                     {
                         Config.Rereplease.SendBuyPage = 0;
                         Config.Rereplease.IsBuy = false;
                         Win32.SendMessage((IntPtr)Config.ClassName.ReRelease, 10001, 0, 4);
-                        MessageBox msg = new MessageBox("供应信息已经重发完毕!");
+                        MessageBox msg = new MessageBox("求购信息已经重发完毕!");
                         msg.Show();
                     }
                     else

@@ -301,7 +301,7 @@ namespace CC
                             DataCache dc = new DataCache();
                             RequestConfig rc = new RequestConfig();
                             ContentOP co = new ContentOP();
-                            rc.Url = "https://www.tradeportal.example/ctrl/ashx/sign.ashx";
+                            rc.Url = FormAccess.TradeUrl + "/ctrl/ashx/sign.ashx";
                             rc.CookieName = "China1";
                             rc.IsGetCookie = true;
                             // The sign-in post comes first with IsGetCookie set, so the repost
@@ -337,11 +337,11 @@ namespace CC
                                 // Later batches reuse the cookie from sign-in rather than fetching
                                 // a new one.
                                 rc.IsGetCookie = false;
-                                rc.Url = "https://my.tradeportal.example/member/trade/ashx/ManagePost.ashx";
+                                rc.Url = FormAccess.MyTradeUrl + "/member/trade/ashx/ManagePost.ashx";
                                 // The trailing comma that the inner loop adds to rid is trimmed
                                 // here.
                                 rc.PostInfo = "type=repost&Page=1&keyword=&rid=" + str.Trim(',') + "&s=1";
-                                rc.Referer = "https://my.tradeportal.example/member/trade/SpeedPost-ReInfo10.html";
+                                rc.Referer = FormAccess.MyTradeUrl + "/member/trade/SpeedPost-ReInfo10.html";
                                 string html = "";
                                 // A failed batch is ignored, and the remaining batches are still
                                 // posted.

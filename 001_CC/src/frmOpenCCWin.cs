@@ -23,7 +23,7 @@ namespace CC
         /// <summary>
         /// 网页
         /// </summary>
-        private System.Windows.Forms.WebBrowser webBrowser1;
+        private CC.control.SafeWebBrowser webBrowser1;
 
         /// <summary>
         /// 构造函数
@@ -83,7 +83,7 @@ namespace CC
         private void InitializeComponent()
         {
             this.panel4 = new System.Windows.Forms.Panel();
-            this.webBrowser1 = new System.Windows.Forms.WebBrowser();
+            this.webBrowser1 = new CC.control.SafeWebBrowser();
             this.plMidMid.SuspendLayout();
             this.panel4.SuspendLayout();
             this.SuspendLayout();

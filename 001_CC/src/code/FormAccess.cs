@@ -74,6 +74,11 @@ namespace CC.code
         public static string WebUrl;
         public static string MemberUrl;
         public static string TimeServerUrl;
+        /// <summary>
+        /// The trade site's sign-in host and its member host, used by the scheduled repost.
+        /// </summary>
+        public static string TradeUrl;
+        public static string MyTradeUrl;
 
         static FormAccess()
         {
@@ -90,6 +95,8 @@ namespace CC.code
             WebUrl = ini["WebUrl"];
             MemberUrl = ini["MemberUrl"];
             TimeServerUrl = ini["TimeServerUrl"];
+            TradeUrl = ini["TradeUrl"];
+            MyTradeUrl = ini["MyTradeUrl"];
         }
 
         private static HotKeys hotKeys;

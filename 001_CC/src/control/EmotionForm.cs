@@ -108,9 +108,9 @@ namespace CC.control
             // ends the dialog.
             emotion = e.Emotion;
             if(emotion!=null)
-                this.DialogResult = DialogResult.Cancel;
-            else
                 this.DialogResult = DialogResult.OK;
+            else
+                this.DialogResult = DialogResult.Cancel;
         }
         protected override void OnDeactivate(EventArgs e)
         {

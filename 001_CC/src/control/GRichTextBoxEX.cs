@@ -345,7 +345,6 @@ namespace CC.control
             // The dialog result is never checked. Whether anything is inserted depends only on the
             // form having a chosen emotion with an image.
             DialogResult result = form.ShowDialog(this.FindForm());
-            form.Show();
             if (form.Emotion != null && form.Emotion.Image != null)
             {
                 try

@@ -39,7 +39,7 @@ namespace CC.control
         }
 
         public System.Windows.Forms.Label lblTitle;
-        public System.Windows.Forms.WebBrowser webBrowser1;
+        public SafeWebBrowser webBrowser1;
     }
 
     /// <summary>
@@ -49,6 +49,22 @@ namespace CC.control
     /// </summary>
     public class SafeWebBrowser : System.Windows.Forms.WebBrowser
     {
+        private System.Uri url;
+
+        /// <summary>
+        /// Mono's browser without an engine forgets the address; this one reads back the last one
+        /// set, as a browser showing it would.
+        /// </summary>
+        public new System.Uri Url
+        {
+            get { return url; }
+            set
+            {
+                url = value;
+                base.Url = value;
+            }
+        }
+
         public override void Refresh()
         {
             try

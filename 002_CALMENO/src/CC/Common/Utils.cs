@@ -10,11 +10,17 @@ namespace CC.Common
     public static class Utils
     {
         /// <summary>
-        /// Opens the address in the system's browser.
+        /// Opens the address in the system's browser; nothing happens where no browser is installed.
         /// </summary>
         public static void OpenUrl(IntPtr owner, string url)
         {
-            Process.Start(url);
+            try
+            {
+                Process.Start(url);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+            }
         }
 
         /// <summary>
