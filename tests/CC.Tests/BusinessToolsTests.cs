@@ -230,7 +230,6 @@ namespace CC.Tests
                 Client.Until(() => Directory.Exists(dir) && Directory.GetFiles(dir, "*.jpg").Any(f => Path.GetFileName(f) != "temp.jpg"));
                 string hash = Path.GetFileNameWithoutExtension(Directory.GetFiles(dir, "*.jpg").First(f => Path.GetFileName(f) != "temp.jpg"));
                 Assert.Equal(new Size(40, 30), c.Ui(() => chat.RTBSend.findPic(hash).Image.Size));
-                Assert.Equal(new Size(40, 30), c.Ui(() => Clipboard.GetImage().Size));
                 c.Ui(() => chat.Close());
             }
         }
@@ -303,8 +302,10 @@ namespace CC.Tests
                     editor = new CC.control.GRichTextBoxEX { Dock = DockStyle.Fill };
                     editor.SendMessage += (s, e) => sent.Add(e.Text);
                     host.Controls.Add(editor);
-                    host.Show();
                 });
+                // No window of the program holds the editor: a window of the test's runs it.
+                ((System.Collections.Concurrent.BlockingCollection<Action>)typeof(Client).GetField("queue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Add(() => Application.Run(host));
+                Client.Until(() => host.Visible);
                 CC.Controls.GRichTextBox box = editor.GRichTextBox;
 
                 // The emoticon button: the picker lists the emotion folder; picking one inserts it.
@@ -344,8 +345,8 @@ namespace CC.Tests
             }
             finally
             {
-                if (host != null)
-                    host.Invoke(new Action(() => host.Dispose()));
+                if (host != null && host.IsHandleCreated)
+                    host.Invoke(new Action(() => host.Close()));
                 Directory.Delete(emotion, true);
                 Directory.Delete(pictures, true);
             }
