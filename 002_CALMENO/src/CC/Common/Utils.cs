@@ -10,7 +10,7 @@ namespace CC.Common
     public static class Utils
     {
         /// <summary>
-        /// Opens the address in the system's browser; nothing happens where no browser is installed.
+        /// Opens the address in the system's browser; with no browser nothing opens.
         /// </summary>
         public static void OpenUrl(IntPtr owner, string url)
         {
