@@ -75,6 +75,39 @@ namespace CC.Tests
         }
 
         [Fact]
+        public void RepostRulesWithoutASearchOrAMatchingMinute()
+        {
+            using (Client c = new Client())
+            {
+                // A buy reply without its query changes nothing and sends no next page.
+                CC.Config.Rereplease.SendSalePage = 2;
+                CC.Config.Rereplease.SendBuyPage = 1;
+                c.Ui(() => Client.Call(c.Form, "RerepleaseBuyResult", null, new agsXMPP.protocol.client.IQ(agsXMPP.protocol.client.IqType.result), null));
+                Assert.Equal(new[] { 2, 1 }, new[] { CC.Config.Rereplease.SendSalePage, CC.Config.Rereplease.SendBuyPage });
+                CC.Config.Rereplease.Clear();
+
+                // The schedule's head is sent only in its minute: a time already past is dropped,
+                // a later one waits; with none left the schedule is asked for again.
+                string past = DateTime.Now.AddMinutes(-2).ToString("HH:mm"), later = DateTime.Now.AddMinutes(2).ToString("HH:mm");
+                if (string.CompareOrdinal(past, later) > 0)
+                    return;
+                System.Collections.ArrayList times = c.Ui(() => Client.Field<System.Collections.ArrayList>(c.Form, "alRepeaterTime"));
+                c.Ui(() =>
+                {
+                    times.Clear();
+                    times.Add(past);
+                    times.Add(later);
+                    Client.Call(c.Form, "timeRepeaterId_Tick", c.Form, EventArgs.Empty);
+                    Client.Call(c.Form, "timeRepeaterId_Tick", c.Form, EventArgs.Empty);
+                });
+                Assert.Equal(new object[] { later }, c.Ui(() => times.ToArray()));
+                c.Ui(() => { times.Clear(); Client.Call(c.Form, "timeRepeaterId_Tick", c.Form, EventArgs.Empty); });
+                Assert.True(c.Ui(() => Client.Field<Timer>(c.Form, "timeRepeaterTime").Enabled && !Client.Field<Timer>(c.Form, "timeRepeaterId").Enabled));
+                c.Ui(() => Client.Field<Timer>(c.Form, "timeRepeaterTime").Stop());
+            }
+        }
+
+        [Fact]
         public void ScheduledRepostPostsTheIdsThroughTheWebEndpoints()
         {
             string seed = Path.Combine((string)typeof(Client).GetField("ServerDir", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), "seed.txt");
