@@ -39,16 +39,16 @@ namespace CC
                 if (iq.Type == agsXMPP.protocol.client.IqType.result)
                 {
                     agsXMPP.protocol.iq.rereplease.Rereplease rerep = iq.Rereplease;
-                    if (rerep != null)
-                        Config.Rereplease.SendBuyPage = Convert.ToInt32(rerep.BuyPage);
-                    Config.Rereplease.SendSalePage = Convert.ToInt32(rerep.SalePage);
+                    if (rerep == null)
+                        return;
+                    Config.Rereplease.SendBuyPage = Convert.ToInt32(rerep.BuyPage);
 
                     if (rerep.BuyPage == "-1")
                     {
                         Config.Rereplease.SendBuyPage = 0;
                         Config.Rereplease.IsBuy = false;
                         Win32.SendMessage((IntPtr)Config.ClassName.ReRelease, 10001, 0, 4);
-                        MessageBox msg = new MessageBox("供应信息已经重发完毕!");
+                        MessageBox msg = new MessageBox("求购信息已经重发完毕!");
                         msg.Show();
                     }
                     else
@@ -76,7 +76,7 @@ namespace CC
             switch (num)
             {
                 case 1: return PresenceType.available;
-                case 2: return PresenceType.invisible;
+                case 2: return PresenceType.busy;
                 case 3: return PresenceType.xa;
                 case 4: return PresenceType.dnd;
                 case 5: return PresenceType.away;
@@ -96,7 +96,7 @@ namespace CC
             switch (pres)
             {
                 case PresenceType.available: return 1;
-                case PresenceType.invisible: return 2;
+                case PresenceType.busy: return 2;
                 case PresenceType.xa: return 3;
                 case PresenceType.dnd: return 4;
                 case PresenceType.away: return 5;

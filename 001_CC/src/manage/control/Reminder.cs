@@ -96,6 +96,8 @@ namespace CC.manage.control
             if (am.ShowDialog() == DialogResult.OK)
             {
                 tbMsg.Text = am.RTBRecord.Text;
+                if (isUpdateReminder != null)
+                    isUpdateReminder();
             }
         }
 
@@ -126,8 +128,8 @@ namespace CC.manage.control
             {
                 if (openFileDialog1.FileName != "")
                 {
-                    // Only the text box changes here; listTM is not updated.
                     tbPlaySrc.Text = openFileDialog1.FileName;
+                    listTM[cbMsgType.SelectedIndex].MusicUrl = openFileDialog1.FileName;
                     if (isUpdateReminder != null)
                         isUpdateReminder();
                 }
@@ -199,6 +201,7 @@ namespace CC.manage.control
                     "/Users/" + FormAccess.auth.Username + "/msg.db";
                 tm.Update();
             }
+            FormAccess.listTM.Clear();
         }
 
         private void cbWin_Click(object sender, EventArgs e)
@@ -460,6 +463,7 @@ namespace CC.manage.control
             numWinCount.Size = new Size(52, 21);
             numWinCount.TabIndex = 24;
             numWinCount.KeyDown += new KeyEventHandler(numericUpDown1_KeyDown);
+            numWinCount.ValueChanged += new EventHandler(cbIsNowWinSound_CheckedChanged);
             // 
             // cbWinMsg
             // 

@@ -10,7 +10,7 @@ namespace CC.Common
     public static class Utils
     {
         /// <summary>
-        /// Opens the address in the system's browser; without one, nothing opens.
+        /// Opens the address in the system's browser; with no browser nothing opens.
         /// </summary>
         public static void OpenUrl(IntPtr owner, string url)
         {
