@@ -97,7 +97,8 @@ namespace CC
                         RosterNode rNode = (RosterNode)htNode[iq.Value];
                         if (rNode.Nodes.Count > 0)
                         {
-                            foreach (TreeNode node in rNode.Nodes)
+                            // A copy: re-adding a contact takes its node out of rNode.Nodes.
+                            foreach (TreeNode node in new System.Collections.ArrayList(rNode.Nodes))
                             {
                                 RosterNode rn = (node as RosterNode);
                                 if (code.FormAccess.FriendList.ContainsKey(rn.RosterItem.UserName))

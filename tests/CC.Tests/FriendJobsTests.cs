@@ -24,6 +24,12 @@ namespace CC.Tests
             Client.Until(() => c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").Visible));
         }
 
+        /// <summary>The reminder mode that only flashes the tray (mode 0 pops the chat window up).</summary>
+        static void TrayOnly(Client c)
+        {
+            c.Ui(() => CC.Common.config.RemindMode = 1);
+        }
+
         static bool Logged(Client c, string text)
         {
             lock (c.Log) return c.Log.Any(l => l != null && l.Contains(text));
@@ -139,6 +145,7 @@ namespace CC.Tests
             using (Client c = new Client())
             {
                 LoggedIn(c, "alice");
+                TrayOnly(c);
                 Peer bob = new Peer("bob");
                 bob.Say("alice", "are you there");
                 Client.Until(() => c.Ui(() => CC.code.FormAccess.NoReadMsg.ContainsKey("bob")));
@@ -148,7 +155,7 @@ namespace CC.Tests
                 c.Ui(() => CC.Common.Win32.SendMessage(c.Form.Handle, 786, 5001, 0));
                 frmSendMessage fsm = Chat(c, "bob");
                 Assert.Contains("are you there", c.Ui(() => fsm.RTBRecord.Text));
-                Assert.Empty(c.Ui(() => CC.code.FormAccess.NoReadMsg.Keys.ToList()));
+                Assert.False(c.Ui(() => CC.code.FormAccess.NoReadMsg.ContainsKey("bob")));
 
                 bob.Say("alice", "still here");
                 Client.Until(() => c.Ui(() => fsm.RTBRecord.Text.Contains("still here")));
@@ -161,6 +168,7 @@ namespace CC.Tests
             using (Client c = new Client())
             {
                 LoggedIn(c, "alice");
+                TrayOnly(c);
                 Peer dave = new Peer("dave");
                 Peer bob = new Peer("bob");
                 dave.Say("alice", "from dave");
@@ -196,6 +204,7 @@ namespace CC.Tests
             using (Client c = new Client())
             {
                 LoggedIn(c, "alice");
+                TrayOnly(c);
                 Peer bob = new Peer("bob");
                 bob.Say("alice", "logged line");
                 Client.Until(() => c.Ui(() => CC.code.FormAccess.NoReadMsg.ContainsKey("bob")));
@@ -216,6 +225,7 @@ namespace CC.Tests
             using (Client c = new Client())
             {
                 LoggedIn(c, "alice");
+                TrayOnly(c);
                 Peer bob = new Peer("bob");
                 Pick(c, "bob");
                 WithDialog<CC.msgbox.MsgConfimBox>(c, "tsmMoveToBlack_Click", f => f.DialogResult = DialogResult.OK);
@@ -252,6 +262,7 @@ namespace CC.Tests
             using (Client c = new Client())
             {
                 LoggedIn(c, "alice");
+                TrayOnly(c);
                 Peer bob = new Peer("bob");
                 Pick(c, "bob");
                 WithDialog<CC.msgbox.SetAliasName>(c, "tsmSetAliasName_Click", f =>
@@ -273,6 +284,8 @@ namespace CC.Tests
             using (Client c = new Client())
             {
                 LoggedIn(c, "alice");
+                c.Ui(() => Client.Call(new fgroup(new UserObj("dave", "4", "10004"), false), "btnOk_Click", null, EventArgs.Empty));
+                Client.Until(() => c.Ui(() => Node(c, "dave").Parent == Node(c, "bob").Parent));
                 TreeView tv = c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").rosterControl.treeView);
                 c.Ui(() => Client.Call(c.Form, "tsmAddGroup_Click", null, EventArgs.Empty));
                 RosterNode added = c.Ui(() => (RosterNode)tv.Nodes[0]);
@@ -288,10 +301,11 @@ namespace CC.Tests
                 System.Data.CLink.SourceProviderName = "sqlite";
                 Assert.Equal("buyers", Pols.Data.ExecuteDataSet("select GName from msgGroup where GId=@gid", new string[,] { { "@gid", c.Ui(() => added.GroupId) } }).Tables[0].Rows[0][0]);
 
-                // Deleting 我的好友 moves bob to 未分组.
+                // Deleting 我的好友 (bob, and dave added to it above) moves both to 未分组.
                 c.Ui(() => Client.Call(c.Form, "treeView_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Node(c, "bob").Parent, MouseButtons.Left, 1, 0, 0)));
                 WithDialog<CC.msgbox.MsgConfimBox>(c, "tsmDeleteGroup_Click", f => f.DialogResult = DialogResult.OK);
                 Client.Until(() => c.Ui(() => Node(c, "bob").Parent.Name == "未分组"));
+                Assert.Equal("未分组", c.Ui(() => Node(c, "dave").Parent.Name));
                 Assert.DoesNotContain(c.Ui(() => tv.Nodes.Cast<TreeNode>().Select(n => n.Name).ToList()), n => n == "我的好友");
             }
         }
