@@ -409,11 +409,12 @@ namespace CCServer
                 else
                 {
                     foreach (PropertyInfo p in cardFields)
-                        if (p.Name != "UName" && p.Name != "HeaderNum" && p.GetValue(v) != null) me.Card[p.Name] = (string)p.GetValue(v);
+                        if (p.Name != "UName" && p.GetValue(v) != null) me.Card[p.Name] = (string)p.GetValue(v);
                     if (v.Birthday != DateTime.MinValue) me.Card["Birthday"] = v.Birthday.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                     if (!string.IsNullOrEmpty(v.Fullname)) me.TrueName = v.Fullname;
                     if (!string.IsNullOrEmpty(v.Sex)) me.Sex = v.Sex;
                     if (v.SigNatures != null) me.Signatures = v.SigNatures;
+                    if (v.HeaderNum != null) me.Header = v.HeaderNum;
                 }
                 Reply(s, iq, IqType.result, null, null);
             }

@@ -120,7 +120,7 @@ namespace CCServer
                 Default(a.Card, "Sex", a.Sex);
                 Default(a.Card, "Age", "28");
                 Default(a.Card, "Birthday", "1990-01-01");
-                Default(a.Card, "BloodType", "1");
+                Default(a.Card, "BloodType", "A型");
                 Default(a.Card, "Country", "中国");
                 Default(a.Card, "BasicsSet", "0");
                 Default(a.Card, "ContactSet", "0");

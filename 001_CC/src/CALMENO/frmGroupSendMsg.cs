@@ -2027,7 +2027,7 @@ namespace CC
                     // reactivated on later requests.
                     if (Util.PersonalForms.ContainsKey(businessFriend.UserName))
                     {
-                        fps = (CC.Personal.FriendPersonal)Util.PersonalForms[businessFriend.UserName];
+                        fps = (CC.Personal.FriendPersonal)Control.FromHandle((IntPtr)Util.PersonalForms[businessFriend.UserName]);
                         fps.SetRemark(false);
                         fps.Activate();
 
@@ -2035,7 +2035,7 @@ namespace CC
                     else
                     {
                         fps = new CC.Personal.FriendPersonal(CC.code.FormAccess.xmlConn, businessFriend.UserName, false);                       
-                        Util.PersonalForms.Add(businessFriend.UserName, fps);
+                        Util.PersonalForms.Add(businessFriend.UserName, fps.Handle);
                         fps.Show();
                     }
                 }

@@ -767,6 +767,7 @@ namespace CC.Personal
                 // With no connection, Apply stays enabled, so the unsaved remark can be sent once
                 // the user is logged in.
                 CC.msgbox.MessageBox mesbox = new CC.msgbox.MessageBox("请您先登录服务器!");
+                mesbox.ShowDialog();
             }
             else
             {
@@ -787,6 +788,7 @@ namespace CC.Personal
             if (FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.Connected)
             {
                 CC.msgbox.MessageBox mesbox = new CC.msgbox.MessageBox("请您先登录服务器!");
+                mesbox.ShowDialog();
             }
             else
             {

@@ -423,6 +423,7 @@ namespace CC.Personal
             if (FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.SessionStarted)
             {
                 CC.msgbox.MessageBox msg = new CC.msgbox.MessageBox("请您先登录服务器!");
+                msg.ShowDialog();
                 return;
             }
             // Apply is disabled before sending, so repeated clicks send nothing more until another
@@ -601,6 +602,7 @@ namespace CC.Personal
             if (FormAccess.xmlConn.XmppConnectionState != XmppConnectionState.SessionStarted)
             {
                 CC.msgbox.MessageBox msg = new CC.msgbox.MessageBox("请您先登录服务器!");
+                msg.ShowDialog();
                 return;
             }
 

@@ -205,7 +205,7 @@ namespace CC.Personal.control
             this.rbSecrecy.Text = "全部保密";
             this.rbSecrecy.Click += new System.EventHandler(this.Changed);
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.Controls.Add(this.roundPanel1);
             this.Name = "JobInfo";
             this.Size = new System.Drawing.Size(432, 210);

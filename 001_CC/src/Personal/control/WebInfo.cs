@@ -19,7 +19,7 @@ namespace CC.Personal.control
 
         private void InitializeComponent()
         {
-            this.webBrowser1 = new WebBrowser();
+            this.webBrowser1 = new CC.control.SafeWebBrowser();
             this.SuspendLayout();
             this.webBrowser1.Dock = DockStyle.Fill;
             this.webBrowser1.Name = "webBrowser1";

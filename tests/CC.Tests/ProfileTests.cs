@@ -1,0 +1,271 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using agsXMPP.ui.roster;
+using CC.Personal;
+using CC.Personal.control;
+using Xunit;
+
+namespace CC.Tests
+{
+    /// <summary>A contact's profile (FriendPersonal) and my own (PersonalInfo, frmHeaderImg).</summary>
+    public class ProfileTests
+    {
+        static bool Logged(Client c, string text)
+        {
+            lock (c.Log) return c.Log.Any(l => l != null && l.Contains(text));
+        }
+
+        static int Count(Client c, string text)
+        {
+            lock (c.Log) return c.Log.Count(l => l != null && l.Contains(text));
+        }
+
+        static void WaitForList(Client c)
+        {
+            Client.Until(() => c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").Visible && CC.code.FormAccess.FriendList.Count > 0));
+        }
+
+        /// <summary>Clicks a contact in the list as the user does before opening its menu.</summary>
+        static void Select(Client c, string user)
+        {
+            c.Ui(() =>
+            {
+                TreeView tree = Client.Field<CC.control.FriendList>(c.Form, "friendList1").rosterControl.treeView;
+                RosterNode node = tree.Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()).OfType<RosterNode>().First(n => n.RosterItem.UserName == user);
+                Client.Call(c.Form, "treeView_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+            });
+        }
+
+        /// <summary>Runs a click that may wait (OK pumps messages until its reply) and fails if it never returns.</summary>
+        static void Returns(Client c, Action click)
+        {
+            IAsyncResult r = c.Form.BeginInvoke(click);
+            Assert.True(r.AsyncWaitHandle.WaitOne(20000), "the click did not return");
+        }
+
+        static FriendPersonal Friend(Client c, string user)
+        {
+            return c.Ui(() => Util.PersonalForms.ContainsKey(user) ? (FriendPersonal)Control.FromHandle((IntPtr)Util.PersonalForms[user]) : null);
+        }
+
+        static PersonalInfo Own(Client c)
+        {
+            c.Ui(() => Client.Call(c.Form, "picHeader_Click", c.Form, EventArgs.Empty));
+            PersonalInfo pi = c.Ui(() => Application.OpenForms.OfType<PersonalInfo>().FirstOrDefault());
+            Client.Until(() => c.Ui(() => pi.Visible && Client.Field<Label>(pi, "lblUserName").Text == "alice"));
+            return pi;
+        }
+
+        [Fact]
+        public void J25_ContactProfileFromTheMenuSavesMyRemarkAndShowsItAgain()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("alice", "123456");
+                WaitForList(c);
+                Select(c, "bob");
+                c.Ui(() => Client.Call(c.Form, "tmsLookInfo_Click", c.Form, EventArgs.Empty));
+                FriendPersonal fp = Friend(c, "bob");
+                Client.Until(() => c.Ui(() => Client.Field<Label>(fp, "lblUserName").Text == "鲍勃(bob)"));
+                Assert.Equal("专注五金批发", c.Ui(() => Client.Field<Label>(fp, "lblSig").Text));
+                Client.Until(() => Logged(c, "to=\"bob@localhost/Resource\">0<vCard"));
+                WebInfo web = Client.Field<WebInfo>(fp, "webInfo1");
+                c.Ui(() => Client.Call(fp, "lblJob_Click", fp, EventArgs.Empty));
+                Assert.True(c.Ui(() => web.Visible && web.Top == 0));
+
+                friendRemark remark = Client.Field<friendRemark>(fp, "friendRemark1");
+                c.Ui(() =>
+                {
+                    Client.Call(fp, "lblRemark_Click", fp, EventArgs.Empty);
+                    remark.tbRemark.Text = "good supplier";
+                });
+                Assert.True(c.Ui(() => remark.Visible));
+                Returns(c, () => Client.Call(fp, "btnOK_Click", fp, EventArgs.Empty));
+                Client.Until(() => Logged(c, ">bob<remark>good supplier</remark>"));
+                Assert.False(c.Ui(() => Util.PersonalForms.ContainsKey("bob")));
+
+                c.Ui(() => Client.Call(c.Form, "tmsLookInfo_Click", c.Form, EventArgs.Empty));
+                fp = Friend(c, "bob");
+                remark = Client.Field<friendRemark>(fp, "friendRemark1");
+                Client.Until(() => c.Ui(() => remark.tbRemark.Text == "good supplier"));
+                // The menu again brings the open window forward instead of a second one.
+                int open = c.Ui(() => Application.OpenForms.Count);
+                c.Ui(() => Client.Call(c.Form, "tmsLookInfo_Click", c.Form, EventArgs.Empty));
+                Assert.Equal(open, c.Ui(() => Application.OpenForms.Count));
+                c.Ui(() => Client.Call(fp, "btnCancel_Click", fp, EventArgs.Empty));
+            }
+        }
+
+        [Fact]
+        public void J39_OwnProfileSavesEveryTabAndShowsSignatureAndAvatar()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("alice", "123456");
+                WaitForList(c);
+                PersonalInfo pi = Own(c);
+                BaseInfo b = Client.Field<BaseInfo>(pi, "baseInfo1");
+                Contact contact = Client.Field<Contact>(pi, "contact1");
+                JobInfo job = Client.Field<JobInfo>(pi, "jobInfo1");
+                Remark remark = Client.Field<Remark>(pi, "remark1");
+                TextBox sig = Client.Field<TextBox>(pi, "tbSig");
+                c.Ui(() =>
+                {
+                    Assert.Equal("爱丽丝", b.tbName.Text);
+                    Assert.Equal("浙江", b.cbProvince.Text);
+                    Assert.Equal("杭州", b.cbCity.Text);
+                    Assert.Equal("诚信经营,合作共赢", sig.Text);
+
+                    b.tbName.Text = "Alice Wang";
+                    b.cbBirYear.SelectedIndex = DateTime.Now.Year - 1988;
+                    b.cbBirthMon.SelectedIndex = 2;
+                    b.cbBirthDay.SelectedIndex = 14;
+                    Assert.Equal("龙", b.cbZodiac.Text);
+                    Assert.Equal("双鱼座", b.cbConstellation.Text);
+                    b.cbProvince.SelectedIndex = b.cbProvince.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "河北");
+                    Assert.Equal(new[] { "石家庄" }, b.cbCity.Items.Cast<object>().Select(i => i.ToString()));
+                    b.cbCity.SelectedIndex = 0;
+                    Client.Call(b, "rbOpenonlytoFriends_Click", b, EventArgs.Empty);
+                    Client.Call(pi, "lblContact_Click", pi, EventArgs.Empty);
+                    contact.tbPMobile.Text = "13800001111";
+                    contact.ContectSet = "2";
+                    Client.Call(pi, "lblJob_Click", pi, EventArgs.Empty);
+                    job.tbDepartment.Text = "Sales";
+                    job.JobSet = "1";
+                    Client.Call(pi, "lblRemark_Click", pi, EventArgs.Empty);
+                    remark.tbRemark.Text = "open 9-5";
+                    sig.Text = "quality first";
+                    // A tab switch disables Apply; OK still sends the edits.
+                    Client.Call(pi, "lblBase_Click", pi, EventArgs.Empty);
+                });
+                Returns(c, () => Client.Call(pi, "btnOK_Click", pi, EventArgs.Empty));
+                Client.Until(() => c.Ui(() => pi.IsDisposed));
+                Assert.Equal("quality first", c.Ui(() => c.Form.lblSig.Text));
+                Assert.Equal("hicon.ico", CC.code.FormAccess.defaultIcon);
+
+                pi = Own(c);
+                b = Client.Field<BaseInfo>(pi, "baseInfo1");
+                contact = Client.Field<Contact>(pi, "contact1");
+                job = Client.Field<JobInfo>(pi, "jobInfo1");
+                remark = Client.Field<Remark>(pi, "remark1");
+                sig = Client.Field<TextBox>(pi, "tbSig");
+                c.Ui(() =>
+                {
+                    Assert.Equal("Alice Wang", b.tbName.Text);
+                    Assert.Equal("1988年", b.cbBirYear.Text);
+                    Assert.Equal("3月", b.cbBirthMon.Text);
+                    Assert.Equal("15日", b.cbBirthDay.Text);
+                    Assert.Equal("龙", b.cbZodiac.Text);
+                    Assert.Equal("河北", b.cbProvince.Text);
+                    Assert.Equal("石家庄", b.cbCity.Text);
+                    Assert.Equal("1", b.BaseSet);
+                    Assert.Equal("13800001111", contact.tbPMobile.Text);
+                    Assert.Equal("2", contact.ContectSet);
+                    Assert.Equal("Sales", job.tbDepartment.Text);
+                    Assert.Equal("1", job.JobSet);
+                    Assert.Equal("open 9-5", remark.tbRemark.Text);
+                    Assert.Equal("quality first", sig.Text);
+                    Assert.False(Client.Field<CC.UI.Misc.Button.Button>(pi, "btnApply").Enabled);
+                });
+
+                c.Ui(() => Client.Call(pi, "lblUpdateHeader_Click", pi, EventArgs.Empty));
+                frmHeaderImg fhi = Client.Field<frmHeaderImg>(pi, "fhi");
+                c.Ui(() =>
+                {
+                    PictureBox eight = Client.Field<Control>(fhi, "plMidMid").Controls.OfType<PictureBox>().First(p => (int)p.Tag == 8);
+                    Client.Call(fhi, "pic_Click", eight, EventArgs.Empty);
+                    Client.Call(fhi, "btnOk_Click", fhi, EventArgs.Empty);
+                });
+                Client.Until(() => Logged(c, "<vCard xmlns=\"vcard-temp\"><headernum>8</headernum></vCard>"));
+                Assert.Equal("8", CC.code.FormAccess.auth.Header);
+                c.Ui(() => pi.Close());
+                pi = Own(c);
+                Assert.Equal(8, Client.Field<int>(pi, "HearderNum"));
+                c.Ui(() => pi.Close());
+            }
+        }
+
+        /// <summary>Someone who is not my friend: the query says so ("1"), the remark tab stays
+        /// hidden; a signature its owner hides (IsSig 1) is not shown.</summary>
+        [Fact]
+        public void StrangersProfileHidesTheRemarkAndAHiddenSignature()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("bob", "123456");
+                WaitForList(c);
+                FriendPersonal fp = c.Ui(() =>
+                {
+                    FriendPersonal f = new FriendPersonal(CC.code.FormAccess.xmlConn, "carol");
+                    f.Show();
+                    return f;
+                });
+                Client.Until(() => c.Ui(() => Client.Field<Label>(fp, "lblUserName").Text == "卡萝尔(carol)"));
+                Client.Until(() => Logged(c, "to=\"carol@localhost/Resource\">1<vCard"));
+                Assert.Equal("", c.Ui(() => Client.Field<Label>(fp, "lblSig").Text));
+                Assert.False(c.Ui(() => Client.Field<Label>(fp, "lblRemark").Visible));
+                // Nothing edited: OK closes at once and sends nothing.
+                Returns(c, () => Client.Call(fp, "btnOK_Click", fp, EventArgs.Empty));
+                Assert.True(c.Ui(() => fp.IsDisposed));
+                Assert.False(Logged(c, "type=\"set\" to=\"bob@"));
+            }
+        }
+
+        /// <summary>OK while Apply's save waits for its reply sends nothing more and closes on that
+        /// reply.</summary>
+        [Fact]
+        public void OkAfterApplyClosesOnApplysReply()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("alice", "123456");
+                WaitForList(c);
+                PersonalInfo pi = Own(c);
+                c.Ui(() =>
+                {
+                    Client.Field<TextBox>(pi, "tbSig").Text = "applied";
+                    Client.Call(pi, "btnApply_Click", pi, EventArgs.Empty);
+                    Client.Call(pi, "btnOK_Click", pi, EventArgs.Empty);
+                });
+                Client.Until(() => c.Ui(() => pi.IsDisposed));
+                Assert.Equal(1, Count(c, "<signatures>applied</signatures>"));
+            }
+        }
+
+        /// <summary>With no connection, Apply in either profile window shows the message and sends
+        /// nothing.</summary>
+        [Fact]
+        public void ApplyWithoutAConnectionShowsTheMessage()
+        {
+            Client.OnUiThread(() =>
+            {
+                // A connection once logged in and since dropped.
+                CC.code.FormAccess.xmlConn = new agsXMPP.XmppClientConnection();
+                typeof(agsXMPP.XmppClientConnection).GetProperty("MyJID").GetSetMethod(true).Invoke(CC.code.FormAccess.xmlConn, new object[] { new agsXMPP.Jid("alice", "127.0.0.1", "CC") });
+                System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+                Timer closer = new Timer { Interval = 100 };
+                closer.Tick += (s, e) =>
+                {
+                    foreach (CC.msgbox.MessageBox m in Application.OpenForms.OfType<CC.msgbox.MessageBox>().ToList())
+                    {
+                        shown.Add(Client.Field<Label>(m, "lblMsg").Text);
+                        m.Close();
+                    }
+                };
+                closer.Start();
+                FriendPersonal fp = new FriendPersonal(CC.code.FormAccess.xmlConn, "bob");
+                fp.Show();
+                Client.Field<friendRemark>(fp, "friendRemark1").tbRemark.Text = "unsent";
+                Client.Call(fp, "btnApply_Click", fp, EventArgs.Empty);
+                Assert.True(Client.Field<CC.UI.Misc.Button.Button>(fp, "btnApply").Enabled);
+                PersonalInfo pi = new PersonalInfo(CC.code.FormAccess.xmlConn, null);
+                Client.Call(pi, "btnApply_Click", pi, EventArgs.Empty);
+                closer.Stop();
+                fp.Close();
+                pi.Close();
+                Assert.Equal(new[] { "请您先登录服务器!", "请您先登录服务器!" }, shown);
+            });
+        }
+    }
+}
