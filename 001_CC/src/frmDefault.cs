@@ -835,12 +835,13 @@ namespace CC
                     sendmsg.Show();
                 }
             }
-            else if (msg.Type == agsXMPP.protocol.client.MessageType.groupchat)
+            else if (msg.Type == agsXMPP.protocol.client.MessageType.groupchat && msg.MsgType == "11")
             {
-                // Group notices (MsgType 11-13) are join requests for a group I run.
+                // A join request for a group I run; the other group notices (the answer to my own
+                // request, MsgType 12) are read as text.
                 new msgbox.AddGroup(msg, this).Show();
             }
-            else if (msg.Type == agsXMPP.protocol.client.MessageType.system || msg.Type == agsXMPP.protocol.client.MessageType.roster)
+            else if (msg.Type == agsXMPP.protocol.client.MessageType.system || msg.Type == agsXMPP.protocol.client.MessageType.roster || msg.Type == agsXMPP.protocol.client.MessageType.groupchat)
             {
                 new msgbox.MessageBox(msg.Body).Show();
             }
