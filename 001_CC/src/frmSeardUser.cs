@@ -133,7 +133,7 @@ namespace CC
 			this.rbGroupConditions = new System.Windows.Forms.RadioButton();
 			this.label6 = new System.Windows.Forms.Label();
 			this.plAd = new System.Windows.Forms.Panel();
-			this.webBrowser1 = new System.Windows.Forms.WebBrowser();
+			this.webBrowser1 = new CC.control.SafeWebBrowser();
 			this.lblPage = new System.Windows.Forms.Label();
 			this.plMidMid.SuspendLayout();
 			this.pnlResult.SuspendLayout();
@@ -1374,7 +1374,6 @@ namespace CC
                             column.DataPropertyName = field.Var;
                             column.HeaderText = field.Label;
                             column.Name = field.Var;
-                            column.Width = 0;
                             column.Visible = false;
                             dgvResult.Columns.Add(column);
                             _dataTable.Columns.Add(field.Var, typeof(string));
@@ -1385,7 +1384,6 @@ namespace CC
                             column.DataPropertyName = field.Var;
                             column.HeaderText = field.Label;
                             column.Name = field.Var;
-                            column.Width = 0;
                             column.Visible = false;
                             dgvResult.Columns.Add(column);
                             _dataTable.Columns.Add(field.Var, typeof(string));
@@ -1407,7 +1405,6 @@ namespace CC
                             column1.DataPropertyName = field.Var;
                             column1.HeaderText = "激活状态";
                             column1.Name ="ac";
-                            column1.Width = 0;
                             column1.Visible = false;
                             dgvResult.Columns.Add(column1);
                             _dataTable.Columns.Add("ac", typeof(string));

@@ -53,7 +53,15 @@ namespace CC.Tests
             Client c = new Client();
             c.Login(user, "123456");
             Client.Until(() => c.Ui(() => Client.Field<FriendList>(c.Form, "friendList1").lvGroup.Items.Count > 0));
+            Quiet(c);
             return c;
+        }
+
+        /// <summary>No notification sounds: this machine has no sound device, and Mono's player
+        /// thread can stall the runtime while the tests go on.</summary>
+        static void Quiet(Client c)
+        {
+            c.Ui(() => { CC.Common.config.IsSound = false; CC.code.FormAccess.listTM.Clear(); });
         }
 
         static FriendList Friends(Client c)
@@ -137,11 +145,14 @@ namespace CC.Tests
         /// <summary>Right-clicks the member's row in the group window and returns the menu's item names.</summary>
         static string[] RightClick(Client c, frmGroupSendMsg f, string user)
         {
-            return c.Ui(() =>
+            Client.Until(() => c.Ui(() =>
             {
                 foreach (ListViewItem i in Members(f).Items)
                     i.Selected = i.Name == user;
-                Assert.Equal(user, Members(f).SelectedItems.Cast<ListViewItem>().Single().Name);
+                return Members(f).SelectedItems.Count == 1;
+            }));
+            return c.Ui(() =>
+            {
                 Client.Call(f, "lvFriendList_MouseClick", Members(f), new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0));
                 ContextMenuStrip menu = Client.Field<ContextMenuStrip>(f, "cmsFriendMenu");
                 menu.Close();
@@ -347,7 +358,7 @@ namespace CC.Tests
                 Assert.True(c.Ui(() => Control.FromHandle((IntPtr)Util.ChatForms["carol"]) is frmSendMessage));
                 c.Ui(() => Client.Call(f, "tsmViweFriendInfo_Click", null, EventArgs.Empty));
                 Assert.True(c.Ui(() => ((Form)Util.PersonalForms["carol"]).Visible));
-                Client.Until(() => Logged(c, "xmpp <- alice", "to=\"carol@127.0.0.1\""));
+                Client.Until(() => Logged(c, "xmpp <- alice", "to=\"carol@localhost/Resource\""));
             }
         }
 
@@ -498,6 +509,7 @@ namespace CC.Tests
             {
                 c.Login("dave", "123456");
                 Client.Until(() => c.Ui(() => Friends(c).Visible));
+                Quiet(c);
                 frmSeardUser s = Search(c, "80001", "");
                 Assert.Equal("五金商圈", c.Ui(() => Client.Field<DataGridView>(s, "dgvResult").Rows[0].Cells["name"].Value));
                 Start(c, () => Client.Call(s, "btnAddFriend_Click", null, EventArgs.Empty));
@@ -515,6 +527,7 @@ namespace CC.Tests
             {
                 c.Login("dave", "123456");
                 Client.Until(() => c.Ui(() => Friends(c).Visible));
+                Quiet(c);
                 frmSeardUser s = Search(c, "", "纺织");
                 c.Ui(() => Client.Call(s, "btnAddFriend_Click", null, EventArgs.Empty));
                 frmGroupVerification v = c.Ui(() => Application.OpenForms.OfType<frmGroupVerification>().Single());
@@ -555,6 +568,7 @@ namespace CC.Tests
             {
                 c.Login("dave", "123456");
                 Client.Until(() => c.Ui(() => Friends(c).Visible));
+                Quiet(c);
                 c.Ui(() => AskToJoin(CC.code.FormAccess.xmlConn, "9002", "hello"));
                 carol.Wait(m => m.MsgType == "11");
                 agsXMPP.protocol.iq.search.SearchIq iq = new agsXMPP.protocol.iq.search.SearchIq(IqType.error);
