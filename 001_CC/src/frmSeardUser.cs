@@ -1376,7 +1376,6 @@ namespace CC
                             column.DataPropertyName = field.Var;
                             column.HeaderText = field.Label;
                             column.Name = field.Var;
-                            column.Width = 0;
                             column.Visible = false;
                             dgvResult.Columns.Add(column);
                             _dataTable.Columns.Add(field.Var, typeof(string));
@@ -1387,7 +1386,6 @@ namespace CC
                             column.DataPropertyName = field.Var;
                             column.HeaderText = field.Label;
                             column.Name = field.Var;
-                            column.Width = 0;
                             column.Visible = false;
                             dgvResult.Columns.Add(column);
                             _dataTable.Columns.Add(field.Var, typeof(string));
@@ -1409,7 +1407,6 @@ namespace CC
                             column1.DataPropertyName = field.Var;
                             column1.HeaderText = "激活状态";
                             column1.Name ="ac";
-                            column1.Width = 0;
                             column1.Visible = false;
                             dgvResult.Columns.Add(column1);
                             _dataTable.Columns.Add("ac", typeof(string));
