@@ -243,7 +243,7 @@ namespace CC
                             {
                                 style |= FontStyle.Bold;
                             }
-                            groupForm.RTBRecord.SelectionFont = new Font(fontInfo[0], (float)Convert.ToInt32(fontInfo[5]), style);
+                            groupForm.RTBRecord.SelectionFont = new Font(fontInfo[0], (float)Convert.ToDouble(fontInfo[5]), style);
                         }
                     }
                     groupForm.RTBRecord.Select(groupForm.RTBRecord.TextLength, 0);
@@ -622,6 +622,7 @@ namespace CC
         /// </summary>
         private void timeSuoPing_Tick(object sender, EventArgs e)
         {
+            iTimeLen++;
             if (iTimeLen >= CC.Common.config.minute * 60)
             {
                 DefaultLogin = 3;
