@@ -9,12 +9,12 @@ namespace CC.control
     /// </summary>
     public class Loging : UserControl
     {
-        private LinkLabel lblCancel;
+        private Label lblCancel;
 
         public Loging()
         {
             this.lblMsg = new System.Windows.Forms.Label();
-            this.lblCancel = new System.Windows.Forms.LinkLabel();
+            this.lblCancel = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // lblMsg
@@ -33,7 +33,8 @@ namespace CC.control
             this.lblCancel.Size = new System.Drawing.Size(250, 20);
             this.lblCancel.Text = "取消";
             this.lblCancel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.lblCancel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lblCancel_LinkClicked);
+            this.lblCancel.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.lblCancel.Click += new System.EventHandler(this.lblCancel_Click);
             // 
             // Loging
             // 
@@ -45,7 +46,7 @@ namespace CC.control
             this.ResumeLayout(false);
         }
 
-        private void lblCancel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lblCancel_Click(object sender, EventArgs e)
         {
             ((frmDefault)FindForm()).LoginCancel();
         }
