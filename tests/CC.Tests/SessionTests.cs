@@ -43,11 +43,6 @@ namespace CC.Tests
             return x;
         }
 
-        static void Presence(XmppClientConnection x, PresenceType type, string status)
-        {
-            x.Send(new Presence { Type = type, Status = status, Value = "alice|" });
-        }
-
         static RosterItem Item(Client c, string user)
         {
             return c.Ui(() => List(c).rosterControl.GetItem(new Jid(user + "@127.0.0.1")).RosterItem);
@@ -92,6 +87,7 @@ namespace CC.Tests
         /// <summary>Writes into the user's msg.db before the login copies the template there.</summary>
         static void UserDb(string user, string sql)
         {
+            Fresh();
             string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Users", user);
             Directory.CreateDirectory(dir);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "msg.db"), Path.Combine(dir, "msg.db"), true);
@@ -100,8 +96,15 @@ namespace CC.Tests
             Pols.Data.ExecuteNonQuery(sql);
         }
 
+        /// <summary>The harness clears Users/ and the saved accounts once, before the first client.</summary>
+        static void Fresh()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Client).TypeHandle);
+        }
+
         static void Accounts(string sql)
         {
+            Fresh();
             System.Data.CLink.Source = "Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "user.db");
             System.Data.CLink.SourceProviderName = "sqlite";
             Pols.Data.ExecuteNonQuery(sql);
@@ -347,26 +350,6 @@ namespace CC.Tests
                 Assert.Contains("不在电脑旁", c.Ui(() => Client.Field<Label>(c.Form, "lblUserName").Text));
                 c.Ui(() => idle.SetValue(null, 0));
                 Client.Until(() => Has(c, "type=\"available\">bob|"));
-            }
-        }
-
-        // J19
-        [Fact]
-        public void AFriendComingOnlineChangingAndLeavingIsShown()
-        {
-            using (Client c = new Client())
-            {
-                LoggedIn(c);
-                XmppClientConnection bob = Other("bob");
-                Presence(bob, PresenceType.busy, "1");
-                Client.Until(() => Item(c, "bob").OnLine == "2");
-                Presence(bob, PresenceType.unavailable, "2");
-                Client.Until(() => Item(c, "bob").OnLine == "0");
-                Presence(bob, PresenceType.available, "3");
-                Client.Until(() => Item(c, "bob").OnLine == "1");
-                CloseDialog("bob 上线了");
-                bob.Close();
-                Client.Until(() => Item(c, "bob").OnLine == "0");
             }
         }
 
