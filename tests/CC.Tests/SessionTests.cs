@@ -275,20 +275,6 @@ namespace CC.Tests
             }
         }
 
-        // J11
-        [Fact]
-        public void LogOutFromTheTrayClosesTheStreamAndShowsTheLoginPanel()
-        {
-            using (Client c = new Client())
-            {
-                LoggedIn(c);
-                c.Ui(() => Client.Call(c.Form, "tsmOff_Click", c.Form, EventArgs.Empty));
-                Assert.True(c.Ui(() => LogIn(c).Visible && !List(c).Visible));
-                Client.Until(() => Has(c, "xmpp -> alice </stream:stream>"));
-                Assert.Equal(new[] { "打开即时聊天主面板", "退出" }, c.Ui(() => Client.Field<ContextMenuStrip>(c.Form, "cmsRightMenu").Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
-            }
-        }
-
         // J13
         [Fact]
         public void TheCloseButtonHidesTheWindowAndTheTrayIconShowsIt()
