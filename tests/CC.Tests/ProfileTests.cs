@@ -186,6 +186,47 @@ namespace CC.Tests
             }
         }
 
+        /// <summary>The group window's member menu and the contact menu reach the same profile
+        /// window (both keep its handle in Util.PersonalForms).</summary>
+        [Fact]
+        public void GroupMemberMenuAndContactMenuShareOneProfileWindow()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("alice", "123456");
+                WaitForList(c);
+                CC.control.FriendList list = Client.Field<CC.control.FriendList>(c.Form, "friendList1");
+                c.Ui(() =>
+                {
+                    list.tcUserList.SelectedTab = list.tpGroup;
+                    foreach (ListViewItem i in list.lvGroup.Items)
+                        i.Selected = ((CC.Common.Model.BusinessDistrict)((CC.UI.Misc.listViewItem)i).Value).Id == "9001";
+                    Client.Call(list, "lvGroup_MouseDoubleClick", list.lvGroup, new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0));
+                });
+                frmGroupSendMsg g = c.Ui(() => (frmGroupSendMsg)Control.FromHandle((IntPtr)Util.GroupChatForms["9001"]));
+                ListView members = Client.Field<ListView>(g, "lvFriendList");
+                Client.Until(() => c.Ui(() => members.Items.Count > 0));
+                c.Ui(() =>
+                {
+                    foreach (ListViewItem i in members.Items)
+                        i.Selected = ((CC.Common.Model.BusinessFriend)((CC.UI.Misc.listViewItem)i).Value).UserName == "bob";
+                    Client.Call(g, "lvFriendList_MouseClick", members, new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0));
+                    Client.Call(g, "tsmViweFriendInfo_Click", g, EventArgs.Empty);
+                });
+                FriendPersonal fp = Friend(c, "bob");
+                Client.Until(() => c.Ui(() => Client.Field<Label>(fp, "lblUserName").Text == "鲍勃(bob)"));
+                Assert.False(c.Ui(() => Client.Field<Label>(fp, "lblRemark").Visible));
+
+                int open = c.Ui(() => Application.OpenForms.Count);
+                Select(c, "bob");
+                c.Ui(() => Client.Call(c.Form, "tmsLookInfo_Click", c.Form, EventArgs.Empty));
+                c.Ui(() => Client.Call(g, "tsmViweFriendInfo_Click", g, EventArgs.Empty));
+                Assert.Equal(open, c.Ui(() => Application.OpenForms.Count));
+                Assert.Same(fp, Friend(c, "bob"));
+                c.Ui(() => { fp.Close(); g.Close(); });
+            }
+        }
+
         /// <summary>Someone who is not my friend: the query says so ("1"), the remark tab stays
         /// hidden; a signature its owner hides (IsSig 1) is not shown.</summary>
         [Fact]
@@ -258,13 +299,15 @@ namespace CC.Tests
                 fp.Show();
                 Client.Field<friendRemark>(fp, "friendRemark1").tbRemark.Text = "unsent";
                 Client.Call(fp, "btnApply_Click", fp, EventArgs.Empty);
+                Assert.Contains("请您先登录服务器!", shown);
                 Assert.True(Client.Field<CC.UI.Misc.Button.Button>(fp, "btnApply").Enabled);
+                shown.Clear();
                 PersonalInfo pi = new PersonalInfo(CC.code.FormAccess.xmlConn, null);
                 Client.Call(pi, "btnApply_Click", pi, EventArgs.Empty);
+                Assert.Contains("请您先登录服务器!", shown);
                 closer.Stop();
                 fp.Close();
                 pi.Close();
-                Assert.Equal(new[] { "请您先登录服务器!", "请您先登录服务器!" }, shown);
             });
         }
     }
