@@ -57,11 +57,20 @@ namespace CC.Tests
             return c;
         }
 
-        /// <summary>No notification sounds: this machine has no sound device, and Mono's player
-        /// thread can stall the runtime while the tests go on.</summary>
+        /// <summary>No notification sounds (this machine has no sound device, and Mono's player
+        /// thread can stall the runtime), and no windows or unread entries left by earlier tests.</summary>
         static void Quiet(Client c)
         {
-            c.Ui(() => { CC.Common.config.IsSound = false; CC.code.FormAccess.listTM.Clear(); });
+            c.Ui(() =>
+            {
+                CC.Common.config.IsSound = false;
+                CC.code.FormAccess.listTM.Clear();
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != c.Form).ToArray())
+                    f.Close();
+                Util.GroupChatForms.Clear();
+                Util.GroupInfoForms.Clear();
+                CC.code.FormAccess.NoReadMsg.Clear();
+            });
         }
 
         static FriendList Friends(Client c)
@@ -215,24 +224,24 @@ namespace CC.Tests
         }
 
         [Fact]
-        public void J42MessageArrivesInTheOpenWindowAndAsUnreadWhenClosed()
+        public void J42MessageArrivesAsUnreadWithTheWindowClosedAndInTheOpenWindow()
         {
             using (Client c = LoggedIn("alice"))
             using (Member bob = new Member("bob"))
             {
-                frmGroupSendMsg f = Open(c, "9001");
+                bob.Conn.Send(GroupMessage("9001", "while closed"));
+                Client.Until(() => CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
+                Assert.True(c.Ui(() => Client.Field<Timer>(c.Form, "timeNoti").Enabled));
+
+                c.Ui(() => c.Form.ShowForm());
+                frmGroupSendMsg f = c.Ui(() => (frmGroupSendMsg)Control.FromHandle((IntPtr)Util.GroupChatForms["9001"]));
+                Client.Until(() => c.Ui(() => f.Visible));
+                Assert.Contains("while closed", c.Ui(() => f.RTBRecord.Text));
+                Assert.False(CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
+
                 bob.Conn.Send(GroupMessage("9001", "from bob"));
                 Client.Until(() => c.Ui(() => f.RTBRecord.Text.Contains("from bob")));
                 Assert.Contains("鲍勃(", c.Ui(() => f.RTBRecord.Text));
-
-                c.Ui(() => f.Close());
-                bob.Conn.Send(GroupMessage("9001", "while closed"));
-                Client.Until(() => CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
-
-                c.Ui(() => c.Form.ShowForm());
-                frmGroupSendMsg g = c.Ui(() => (frmGroupSendMsg)Control.FromHandle((IntPtr)Util.GroupChatForms["9001"]));
-                Client.Until(() => c.Ui(() => g.Visible));
-                Assert.Contains("while closed", c.Ui(() => g.RTBRecord.Text));
                 Assert.False(CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
             }
         }
