@@ -117,20 +117,20 @@ namespace CC.Tests
             c.Form.BeginInvoke(a);
         }
 
-        /// <summary>Waits for an open window (a modal one blocks the UI thread) and runs a on its thread.</summary>
-        static T Answer<T>(Func<Form, bool> match, Action<Form> a = null) where T : class
+        /// <summary>Waits for an open window (a modal one runs its own loop on the UI thread) and runs a on its thread.</summary>
+        static T Answer<T>(Client c, Func<Form, bool> match, Action<Form> a = null) where T : class
         {
             Form f = null;
-            Client.Until(() => (f = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(x => x.Visible && match(x))) != null);
+            Client.Until(() => (f = c.Ui(() => Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(x => x.Visible && match(x)))) != null);
             if (a != null)
                 f.Invoke(a, f);
             return f as T;
         }
 
         /// <summary>Closes the message box that shows text, as its OK button would.</summary>
-        static void Ok(string text)
+        static void Ok(Client c, string text)
         {
-            Answer<Form>(f => f.GetType().Name.Contains("MessageBox") && Texts(f).Contains(text), f => f.Close());
+            Answer<Form>(c, f => f.GetType().Name.Contains("MessageBox") && Texts(f).Contains(text), f => f.Close());
         }
 
         /// <summary>The texts a window shows (Mono's message box draws its own).</summary>
@@ -253,7 +253,7 @@ namespace CC.Tests
             {
                 frmGroupSendMsg f = Open(c, "9001");
                 Start(c, () => f.SendMsg());
-                Ok("不能发送空消息。");
+                Ok(c, "不能发送空消息。");
 
                 c.Ui(() => { f.RTBSend.Text = new string('x', 4001); f.SendMsg(); });
                 Assert.Contains("发送消息内容超长，请分条发送。", c.Ui(() => f.RTBRecord.Text));
@@ -279,14 +279,14 @@ namespace CC.Tests
                 });
                 Assert.Equal("see ", c.Ui(() => f.RTBSend.Text));
                 Start(c, () => Client.Call(f, "tsbtnCutPic_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x.Text == "Open" && x.Modal, x =>
+                Answer<Form>(c, x => x.Text == "Open" && x.Modal, x =>
                 {
                     Controls(x).OfType<ComboBox>().First(b => b.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
                     Controls(x).OfType<Button>().First(b => b.Text == "Open").PerformClick();
                 });
                 Client.Until(() => c.Ui(() => f.RTBSend.gifs.Count == 1));
                 Start(c, () => Client.Call(f, "tsbCut_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x is CSharpWin.CaptureImageTool, x => { ((CSharpWin.CaptureImageTool)x).Image = new System.Drawing.Bitmap(40, 30); x.DialogResult = DialogResult.OK; });
+                Answer<Form>(c, x => x is CSharpWin.CaptureImageTool, x => { ((CSharpWin.CaptureImageTool)x).Image = new System.Drawing.Bitmap(40, 30); x.DialogResult = DialogResult.OK; });
                 Client.Until(() => c.Ui(() => f.RTBSend.gifs.Count == 2));
                 c.Ui(() => f.SendMsg());
 
@@ -366,7 +366,7 @@ namespace CC.Tests
                 c.Ui(() => Client.Call(f, "tsmSendMsg_Click", null, EventArgs.Empty));
                 Assert.True(c.Ui(() => Control.FromHandle((IntPtr)Util.ChatForms["carol"]) is frmSendMessage));
                 c.Ui(() => Client.Call(f, "tsmViweFriendInfo_Click", null, EventArgs.Empty));
-                Assert.True(c.Ui(() => ((Form)Util.PersonalForms["carol"]).Visible));
+                Assert.True(c.Ui(() => Control.FromHandle((IntPtr)Util.PersonalForms["carol"]).Visible));
                 Client.Until(() => Logged(c, "xmpp <- alice", "to=\"carol@localhost/Resource\""));
             }
         }
@@ -389,7 +389,7 @@ namespace CC.Tests
 
                 RightClick(c, f, "bob");
                 Start(c, () => Client.Call(f, "tsmRemoveUser_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
+                Answer<Form>(c, x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
                 Client.Until(() => c.Ui(() => !Members(f).Items.ContainsKey("bob")));
                 Assert.True(Logged(c, "xmpp -> alice", "type=\"result\""));
             }
@@ -405,9 +405,9 @@ namespace CC.Tests
                 c.Ui(() => Client.Call(f, "tsmSetManage_Click", null, EventArgs.Empty));
                 Client.Until(() => c.Ui(() => Members(f).Items["bob"].Text.EndsWith("(管理员)")));
                 Start(c, () => Client.Call(f, "tsmOutManage_Click", null, EventArgs.Empty));
-                Ok("必须保留一个管理员权限!");
+                Ok(c, "必须保留一个管理员权限!");
                 Start(c, () => Client.Call(f, "tsmSetManage_Click", null, EventArgs.Empty));
-                Ok("设置失败!");
+                Ok(c, "设置失败!");
 
                 frmGroupSendMsg g = Open(c, "9002");
                 Assert.Equal(new[] { "tsmSendMsg", "tsmInWeb", "tsmViweFriendInfo" }, RightClick(c, g, "bob"));
@@ -473,13 +473,13 @@ namespace CC.Tests
             {
                 RightClickGroup(c, "9002");
                 Start(c, () => Client.Call(Friends(c), "tsmLogoutGroup_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
+                Answer<Form>(c, x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
                 Client.Until(() => c.Ui(() => Friends(c).lvGroup.Items.Cast<listViewItem>().All(i => ((CC.Common.Model.BusinessDistrict)i.Value).Id != "9002")));
 
                 RightClickGroup(c, "9001");
                 Start(c, () => Client.Call(Friends(c), "tsmLogoutGroup_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
-                Ok("请先设置一个管理员再退出该群！");
+                Answer<Form>(c, x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
+                Ok(c, "请先设置一个管理员再退出该群！");
                 Assert.Equal(1, c.Ui(() => Friends(c).lvGroup.Items.Count));
             }
         }
@@ -522,7 +522,7 @@ namespace CC.Tests
                 frmSeardUser s = Search(c, "80001", "");
                 Assert.Equal("五金商圈", c.Ui(() => Client.Field<DataGridView>(s, "dgvResult").Rows[0].Cells["name"].Value));
                 Start(c, () => Client.Call(s, "btnAddFriend_Click", null, EventArgs.Empty));
-                Ok("添加成功!");
+                Ok(c, "添加成功!");
                 Client.Until(() => c.Ui(() => Friends(c).lvGroup.Items.Count == 1 && Friends(c).lvGroup.Items[0].Text == "五金商圈"));
                 Assert.True(Logged(c, "xmpp <- dave", "label=\"addGroup\""));
             }
@@ -541,7 +541,7 @@ namespace CC.Tests
                 c.Ui(() => Client.Call(s, "btnAddFriend_Click", null, EventArgs.Empty));
                 frmGroupVerification v = c.Ui(() => Application.OpenForms.OfType<frmGroupVerification>().Single());
                 Start(c, () => { Client.Field<TextBox>(v, "tbMsg").Text = "我是大卫"; Client.Call(v, "btnOk_Click", null, EventArgs.Empty); });
-                Ok("验证信息已发送,请等待商圈管理员审核!");
+                Ok(c, "验证信息已发送,请等待商圈管理员审核!");
 
                 Message m = carol.Wait(x => x.Type == MessageType.groupchat && x.MsgType == "11");
                 Assert.Equal("我是大卫", m.Body);
