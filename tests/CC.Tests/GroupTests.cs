@@ -57,11 +57,20 @@ namespace CC.Tests
             return c;
         }
 
-        /// <summary>No notification sounds: this machine has no sound device, and Mono's player
-        /// thread can stall the runtime while the tests go on.</summary>
+        /// <summary>No notification sounds (this machine has no sound device, and Mono's player
+        /// thread can stall the runtime), and no windows or unread entries left by earlier tests.</summary>
         static void Quiet(Client c)
         {
-            c.Ui(() => { CC.Common.config.IsSound = false; CC.code.FormAccess.listTM.Clear(); });
+            c.Ui(() =>
+            {
+                CC.Common.config.IsSound = false;
+                CC.code.FormAccess.listTM.Clear();
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != c.Form).ToArray())
+                    f.Close();
+                Util.GroupChatForms.Clear();
+                Util.GroupInfoForms.Clear();
+                CC.code.FormAccess.NoReadMsg.Clear();
+            });
         }
 
         static FriendList Friends(Client c)
@@ -108,20 +117,20 @@ namespace CC.Tests
             c.Form.BeginInvoke(a);
         }
 
-        /// <summary>Waits for an open window (a modal one blocks the UI thread) and runs a on its thread.</summary>
-        static T Answer<T>(Func<Form, bool> match, Action<Form> a = null) where T : class
+        /// <summary>Waits for an open window (a modal one runs its own loop on the UI thread) and runs a on its thread.</summary>
+        static T Answer<T>(Client c, Func<Form, bool> match, Action<Form> a = null) where T : class
         {
             Form f = null;
-            Client.Until(() => (f = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(x => x.Visible && match(x))) != null);
+            Client.Until(() => (f = c.Ui(() => Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(x => x.Visible && match(x)))) != null);
             if (a != null)
                 f.Invoke(a, f);
             return f as T;
         }
 
         /// <summary>Closes the message box that shows text, as its OK button would.</summary>
-        static void Ok(string text)
+        static void Ok(Client c, string text)
         {
-            Answer<Form>(f => f.GetType().Name.Contains("MessageBox") && Texts(f).Contains(text), f => f.Close());
+            Answer<Form>(c, f => f.GetType().Name.Contains("MessageBox") && Texts(f).Contains(text), f => f.Close());
         }
 
         /// <summary>The texts a window shows (Mono's message box draws its own).</summary>
@@ -215,24 +224,24 @@ namespace CC.Tests
         }
 
         [Fact]
-        public void J42MessageArrivesInTheOpenWindowAndAsUnreadWhenClosed()
+        public void J42MessageArrivesAsUnreadWithTheWindowClosedAndInTheOpenWindow()
         {
             using (Client c = LoggedIn("alice"))
             using (Member bob = new Member("bob"))
             {
-                frmGroupSendMsg f = Open(c, "9001");
+                bob.Conn.Send(GroupMessage("9001", "while closed"));
+                Client.Until(() => CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
+                Assert.True(c.Ui(() => Client.Field<Timer>(c.Form, "timeNoti").Enabled));
+
+                c.Ui(() => c.Form.ShowForm());
+                frmGroupSendMsg f = c.Ui(() => (frmGroupSendMsg)Control.FromHandle((IntPtr)Util.GroupChatForms["9001"]));
+                Client.Until(() => c.Ui(() => f.Visible));
+                Assert.Contains("while closed", c.Ui(() => f.RTBRecord.Text));
+                Assert.False(CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
+
                 bob.Conn.Send(GroupMessage("9001", "from bob"));
                 Client.Until(() => c.Ui(() => f.RTBRecord.Text.Contains("from bob")));
                 Assert.Contains("鲍勃(", c.Ui(() => f.RTBRecord.Text));
-
-                c.Ui(() => f.Close());
-                bob.Conn.Send(GroupMessage("9001", "while closed"));
-                Client.Until(() => CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
-
-                c.Ui(() => c.Form.ShowForm());
-                frmGroupSendMsg g = c.Ui(() => (frmGroupSendMsg)Control.FromHandle((IntPtr)Util.GroupChatForms["9001"]));
-                Client.Until(() => c.Ui(() => g.Visible));
-                Assert.Contains("while closed", c.Ui(() => g.RTBRecord.Text));
                 Assert.False(CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
             }
         }
@@ -244,7 +253,7 @@ namespace CC.Tests
             {
                 frmGroupSendMsg f = Open(c, "9001");
                 Start(c, () => f.SendMsg());
-                Ok("不能发送空消息。");
+                Ok(c, "不能发送空消息。");
 
                 c.Ui(() => { f.RTBSend.Text = new string('x', 4001); f.SendMsg(); });
                 Assert.Contains("发送消息内容超长，请分条发送。", c.Ui(() => f.RTBRecord.Text));
@@ -270,14 +279,14 @@ namespace CC.Tests
                 });
                 Assert.Equal("see ", c.Ui(() => f.RTBSend.Text));
                 Start(c, () => Client.Call(f, "tsbtnCutPic_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x.Text == "Open" && x.Modal, x =>
+                Answer<Form>(c, x => x.Text == "Open" && x.Modal, x =>
                 {
                     Controls(x).OfType<ComboBox>().First(b => b.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
                     Controls(x).OfType<Button>().First(b => b.Text == "Open").PerformClick();
                 });
                 Client.Until(() => c.Ui(() => f.RTBSend.gifs.Count == 1));
                 Start(c, () => Client.Call(f, "tsbCut_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x is CSharpWin.CaptureImageTool, x => { ((CSharpWin.CaptureImageTool)x).Image = new System.Drawing.Bitmap(40, 30); x.DialogResult = DialogResult.OK; });
+                Answer<Form>(c, x => x is CSharpWin.CaptureImageTool, x => { ((CSharpWin.CaptureImageTool)x).Image = new System.Drawing.Bitmap(40, 30); x.DialogResult = DialogResult.OK; });
                 Client.Until(() => c.Ui(() => f.RTBSend.gifs.Count == 2));
                 c.Ui(() => f.SendMsg());
 
@@ -357,7 +366,7 @@ namespace CC.Tests
                 c.Ui(() => Client.Call(f, "tsmSendMsg_Click", null, EventArgs.Empty));
                 Assert.True(c.Ui(() => Control.FromHandle((IntPtr)Util.ChatForms["carol"]) is frmSendMessage));
                 c.Ui(() => Client.Call(f, "tsmViweFriendInfo_Click", null, EventArgs.Empty));
-                Assert.True(c.Ui(() => ((Form)Util.PersonalForms["carol"]).Visible));
+                Assert.True(c.Ui(() => Control.FromHandle((IntPtr)Util.PersonalForms["carol"]).Visible));
                 Client.Until(() => Logged(c, "xmpp <- alice", "to=\"carol@localhost/Resource\""));
             }
         }
@@ -380,7 +389,7 @@ namespace CC.Tests
 
                 RightClick(c, f, "bob");
                 Start(c, () => Client.Call(f, "tsmRemoveUser_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
+                Answer<Form>(c, x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
                 Client.Until(() => c.Ui(() => !Members(f).Items.ContainsKey("bob")));
                 Assert.True(Logged(c, "xmpp -> alice", "type=\"result\""));
             }
@@ -396,9 +405,9 @@ namespace CC.Tests
                 c.Ui(() => Client.Call(f, "tsmSetManage_Click", null, EventArgs.Empty));
                 Client.Until(() => c.Ui(() => Members(f).Items["bob"].Text.EndsWith("(管理员)")));
                 Start(c, () => Client.Call(f, "tsmOutManage_Click", null, EventArgs.Empty));
-                Ok("必须保留一个管理员权限!");
+                Ok(c, "必须保留一个管理员权限!");
                 Start(c, () => Client.Call(f, "tsmSetManage_Click", null, EventArgs.Empty));
-                Ok("设置失败!");
+                Ok(c, "设置失败!");
 
                 frmGroupSendMsg g = Open(c, "9002");
                 Assert.Equal(new[] { "tsmSendMsg", "tsmInWeb", "tsmViweFriendInfo" }, RightClick(c, g, "bob"));
@@ -464,13 +473,13 @@ namespace CC.Tests
             {
                 RightClickGroup(c, "9002");
                 Start(c, () => Client.Call(Friends(c), "tsmLogoutGroup_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
+                Answer<Form>(c, x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
                 Client.Until(() => c.Ui(() => Friends(c).lvGroup.Items.Cast<listViewItem>().All(i => ((CC.Common.Model.BusinessDistrict)i.Value).Id != "9002")));
 
                 RightClickGroup(c, "9001");
                 Start(c, () => Client.Call(Friends(c), "tsmLogoutGroup_Click", null, EventArgs.Empty));
-                Answer<Form>(x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
-                Ok("请先设置一个管理员再退出该群！");
+                Answer<Form>(c, x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
+                Ok(c, "请先设置一个管理员再退出该群！");
                 Assert.Equal(1, c.Ui(() => Friends(c).lvGroup.Items.Count));
             }
         }
@@ -513,7 +522,7 @@ namespace CC.Tests
                 frmSeardUser s = Search(c, "80001", "");
                 Assert.Equal("五金商圈", c.Ui(() => Client.Field<DataGridView>(s, "dgvResult").Rows[0].Cells["name"].Value));
                 Start(c, () => Client.Call(s, "btnAddFriend_Click", null, EventArgs.Empty));
-                Ok("添加成功!");
+                Ok(c, "添加成功!");
                 Client.Until(() => c.Ui(() => Friends(c).lvGroup.Items.Count == 1 && Friends(c).lvGroup.Items[0].Text == "五金商圈"));
                 Assert.True(Logged(c, "xmpp <- dave", "label=\"addGroup\""));
             }
@@ -532,7 +541,7 @@ namespace CC.Tests
                 c.Ui(() => Client.Call(s, "btnAddFriend_Click", null, EventArgs.Empty));
                 frmGroupVerification v = c.Ui(() => Application.OpenForms.OfType<frmGroupVerification>().Single());
                 Start(c, () => { Client.Field<TextBox>(v, "tbMsg").Text = "我是大卫"; Client.Call(v, "btnOk_Click", null, EventArgs.Empty); });
-                Ok("验证信息已发送,请等待商圈管理员审核!");
+                Ok(c, "验证信息已发送,请等待商圈管理员审核!");
 
                 Message m = carol.Wait(x => x.Type == MessageType.groupchat && x.MsgType == "11");
                 Assert.Equal("我是大卫", m.Body);
