@@ -56,6 +56,9 @@ namespace CC.Tests
 
         static void Relogin(Client c, string user, string password)
         {
+            // LogOut closes every other window until only one is left, so a main window left by
+            // an earlier test of this process would keep it going round.
+            c.Ui(() => { foreach (Form f in Application.OpenForms.OfType<frmDefault>().Where(f => f != c.Form).ToList()) f.Dispose(); });
             c.Ui(() => Client.Call(c.Form, "tsmOff_Click", c.Form, EventArgs.Empty));
             Client.Until(() => !c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").Visible));
             c.Login(user, password);
@@ -111,6 +114,23 @@ namespace CC.Tests
                 c.Ui(() => Client.Field<CheckBox>(Page<MsgLog>(sm), "cbSaveLog").Checked = saveLog == "0");
                 c.Ui(() => Client.Call(sm, "btnCancel_Click", sm, EventArgs.Empty));
                 Assert.Equal(saveLog, Config("IsSaveLog"));
+            }
+        }
+
+        [Fact]
+        public void GroupWindowOpensTheSettingsAtItsPages()
+        {
+            using (Client c = Start())
+            {
+                frmGroupSendMsg group = c.Ui(() => new frmGroupSendMsg(CC.code.FormAccess.xmlConn, "9001", c.Form));
+                c.Ui(() => Client.Call(group, "tsbtnTool_Click", group, EventArgs.Empty));
+                systemManage sm = c.Ui(() => Application.OpenForms.OfType<systemManage>().Single());
+                Assert.True(c.Ui(() => sm.Visible && Page<ucRoutine>(sm).Visible));
+                c.Ui(() => Client.Call(group, "setShortcut_Click", group, EventArgs.Empty));
+                Assert.Equal(sm, c.Ui(() => Application.OpenForms.OfType<systemManage>().Single()));
+                Assert.True(c.Ui(() => Page<CC.manage.control.AutoReplay>(sm).Visible));
+                c.Ui(() => Client.Call(sm, "btnCancel_Click", sm, EventArgs.Empty));
+                c.Ui(() => group.Close());
             }
         }
 
