@@ -56,9 +56,9 @@ namespace CC.Tests
 
         static void Relogin(Client c, string user, string password)
         {
-            // LogOut closes every other window until only one is left, so a main window left by
-            // an earlier test of this process would keep it going round.
-            c.Ui(() => { foreach (Form f in Application.OpenForms.OfType<frmDefault>().Where(f => f != c.Form).ToList()) f.Dispose(); });
+            // LogOut closes the last window until one is left and goes round for ever once the
+            // main window is last: windows left before it by earlier tests of this process go.
+            c.Ui(() => { foreach (Form f in Application.OpenForms.Cast<Form>().TakeWhile(f => f != c.Form).ToList()) f.Dispose(); });
             c.Ui(() => Client.Call(c.Form, "tsmOff_Click", c.Form, EventArgs.Empty));
             Client.Until(() => !c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").Visible));
             c.Login(user, password);
