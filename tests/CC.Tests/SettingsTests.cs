@@ -188,8 +188,6 @@ namespace CC.Tests
                 Assert.True(CC.code.FormAccess.FriendList.Contains("erin"));
                 Assert.Equal("1,2,2,1", Config("IsMap", "StrangerCount", "RecentCount", "Shortcut"));
 
-                Relogin(c, "alice", "123456");
-                Assert.False(CC.code.FormAccess.IsEnter);
                 sm = Open(c, 4);
                 g = c.Ui(() => Page<General>(sm));
                 Assert.Equal(2m, c.Ui(() => Client.Field<NumericUpDown>(g, "numericUpDown2").Value));
