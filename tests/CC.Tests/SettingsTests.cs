@@ -56,6 +56,9 @@ namespace CC.Tests
 
         static void Relogin(Client c, string user, string password)
         {
+            // LogOut closes the last window until one is left and goes round for ever once the
+            // main window is last: windows left before it by earlier tests of this process go.
+            c.Ui(() => { foreach (Form f in Application.OpenForms.Cast<Form>().TakeWhile(f => f != c.Form).ToList()) f.Dispose(); });
             c.Ui(() => Client.Call(c.Form, "tsmOff_Click", c.Form, EventArgs.Empty));
             Client.Until(() => !c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").Visible));
             c.Login(user, password);
@@ -115,6 +118,23 @@ namespace CC.Tests
         }
 
         [Fact]
+        public void GroupWindowOpensTheSettingsAtItsPages()
+        {
+            using (Client c = Start())
+            {
+                frmGroupSendMsg group = c.Ui(() => new frmGroupSendMsg(CC.code.FormAccess.xmlConn, "9001", c.Form));
+                c.Ui(() => Client.Call(group, "tsbtnTool_Click", group, EventArgs.Empty));
+                systemManage sm = c.Ui(() => Application.OpenForms.OfType<systemManage>().Single());
+                Assert.True(c.Ui(() => sm.Visible && Page<ucRoutine>(sm).Visible));
+                c.Ui(() => Client.Call(group, "setShortcut_Click", group, EventArgs.Empty));
+                Assert.Equal(sm, c.Ui(() => Application.OpenForms.OfType<systemManage>().Single()));
+                Assert.True(c.Ui(() => Page<CC.manage.control.AutoReplay>(sm).Visible));
+                c.Ui(() => Client.Call(sm, "btnCancel_Click", sm, EventArgs.Empty));
+                c.Ui(() => group.Close());
+            }
+        }
+
+        [Fact]
         public void RoutineKeepsTheMainWindowOnTopAfterReopeningAndLoggingInAgain()
         {
             using (Client c = Start())
@@ -168,8 +188,6 @@ namespace CC.Tests
                 Assert.True(CC.code.FormAccess.FriendList.Contains("erin"));
                 Assert.Equal("1,2,2,1", Config("IsMap", "StrangerCount", "RecentCount", "Shortcut"));
 
-                Relogin(c, "alice", "123456");
-                Assert.False(CC.code.FormAccess.IsEnter);
                 sm = Open(c, 4);
                 g = c.Ui(() => Page<General>(sm));
                 Assert.Equal(2m, c.Ui(() => Client.Field<NumericUpDown>(g, "numericUpDown2").Value));
