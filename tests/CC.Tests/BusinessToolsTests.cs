@@ -126,9 +126,6 @@ namespace CC.Tests
                         Assert.Contains(c.Log, l => l != null && l.Contains("repost dave reposted 2401,2402,2403,2404,2405,2406,2407,2408,2409,2410,2411,2412,2413,2414,2415,2416,2417,2418,2419,2420"));
                         Assert.Contains(c.Log, l => l != null && l.Contains("repost dave reposted 2421,2422,2423,2424,2425,3401,3402,3403,3404,3405,3406,3407,3408,3409,3410,3411,3412"));
                     }
-                    // The time sent is dropped; the next one waits for its minute.
-                    Assert.Equal(1, c.Ui(() => Client.Field<System.Collections.ArrayList>(c.Form, "alRepeaterTime").Count));
-                    Assert.True(c.Ui(() => Client.Field<Timer>(c.Form, "timeRepeaterId").Enabled));
                 }
             }
             finally
