@@ -357,7 +357,7 @@ namespace CC.Tests
                 c.Ui(() => Client.Call(f, "tsmSendMsg_Click", null, EventArgs.Empty));
                 Assert.True(c.Ui(() => Control.FromHandle((IntPtr)Util.ChatForms["carol"]) is frmSendMessage));
                 c.Ui(() => Client.Call(f, "tsmViweFriendInfo_Click", null, EventArgs.Empty));
-                Assert.True(c.Ui(() => ((Form)Util.PersonalForms["carol"]).Visible));
+                Assert.True(c.Ui(() => Control.FromHandle((IntPtr)Util.PersonalForms["carol"]).Visible));
                 Client.Until(() => Logged(c, "xmpp <- alice", "to=\"carol@localhost/Resource\""));
             }
         }
