@@ -416,6 +416,7 @@ namespace CC.Tests
                 Assert.True(c.Ui(() => page.Visible));
                 foreach (var attempt in new[] { Tuple.Create("wrong", "原密码错误,密码未修改!"), Tuple.Create("123456", "密码修改成功!") })
                 {
+                    List<Form> before = c.Ui(() => Application.OpenForms.Cast<Form>().ToList());
                     c.Ui(() =>
                     {
                         Client.Field<TextBox>(page, "tbOldPwd").Text = attempt.Item1;
@@ -424,10 +425,10 @@ namespace CC.Tests
                         Client.Call(page, "btnUpdate_Click", page, EventArgs.Empty);
                     });
                     CC.msgbox.MessageBox box = null;
-                    Client.Until(() => (box = c.Ui(() => Application.OpenForms.OfType<CC.msgbox.MessageBox>().FirstOrDefault())) != null);
+                    Client.Until(() => (box = c.Ui(() => Application.OpenForms.OfType<CC.msgbox.MessageBox>().FirstOrDefault(b => !before.Contains(b)))) != null);
                     Assert.Equal(attempt.Item2, c.Ui(() => Client.Field<Label>(box, "lblMsg").Text));
                     box.Invoke((Action)box.Close);
-                    Client.Until(() => !c.Ui(() => Application.OpenForms.OfType<CC.msgbox.MessageBox>().Any()));
+                    Client.Until(() => !c.Ui(() => box.Visible));
                 }
                 c.Ui(() => Client.Call(sm, "btnCancel_Click", sm, EventArgs.Empty));
 
