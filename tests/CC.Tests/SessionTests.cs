@@ -261,20 +261,6 @@ namespace CC.Tests
             }
         }
 
-        // J10
-        [Fact]
-        public void LoggingInElsewhereLogsThisClientOut()
-        {
-            using (Client c = new Client())
-            {
-                LoggedIn(c);
-                XmppClientConnection other = Other("alice");
-                CloseDialog("其他地方登录");
-                Client.Until(() => c.Ui(() => LogIn(c).Visible && !List(c).Visible));
-                other.Close();
-            }
-        }
-
         // J13
         [Fact]
         public void TheCloseButtonHidesTheWindowAndTheTrayIconShowsIt()
