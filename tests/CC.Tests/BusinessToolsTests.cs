@@ -248,6 +248,8 @@ namespace CC.Tests
                 frmSendMessage chat = c.Ui(() => (frmSendMessage)Control.FromHandle((IntPtr)Util.ChatForms["bob"]));
                 c.Ui(() => Client.Call(chat, "OnActivated", EventArgs.Empty));
                 Assert.Same(chat, FormAccess.frmSM);
+                string dir = Path.Combine(Application.StartupPath, "Users/alice/sendImage");
+                string[] before = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
                 c.Form.BeginInvoke(new Action(() => CC.Common.Win32.SendMessage(c.Form.Handle, 786, 5002, 0)));
                 CSharpWin.CaptureImageTool tool = Open<CSharpWin.CaptureImageTool>();
                 c.Ui(() =>
@@ -256,9 +258,9 @@ namespace CC.Tests
                     Client.Call(tool, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 50, 40, 0));
                     Client.Call(tool, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 50, 40, 0));
                 });
-                string dir = Path.Combine(Application.StartupPath, "Users/alice/sendImage");
-                Client.Until(() => Directory.Exists(dir) && Directory.GetFiles(dir, "*.jpg").Any(f => Path.GetFileName(f) != "temp.jpg"));
-                string hash = Path.GetFileNameWithoutExtension(Directory.GetFiles(dir, "*.jpg").First(f => Path.GetFileName(f) != "temp.jpg"));
+                Func<string, bool> isNew = f => Path.GetFileName(f) != "temp.jpg" && !before.Contains(f);
+                Client.Until(() => Directory.Exists(dir) && Directory.GetFiles(dir, "*.jpg").Any(isNew));
+                string hash = Path.GetFileNameWithoutExtension(Directory.GetFiles(dir, "*.jpg").First(isNew));
                 Assert.Equal(new Size(40, 30), c.Ui(() => chat.RTBSend.findPic(hash).Image.Size));
                 c.Ui(() => chat.Close());
             }

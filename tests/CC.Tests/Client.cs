@@ -171,9 +171,6 @@ namespace CC.Tests
             Ui(() =>
             {
                 Field<agsXMPP.XmppClientConnection>(Form, "XmppCon").Close();
-                // Windows and dialogs the test left open go with it, so that none reaches the next test.
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Form).ToArray())
-                    f.Dispose();
                 Form.Close();
             });
             server.Kill();
