@@ -168,11 +168,15 @@ namespace CC.Tests
 
         public void Dispose()
         {
+            // The poll would open the connection again; the connection's last writes still reach
+            // the window before it goes.
             Ui(() =>
             {
+                Field<System.Windows.Forms.Timer>(Form, "timeGetGroupMsg").Stop();
                 Field<agsXMPP.XmppClientConnection>(Form, "XmppCon").Close();
-                Form.Close();
             });
+            Thread.Sleep(500);
+            Ui(() => Form.Close());
             server.Kill();
             server.WaitForExit();
         }
