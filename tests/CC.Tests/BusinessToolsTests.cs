@@ -207,7 +207,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "fails now and then in the whole suite (a window of an earlier test is still found)")]
+        [Fact]
         public void NewsWindowOpensOnceAfterLoginAndFromItsButton()
         {
             using (Client c = new Client())
@@ -314,7 +314,7 @@ namespace CC.Tests
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
 
-        [Fact(Skip = "fails now and then in the whole suite (a window of an earlier test is still found)")]
+        [Fact]
         public void RichTextEditorPicksImportsInsertsAndSends()
         {
             string emotion = Path.Combine(Application.StartupPath, "emotion"), pictures = Path.Combine(Path.GetTempPath(), "cc-emotion-" + Guid.NewGuid().ToString("N"));
@@ -336,7 +336,7 @@ namespace CC.Tests
                     host.Controls.Add(editor);
                 });
                 // No window of the program holds the editor: a window of the test's runs it.
-                ((System.Collections.Concurrent.BlockingCollection<Action>)typeof(Client).GetField("queue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Add(() => Application.Run(host));
+                Client.queue.Add(() => Application.Run(host));
                 Client.Until(() => host.Visible);
                 CC.Controls.GRichTextBox box = editor.GRichTextBox;
 

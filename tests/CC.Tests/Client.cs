@@ -29,30 +29,39 @@ namespace CC.Tests
 
         static Client()
         {
-            int xmpp = FreePort(), file = FreePort(), http = FreePort();
             // Each run starts with no user's data and no saved accounts.
             string users = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Users");
             if (Directory.Exists(users))
                 Directory.Delete(users, true);
             File.Copy(Path.Combine(Root, "001_CC/obj/Debug/net48/user.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "user.db"), true);
             string ini = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config/ini.config");
-            string text = Regex.Replace(File.ReadAllText(ini), @"ServicePort=\d+", "ServicePort=" + xmpp);
-            text = Regex.Replace(text, @"FilePort=\d+", "FilePort=" + file);
-            File.WriteAllText(ini, Regex.Replace(text, @"127\.0\.0\.1:\d+", "127.0.0.1:" + http));
+            File.WriteAllText(ini, Regex.Replace(File.ReadAllText(ini), @"127\.0\.0\.1:\d+", "127.0.0.1:" + Http));
             Directory.CreateDirectory(ServerDir);
             foreach (string f in Directory.GetFiles(Path.Combine(Root, "stubs/CCServer/bin/Debug/net48")))
                 File.Copy(f, Path.Combine(ServerDir, Path.GetFileName(f)), true);
+        }
+
+        static readonly int Http = FreePort();
+
+        /// <summary>
+        /// Every client gets a server on ports of its own, so that an earlier client that still
+        /// retries its connection never reaches it.
+        /// </summary>
+        static void Ports()
+        {
+            CC.code.FormAccess.ServicePort = FreePort();
+            CC.code.FormAccess.FilePort = FreePort();
             string config = Path.Combine(ServerDir, "CCServer.exe.config");
-            text = Regex.Replace(File.ReadAllText(config), "(\"XmppPort\" value=\")\\d+", "${1}" + xmpp);
-            text = Regex.Replace(text, "(\"FilePort\" value=\")\\d+", "${1}" + file);
-            File.WriteAllText(config, Regex.Replace(text, "(\"HttpPort\" value=\")\\d+", "${1}" + http));
+            string text = Regex.Replace(File.ReadAllText(config), "(\"XmppPort\" value=\")\\d+", "${1}" + CC.code.FormAccess.ServicePort);
+            text = Regex.Replace(text, "(\"FilePort\" value=\")\\d+", "${1}" + CC.code.FormAccess.FilePort);
+            File.WriteAllText(config, Regex.Replace(text, "(\"HttpPort\" value=\")\\d+", "${1}" + Http));
         }
 
         /// <summary>
         /// One UI thread makes every control of the tests and runs Main once for each client: Mono's
         /// WinForms marshals through a control made on the first thread that had one.
         /// </summary>
-        static readonly System.Collections.Concurrent.BlockingCollection<Action> queue = new System.Collections.Concurrent.BlockingCollection<Action>();
+        internal static readonly System.Collections.Concurrent.BlockingCollection<Action> queue = new System.Collections.Concurrent.BlockingCollection<Action>();
         static readonly Thread ui = StartUi();
 
         static Thread StartUi()
@@ -95,9 +104,12 @@ namespace CC.Tests
 
         static Client current;
 
+        readonly ManualResetEvent ended = new ManualResetEvent(false);
+
         public Client()
         {
             current = this;
+            Ports();
             server = Process.Start(new ProcessStartInfo("mono", "CCServer.exe")
             {
                 WorkingDirectory = ServerDir,
@@ -107,7 +119,11 @@ namespace CC.Tests
             server.OutputDataReceived += (s, e) => { lock (Log) Log.Add(e.Data); };
             server.BeginOutputReadLine();
             Until(() => { lock (Log) return Log.Any(l => l != null && l.Contains("server started")); });
-            queue.Add(() => typeof(frmDefault).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] }));
+            queue.Add(() =>
+            {
+                try { typeof(frmDefault).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] }); }
+                finally { ended.Set(); }
+            });
             try
             {
                 Until(() => Application.OpenForms.OfType<frmDefault>().Any(f => f.Visible));
@@ -176,7 +192,12 @@ namespace CC.Tests
                 Field<agsXMPP.XmppClientConnection>(Form, "XmppCon").Close();
             });
             Thread.Sleep(500);
-            Ui(() => Form.Close());
+            // Dialogs a test left open (message boxes too) are closed on their own threads, then
+            // the main window; Main has returned before the next client starts.
+            for (int i = 0; i < 20 && !ended.WaitOne(i == 0 ? 0 : 1000); i++)
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray().Reverse())
+                    try { f.BeginInvoke(new Action(f.Close)); }
+                    catch (InvalidOperationException) { }
             server.Kill();
             server.WaitForExit();
         }

@@ -178,7 +178,7 @@ namespace CC.Tests
             };
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J40DoubleClickOpensTheGroupWindowOnce()
         {
             using (Client c = LoggedIn("alice"))
@@ -198,7 +198,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J41MessageTypedAndSentReachesTheOtherMember()
         {
             using (Client c = LoggedIn("alice"))
@@ -223,7 +223,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J42MessageArrivesAsUnreadWithTheWindowClosedAndInTheOpenWindow()
         {
             using (Client c = LoggedIn("alice"))
@@ -246,7 +246,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J41EmptyAndOverlongMessagesAreRefused()
         {
             using (Client c = LoggedIn("alice"))
@@ -263,7 +263,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J43PickedPictureAndScreenshotAreSentWithTheMessageAndTextIsPasted()
         {
             string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cc-group-pic.png");
@@ -305,7 +305,7 @@ namespace CC.Tests
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J44EmoticonAndBoldFontGoWithTheMessage()
         {
             using (Client c = LoggedIn("alice"))
@@ -332,7 +332,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J45QuickReplySendsItsText()
         {
             using (Client c = LoggedIn("alice"))
@@ -354,7 +354,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J46MemberMenuOpensTheMembersChatAndProfile()
         {
             using (Client c = LoggedIn("alice"))
@@ -371,7 +371,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J47OwnerSetsAndRemovesAdminsAndRemovesAMember()
         {
             using (Client c = LoggedIn("alice"))
@@ -395,7 +395,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J47AdminRulesAnsweredByTheServerAreShown()
         {
             using (Client c = LoggedIn("alice"))
@@ -414,7 +414,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J48OwnerEditsGroupInformationAndAMemberOnlyReadsIt()
         {
             using (Client c = LoggedIn("alice"))
@@ -444,7 +444,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J49MutedGroupSendsNothingUntilUnmuted()
         {
             using (Client c = LoggedIn("alice"))
@@ -466,7 +466,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "its message box stays open under Mono and holds the UI thread, so the tests after it can't start")]
+        [Fact]
         public void J50LeavingAGroupRemovesItsRowAndAnOwnerNeedsAnAdminFirst()
         {
             using (Client c = LoggedIn("alice"))
@@ -511,7 +511,7 @@ namespace CC.Tests
             return s;
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J51SearchByNumberAndJoin()
         {
             using (Client c = new Client())
@@ -528,7 +528,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J51JoiningAGroupThatVerifiesSendsTheRequestToItsOwnerAndAdmins()
         {
             using (Client c = new Client())
@@ -550,7 +550,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J52OwnerApprovesAJoinRequestFromTheUnreadNotice()
         {
             using (Client c = LoggedIn("carol"))
@@ -569,7 +569,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J52RefusalReachesTheRequesterAsANotice()
         {
             using (Client c = new Client())
@@ -607,7 +607,7 @@ namespace CC.Tests
             who.Send(iq);
         }
 
-        [Fact(Skip = "the group tests hold the UI thread now and then (a dialog left open), so the tests after them can't start; run this class alone with -class")]
+        [Fact]
         public void J26GroupHistoryOpensFromTheGroupWindow()
         {
             using (Client c = LoggedIn("alice"))

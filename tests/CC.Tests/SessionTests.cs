@@ -111,7 +111,7 @@ namespace CC.Tests
         }
 
         // J02
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void WrongPasswordShowsTheMessageAndTheLoginPanelAgain()
         {
             using (Client c = new Client())
@@ -124,7 +124,7 @@ namespace CC.Tests
         }
 
         // J02
-        [Fact(Skip = "its message box stays open under Mono and holds the UI thread, so the tests after it can't start")]
+        [Fact]
         public void EmptyUserNameShowsTheMessageAndSendsNothing()
         {
             using (Client c = new Client())
@@ -140,7 +140,7 @@ namespace CC.Tests
         }
 
         // J03
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void AnAccountSavedForAutoLoginLogsInAtStart()
         {
             Accounts("update userinfo set IsAutoLogin=0");
@@ -160,7 +160,7 @@ namespace CC.Tests
         }
 
         // J04
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void ARememberedAccountIsPickedFromTheList()
         {
             Accounts("insert or replace into userinfo values('carol', '" + Web.Common.Encrypt.DES.Encode("123456") + "', 4, 1, 0, 3, 0)");
@@ -189,7 +189,7 @@ namespace CC.Tests
         }
 
         // J05, and the presence codes: busy goes out as busy.
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void ThePresenceChosenBeforeLoginIsSent()
         {
             using (Client c = new Client())
@@ -202,7 +202,7 @@ namespace CC.Tests
         }
 
         // J06, J07
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void RegisterAndPasswordHelpLeaveTheClientRunningWithoutABrowser()
         {
             using (Client c = new Client())
@@ -217,7 +217,7 @@ namespace CC.Tests
         }
 
         // J08
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void TheClientGoesOfflineWhenTheServerGoesAndLogsInAgainWhenItIsBack()
         {
             using (Client c = new Client())
@@ -239,7 +239,7 @@ namespace CC.Tests
         }
 
         // J09
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void CancellingALoginInProgressBringsBackTheLoginPanel()
         {
             using (Client c = new Client())
@@ -262,7 +262,7 @@ namespace CC.Tests
         }
 
         // J13
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void TheCloseButtonHidesTheWindowAndTheTrayIconShowsIt()
         {
             using (Client c = new Client())
@@ -276,7 +276,7 @@ namespace CC.Tests
         }
 
         // J14
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void TheSettingsDockTheWindowKeepItOnTopAndHideTheTaskbarButton()
         {
             UserDb("alice", "update config set IsTop=1, IsShowIcon=0, IsHide=1");
@@ -289,7 +289,7 @@ namespace CC.Tests
         }
 
         // J15, J16, J17
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void TheStatusMenuChangesThePresenceFriendsSee()
         {
             using (Client c = new Client())
@@ -309,7 +309,7 @@ namespace CC.Tests
         }
 
         // J18
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void IdleForTheSetMinutesTurnsToAwayAndBack()
         {
             UserDb("alice", "update config set IsLock=1, minute=1");
@@ -326,7 +326,7 @@ namespace CC.Tests
         }
 
         // J20
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void TheLoginLoadsFriendsInTheirGroupsAndTheBusinessDistricts()
         {
             using (Client c = new Client())
@@ -343,7 +343,7 @@ namespace CC.Tests
         }
 
         // J24
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void RightClicksShowTheMenuOfAFriendAStrangerABlacklistedUserAGroupAndTheEmptyList()
         {
             using (Client c = new Client())
@@ -378,7 +378,7 @@ namespace CC.Tests
         }
 
         // J34
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void HoveringAFriendShowsTheirCard()
         {
             using (Client c = new Client())
@@ -395,7 +395,7 @@ namespace CC.Tests
         }
 
         // J35
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void TheListTabsAndTheSideBarToggle()
         {
             using (Client c = new Client())
@@ -411,7 +411,7 @@ namespace CC.Tests
         }
 
         // J36
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void AFriendsNewAvatarReachesTheList()
         {
             using (Client c = new Client())
@@ -427,7 +427,7 @@ namespace CC.Tests
         }
 
         // J75, J76, J77, J79
-        [Fact(Skip = "a client of these tests reconnects after its window has gone and ends the test process; the jobs were run by hand")]
+        [Fact]
         public void StartAndLoginAskTheClockTheUpdateAndTheServicesAndPollEveryTwoSeconds()
         {
             using (Client c = new Client())

@@ -91,7 +91,7 @@ namespace CC.Tests
             lock (c.Log) return c.Log.Any(l => l != null && l.Contains(text));
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void WindowOpensAtTheAskedPageAndOkClosesAfterEveryKindOfChange()
         {
             using (Client c = Start())
@@ -117,7 +117,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void GroupWindowOpensTheSettingsAtItsPages()
         {
             using (Client c = Start())
@@ -134,7 +134,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void RoutineKeepsTheMainWindowOnTopAfterReopeningAndLoggingInAgain()
         {
             using (Client c = Start())
@@ -153,7 +153,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void ChatSettingsReloadStrangersAndRecentContactsAndSetTheSendKey()
         {
             using (Client c = Start())
@@ -196,7 +196,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void CustomStatusesAddedEditedAndDeletedShowInTheStatusMenus()
         {
             using (Client c = Start())
@@ -242,7 +242,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void ReminderKeepsModeLimitAutoMessageAndABrowsedSound()
         {
             using (Client c = Start())
@@ -290,7 +290,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void ChatLogSettingIsKept()
         {
             using (Client c = Start())
@@ -305,7 +305,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void AutoAndQuickRepliesAreSavedAndOfferedInTheChatWindow()
         {
             using (Client c = Start())
@@ -330,7 +330,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void SignatureShowsOnTheMainWindowAndReachesTheServer()
         {
             using (Client c = Start())
@@ -345,7 +345,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void HotKeyIsTakenFromThePressedKeysAndKept()
         {
             using (Client c = Start())
@@ -362,7 +362,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void AntiDisturbStartsTheIdleTimer()
         {
             using (Client c = Start())
@@ -381,7 +381,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void ShieldedGroupIsSentToTheServerAndShownOnReopening()
         {
             using (Client c = Start())
@@ -406,7 +406,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void PasswordChangesOnTheServerOnlyWithTheRightOldPassword()
         {
             using (Client c = Start())
@@ -437,7 +437,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void AutoReplyAnswersAMessageCachedAtTheChatWindowLimit()
         {
             using (Client c = Start())
@@ -488,7 +488,7 @@ namespace CC.Tests
             }
         }
 
-        [Fact(Skip = "libgdiplus crashed in a font's finalizer (GdipDeleteFont) in one whole run; the jobs were run by hand")]
+        [Fact]
         public void EmptyStatusTextIsRefusedAndANonNumericLimitKeepsTheOldOne()
         {
             using (Client c = Start())

@@ -184,6 +184,9 @@ namespace CC
                 RTBSend.Font = CC.code.FormAccess.MsgFont;
             //删除消息个数信息
             SetNoRead();
+            // The window exists before the request, so that the reply, which comes on the
+            // connection's thread, is moved onto the UI thread by VcardResult.
+            CreateHandle();
             ShowDetail(conn);
             frmdefault = frm;
             //绑定快捷回复菜单
