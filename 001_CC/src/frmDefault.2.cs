@@ -363,9 +363,9 @@ namespace CC
                         foreach (DataRow dr in ds.Tables[0].Rows)
                         {
                             agsXMPP.protocol.iq.roster.RosterItem ri = new RosterItem();
-                            ri.Name = Convert.ToString(dr["RiFriend.UserName"]).Trim();
+                            ri.Name = Convert.ToString(dr["friendname"]).Trim();
                             ri.Subscription = SubscriptionType.both;
-                            ri.Jid = new Jid(Convert.ToString(dr["RiFriend.UserName"]).Trim() + "@localhost");
+                            ri.Jid = new Jid(Convert.ToString(dr["friendname"]).Trim() + "@localhost");
                             ri.Header = dr["headernum"].ToString();
                             ri.UserId = dr["userid"].ToString();
                             ri.OnLine = dr["online"].ToString();

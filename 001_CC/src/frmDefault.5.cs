@@ -51,6 +51,25 @@ namespace CC
             log.ReceverTrueName = CC.code.FormAccess.auth.TrueName;
             log.Save();
 
+            // 陌生人: a sender outside the contact list joins the stranger group (82), as
+            // XmppCon_OnRosterEnd loads it at the next login.
+            if (!CC.code.FormAccess.FriendList.ContainsKey(msg.From.User))
+            {
+                new CC.Common.friend(Application.StartupPath, XmppCon.Username).Save("82", msg.auth.UserId, msg.From.User, msg.auth.Header);
+                RosterItem ri = new RosterItem();
+                ri.Name = msg.From.User;
+                ri.Jid = new Jid(msg.From.User + "@localhost");
+                ri.Subscription = SubscriptionType.both;
+                ri.Header = msg.auth.Header;
+                ri.UserId = msg.auth.UserId;
+                ri.OnLine = "1";
+                ri.FType = "-1";
+                ri.AddGroup("陌生人");
+                friendList1.rosterControl.AddRosterItem(ri, XmppCon.Username);
+                CC.code.FormAccess.FriendList.Add(ri.UserName, ri);
+            }
+            AddRecent(msg.From.User, msg.auth.UserId, msg.auth.Header);
+
             if (Util.ChatForms.Contains(msg.From.User))
             {
                 // The open window shows the unread rows of its contact, this one among them.

@@ -228,6 +228,7 @@ namespace CC
             friendList1.rosterControl.treeView.AfterLabelEdit += new NodeLabelEditEventHandler(treeView_AfterLabelEdit);
             friendList1.rosterControl.treeView.MouseDown += new MouseEventHandler(treeView_MouseDown);
             friendList1.tvRecent.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(tvRecent_NodeMouseDoubleClick);
+            friendList1.tvRecent.NodeMouseClick += new TreeNodeMouseClickEventHandler(tvRecent_NodeMouseClick);
             friendList1.lvGroup.MouseDoubleClick +=new MouseEventHandler(lvGroup_MouseDoubleClick);
             
 
@@ -315,6 +316,7 @@ namespace CC
             friendList1.rosterControl.treeView.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(treeView_NodeMouseDoubleClick);
             friendList1.rosterControl.treeView.NodeMouseClick += new TreeNodeMouseClickEventHandler(treeView_NodeMouseClick);
             friendList1.tvRecent.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(tvRecent_NodeMouseDoubleClick);
+            friendList1.tvRecent.NodeMouseClick += new TreeNodeMouseClickEventHandler(tvRecent_NodeMouseClick);
             friendList1.lvGroup.MouseDoubleClick +=new MouseEventHandler(lvGroup_MouseDoubleClick);
 
             friendList1.FrmDefault = this;
@@ -770,6 +772,43 @@ namespace CC
             {
                 OpenMsgWin(tag[1]);
             }
+        }
+
+        /// <summary>
+        /// 右击最近联系人时弹出其菜单，菜单项读 RiFriend
+        /// </summary>
+        private void tvRecent_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            string[] tag = e.Node.Tag as string[];
+            if (tag == null || e.Button != MouseButtons.Right)
+                return;
+            RiFriend = FormAccess.FriendList[tag[1]] as RosterItem;
+            if (RiFriend == null)
+            {
+                RiFriend = new RosterItem();
+                RiFriend.Name = tag[1];
+                RiFriend.Jid = new Jid(tag[1] + "@localhost");
+                RiFriend.UserId = tag[0];
+                RiFriend.Header = tag[2];
+            }
+            friendList1.tvRecent.SelectedNode = e.Node;
+            cmsCsMemu.Show(friendList1.tvRecent, e.Location);
+        }
+
+        /// <summary>
+        /// 最近联系人：放到列表最前，并存入 friend 表 (83)，下次登录时载入
+        /// </summary>
+        public void AddRecent(string userName, string userId, string headerNum)
+        {
+            new Common.friend(Application.StartupPath, XmppCon.Username).Save("83", userId, userName, headerNum);
+            foreach (TreeNode old in friendList1.tvRecent.Nodes.Find(userName, false))
+                old.Remove();
+            TreeNode tn = new TreeNode(userName);
+            tn.Tag = new string[] { userId, userName, headerNum, "83" };
+            tn.Name = userName;
+            friendList1.tvRecent.Nodes.Insert(0, tn);
+            while (friendList1.tvRecent.Nodes.Count > Common.config.RecentCount)
+                friendList1.tvRecent.Nodes.RemoveAt(friendList1.tvRecent.Nodes.Count - 1);
         }
 
         /// <summary>

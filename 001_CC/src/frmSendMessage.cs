@@ -517,6 +517,7 @@ namespace CC
                 ReceverTrueName = friend != null ? friend.Name : userName
             };
             mg.Save();
+            ((frmDefault)Control.FromHandle((IntPtr)CC.Config.ClassName.Default)).AddRecent(userName, m.ReceverId, friend != null ? friend.Header : "");
             return m;
         }
 

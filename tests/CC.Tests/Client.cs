@@ -184,13 +184,18 @@ namespace CC.Tests
 
         public void Dispose()
         {
-            // The poll would open the connection again; the connection's last writes still reach
-            // the window before it goes.
+            // The window's timers would open the connection again (the poll, the idle and status
+            // timers through SendPresn). The server goes before the window, so that the last
+            // writes of the connection still reach it.
             Ui(() =>
             {
-                Field<System.Windows.Forms.Timer>(Form, "timeGetGroupMsg").Stop();
+                foreach (FieldInfo f in typeof(frmDefault).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                    if (f.FieldType == typeof(System.Windows.Forms.Timer))
+                        ((System.Windows.Forms.Timer)f.GetValue(Form)).Stop();
                 Field<agsXMPP.XmppClientConnection>(Form, "XmppCon").Close();
             });
+            server.Kill();
+            server.WaitForExit();
             Thread.Sleep(500);
             // Dialogs a test left open (message boxes too) are closed on their own threads, then
             // the main window; Main has returned before the next client starts.
@@ -198,8 +203,6 @@ namespace CC.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray().Reverse())
                     try { f.BeginInvoke(new Action(f.Close)); }
                     catch (InvalidOperationException) { }
-            server.Kill();
-            server.WaitForExit();
         }
     }
 }

@@ -219,6 +219,40 @@ namespace CC.Tests
             }
         }
 
+        static TreeView Recent(Client c)
+        {
+            return Client.Field<CC.control.FriendList>(c.Form, "friendList1").tvRecent;
+        }
+
+        [Fact]
+        public void J20J24J29AStrangersMessageKeepsThemAsStrangerAndRecentContactForTheNextLogin()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c, "bob");
+                TrayOnly(c);
+                new Peer("carol").Say("bob", "hello bob");
+                Client.Until(() => c.Ui(() => Node(c, "carol") != null));
+                Assert.Equal("陌生人", c.Ui(() => Node(c, "carol").Parent.Name));
+                Assert.Equal("carol", c.Ui(() => Recent(c).Nodes[0].Name));
+            }
+            using (Client c = new Client())
+            {
+                LoggedIn(c, "bob");
+                Assert.Equal("陌生人", c.Ui(() => Node(c, "carol").Parent.Name));
+                c.Ui(() => Client.Call(c.Form, "tvRecent_NodeMouseClick", Recent(c), new TreeNodeMouseClickEventArgs(Recent(c).Nodes[0], MouseButtons.Right, 1, 0, 0)));
+                Assert.Equal("carol", c.Ui(() => Client.Field<agsXMPP.protocol.iq.roster.RosterItem>(c.Form, "RiFriend").UserName));
+                Assert.True(c.Ui(() => Client.Field<ContextMenuStrip>(c.Form, "cmsCsMemu").Visible));
+                c.Ui(() => Client.Field<ContextMenuStrip>(c.Form, "cmsCsMemu").Close());
+
+                // Removed from the stranger group: gone from the tree and from msg.db.
+                Pick(c, "carol");
+                WithDialog<CC.msgbox.MsgConfimBox>(c, "tmsRemoveGroup_Click", f => f.DialogResult = DialogResult.OK);
+                Client.Until(() => c.Ui(() => Node(c, "carol") == null));
+                Assert.Equal(0, new CC.Common.friend(Application.StartupPath, "bob").select(82, 20).Tables[0].Rows.Count);
+            }
+        }
+
         [Fact]
         public void J28J30J29BlacklistAddBackAndDelete()
         {

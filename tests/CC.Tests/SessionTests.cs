@@ -43,6 +43,11 @@ namespace CC.Tests
             return x;
         }
 
+        static void Presence(XmppClientConnection x, PresenceType type, string status)
+        {
+            x.Send(new Presence { Type = type, Status = status, Value = "alice|" });
+        }
+
         static RosterItem Item(Client c, string user)
         {
             return c.Ui(() => List(c).rosterControl.GetItem(new Jid(user + "@127.0.0.1")).RosterItem);
@@ -261,6 +266,34 @@ namespace CC.Tests
             }
         }
 
+        // J10
+        [Fact]
+        public void LoggingInElsewhereLogsThisClientOut()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                XmppClientConnection other = Other("alice");
+                CloseDialog("其他地方登录");
+                Client.Until(() => c.Ui(() => LogIn(c).Visible && !List(c).Visible));
+                other.Close();
+            }
+        }
+
+        // J11
+        [Fact]
+        public void LogOutFromTheTrayClosesTheStreamAndShowsTheLoginPanel()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                c.Ui(() => Client.Call(c.Form, "tsmOff_Click", c.Form, EventArgs.Empty));
+                Assert.True(c.Ui(() => LogIn(c).Visible && !List(c).Visible));
+                Client.Until(() => Has(c, "xmpp -> alice </stream:stream>"));
+                Assert.Equal(new[] { "打开即时聊天主面板", "退出" }, c.Ui(() => Client.Field<ContextMenuStrip>(c.Form, "cmsRightMenu").Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
+            }
+        }
+
         // J13
         [Fact]
         public void TheCloseButtonHidesTheWindowAndTheTrayIconShowsIt()
@@ -322,6 +355,27 @@ namespace CC.Tests
                 Assert.Contains("不在电脑旁", c.Ui(() => Client.Field<Label>(c.Form, "lblUserName").Text));
                 c.Ui(() => idle.SetValue(null, 0));
                 Client.Until(() => Has(c, "type=\"available\">bob|"));
+            }
+        }
+
+        // J19
+        [Fact]
+        public void AFriendComingOnlineChangingAndLeavingIsShown()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                XmppClientConnection bob = Other("bob");
+                Presence(bob, PresenceType.busy, "1");
+                Client.Until(() => Item(c, "bob").OnLine == "2");
+                // A contact who was online leaves as 7 in memory (the databases get 0).
+                Presence(bob, PresenceType.unavailable, "2");
+                Client.Until(() => Item(c, "bob").OnLine == "7");
+                Presence(bob, PresenceType.available, "3");
+                Client.Until(() => Item(c, "bob").OnLine == "1");
+                CloseDialog("bob 上线了");
+                bob.Close();
+                Client.Until(() => Item(c, "bob").OnLine == "7");
             }
         }
 

@@ -17,11 +17,31 @@ namespace CC.Common
             this.connstr = Path.Combine(connstr, "Users", userName, "msg.db");
         }
 
+        /// <summary>
+        /// Clears what the roster rebuilds; like group.del, which keeps the stranger group, the
+        /// strangers (82) and recent contacts (83) stay for the next login.
+        /// </summary>
         public void del()
         {
             CLink.Source = "Data Source=" + connstr;
             CLink.SourceProviderName = source;
-            Pols.Data.ExecuteNonQuery("delete from friend");
+            Pols.Data.ExecuteNonQuery("delete from friend where groupid not in ('82','83')");
+        }
+
+        /// <summary>
+        /// Keeps the user in the group once, as its newest row.
+        /// </summary>
+        public void Save(string groupId, string userId, string friendName, string headerNum)
+        {
+            CLink.Source = "Data Source=" + connstr;
+            CLink.SourceProviderName = source;
+            string[,] param = new string[,] {
+                { "@groupid", groupId },
+                { "@userid", userId },
+                { "@friendname", friendName },
+                { "@headernum", headerNum } };
+            Pols.Data.ExecuteNonQuery("delete from friend where groupid=@groupid and friendname=@friendname", param);
+            Pols.Data.ExecuteNonQuery("insert into friend(friendid,friendname,headernum,userid,online,groupid) values(@userid,@friendname,@headernum,@userid,'1',@groupid)", param);
         }
 
         public void del(string groupId, string userId)
