@@ -104,7 +104,8 @@ namespace CC.Tests
 
         static Client current;
 
-        readonly ManualResetEvent ended = new ManualResetEvent(false);
+        /// <summary>Set when Main has returned.</summary>
+        public readonly ManualResetEvent Ended = new ManualResetEvent(false);
 
         public Client()
         {
@@ -122,7 +123,7 @@ namespace CC.Tests
             queue.Add(() =>
             {
                 try { typeof(frmDefault).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] }); }
-                finally { ended.Set(); }
+                finally { Ended.Set(); }
             });
             try
             {
@@ -187,19 +188,20 @@ namespace CC.Tests
             // The window's timers would open the connection again (the poll, the idle and status
             // timers through SendPresn). The server goes before the window, so that the last
             // writes of the connection still reach it.
-            Ui(() =>
-            {
-                foreach (FieldInfo f in typeof(frmDefault).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
-                    if (f.FieldType == typeof(System.Windows.Forms.Timer))
-                        ((System.Windows.Forms.Timer)f.GetValue(Form)).Stop();
-                Field<agsXMPP.XmppClientConnection>(Form, "XmppCon").Close();
-            });
+            if (!Ended.WaitOne(0))
+                Ui(() =>
+                {
+                    foreach (FieldInfo f in typeof(frmDefault).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                        if (f.FieldType == typeof(System.Windows.Forms.Timer))
+                            ((System.Windows.Forms.Timer)f.GetValue(Form)).Stop();
+                    Field<agsXMPP.XmppClientConnection>(Form, "XmppCon").Close();
+                });
             server.Kill();
             server.WaitForExit();
             Thread.Sleep(500);
             // Dialogs a test left open (message boxes too) are closed on their own threads, then
             // the main window; Main has returned before the next client starts.
-            for (int i = 0; i < 20 && !ended.WaitOne(i == 0 ? 0 : 1000); i++)
+            for (int i = 0; i < 20 && !Ended.WaitOne(i == 0 ? 0 : 1000); i++)
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray().Reverse())
                     try { f.BeginInvoke(new Action(f.Close)); }
                     catch (InvalidOperationException) { }

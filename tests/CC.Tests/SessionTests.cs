@@ -294,6 +294,24 @@ namespace CC.Tests
             }
         }
 
+        // J12
+        [Fact]
+        public void ExitAfterThePromptSendsOfflineClosesBothConnectionsAndEndsTheProgram()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                c.Form.BeginInvoke(new Action(() => Client.Call(c.Form, "tsmOut_Click", c.Form, EventArgs.Empty)));
+                Form prompt = null;
+                Client.Until(() => (prompt = Application.OpenForms.OfType<CC.msgbox.LoginOut>().FirstOrDefault(f => f.Visible)) != null);
+                prompt.Invoke(new Action(() => prompt.DialogResult = DialogResult.OK));
+                Assert.True(c.Ended.WaitOne(20000));
+                Client.Until(() => Has(c, "picture <- Close from alice"));
+                // Offline goes out as unsubscribe (OfflineShow, 8), which the server reads as unavailable.
+                Assert.True(Has(c, "type=\"unsubscribe\">bob|"));
+            }
+        }
+
         // J13
         [Fact]
         public void TheCloseButtonHidesTheWindowAndTheTrayIconShowsIt()
