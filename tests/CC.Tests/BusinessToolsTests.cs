@@ -337,7 +337,7 @@ namespace CC.Tests
                 });
                 // No window of the program holds the editor: a window of the test's runs it.
                 Client.queue.Add(() => Application.Run(host));
-                Client.Until(() => host.Visible);
+                Client.Until(() => host.IsHandleCreated && host.Visible);
                 CC.Controls.GRichTextBox box = editor.GRichTextBox;
 
                 // The emoticon button: the picker lists the emotion folder; picking one inserts it.
