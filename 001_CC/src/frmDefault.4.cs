@@ -250,6 +250,8 @@ namespace CC
                                     user.friendName = msg.rosterItem.UserName;
                                     user.FriendId = msg.rosterItem.UserId;
                                     user.Save();
+                                    // A stranger who became a friend is no longer loaded as a stranger.
+                                    new CC.Common.friend(System.Windows.Forms.Application.StartupPath, this.XmppCon.Username).del("82", msg.rosterItem.UserId);
                                     if (msg.rosterItem.OnLine == "1")
                                     {
                                         // The ContainsKey guard makes a repeated roster notice

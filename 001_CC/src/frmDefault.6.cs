@@ -784,6 +784,8 @@ namespace CC
                     FormAccess.xmlConn.Send(iq);
                     CC.Common.msgFriend mf = new CC.Common.msgFriend(System.Windows.Forms.Application.StartupPath, FormAccess.auth.Username);
                     mf.updateGroup(RiFriend.UserName, "81");
+                    // No longer a stranger: the next login finds the user in the blacklist only.
+                    new CC.Common.friend(Application.StartupPath, XmppCon.Username).del("82", RiFriend.UserId);
 
                     friendList1.rosterControl.RemoveRosterItem(new Jid(Convert.ToString(RiFriend.UserName).Trim() + "@localhost"));
 

@@ -254,6 +254,35 @@ namespace CC.Tests
         }
 
         [Fact]
+        public void J28J30AStrangerBlacklistedOrAddedAsFriendIsNoStrangerAtTheNextLogin()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c, "bob");
+                TrayOnly(c);
+                new Peer("carol").Say("bob", "hi");
+                new Peer("dave").Say("bob", "hi");
+                Client.Until(() => c.Ui(() => Node(c, "carol") != null && Node(c, "dave") != null));
+                Pick(c, "carol");
+                WithDialog<CC.msgbox.MsgConfimBox>(c, "tsmAddBack_Click", f => f.DialogResult = DialogResult.OK);
+                Client.Until(() => c.Ui(() => Node(c, "carol")?.Parent.Name == "黑名单"));
+                Pick(c, "dave");
+                c.Ui(() => Client.Call(c.Form, "tsmAddFriend_Click", null, EventArgs.Empty));
+                fgroup fg = c.Ui(() => Application.OpenForms.OfType<fgroup>().First());
+                c.Ui(() => Client.Call(fg, "btnOk_Click", null, EventArgs.Empty));
+                Client.Until(() => c.Ui(() => (Node(c, "dave")?.Parent.Name ?? "陌生人") != "陌生人"));
+            }
+            using (Client c = new Client())
+            {
+                LoggedIn(c, "bob");
+                // The stand-in server starts again from its seed, so only msg.db speaks here:
+                // neither is loaded as a stranger.
+                Assert.Null(c.Ui(() => Node(c, "carol")));
+                Assert.Null(c.Ui(() => Node(c, "dave")));
+            }
+        }
+
+        [Fact]
         public void J28J30J29BlacklistAddBackAndDelete()
         {
             using (Client c = new Client())
