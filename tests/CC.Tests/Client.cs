@@ -44,8 +44,8 @@ namespace CC.Tests
         static readonly int Http = FreePort();
 
         /// <summary>
-        /// Every client gets a server on ports of its own, so that an earlier client that still
-        /// retries its connection never reaches it.
+        /// Every client gets a server on ports of its own, so that a connection an earlier client
+        /// opened (it keeps the port it opened with) never reaches the next server.
         /// </summary>
         static void Ports()
         {

@@ -18,8 +18,8 @@ namespace CC.Common
         }
 
         /// <summary>
-        /// Clears what the roster rebuilds; like group.del, which keeps the stranger group, the
-        /// strangers (82) and recent contacts (83) stay for the next login.
+        /// Runs at every roster start. The strangers (82) and recent contacts (83), which the client
+        /// writes itself, stay for the next login, as group.del keeps the stranger group.
         /// </summary>
         public void del()
         {
