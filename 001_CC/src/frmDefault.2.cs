@@ -146,14 +146,14 @@ namespace CC
 
         /// <summary>
         /// Retries until a plain TCP connect to ServerIp on FilePort succeeds, then calls
-        /// OpenContent once. Attempts are 5000 ms apart, so the loop blocks its thread-pool thread
-        /// for as long as the server stays unreachable.
+        /// OpenContent once. Attempts are 5000 ms apart; the loop ends after the timeout prompt and
+        /// once the login is cancelled or the user logs out (IsLog 2).
         /// </summary>
         private void ScanPort()
         {
             bool tag = true;
             int i = 0;
-            while (tag)
+            while (tag && IsLog != 2)
             {
                 i++;
                 // The counter counts attempts, not time. WM_SETTEXT is used here only as the
@@ -163,6 +163,7 @@ namespace CC
                     msgbox.MessageBox mb = new msgbox.MessageBox("网络超时,请稍后再试!");
                     mb.ShowDialog();
                     tag = false;
+                    break;
                 }
                 try
                 {

@@ -644,6 +644,8 @@ namespace CC
             iTimeLen++;
             if (iTimeLen >= CC.Common.config.minute * 60)
             {
+                if (DefaultLogin == 3 && isSuoPin)
+                    return;
                 DefaultLogin = 3;
                 SetLblName();
                 isSuoPin = true;

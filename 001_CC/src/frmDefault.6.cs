@@ -111,7 +111,7 @@ namespace CC
         /// </summary>
         public void LoginCancel()
         {
-           
+            IsLog = 2;
             cmsStatus.Items.Clear();
             cmsRightMenu.Items.Clear();
             cmsRightMenu.Items.Add(tsmOpen);

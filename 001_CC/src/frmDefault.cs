@@ -416,10 +416,16 @@ namespace CC
         /// Users\Group\&lt;user&gt;\Activity for "GroupImg" messages and under
         /// Users\&lt;user&gt;\Activity for all others. If a chat window for the sender is open, its
         /// placeholder pictures are reloaded from disk. Any exception is swallowed, so a bad
-        /// message never reaches the caller.
+        /// message never reaches the caller. It runs on the UI thread, one step after or before the
+        /// message's own AppendMsg: whichever comes second shows the picture.
         /// </summary>
         public void XmppConFile_JieTuImage(ImageMsg imsg)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new FileClientConnection.jieTuImage(XmppConFile_JieTuImage), imsg);
+                return;
+            }
             try
             {
                 

@@ -1109,7 +1109,7 @@ namespace CC
                 {
                     string id = dgvResult.SelectedRows[0].Cells[1].Value.ToString();
                     // The id is URL-escaped before it goes into the query string.
-                    System.Diagnostics.Process.Start(FormAccess.MemberUrl + "/member/BusinessDistrict/ActivateBusinessPage.aspx?BId=" + Uri.EscapeDataString(id));
+                    CC.Common.Utils.OpenUrl(Handle, FormAccess.MemberUrl + "/member/BusinessDistrict/ActivateBusinessPage.aspx?BId=" + Uri.EscapeDataString(id));
                 }
                 else
                 {
@@ -1265,7 +1265,7 @@ namespace CC
             // browser instead.
             if (rbGroupConditions.Checked)
             {
-                System.Diagnostics.Process.Start(FormAccess.MemberUrl + "/member/BusinessDistrict/BusinessList");
+                CC.Common.Utils.OpenUrl(Handle, FormAccess.MemberUrl + "/member/BusinessDistrict/BusinessList");
             }
             else
             {

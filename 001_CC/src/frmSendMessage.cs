@@ -466,7 +466,7 @@ namespace CC
         }
 
         /// <summary>
-        /// Sends plain text, as the quick replies do, echoes it and logs it.
+        /// Sends plain text, as the quick replies do, and echoes it.
         /// </summary>
         public void SendMsg(String sendmsg)
         {
@@ -480,8 +480,8 @@ namespace CC
         }
 
         /// <summary>
-        /// Sends one chat message (MsgType "0") stamped with the server clock and writes it to the
-        /// local log.
+        /// Sends one chat message (MsgType "0") stamped with the server clock and, when the chat-log
+        /// setting (config.IsSaveLog) is on, writes it to the local log.
         /// </summary>
         private agsXMPP.protocol.client.Message Send(string body, string face, string font)
         {
@@ -516,7 +516,8 @@ namespace CC
                 SenderTrueName = CC.code.FormAccess.auth.TrueName,
                 ReceverTrueName = friend != null ? friend.Name : userName
             };
-            mg.Save();
+            if (CC.Common.config.IsSaveLog)
+                mg.Save();
             ((frmDefault)Control.FromHandle((IntPtr)CC.Config.ClassName.Default)).AddRecent(userName, m.ReceverId, friend != null ? friend.Header : "");
             return m;
         }

@@ -34,27 +34,29 @@ namespace CC.Tests
             if (Directory.Exists(users))
                 Directory.Delete(users, true);
             File.Copy(Path.Combine(Root, "001_CC/obj/Debug/net48/user.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "user.db"), true);
-            string ini = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config/ini.config");
-            File.WriteAllText(ini, Regex.Replace(File.ReadAllText(ini), @"127\.0\.0\.1:\d+", "127.0.0.1:" + Http));
             Directory.CreateDirectory(ServerDir);
             foreach (string f in Directory.GetFiles(Path.Combine(Root, "stubs/CCServer/bin/Debug/net48")))
                 File.Copy(f, Path.Combine(ServerDir, Path.GetFileName(f)), true);
         }
 
-        static readonly int Http = FreePort();
-
         /// <summary>
         /// Every client gets a server on ports of its own, so that a connection an earlier client
-        /// opened (it keeps the port it opened with) never reaches the next server.
+        /// opened (it keeps the port it opened with) never reaches the next server, and a web
+        /// connection left to an earlier server never holds up the next client's requests.
         /// </summary>
         static void Ports()
         {
             CC.code.FormAccess.ServicePort = FreePort();
             CC.code.FormAccess.FilePort = FreePort();
+            int http = FreePort();
+            string ini = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config/ini.config");
+            File.WriteAllText(ini, Regex.Replace(File.ReadAllText(ini), @"127\.0\.0\.1:\d+", "127.0.0.1:" + http));
+            foreach (FieldInfo url in typeof(CC.code.FormAccess).GetFields().Where(f => f.Name.EndsWith("Url")))
+                url.SetValue(null, Regex.Replace((string)url.GetValue(null), @"127\.0\.0\.1:\d+", "127.0.0.1:" + http));
             string config = Path.Combine(ServerDir, "CCServer.exe.config");
             string text = Regex.Replace(File.ReadAllText(config), "(\"XmppPort\" value=\")\\d+", "${1}" + CC.code.FormAccess.ServicePort);
             text = Regex.Replace(text, "(\"FilePort\" value=\")\\d+", "${1}" + CC.code.FormAccess.FilePort);
-            File.WriteAllText(config, Regex.Replace(text, "(\"HttpPort\" value=\")\\d+", "${1}" + Http));
+            File.WriteAllText(config, Regex.Replace(text, "(\"HttpPort\" value=\")\\d+", "${1}" + http));
         }
 
         /// <summary>

@@ -297,6 +297,13 @@ namespace CC.Tests
                 foreach (string p in pictures)
                     Client.Until(() => Logged(c, "picture <- GroupImg from alice to 9001 " + p, "bytes"));
                 Assert.Equal(2, c.Ui(() => f.RTBRecord.gifs.Count));
+
+                // A picture alone is sent too.
+                Start(c, () => Client.Call(f, "tsbCut_Click", null, EventArgs.Empty));
+                Answer<Form>(c, x => x is CSharpWin.CaptureImageTool, x => { ((CSharpWin.CaptureImageTool)x).Image = new System.Drawing.Bitmap(20, 10); x.DialogResult = DialogResult.OK; });
+                Client.Until(() => c.Ui(() => f.RTBSend.gifs.Count == 1));
+                Start(c, () => f.SendMsg());
+                Assert.StartsWith("0,", bob.Wait(x => x.Type == MessageType.groupchat && x != m).face);
             }
         }
 
@@ -566,6 +573,9 @@ namespace CC.Tests
                 Message answer = dave.Wait(x => x.Type == MessageType.groupchat && x.MsgType == "12");
                 Assert.Equal("您已加入商圈纺织商圈", answer.Body);
                 Assert.True(c.Ui(() => a.IsDisposed));
+                // The request is no chat line of the group window.
+                frmGroupSendMsg g = Open(c, "9002");
+                Assert.DoesNotContain("我是大卫", c.Ui(() => g.RTBRecord.Text));
             }
         }
 

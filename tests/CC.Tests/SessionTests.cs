@@ -17,7 +17,7 @@ namespace CC.Tests
     {
         static CC.control.LogIn LogIn(Client c) { return Client.Field<CC.control.LogIn>(c.Form, "logIn1"); }
         static CC.control.FriendList List(Client c) { return Client.Field<CC.control.FriendList>(c.Form, "friendList1"); }
-        static bool Has(Client c, string line) { lock (c.Log) return c.Log.Any(l => l != null && l.Contains(line)); }
+        internal static bool Has(Client c, string line) { lock (c.Log) return c.Log.Any(l => l != null && l.Contains(line)); }
 
         static void LoggedIn(Client c, string user = "alice")
         {
@@ -54,14 +54,14 @@ namespace CC.Tests
         }
 
         /// <summary>The stand-in server stops; Start brings a new one up on the same ports.</summary>
-        static void StopServer(Client c)
+        internal static void StopServer(Client c)
         {
             Process p = Client.Field<Process>(c, "server");
             p.Kill();
             p.WaitForExit();
         }
 
-        static void StartServer(Client c)
+        internal static void StartServer(Client c)
         {
             string dir = (string)typeof(Client).GetField("ServerDir", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             Process p = Process.Start(new ProcessStartInfo("mono", "CCServer.exe") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true });
@@ -71,14 +71,14 @@ namespace CC.Tests
         }
 
         /// <summary>Closes the box that shows the text (the UI thread waits in it).</summary>
-        static void CloseDialog(string text)
+        internal static void CloseDialog(string text)
         {
             Form box = null;
             Client.Until(() => (box = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => f.Visible && TextOf(f).Contains(text))) != null);
             box.Invoke(new Action(box.Close));
         }
 
-        static string TextOf(Form f)
+        internal static string TextOf(Form f)
         {
             FieldInfo message = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
             return string.Join("|", All(f).Select(x => x.Text)) + (message == null ? "" : message.GetValue(f));
@@ -208,8 +208,13 @@ namespace CC.Tests
 
         // J06, J07
         [Fact]
-        public void RegisterAndPasswordHelpLeaveTheClientRunningWithoutABrowser()
+        public void RegisterAndPasswordHelpReachTheDesktopsBrowser()
         {
+            // The browser xdg-open is given writes down the address it gets.
+            string opened = Path.GetTempFileName(), browser = opened + ".sh";
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" >> " + opened + "\n");
+            Process.Start("chmod", "+x " + browser).WaitForExit();
+            Environment.SetEnvironmentVariable("BROWSER", browser);
             using (Client c = new Client())
             {
                 c.Ui(() =>
@@ -217,6 +222,8 @@ namespace CC.Tests
                     Client.Call(LogIn(c), "lblRegister_Click", LogIn(c), EventArgs.Empty);
                     Client.Call(LogIn(c), "lblSearchPwd_Click", LogIn(c), EventArgs.Empty);
                 });
+                Client.Until(() => File.ReadAllLines(opened).Length == 2);
+                Assert.Equal(new[] { "/member/registers2.aspx", "/member/PasswdHelp.html" }.Select(u => CC.code.FormAccess.MemberUrl + u).OrderBy(u => u), File.ReadAllLines(opened).OrderBy(u => u));
                 Assert.True(c.Ui(() => LogIn(c).Visible));
             }
         }
@@ -245,7 +252,7 @@ namespace CC.Tests
 
         // J09
         [Fact]
-        public void CancellingALoginInProgressBringsBackTheLoginPanel()
+        public void CancellingALoginInProgressBringsBackTheLoginPanelAndEndsTheRetries()
         {
             using (Client c = new Client())
             {
@@ -256,6 +263,8 @@ namespace CC.Tests
                     CC.control.Loging loging = c.Ui(() => Client.Field<CC.control.Loging>(c.Form, "loging1"));
                     Label cancel = Client.Field<Label>(loging, "lblCancel");
                     Assert.True(c.Ui(() => loging.Visible && cancel.Visible && loging.ClientRectangle.Contains(cancel.Bounds)), c.Ui(() => cancel.Bounds + " in " + loging.Bounds));
+                    // The failed connect has started the retries (IsLog 1), as a user sees it before the click.
+                    Client.Until(() => c.Ui(() => Client.Field<int>(c.Form, "IsLog")) == 1);
                     c.Ui(() => Client.Call(loging, "lblCancel_Click", cancel, EventArgs.Empty));
                     Assert.True(c.Ui(() => LogIn(c).Visible && !loging.Visible));
                 }
@@ -263,6 +272,9 @@ namespace CC.Tests
                 {
                     StartServer(c);
                 }
+                // The retries (5 s apart) do not log in once the server is back.
+                System.Threading.Thread.Sleep(8000);
+                Assert.False(Has(c, "from=\"alice@location/Resource\""));
             }
         }
 
@@ -291,6 +303,12 @@ namespace CC.Tests
                 Assert.True(c.Ui(() => LogIn(c).Visible && !List(c).Visible));
                 Client.Until(() => Has(c, "xmpp -> alice </stream:stream>"));
                 Assert.Equal(new[] { "打开即时聊天主面板", "退出" }, c.Ui(() => Client.Field<ContextMenuStrip>(c.Form, "cmsRightMenu").Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
+
+                // Logged in again, a chat message goes out.
+                LoggedIn(c);
+                c.Ui(() => c.Form.OpenMsgWin("bob"));
+                c.Ui(() => { frmSendMessage fsm = (frmSendMessage)Control.FromHandle((IntPtr)Util.ChatForms["bob"]); fsm.RTBSend.AppendText("back again"); fsm.SendMsg(); });
+                Client.Until(() => Has(c, "<body>back again</body>"));
             }
         }
 
@@ -370,6 +388,9 @@ namespace CC.Tests
                 FieldInfo idle = typeof(frmDefault).GetField("iTimeLen", BindingFlags.NonPublic | BindingFlags.Static);
                 c.Ui(() => idle.SetValue(null, 57));
                 Client.Until(() => Has(c, "type=\"xa\">bob|"));
+                // Away goes out once, not at every tick.
+                System.Threading.Thread.Sleep(3000);
+                lock (c.Log) Assert.Single(c.Log, l => l != null && l.Contains("type=\"xa\">bob|"));
                 Assert.Contains("不在电脑旁", c.Ui(() => Client.Field<Label>(c.Form, "lblUserName").Text));
                 c.Ui(() => idle.SetValue(null, 0));
                 Client.Until(() => Has(c, "type=\"available\">bob|"));
@@ -511,6 +532,36 @@ namespace CC.Tests
                 Client.Until(() => CC.Util.Services.Search.Count > 0);
                 lock (c.Log) c.Log.Clear();
                 Client.Until(() => Has(c, "xmpp <- alice <iq xmlns=\"jabber:client\"") && Has(c, "type=\"set\"><query xmlns=\"cc:iq:businessdistrict\"/>"), 5000);
+            }
+        }
+    }
+
+    /// <summary>The first login's retries while the server is away (J08), in a runner process of
+    /// its own: the prompt comes from a thread-pool thread after a minute, and later clients of the
+    /// same process were seen to wait on their web requests.</summary>
+    public class ReconnectTests
+    {
+        // J08
+        [Fact]
+        public void AfterTheNetworkTimeoutPromptTheRetriesEnd()
+        {
+            using (Client c = new Client())
+            {
+                SessionTests.StopServer(c);
+                try
+                {
+                    c.Login("alice", "123456");
+                    // It comes after the 12 tries, 5 s apart.
+                    Client.Until(() => Application.OpenForms.Cast<Form>().ToArray().Any(f => f.Visible && SessionTests.TextOf(f).Contains("网络超时")), 90000);
+                    SessionTests.CloseDialog("网络超时");
+                }
+                finally
+                {
+                    SessionTests.StartServer(c);
+                }
+                System.Threading.Thread.Sleep(8000);
+                Assert.False(SessionTests.Has(c, "from=\"alice@location/Resource\""));
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>().ToArray(), f => f.Visible && SessionTests.TextOf(f).Contains("网络超时"));
             }
         }
     }

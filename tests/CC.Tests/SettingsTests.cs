@@ -302,6 +302,12 @@ namespace CC.Tests
                 Ok(c, sm);
                 Assert.False(CC.Common.config.IsSaveLog);
                 Assert.Equal("0", Config("IsSaveLog"));
+                // A sent chat text is then not logged.
+                c.Ui(() => c.Form.OpenMsgWin("bob"));
+                frmSendMessage fsm = c.Ui(() => (frmSendMessage)Control.FromHandle((IntPtr)Util.ChatForms["bob"]));
+                c.Ui(() => { fsm.RTBSend.AppendText("not logged"); fsm.SendMsg(); });
+                Client.Until(() => { lock (c.Log) return c.Log.Any(l => l != null && l.Contains("<body>not logged</body>")); });
+                Assert.Equal(0, Rows("select * from MessageLog where message='not logged'").Rows.Count);
             }
         }
 

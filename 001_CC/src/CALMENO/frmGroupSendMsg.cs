@@ -1452,8 +1452,8 @@ namespace CC
             }
             else
             {
-                // An empty box shows a notice and leaves btnSend as it was.
-                if (RTBSend.Text == "")
+                // An empty box (no text, no picture) shows a notice and leaves btnSend as it was.
+                if (RTBSend.Text == "" && RTBSend.gifs.Count <= 0)
                 {
                     MessageBox.Show("不能发送空消息。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }

@@ -21,9 +21,11 @@ namespace CC.Config
         public const int BussinessDistrictHandle = 10000;
         public const int BussinessDistrictFind = 10001;
 
+        /// <summary>
+        /// At log-out; the main window stays open, so Default keeps its handle.
+        /// </summary>
         public static void Clear()
         {
-            Default = -1;
             ReRelease = -1;
             SystemManage = -1;
             SeardUser = -1;

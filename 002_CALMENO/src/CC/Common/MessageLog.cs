@@ -85,17 +85,19 @@ namespace CC.Common
         }
 
         /// <summary>
-        /// The unread rows of a group, every column as text, which are marked read.
+        /// The unread chat rows of a group (join requests and answers, types 11 to 13, left out as
+        /// SetGroupMsg leaves them out of the window), every column as text, which are marked read.
         /// </summary>
         public DataSet NoGroupRead(string groupId)
         {
             CLink.Source = "Data Source=" + connstr;
             CLink.SourceProviderName = source;
             string[,] param = new string[,] { { "@gid", groupId } };
+            string where = " where receiver=@gid and isread=0 and messtype not in (11,12,13)";
             DataSet ds = Pols.Data.ExecuteDataSet("select ifnull(sender,'') sender,ifnull(senderusername,'') senderusername,ifnull(sendertruename,'') sendertruename,"
                 + "ifnull(senddate,'') senddate,ifnull(messageimg,'') messageimg,ifnull(message,'') message,ifnull(FontName,'') FontName"
-                + " from MessageLog where receiver=@gid and isread=0 order by id", param);
-            Pols.Data.ExecuteNonQuery("update MessageLog set isread=1 where receiver=@gid and isread=0", param);
+                + " from MessageLog" + where + " order by id", param);
+            Pols.Data.ExecuteNonQuery("update MessageLog set isread=1" + where, param);
             return ds;
         }
 

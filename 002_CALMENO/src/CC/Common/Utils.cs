@@ -20,6 +20,14 @@ namespace CC.Common
             }
             catch (System.ComponentModel.Win32Exception)
             {
+                // Mono finds no shell handler for an address: the desktop's opener takes it.
+                try
+                {
+                    Process.Start("xdg-open", url);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                }
             }
         }
 
