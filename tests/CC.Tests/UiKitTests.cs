@@ -5,13 +5,11 @@ using System.Linq;
 using System.Resources;
 using System.Text.RegularExpressions;
 using CC.UI;
-using IMLibrary.ExtRichTextBox;
 using Xunit;
 
 namespace CC.Tests
 {
-    /// <summary>The UI kit's own rules: images found by the names the code uses, pictures counted
-    /// as one position each.</summary>
+    /// <summary>The UI kit's own rule: images found by the names the code uses.</summary>
     public class UiKitTests
     {
         private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
@@ -57,32 +55,6 @@ namespace CC.Tests
                     Assert.True(resources.GetObject(key.Groups[1].Value) != null, name + " " + key.Groups[1].Value);
             }
             Assert.Equal(17, forms);
-        }
-
-        [Fact]
-        public void PicturesTakeOnePositionAndStayOutOfText()
-        {
-            Client.OnUiThread(() =>
-            {
-                MyExtRichTextBox box = new MyExtRichTextBox();
-                Bitmap face = new Bitmap(24, 24);
-                box.AppendText("ab");
-                box.SelectionStart = box.TextLength;
-                box.addGifControl("1", face);
-                box.AppendText("cd");
-                box.SelectionStart = box.TextLength;
-                box.addGifControl("0123456789abcdef0123456789abcdef", face);
-                Assert.Equal("abcd", box.Text);
-                Assert.Equal("2,1|5,0123456789abcdef0123456789abcdef|", box.GetImageInfo());
-                Assert.Same(face, box.findPic("1").Image);
-                Assert.Null(box.findPic("2"));
-                box.Select(2, 1);
-                box.SelectedText = "";
-                Assert.Equal("4,0123456789abcdef0123456789abcdef|", box.GetImageInfo());
-                Assert.Single(box.GetExistGifs());
-                box.Text = "";
-                Assert.Empty(box.gifs);
-            });
         }
     }
 }

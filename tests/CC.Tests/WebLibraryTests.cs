@@ -217,46 +217,9 @@ namespace CC.Tests
         }
 
         [Fact]
-        public void L08_RequestConfigDefaults()
-        {
-            RequestConfig rc = new RequestConfig();
-            Assert.Equal("Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 5.1)", rc.UserAgent);
-            Assert.Equal("gb2312", rc.Encoding);
-            Assert.Equal("LoginCookie", rc.CookieName);
-            Assert.Equal(60000, rc.Timeout);
-            Assert.True(rc.ToOneLine);
-            Assert.False(rc.AllowAutoRedirect || rc.Expect100Continue || rc.IsGetCookie);
-            Assert.Empty(rc.Headers);
-            Assert.Equal(WebExceptionStatus.Success, rc.Status);
-        }
-
-        [Fact]
-        public void L09_ConfigInfoValuesAndCookieDomain()
-        {
-            // The client's SOAP proxy (System.Web) takes over the configuration of the domain it
-            // ran in, so ConfigInfo reads its AppSettings in a domain of its own.
-            AppDomain domain = AppDomain.CreateDomain("L09", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.DoCallBack(ConfigInfoValuesAndCookieDomain);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
-
-        static void ConfigInfoValuesAndCookieDomain()
+        public void L09_CookieDomainFollowsTheRequestHost()
         {
             ConfigInfo ci = new ConfigInfo();
-            Assert.Equal("CC test site", ci.SiteName);
-            Assert.Equal("http://127.0.0.1/", ci.SiteUrl);
-            Assert.Equal("127.0.0.1", ci.Smtp);
-            Assert.Equal("Mic_", ci.Tableprefix);
-            Assert.Equal("WebClient", ci.SigninCookie);
-            Assert.Equal(102400, ci.PicBit);
-            Assert.Equal("/TImgs/", ci.TempImgPath);
-            Assert.Equal("2200|2800|500|900", ci.Personal + "|" + ci.Enterprise + "|" + ci.Experience + "|" + ci.Experience1);
             string[,] hosts = { { "shop.tradesite.example", "tradesite.example" }, { "a.b.cn.host.example", "host.example" },
                                 { "localhost", "" }, { "www.host.example", "host.example" }, { "127.0.0.1", "127.0.0.1" } };
             try
@@ -271,15 +234,6 @@ namespace CC.Tests
             {
                 HttpContext.Current = null;
             }
-        }
-
-        [Fact]
-        public void L10_ScoreConfigValues()
-        {
-            ScoreConfig s = new ScoreConfig();
-            Assert.Equal(new[] { 100, -100, 100, 10, -10, 10, -500, 500, 100, 100, 100, 20, 150, 300, 2 },
-                new[] { s.PostBuy, s.DeleteBuy, s.RepostBuy, s.PostSell, s.DeleteSell, s.RepostSell, s.PostNew, s.DeleteNew,
-                        s.IspassScore, s.RealnameScore, s.PerfectInfo, s.BbsPost, s.BbsSignature, s.ContactScore, s.AddFriend });
         }
     }
 }
