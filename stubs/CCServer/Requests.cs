@@ -345,7 +345,11 @@ namespace CCServer
             if (iq.Type == IqType.get && schedule)
                 Reply(s, iq, IqType.result, null, me.RepostTimes.Length == 0 ? "" : me.RepostTimes + ",");
             else if (iq.Type == IqType.set && schedule)
-                Reply(s, iq, IqType.result, null, me.RepostTimes.Split(',').Contains(iq.Value) ? string.Join(",", me.SalePosts.Concat(me.BuyPosts)) : "");
+            {
+                // Each scheduled time is answered once a day; asked again that day, it gets nothing.
+                bool due = me.RepostTimes.Split(',').Contains(iq.Value) && me.Reposted.Add(DateTime.Now.ToString("yyyy-MM-dd ") + iq.Value);
+                Reply(s, iq, IqType.result, null, due ? string.Join(",", me.SalePosts.Concat(me.BuyPosts)) : "");
+            }
             else if (iq.Type == IqType.get && iq.To == null)
             {
                 // R17: a business district's card.

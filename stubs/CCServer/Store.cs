@@ -21,6 +21,8 @@ namespace CCServer
         public Dictionary<string, string> Requests = new Dictionary<string, string>();
         public string RepostTimes = "";
         public List<string> SalePosts = new List<string>(), BuyPosts = new List<string>();
+        // The scheduled times already answered, as "yyyy-MM-dd HH:mm".
+        public HashSet<string> Reposted = new HashSet<string>();
 
         public Friend Friend(string user)
         {

@@ -112,8 +112,11 @@ namespace CC.Tests
         {
             string seed = Path.Combine((string)typeof(Client).GetField("ServerDir", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), "seed.txt");
             string text = File.ReadAllText(seed);
-            // The server's schedule for dave: this minute and the next.
-            File.WriteAllText(seed, Regex.Replace(text, "repost dave \\S+", "repost dave " + DateTime.Now.ToString("HH:mm") + "," + DateTime.Now.AddMinutes(1).ToString("HH:mm")));
+            // The server's schedule for dave: this minute, with time left in it for the client's second ask.
+            if (DateTime.Now.Second > 25)
+                System.Threading.Thread.Sleep((61 - DateTime.Now.Second) * 1000);
+            string time = DateTime.Now.ToString("HH:mm");
+            File.WriteAllText(seed, Regex.Replace(text, "repost dave \\S+", "repost dave " + time));
             try
             {
                 using (Client c = new Client())
@@ -125,6 +128,14 @@ namespace CC.Tests
                         Assert.Contains(c.Log, l => l != null && l.Contains("http <- POST /ctrl/ashx/sign.ashx u=dave&p=123456"));
                         Assert.Contains(c.Log, l => l != null && l.Contains("repost dave reposted 2401,2402,2403,2404,2405,2406,2407,2408,2409,2410,2411,2412,2413,2414,2415,2416,2417,2418,2419,2420"));
                         Assert.Contains(c.Log, l => l != null && l.Contains("repost dave reposted 2421,2422,2423,2424,2425,3401,3402,3403,3404,3405,3406,3407,3408,3409,3410,3411,3412"));
+                    }
+                    // With its list run out the client fetches the schedule again and, in the same minute,
+                    // asks for the time again: by its third fetch that second ask has posted nothing.
+                    Client.Until(() => { lock (c.Log) return c.Log.Count(l => l != null && l.Contains("type=\"get\" to=\"dave\"")) >= 3; }, 40000);
+                    lock (c.Log)
+                    {
+                        Assert.Equal(2, c.Log.Count(l => l != null && l.Contains("type=\"set\" to=\"dave\"") && l.Contains(time)));
+                        Assert.Equal(1, c.Log.Count(l => l != null && l.Contains("repost dave reposted 2401")));
                     }
                 }
             }
