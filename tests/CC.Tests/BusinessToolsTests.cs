@@ -88,9 +88,11 @@ namespace CC.Tests
 
                 // The schedule's head is sent only in its minute: a time already past is dropped,
                 // a later one waits; with none left the schedule is asked for again.
-                string past = DateTime.Now.AddMinutes(-2).ToString("HH:mm"), later = DateTime.Now.AddMinutes(2).ToString("HH:mm");
-                if (string.CompareOrdinal(past, later) > 0)
-                    return;
+                // Near midnight the window would cross into the next day: the test waits till it does not.
+                DateTime now = DateTime.Now;
+                for (; now.AddMinutes(-2).Date != now.AddMinutes(2).Date; now = DateTime.Now)
+                    System.Threading.Thread.Sleep(1000);
+                string past = now.AddMinutes(-2).ToString("HH:mm"), later = now.AddMinutes(2).ToString("HH:mm");
                 System.Collections.ArrayList times = c.Ui(() => Client.Field<System.Collections.ArrayList>(c.Form, "alRepeaterTime"));
                 c.Ui(() =>
                 {
