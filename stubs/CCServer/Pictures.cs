@@ -1,6 +1,7 @@
 // Stands in for the product's server: the picture socket. A client names itself with a "Link"
 // frame and leaves with "Close"; "GroupImg" frames go to the other members of the business district
 // (with the district id as SendId), any other frame to its ReceverId (SendId stays the sender).
+// Frames for a user whose picture connection is not linked in are kept until it links in.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +15,7 @@ namespace CCServer
     public static class Pictures
     {
         static readonly Dictionary<string, Stream> linked = new Dictionary<string, Stream>();
+        static readonly Dictionary<string, List<ImageMsg>> kept = new Dictionary<string, List<ImageMsg>>();
 
         public static void Start(string address, int port)
         {
@@ -41,7 +43,13 @@ namespace CCServer
                     if (m.MsgHeader == "Link")
                     {
                         me = m.SendId;
-                        lock (linked) linked[me] = stream;
+                        List<ImageMsg> waiting;
+                        lock (linked)
+                        {
+                            linked[me] = stream;
+                            if (kept.TryGetValue(me, out waiting)) kept.Remove(me);
+                        }
+                        foreach (ImageMsg k in waiting ?? new List<ImageMsg>()) Relay(me, k);
                     }
                     else if (m.MsgHeader == "Close")
                         break;
@@ -78,14 +86,20 @@ namespace CCServer
         static void Relay(string user, ImageMsg m)
         {
             Stream s;
+            bool sent = false;
             lock (linked)
             {
-                if (!linked.TryGetValue(user, out s)) return;
                 byte[] frame = m.msgBytes;
-                try { s.Write(frame, 0, frame.Length); }
-                catch (IOException) { return; }
+                if (linked.TryGetValue(user, out s))
+                    try { s.Write(frame, 0, frame.Length); sent = true; }
+                    catch (IOException) { }
+                if (!sent)
+                {
+                    if (!kept.ContainsKey(user)) kept[user] = new List<ImageMsg>();
+                    kept[user].Add(m);
+                }
             }
-            Program.Log("picture ->", m.MsgHeader + " to " + user + " from " + m.SendId + " " + m.FileName);
+            Program.Log(sent ? "picture ->" : "picture kept", m.MsgHeader + " to " + user + " from " + m.SendId + " " + m.FileName);
         }
     }
 }

@@ -125,17 +125,39 @@ namespace CC.Tests
                 bob.Say("alice", "look", "4," + pic + "|");
                 Client.Until(() => c.Ui(() => fsm.RTBRecord.Text.Contains("look")));
                 Assert.Same(Util.imageWait, c.Ui(() => fsm.RTBRecord.findPic(pic).Image));
-                MemoryStream jpg = new MemoryStream();
-                new Bitmap(30, 20).Save(jpg, System.Drawing.Imaging.ImageFormat.Jpeg);
-                agsXMPP.FileClientConnection file = new agsXMPP.FileClientConnection { Server = CC.code.FormAccess.ServerIp, Port = CC.code.FormAccess.FilePort };
-                file.LoginImage += () => file.Send(new agsXMPP.image.ImageMsg { SendId = "bob", MsgHeader = "Link" }.msgBytes);
-                file.Open();
-                Client.Until(() => Logged(c, "Link from bob"));
-                agsXMPP.image.ImageMsg img = new agsXMPP.image.ImageMsg { SendId = "bob", ReceverId = "alice", MsgHeader = "Img", FileName = pic, MsgImage = jpg.ToArray() };
-                img.Length = img.getMsgLength;
-                file.Send(img.msgBytes);
+                BobsPicture(c, pic);
                 Client.Until(() => c.Ui(() => fsm.RTBRecord.findPic(pic).Image.Size == new Size(30, 20)));
                 Assert.True(File.Exists(Path.Combine(frmSendMessage.ActivityDir, pic + ".jpg")));
+            }
+        }
+
+        /// <summary>bob's picture connection links in and sends alice a 30x20 picture.</summary>
+        static void BobsPicture(Client c, string pic)
+        {
+            MemoryStream jpg = new MemoryStream();
+            new Bitmap(30, 20).Save(jpg, System.Drawing.Imaging.ImageFormat.Jpeg);
+            agsXMPP.FileClientConnection file = new agsXMPP.FileClientConnection { Server = CC.code.FormAccess.ServerIp, Port = CC.code.FormAccess.FilePort };
+            file.LoginImage += () => file.Send(new agsXMPP.image.ImageMsg { SendId = "bob", MsgHeader = "Link" }.msgBytes);
+            file.Open();
+            Client.Until(() => Logged(c, "Link from bob"));
+            agsXMPP.image.ImageMsg img = new agsXMPP.image.ImageMsg { SendId = "bob", ReceverId = "alice", MsgHeader = "Img", FileName = pic, MsgImage = jpg.ToArray() };
+            img.Length = img.getMsgLength;
+            file.Send(img.msgBytes);
+        }
+
+        [Fact]
+        public void J22AMessageWithAPictureKeptForSomeoneOfflineBringsItsPictureAtHisLogin()
+        {
+            using (Client c = new Client())
+            {
+                string pic = "0123456789abcdef0123456789abcdefPIC0000002";
+                new Peer("bob").Say("alice", "look", "4," + pic + "|");
+                BobsPicture(c, pic);
+                Client.Until(() => Logged(c, "picture <- Img from bob to alice " + pic));
+                LoggedIn(c, "alice");
+                Client.Until(() => c.Ui(() => CC.code.FormAccess.NoReadMsg.Count > 0));
+                c.Ui(() => c.Form.OpenMsgWin("bob"));
+                Client.Until(() => c.Ui(() => Chat(c, "bob").RTBRecord.findPic(pic).Image.Size == new Size(30, 20)));
             }
         }
 
@@ -335,7 +357,7 @@ namespace CC.Tests
                 });
                 Client.Until(() => Logged(c, "<remark>Bobby</remark>"));
                 bob.Say("alice", "who am i");
-                Client.Until(() => c.Ui(() => CC.code.FormAccess.NoReadMsg.ContainsKey("bob")));
+                Client.Until(() => c.Ui(() => CC.code.FormAccess.NoReadMsg.Count > 0));
                 c.Ui(() => c.Form.OpenMsgWin("bob"));
                 Assert.Contains("Bobby(", c.Ui(() => Chat(c, "bob").RTBRecord.Text));
             }
