@@ -428,6 +428,7 @@ namespace CCServer
                     if (!string.IsNullOrEmpty(v.Fullname)) me.TrueName = v.Fullname;
                     if (!string.IsNullOrEmpty(v.Sex)) me.Sex = v.Sex;
                     if (v.SigNatures != null) me.Signatures = v.SigNatures;
+                    if (v.IsSig != null) me.IsSig = v.IsSig;
                     if (v.HeaderNum != null) me.Header = v.HeaderNum;
                 }
                 Reply(s, iq, IqType.result, null, null);

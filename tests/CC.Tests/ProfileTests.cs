@@ -186,6 +186,33 @@ namespace CC.Tests
             }
         }
 
+        /// <summary>"Show my signature" turned off in the settings stays off at the next login.</summary>
+        [Fact]
+        public void HiddenSignatureStaysHiddenAtTheNextLogin()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("alice", "123456");
+                WaitForList(c);
+                Assert.True(c.Ui(() => c.Form.lblSig.Visible));
+                c.Ui(() => Client.Call(c.Form, "picManage_Click", c.Form, EventArgs.Empty));
+                c.Ui(() =>
+                {
+                    CC.manage.systemManage sm = Application.OpenForms.OfType<CC.manage.systemManage>().Single();
+                    Client.Field<CheckBox>(Client.Field<Control>(sm, "signatures1"), "cbIsSig").Checked = false;
+                    Client.Call(sm, "btnOK_Click", sm, EventArgs.Empty);
+                });
+                Client.Until(() => Logged(c, "<issig>1</issig>"));
+                // Log off (windows other than the main one go first, as LogOut needs) and in again.
+                c.Ui(() => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != c.Form).ToList()) f.Dispose(); });
+                c.Ui(() => Client.Call(c.Form, "tsmOff_Click", c.Form, EventArgs.Empty));
+                Client.Until(() => !c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").Visible));
+                c.Login("alice", "123456");
+                WaitForList(c);
+                Assert.False(c.Ui(() => c.Form.lblSig.Visible));
+            }
+        }
+
         /// <summary>The group window's member menu and the contact menu reach the same profile
         /// window (both keep its handle in Util.PersonalForms).</summary>
         [Fact]
