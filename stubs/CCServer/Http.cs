@@ -1,7 +1,9 @@
 // Stands in for the product's server: the SOAP time service (TimeServer.asmx, GetServerTime) and
-// the web endpoints the scheduled repost posts to (sign.ashx, ManagePost.ashx), on plain HTTP.
+// the web endpoints the scheduled repost posts to (sign.ashx, ManagePost.ashx) and the version the
+// update check reads (update/version.txt, the setting Version), on plain HTTP.
 using System;
 using System.Collections.Specialized;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -61,6 +63,8 @@ namespace CCServer
                         reply = Sign(HttpUtility.ParseQueryString(body), out cookie);
                     else if (path.EndsWith("/member/trade/ashx/ManagePost.ashx", StringComparison.OrdinalIgnoreCase))
                         reply = ManagePost(headers["Cookie"], HttpUtility.ParseQueryString(body));
+                    else if (path.EndsWith("/update/version.txt", StringComparison.OrdinalIgnoreCase))
+                        reply = ConfigurationManager.AppSettings["Version"];
                     else
                     {
                         status = "404 Not Found";

@@ -506,7 +506,9 @@ namespace CC.Tests
             {
                 Assert.True(Has(c, "POST /TimeServer.asmx"));
                 Assert.True(Math.Abs((CC.code.FormAccess.LogTime - DateTime.Now).TotalSeconds) < 60);
+                // The update check gets the version the server offers, in the form the updater compares.
                 Client.Until(() => Has(c, "GET /update/version.txt"));
+                Client.Until(() => { lock (c.Log) return c.Log.Any(l => l != null && System.Text.RegularExpressions.Regex.IsMatch(l, @"http -> 200 OK \d+(\.\d+){1,3}$")); });
                 LoggedIn(c);
                 Client.Until(() => CC.Util.Services.Search.Count > 0);
                 lock (c.Log) c.Log.Clear();
