@@ -34,6 +34,10 @@ namespace CC.Tests
             if (Directory.Exists(users))
                 Directory.Delete(users, true);
             File.Copy(Path.Combine(Root, "001_CC/obj/Debug/net48/user.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "user.db"), true);
+            // Mono's file dialog opens in the folder it used last (~/.mono/mwf_config), or on the
+            // desktop where that folder is gone; the tests type a full path and press Open, which
+            // it refuses while that folder does not exist.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             Directory.CreateDirectory(ServerDir);
             foreach (string f in Directory.GetFiles(Path.Combine(Root, "stubs/CCServer/bin/Debug/net48")))
                 File.Copy(f, Path.Combine(ServerDir, Path.GetFileName(f)), true);
