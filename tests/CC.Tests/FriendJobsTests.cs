@@ -357,7 +357,7 @@ namespace CC.Tests
                 });
                 Client.Until(() => Logged(c, "<remark>Bobby</remark>"));
                 bob.Say("alice", "who am i");
-                Client.Until(() => c.Ui(() => CC.code.FormAccess.NoReadMsg.Count > 0));
+                Client.Until(() => c.Ui(() => CC.code.FormAccess.NoReadMsg.ContainsKey("bob")));
                 c.Ui(() => c.Form.OpenMsgWin("bob"));
                 Assert.Contains("Bobby(", c.Ui(() => Chat(c, "bob").RTBRecord.Text));
             }
