@@ -158,6 +158,7 @@ namespace CC
                 else
                 {
                     config.IsSig = false;
+                    config.SigText = auth.Signatures == null ? "" : auth.Signatures;
                     lblSig.Visible = false;
                 }
 

@@ -655,6 +655,7 @@ namespace CC
             {
                 if (DefaultLogin == 3 && isSuoPin)
                 {
+                    isSuoPin = false;
                     DefaultLogin = 1;
                     SetLblName();
                     SendPresn();

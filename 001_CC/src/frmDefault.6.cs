@@ -185,10 +185,13 @@ namespace CC
         }
         private void frmDefault_Load(object sender, EventArgs e)
         {
-            this.logIn1.Bind();
+            // Mono raises Load again when the handle is re-made (ShowInTaskbar): the window goes back
+            // to its place and keeps its state.
+            if (!RecreatingHandle) this.logIn1.Bind();
             int x = Screen.PrimaryScreen.Bounds.Width - this.Width;
             int y = (Screen.PrimaryScreen.Bounds.Height - this.Height) / 2;
             this.SetDesktopLocation(x, y);
+            if (RecreatingHandle) return;
 
             cmsStatus.Items.Clear();
             cmsRightMenu.Items.Clear();

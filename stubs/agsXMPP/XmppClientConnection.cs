@@ -13,7 +13,7 @@
 // - Password change (logged in): <iq type="set" id="ID"><query xmlns="jabber:iq:register"><username/>
 //   <oldpassword/><password/></query></iq>, both DES-encoded; <iq type="result"/>, or type="error"
 //   when the old password is wrong.
-// - Roster: after OnLogin the library sends <iq type="get"><query xmlns="jabber:iq:roster"/></iq>;
+// - Roster: at login, before raising OnLogin, the library sends <iq type="get"><query xmlns="jabber:iq:roster"/></iq>;
 //   a result raises OnRosterStart, the items, OnRosterEnd; an <iq type="set"> roster push raises only
 //   the items. Item: <item jid name subscription username header headernum userid online ftype alias
 //   isvalidate usertype isshield><group id orderid grouptype>NAME</group></item>.
@@ -26,7 +26,7 @@
 //   jabber:x:data, disco#info/#items (see Namespaces in Factory/ElementFactory.cs).
 // - Value (an element's own text) is written as text before its child elements:
 //   <iq type="get" id="cc_7">12<vCard xmlns="vcard-temp"/></iq>, <presence type="away"><status>2</status>
-//   a|b|</presence>. Whitespace-only text is dropped when parsing.
+//   a|b|</presence>. Whitespace-only text is kept only in an element without child elements.
 // - type attribute: the enum member name (iq: get set result error delete update apply rereleaseSale
 //   rereleaseBuy; message: normal error chat groupchat system offline offline_msg roster; presence:
 //   available unavailable invisible unsubscribe xa dnd away chat busy eat), a number for IqType values
@@ -117,6 +117,7 @@ namespace agsXMPP
         private NetworkStream stream;
         private string loginId;
         private SynchronizationContext uiContext;
+        private int uiThread;
 
         public XmppClientConnection()
         {
@@ -176,7 +177,11 @@ namespace agsXMPP
         {
             TcpClient old = ClientSocket.Tcp;
             if (old != null) Drop(old);
-            uiContext = SynchronizationContext.Current ?? uiContext;
+            if (SynchronizationContext.Current != null)
+            {
+                uiContext = SynchronizationContext.Current;
+                uiThread = Thread.CurrentThread.ManagedThreadId;
+            }
             TcpClient tcp = new TcpClient();
             lock (this) ClientSocket.Tcp = tcp;
             SetState(XmppConnectionState.Connecting);
@@ -209,8 +214,23 @@ namespace agsXMPP
             {
                 return;
             }
-            OnWriteXml?.Invoke(this, xml);
-            OnWriteSocketData?.Invoke(this, bytes, bytes.Length);
+            OnOpenerThread(() =>
+            {
+                OnWriteXml?.Invoke(this, xml);
+                OnWriteSocketData?.Invoke(this, bytes, bytes.Length);
+            });
+        }
+
+        /// <summary>
+        /// Runs an event raising on the thread that opened the connection (its SynchronizationContext),
+        /// queued in order, so that a window re-making its handle meanwhile neither loses the event nor
+        /// throws on the reader thread; here when there is no such thread or this is it.
+        /// </summary>
+        private void OnOpenerThread(Action raise)
+        {
+            SynchronizationContext ui = uiContext;
+            if (ui == null || Thread.CurrentThread.ManagedThreadId == uiThread) raise();
+            else ui.Post(o => raise(), null);
         }
 
         private void Run(TcpClient tcp)
@@ -234,22 +254,33 @@ namespace agsXMPP
                 while ((e = parser.ReadStanza()) != null)
                 {
                     if (ClientSocket.Tcp != tcp) return;
-                    OnReadXml?.Invoke(this, e.ToString());
-                    Dispatch(e, tcp);
+                    Element read = e;
+                    OnOpenerThread(() =>
+                    {
+                        if (ClientSocket.Tcp != tcp) return;
+                        OnReadXml?.Invoke(this, read.ToString());
+                        Dispatch(read, tcp);
+                    });
                 }
-                if (Drop(tcp))
+                OnOpenerThread(() =>
                 {
-                    SetState(XmppConnectionState.Disconnected);
-                    OnClose?.Invoke(this);
-                }
+                    if (Drop(tcp))
+                    {
+                        SetState(XmppConnectionState.Disconnected);
+                        OnClose?.Invoke(this);
+                    }
+                });
             }
             catch (Exception ex)
             {
-                if (Drop(tcp))
+                OnOpenerThread(() =>
                 {
-                    SetState(XmppConnectionState.Disconnected);
-                    OnSocketError?.Invoke(this, ex);
-                }
+                    if (Drop(tcp))
+                    {
+                        SetState(XmppConnectionState.Disconnected);
+                        OnSocketError?.Invoke(this, ex);
+                    }
+                });
             }
         }
 
@@ -319,8 +350,8 @@ namespace agsXMPP
             }
             MyJID = new Jid(Username, Server, Resource);
             SetState(XmppConnectionState.Connected);
-            OnLogin?.Invoke(iq);
             Send(new IQ(IqType.get) { Query = new Roster() });
+            OnLogin?.Invoke(iq);
         }
 
         /// <summary>
@@ -331,14 +362,13 @@ namespace agsXMPP
         /// </summary>
         private void RaiseRoster(RosterItem[] items, bool full)
         {
-            SynchronizationContext ui = uiContext;
-            if (ui != null && OnRosterItem != null)
-                ui.Post(o =>
+            if (uiContext != null && OnRosterItem != null)
+                OnOpenerThread(() =>
                 {
                     if (full) OnRosterStart?.Invoke(this);
                     foreach (RosterItem item in items) OnRosterItem?.Invoke(this, item);
                     if (full) OnRosterEnd?.Invoke(this);
-                }, null);
+                });
             else
             {
                 if (full) OnRosterStart?.Invoke(this);

@@ -116,16 +116,22 @@ namespace CC.Tests
         public Client()
         {
             current = this;
-            Ports();
-            server = Process.Start(new ProcessStartInfo("mono", "CCServer.exe")
+            // A free port can be taken by another socket before the server binds it: the server
+            // then exits, and it is started again on ports chosen again.
+            Func<bool> started = () => { lock (Log) return Log.Any(l => l != null && l.Contains("server started")); };
+            do
             {
-                WorkingDirectory = ServerDir,
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
-            server.OutputDataReceived += (s, e) => { lock (Log) Log.Add(e.Data); };
-            server.BeginOutputReadLine();
-            Until(() => { lock (Log) return Log.Any(l => l != null && l.Contains("server started")); });
+                Ports();
+                server = Process.Start(new ProcessStartInfo("mono", "CCServer.exe")
+                {
+                    WorkingDirectory = ServerDir,
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                });
+                server.OutputDataReceived += (s, e) => { lock (Log) Log.Add(e.Data); };
+                server.BeginOutputReadLine();
+                Until(() => started() || server.HasExited);
+            } while (!started());
             queue.Add(() =>
             {
                 try { typeof(frmDefault).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] }); }

@@ -229,14 +229,19 @@ namespace CC.Tests
             using (Client c = LoggedIn("alice"))
             using (Member bob = new Member("bob"))
             {
+                // Spaces before an emoticon come as they were sent.
+                Message spaces = GroupMessage("9001", "  ");
+                spaces.face = "2,5|";
+                bob.Conn.Send(spaces);
                 bob.Conn.Send(GroupMessage("9001", "while closed"));
-                Client.Until(() => CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
+                Client.Until(() => CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group") && new CC.Common.MessageLog(Application.StartupPath, "alice").GroupLog("9001").Tables[0].Rows.Cast<DataRow>().Any(r => r["message"].ToString() == "while closed"));
                 Assert.True(c.Ui(() => Client.Field<Timer>(c.Form, "timeNoti").Enabled));
 
                 c.Ui(() => c.Form.ShowForm());
                 frmGroupSendMsg f = c.Ui(() => (frmGroupSendMsg)Control.FromHandle((IntPtr)Util.GroupChatForms["9001"]));
                 Client.Until(() => c.Ui(() => f.Visible));
                 Assert.Contains("while closed", c.Ui(() => f.RTBRecord.Text));
+                Assert.NotNull(c.Ui(() => f.RTBRecord.findPic("5")));
                 Assert.False(CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
 
                 bob.Conn.Send(GroupMessage("9001", "from bob"));

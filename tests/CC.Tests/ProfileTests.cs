@@ -213,6 +213,29 @@ namespace CC.Tests
             }
         }
 
+        /// <summary>A signature hidden at login is on the settings page, and showing it again keeps it.</summary>
+        [Fact]
+        public void HiddenSignatureIsOnTheSettingsPageAndKeptWhenShownAgain()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("carol", "123456");
+                WaitForList(c);
+                Assert.False(c.Ui(() => c.Form.lblSig.Visible));
+                c.Ui(() => Client.Call(c.Form, "picManage_Click", c.Form, EventArgs.Empty));
+                c.Ui(() =>
+                {
+                    CC.manage.systemManage sm = Application.OpenForms.OfType<CC.manage.systemManage>().Single();
+                    Assert.Equal("布料找我", Client.Field<TextBox>(Client.Field<Control>(sm, "signatures1"), "tbSig").Text);
+                    Client.Field<CheckBox>(Client.Field<Control>(sm, "signatures1"), "cbIsSig").Checked = true;
+                    Client.Call(sm, "btnOK_Click", sm, EventArgs.Empty);
+                });
+                Client.Until(() => Logged(c, "<issig>0</issig>"));
+                Assert.True(Logged(c, "<signatures>布料找我</signatures>"));
+                Assert.Equal("布料找我", c.Ui(() => c.Form.lblSig.Text));
+            }
+        }
+
         /// <summary>The group window's member menu and the contact menu reach the same profile
         /// window (both keep its handle in Util.PersonalForms).</summary>
         [Fact]

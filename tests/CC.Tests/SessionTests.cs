@@ -357,6 +357,31 @@ namespace CC.Tests
             }
         }
 
+        // J14, J19: presences that come while the taskbar setting re-makes the main window's handle
+        [Fact]
+        public void PresencesComingWhileTheTaskbarSettingRemakesTheWindowAreShown()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                XmppClientConnection bob = Other("bob");
+                c.Ui(() => Client.Call(c.Form, "picManage_Click", c.Form, EventArgs.Empty));
+                CC.manage.control.ucRoutine routine = c.Ui(() => Client.Field<Control>(Application.OpenForms.OfType<CC.manage.systemManage>().Single(), "panel3").Controls.OfType<CC.manage.control.ucRoutine>().Single());
+                System.Threading.Thread flood = new System.Threading.Thread(() =>
+                {
+                    for (int i = 0; i < 1000; i++, System.Threading.Thread.Sleep(1))
+                        Presence(bob, i % 2 == 0 ? PresenceType.busy : PresenceType.available, "1");
+                });
+                flood.Start();
+                for (int i = 0; flood.IsAlive || i < 40; i++)
+                    c.Ui(() => { Client.Field<CheckBox>(routine, "cbShowIcon").Checked = i % 2 == 0; routine.Save(); });
+                Presence(bob, PresenceType.busy, "2");
+                Client.Until(() => Item(c, "bob").OnLine == "2");
+                Assert.True(c.Ui(() => List(c).Visible));
+                bob.Close();
+            }
+        }
+
         // J15, J16, J17
         [Fact]
         public void TheStatusMenuChangesThePresenceFriendsSee()
@@ -392,8 +417,16 @@ namespace CC.Tests
                 System.Threading.Thread.Sleep(3000);
                 lock (c.Log) Assert.Single(c.Log, l => l != null && l.Contains("type=\"xa\">bob|"));
                 Assert.Contains("不在电脑旁", c.Ui(() => Client.Field<Label>(c.Form, "lblUserName").Text));
+                lock (c.Log) c.Log.Clear();
                 c.Ui(() => idle.SetValue(null, 0));
                 Client.Until(() => Has(c, "type=\"available\">bob|"));
+                // Away chosen by hand afterwards stays.
+                lock (c.Log) c.Log.Clear();
+                ContextMenuStrip menu = c.Ui(() => Client.Field<ContextMenuStrip>(c.Form, "cmsStatus"));
+                c.Ui(() => menu.Items.Cast<ToolStripItem>().First(i => i.Text == "不在电脑旁").PerformClick());
+                System.Threading.Thread.Sleep(3000);
+                lock (c.Log) Assert.DoesNotContain(c.Log, l => l != null && l.Contains("type=\"available\">bob|"));
+                Assert.Contains("不在电脑旁", c.Ui(() => Client.Field<Label>(c.Form, "lblUserName").Text));
             }
         }
 

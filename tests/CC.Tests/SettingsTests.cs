@@ -308,6 +308,11 @@ namespace CC.Tests
                 c.Ui(() => { fsm.RTBSend.AppendText("not logged"); fsm.SendMsg(); });
                 Client.Until(() => { lock (c.Log) return c.Log.Any(l => l != null && l.Contains("<body>not logged</body>")); });
                 Assert.Equal(0, Rows("select * from MessageLog where message='not logged'").Rows.Count);
+                // Nor is a message sent in a business circle.
+                frmGroupSendMsg group = c.Ui(() => new frmGroupSendMsg(CC.code.FormAccess.xmlConn, "9001", c.Form));
+                c.Ui(() => { group.RTBSend.AppendText("group not logged"); group.SendMsg(); });
+                Client.Until(() => { lock (c.Log) return c.Log.Any(l => l != null && l.Contains("<body>group not logged</body>")); });
+                Assert.Equal(0, Rows("select * from MessageLog where message='group not logged'").Rows.Count);
             }
         }
 

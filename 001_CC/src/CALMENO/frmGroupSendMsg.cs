@@ -1696,7 +1696,8 @@ namespace CC
                         };
                         // The record is built from m, so it keeps the text and picture list as
                         // they were sent even though the box is now empty.
-                        mg.Save();
+                        if (CC.Common.config.IsSaveLog)
+                            mg.Save();
                         this.btnSend.Enabled = true;
                     }
 

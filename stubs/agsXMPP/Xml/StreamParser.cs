@@ -78,7 +78,7 @@ namespace agsXMPP.Xml
                         break;
                     case XmlNodeType.EndElement:
                         string s = text.ToString();
-                        if (s.Trim().Length > 0) e.Value = s;
+                        if (s.Trim().Length > 0 || s.Length > 0 && e.ChildNodes.Count == 0) e.Value = s;
                         return e;
                 }
             }
