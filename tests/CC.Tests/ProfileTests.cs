@@ -226,8 +226,9 @@ namespace CC.Tests
                 c.Ui(() =>
                 {
                     CC.manage.systemManage sm = Application.OpenForms.OfType<CC.manage.systemManage>().Single();
-                    Assert.Equal("布料找我", Client.Field<TextBox>(Client.Field<Control>(sm, "signatures1"), "tbSig").Text);
-                    Client.Field<CheckBox>(Client.Field<Control>(sm, "signatures1"), "cbIsSig").Checked = true;
+                    Control page = Client.Field<Control>(sm, "signatures1");
+                    Assert.Equal("布料找我", Client.Field<TextBox>(page, "tbSig").Text);
+                    Client.Field<CheckBox>(page, "cbIsSig").Checked = true;
                     Client.Call(sm, "btnOK_Click", sm, EventArgs.Empty);
                 });
                 Client.Until(() => Logged(c, "<issig>0</issig>"));
