@@ -182,9 +182,10 @@ namespace CC
                             int length = position - offset;
                             if (length < 0) length = 0;
                             if (textIndex < 0) textIndex = 0;
+                            if (length > body.Length - textIndex) length = body.Length - textIndex;
                             groupForm.RTBRecord.AppendText(body.Substring(textIndex, length));
                             groupForm.RTBRecord.SelectionStart = groupForm.RTBRecord.TextLength;
-                            textIndex += position - offset;
+                            textIndex += length;
                             offset = position;
 
                             Image faceImage = null;
@@ -631,6 +632,7 @@ namespace CC
         public void toolStripMenuItem(object sender, EventArgs e)
         {
             ToolStripMenuItem item = sender as ToolStripMenuItem;
+            isSuoPin = false;
             SetLblName(item);
             SendPresn();
             notifyIcon1.Icon = new Icon(GetIcon());

@@ -233,6 +233,10 @@ namespace CC.Tests
                 Message spaces = GroupMessage("9001", "  ");
                 spaces.face = "2,5|";
                 bob.Conn.Send(spaces);
+                // Picture positions count "<br />" as sent; the shown text is shorter.
+                Message br = GroupMessage("9001", "html <br /> tag");
+                br.face = "15,5|";
+                bob.Conn.Send(br);
                 bob.Conn.Send(GroupMessage("9001", "while closed"));
                 Client.Until(() => CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group") && new CC.Common.MessageLog(Application.StartupPath, "alice").GroupLog("9001").Tables[0].Rows.Cast<DataRow>().Any(r => r["message"].ToString() == "while closed"));
                 Assert.True(c.Ui(() => Client.Field<Timer>(c.Form, "timeNoti").Enabled));
@@ -244,8 +248,12 @@ namespace CC.Tests
                 Assert.NotNull(c.Ui(() => f.RTBRecord.findPic("5")));
                 Assert.False(CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
 
+                br = GroupMessage("9001", "open <br /> tag");
+                br.face = "15,5|";
+                bob.Conn.Send(br);
                 bob.Conn.Send(GroupMessage("9001", "from bob"));
                 Client.Until(() => c.Ui(() => f.RTBRecord.Text.Contains("from bob")));
+                Assert.Contains("open \n tag", c.Ui(() => f.RTBRecord.Text));
                 Assert.Contains("鲍勃(", c.Ui(() => f.RTBRecord.Text));
                 Assert.False(CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
             }

@@ -427,6 +427,15 @@ namespace CC.Tests
                 System.Threading.Thread.Sleep(3000);
                 lock (c.Log) Assert.DoesNotContain(c.Log, l => l != null && l.Contains("type=\"available\">bob|"));
                 Assert.Contains("不在电脑旁", c.Ui(() => Client.Field<Label>(c.Form, "lblUserName").Text));
+                // A status picked before the next tick ends the automatic away too.
+                lock (c.Log) c.Log.Clear();
+                c.Ui(() => idle.SetValue(null, 57));
+                Client.Until(() => Has(c, "type=\"xa\">bob|"));
+                c.Ui(() => { idle.SetValue(null, 0); menu.Items.Cast<ToolStripItem>().First(i => i.Text == "忙碌中").PerformClick(); });
+                lock (c.Log) c.Log.Clear();
+                c.Ui(() => menu.Items.Cast<ToolStripItem>().First(i => i.Text == "不在电脑旁").PerformClick());
+                System.Threading.Thread.Sleep(3000);
+                lock (c.Log) Assert.DoesNotContain(c.Log, l => l != null && l.Contains("type=\"available\">bob|"));
             }
         }
 

@@ -622,15 +622,18 @@ namespace CC
                                 int number = n - lastn;
                                 // A position lower than the one already reached gives a negative
                                 // count. It is clamped to zero so Substring never gets a negative
-                                // length.
+                                // length, and to what is left of msgtext, which is shorter than the
+                                // sent text where a "<br />" became '\n'.
                                 if (number < 0)
                                     number = 0;
+                                if (number > msgtext.Length - nallunm)
+                                    number = msgtext.Length - nallunm;
                                 RTBRecord.AppendText(msgtext.Substring(nallunm, number));
 
                                 RTBRecord.SelectionStart = RTBRecord.TextLength;
-                                // Both counters advance by the text just written, so lastn now
-                                // equals n. The picture itself adds one more slot below.
-                                nallunm = n - lastn + nallunm;
+                                // nallunm advances by the text just written, and lastn now equals
+                                // n. The picture itself adds one more slot below.
+                                nallunm += number;
                                 lastn += n - lastn;
                                 Image im = null;
                                 // A name of 32 or more characters is a picture stored as a .jpg.
