@@ -169,12 +169,12 @@ namespace CC.Tests
             });
         }
 
-        static Message GroupMessage(string groupId, string body)
+        static Message GroupMessage(string groupId, string body, string face = "")
         {
             return new Message
             {
                 Type = MessageType.groupchat, To = new Jid(groupId + "@127.0.0.1"), Body = body, MsgType = "14", SendDate = DateTime.Now.ToString(),
-                face = "", FontName = "Arial|255|0|0|255|9.75|0|0|1|",
+                face = face, FontName = "Arial|255|0|0|255|9.75|0|0|1|",
             };
         }
 
@@ -230,13 +230,9 @@ namespace CC.Tests
             using (Member bob = new Member("bob"))
             {
                 // Spaces before an emoticon come as they were sent.
-                Message spaces = GroupMessage("9001", "  ");
-                spaces.face = "2,5|";
-                bob.Conn.Send(spaces);
+                bob.Conn.Send(GroupMessage("9001", "  ", "2,5|"));
                 // Picture positions count "<br />" as sent; the shown text is shorter.
-                Message br = GroupMessage("9001", "html <br /> tag");
-                br.face = "15,5|";
-                bob.Conn.Send(br);
+                bob.Conn.Send(GroupMessage("9001", "html <br /> tag", "15,5|"));
                 bob.Conn.Send(GroupMessage("9001", "while closed"));
                 Client.Until(() => CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group") && new CC.Common.MessageLog(Application.StartupPath, "alice").GroupLog("9001").Tables[0].Rows.Cast<DataRow>().Any(r => r["message"].ToString() == "while closed"));
                 Assert.True(c.Ui(() => Client.Field<Timer>(c.Form, "timeNoti").Enabled));
@@ -248,9 +244,7 @@ namespace CC.Tests
                 Assert.NotNull(c.Ui(() => f.RTBRecord.findPic("5")));
                 Assert.False(CC.code.FormAccess.NoReadMsg.ContainsKey("9001|group"));
 
-                br = GroupMessage("9001", "open <br /> tag");
-                br.face = "15,5|";
-                bob.Conn.Send(br);
+                bob.Conn.Send(GroupMessage("9001", "open <br /> tag", "15,5|"));
                 bob.Conn.Send(GroupMessage("9001", "from bob"));
                 Client.Until(() => c.Ui(() => f.RTBRecord.Text.Contains("from bob")));
                 Assert.Contains("open \n tag", c.Ui(() => f.RTBRecord.Text));

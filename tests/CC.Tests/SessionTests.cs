@@ -423,19 +423,22 @@ namespace CC.Tests
                 // Away chosen by hand afterwards stays.
                 lock (c.Log) c.Log.Clear();
                 ContextMenuStrip menu = c.Ui(() => Client.Field<ContextMenuStrip>(c.Form, "cmsStatus"));
-                c.Ui(() => menu.Items.Cast<ToolStripItem>().First(i => i.Text == "不在电脑旁").PerformClick());
-                System.Threading.Thread.Sleep(3000);
-                lock (c.Log) Assert.DoesNotContain(c.Log, l => l != null && l.Contains("type=\"available\">bob|"));
+                Action<string> pick = text => menu.Items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
+                Action awayStays = () =>
+                {
+                    c.Ui(() => pick("不在电脑旁"));
+                    System.Threading.Thread.Sleep(3000);
+                    lock (c.Log) Assert.DoesNotContain(c.Log, l => l != null && l.Contains("type=\"available\">bob|"));
+                };
+                awayStays();
                 Assert.Contains("不在电脑旁", c.Ui(() => Client.Field<Label>(c.Form, "lblUserName").Text));
                 // A status picked before the next tick ends the automatic away too.
                 lock (c.Log) c.Log.Clear();
                 c.Ui(() => idle.SetValue(null, 57));
                 Client.Until(() => Has(c, "type=\"xa\">bob|"));
-                c.Ui(() => { idle.SetValue(null, 0); menu.Items.Cast<ToolStripItem>().First(i => i.Text == "忙碌中").PerformClick(); });
+                c.Ui(() => { idle.SetValue(null, 0); pick("忙碌中"); });
                 lock (c.Log) c.Log.Clear();
-                c.Ui(() => menu.Items.Cast<ToolStripItem>().First(i => i.Text == "不在电脑旁").PerformClick());
-                System.Threading.Thread.Sleep(3000);
-                lock (c.Log) Assert.DoesNotContain(c.Log, l => l != null && l.Contains("type=\"available\">bob|"));
+                awayStays();
             }
         }
 
