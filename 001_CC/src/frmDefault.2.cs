@@ -91,9 +91,9 @@ namespace CC
                 // marshalling above.
                 if (this.XmppCon.XmppConnectionState != XmppConnectionState.Connected)
                 {
-                    // The three timers are stopped before the client goes offline so that
-                    // group-message, notification and detail polling don't fire against a dead
-                    // connection.
+                    // The three poll timers and the idle timer are stopped before the client goes
+                    // offline so that group-message, notification and detail polling, and the
+                    // idle away (SendPresn connects), don't fire against a dead connection.
                     IsLog = 1;
 
                     timeGetGroupMsg.Enabled = false;
@@ -104,6 +104,8 @@ namespace CC
 
                     this.timerDisPDetails.Stop();
                     this.timerDisPDetails.Enabled = false;
+
+                    timeSuoPing.Stop();
 
                     friendList1.rosterControl.Onffice();
                     DefaultLogin = 8;

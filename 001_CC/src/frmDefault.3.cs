@@ -245,6 +245,8 @@ namespace CC
 
                 //锁屏
                 Application.AddMessageFilter(lm);
+                iTimeLen = 0;
+                isSuoPin = false;
                 if (config.IsLock)
                 {
                     timeSuoPing.Start();

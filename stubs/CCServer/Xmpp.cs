@@ -180,7 +180,9 @@ namespace CCServer
                 old.Send(new IQ(IqType.set) { Id = NewId(), To = JidOf(a.Name) });
                 old.Send("</stream:stream>");
                 old.Account = null;
-                old.Tcp.Client.Shutdown(SocketShutdown.Send);
+                // The old socket may be gone already (closed, not yet left).
+                try { old.Tcp.Client.Shutdown(SocketShutdown.Send); }
+                catch (Exception) { }
             }
             s.Account = a;
             Online[a.Name] = s;

@@ -439,6 +439,37 @@ namespace CC.Tests
                 c.Ui(() => { idle.SetValue(null, 0); pick("忙碌中"); });
                 lock (c.Log) c.Log.Clear();
                 awayStays();
+                // The server stopped during an automatic away: one login when it is back.
+                string login = "<query xmlns=\"jabber:iq:auth\"><username>alice</username><password>";
+                lock (c.Log) c.Log.Clear();
+                c.Ui(() => idle.SetValue(null, 57));
+                Client.Until(() => Has(c, "type=\"xa\">bob|"));
+                StopServer(c);
+                try
+                {
+                    Client.Until(() => c.Ui(() => Client.Field<int>(c.Form, "IsLog")) == 1);
+                    System.Threading.Thread.Sleep(3000);
+                    lock (c.Log) c.Log.Clear();
+                }
+                finally
+                {
+                    StartServer(c);
+                }
+                Client.Until(() => Has(c, login));
+                System.Threading.Thread.Sleep(6000);
+                lock (c.Log) Assert.Single(c.Log, l => l != null && l.Contains(login));
+                // Logged out during an automatic away: the next login starts with no idle time.
+                lock (c.Log) c.Log.Clear();
+                c.Ui(() => idle.SetValue(null, 57));
+                Client.Until(() => Has(c, "type=\"xa\">bob|"));
+                XmppClientConnection other = Other("alice");
+                CloseDialog("其他地方登录");
+                Client.Until(() => c.Ui(() => LogIn(c).Visible));
+                other.Close();
+                lock (c.Log) c.Log.Clear();
+                LoggedIn(c);
+                System.Threading.Thread.Sleep(3000);
+                lock (c.Log) Assert.DoesNotContain(c.Log, l => l != null && l.Contains("type=\"xa\">bob|"));
             }
         }
 
