@@ -411,8 +411,13 @@ namespace CC.Tests
             {
                 LoggedIn(c);
                 FieldInfo idle = typeof(frmDefault).GetField("iTimeLen", BindingFlags.NonPublic | BindingFlags.Static);
-                c.Ui(() => idle.SetValue(null, 57));
-                Client.Until(() => Has(c, "type=\"xa\">bob|"));
+                Action autoAway = () =>
+                {
+                    lock (c.Log) c.Log.Clear();
+                    c.Ui(() => idle.SetValue(null, 57));
+                    Client.Until(() => Has(c, "type=\"xa\">bob|"));
+                };
+                autoAway();
                 // Away goes out once, not at every tick.
                 System.Threading.Thread.Sleep(3000);
                 lock (c.Log) Assert.Single(c.Log, l => l != null && l.Contains("type=\"xa\">bob|"));
@@ -433,17 +438,13 @@ namespace CC.Tests
                 awayStays();
                 Assert.Contains("不在电脑旁", c.Ui(() => Client.Field<Label>(c.Form, "lblUserName").Text));
                 // A status picked before the next tick ends the automatic away too.
-                lock (c.Log) c.Log.Clear();
-                c.Ui(() => idle.SetValue(null, 57));
-                Client.Until(() => Has(c, "type=\"xa\">bob|"));
+                autoAway();
                 c.Ui(() => { idle.SetValue(null, 0); pick("忙碌中"); });
                 lock (c.Log) c.Log.Clear();
                 awayStays();
                 // The server stopped during an automatic away: one login when it is back.
                 string login = "<query xmlns=\"jabber:iq:auth\"><username>alice</username><password>";
-                lock (c.Log) c.Log.Clear();
-                c.Ui(() => idle.SetValue(null, 57));
-                Client.Until(() => Has(c, "type=\"xa\">bob|"));
+                autoAway();
                 StopServer(c);
                 try
                 {
@@ -459,9 +460,7 @@ namespace CC.Tests
                 System.Threading.Thread.Sleep(6000);
                 lock (c.Log) Assert.Single(c.Log, l => l != null && l.Contains(login));
                 // Logged out during an automatic away: the next login starts with no idle time.
-                lock (c.Log) c.Log.Clear();
-                c.Ui(() => idle.SetValue(null, 57));
-                Client.Until(() => Has(c, "type=\"xa\">bob|"));
+                autoAway();
                 XmppClientConnection other = Other("alice");
                 CloseDialog("其他地方登录");
                 Client.Until(() => c.Ui(() => LogIn(c).Visible));
