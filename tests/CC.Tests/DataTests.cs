@@ -91,8 +91,14 @@ namespace CC.Tests
             mine.Save();
             Assert.Equal(7, store.GetOnLineStatus().Rows.Count);
 
+            // Another user's store was used last: Del empties this one and leaves that one.
+            Directory.CreateDirectory(Path.Combine(startup, "Users", "bob"));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "msg.db"), Path.Combine(startup, "Users", "bob", "msg.db"));
+            StatusInfo other = new StatusInfo(startup, "bob");
+            Assert.Equal(6, other.GetOnLineStatus().Rows.Count);
             store.Del();
             Assert.Equal(0, store.GetOnLineStatus().Rows.Count);
+            Assert.Equal(6, other.GetOnLineStatus().Rows.Count);
         }
     }
 }

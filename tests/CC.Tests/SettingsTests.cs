@@ -247,8 +247,11 @@ namespace CC.Tests
         {
             using (Client c = Start())
             {
-                string sound = Path.Combine(Path.GetTempPath(), "cc-ding-" + Guid.NewGuid().ToString("N") + ".wav");
+                string folder = Path.Combine(Path.GetTempPath(), "cc-sounds-" + Guid.NewGuid().ToString("N"));
+                string sound = Path.Combine(folder, "ding.wav");
+                Directory.CreateDirectory(folder);
                 File.Copy(Path.Combine(Application.StartupPath, "sound/tip.wav"), sound);
+                File.WriteAllText(Path.Combine(folder, "notes.txt"), "");
                 systemManage sm = Open(c, 2);
                 c.Ui(() => Client.Call(sm, "lblTip_Click", sm, EventArgs.Empty));
                 Reminder r = c.Ui(() => Page<Reminder>(sm));
@@ -262,15 +265,21 @@ namespace CC.Tests
 
                 c.Ui(() => Client.Field<ComboBox>(r, "cbMsgType").SelectedIndex = 1);
                 Form dialog = Modal<Form>(c, () => Client.Call(r, "lblOpenFile_Click", r, EventArgs.Empty));
-                dialog.Invoke((Action)(() =>
+                List<Control> all = new List<Control>();
+                Action<Control> walk = null;
+                walk = x => { all.Add(x); foreach (Control y in x.Controls) walk(y); };
+                c.Ui(() => walk(dialog));
+                Action<string> open = path => dialog.Invoke((Action)(() =>
                 {
-                    List<Control> all = new List<Control>();
-                    Action<Control> walk = null;
-                    walk = x => { all.Add(x); foreach (Control y in x.Controls) walk(y); };
-                    walk(dialog);
-                    all.OfType<ComboBox>().First(b => b.DropDownStyle != ComboBoxStyle.DropDownList).Text = sound;
+                    all.OfType<ComboBox>().First(b => b.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
                     all.OfType<Button>().First(b => b.Text.Contains("Open") || b.Text.Contains("打开")).PerformClick();
                 }));
+                // The dialog lists the wave files of the folder, and only those.
+                open(folder);
+                Func<string[]> files = () => c.Ui(() => all.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+                Client.Until(() => files().Contains("ding.wav"));
+                Assert.Equal(new[] { "ding.wav" }, files());
+                open(sound);
                 Client.Until(() => c.Ui(() => Client.Field<TextBox>(r, "tbPlaySrc").Text) == sound);
                 CC.code.FormAccess.listTM.Add(new CC.Common.TipMusic("2", "0", "好友上线", "sound/tip.wav"));
                 Ok(c, sm);
@@ -285,8 +294,17 @@ namespace CC.Tests
                 c.Ui(() => Client.Field<ComboBox>(r, "cbMsgType").SelectedIndex = 1);
                 Assert.Equal(sound, c.Ui(() => Client.Field<TextBox>(r, "tbPlaySrc").Text));
                 Assert.Equal(3m, c.Ui(() => Client.Field<NumericUpDown>(r, "numWinCount").Value));
-                c.Ui(() => Client.Call(sm, "btnCancel_Click", sm, EventArgs.Empty));
-                File.Delete(sound);
+
+                // A changed mode alone is saved too, here with the window limit already off.
+                c.Ui(() => Client.Field<CheckBox>(r, "cbWin").Checked = false);
+                Ok(c, sm);
+                sm = Open(c, 2);
+                c.Ui(() => Client.Call(sm, "lblTip_Click", sm, EventArgs.Empty));
+                r = c.Ui(() => Page<Reminder>(sm));
+                c.Ui(() => Client.Field<ComboBox>(r, "comboBox1").SelectedIndex = 1);
+                Ok(c, sm);
+                Assert.Equal("1,0", Config("RemindMode", "IsChatWin"));
+                Directory.Delete(folder, true);
             }
         }
 
@@ -327,7 +345,17 @@ namespace CC.Tests
                 {
                     c.Ui(() => Client.Field<ComboBox>(page, "cbType").SelectedIndex = reply.Item1);
                     autoMsg am = Modal<autoMsg>(c, () => Client.Call(page, "btnAdd_Click", page, EventArgs.Empty));
-                    am.Invoke((Action)(() => { am.RTBRecord.Text = reply.Item2; Client.Call(am, "lblSave_Click", am, EventArgs.Empty); }));
+                    am.Invoke((Action)(() =>
+                    {
+                        // The toolbar is on the dialog: its emoticon button opens the picker.
+                        Assert.True(am.Contains(Client.Field<PictureBox>(am, "picFace")));
+                        Client.Call(am, "picFace_Click", am, EventArgs.Empty);
+                        Form picker = Client.Field<Form>(am, "frmface");
+                        Assert.True(picker.Visible);
+                        picker.Close();
+                        am.RTBRecord.Text = reply.Item2;
+                        Client.Call(am, "lblSave_Click", am, EventArgs.Empty);
+                    }));
                     Client.Until(() => c.Ui(() => Client.Field<ListBox>(page, "lbReply").Items.Contains(reply.Item2)));
                 }
                 Ok(c, sm);
@@ -512,7 +540,15 @@ namespace CC.Tests
                 Client.Until(() => !c.Ui(() => alert.Visible));
                 Assert.True(c.Ui(() => dlg.Visible));
                 Assert.Null(dlg.Info);
-                dlg.Invoke((Action)dlg.Close);
+                // A key typed (WM_CHAR) in the category box leaves one of the categories chosen.
+                dlg.Invoke((Action)(() =>
+                {
+                    CC.Common.Win32.SendMessage(Client.Field<ComboBox>(dlg, "cbStatus").Handle, 0x102, 'x', 0);
+                    Client.Field<TextBox>(dlg, "tbInfo").Text = "in a meeting";
+                    Client.Call(dlg, "butOK_Click", dlg, EventArgs.Empty);
+                }));
+                Assert.Equal("1", dlg.Type);
+                Client.Until(() => !c.Ui(() => dlg.Visible));
 
                 string limit = Config("StrangerCount");
                 systemManage sm = Open(c, 4);

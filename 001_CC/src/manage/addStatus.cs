@@ -74,6 +74,7 @@ namespace CC.manage
             // 
             // cbStatus
             // 
+            this.cbStatus.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbStatus.FormattingEnabled = true;
             this.cbStatus.Location = new System.Drawing.Point(109, 12);
             this.cbStatus.Name = "cbStatus";

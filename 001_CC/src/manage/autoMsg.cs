@@ -342,6 +342,7 @@ namespace CC.manage
             // 
             this.rpanel.BorderColor = System.Drawing.Color.FromArgb(254, 190, 191);
             this.rpanel.Controls.Add(this.RTBRecord);
+            this.rpanel.Controls.Add(this.panel1);
             this.rpanel.IsNeedBorder = true;
             this.rpanel.IsNeedSmooth = false;
             this.rpanel.Location = new System.Drawing.Point(12, 34);
@@ -375,6 +376,7 @@ namespace CC.manage
             this.panel1.Controls.Add(this.cbFontSize);
             this.panel1.Controls.Add(this.cbFontName);
             this.panel1.Controls.Add(this.picFace);
+            this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel1.Location = new System.Drawing.Point(0, 0);
             this.panel1.Name = "panel1";
             this.panel1.Size = new System.Drawing.Size(320, 41);

@@ -175,6 +175,8 @@ namespace CC.manage.control
                     numWinCount.Enabled = false;
                 }
             }
+            if (isUpdateReminder != null)
+                isUpdateReminder();
         }
 
         /// <summary>
@@ -318,7 +320,7 @@ namespace CC.manage.control
             // 
             // openFileDialog1
             // 
-            openFileDialog1.Filter = "*.wav|";
+            openFileDialog1.Filter = "*.wav|*.wav";
             // 
             // roundPanel1
             // 
