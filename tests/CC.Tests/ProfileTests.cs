@@ -49,6 +49,19 @@ namespace CC.Tests
             return c.Ui(() => Util.PersonalForms.ContainsKey(user) ? (FriendPersonal)Control.FromHandle((IntPtr)Util.PersonalForms[user]) : null);
         }
 
+        /// <summary>A connection that is not open: what is sent on it goes nowhere and no reply comes.</summary>
+        static agsXMPP.XmppClientConnection Offline()
+        {
+            agsXMPP.XmppClientConnection con = new agsXMPP.XmppClientConnection();
+            typeof(agsXMPP.XmppClientConnection).GetProperty("MyJID").GetSetMethod(true).Invoke(con, new object[] { new agsXMPP.Jid("alice", "127.0.0.1", "CC") });
+            return con;
+        }
+
+        static void Connection(PersonalInfo pi, agsXMPP.XmppClientConnection con)
+        {
+            typeof(PersonalInfo).GetField("_connection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(pi, con);
+        }
+
         static PersonalInfo Own(Client c)
         {
             c.Ui(() => Client.Call(c.Form, "picHeader_Click", c.Form, EventArgs.Empty));
@@ -322,6 +335,135 @@ namespace CC.Tests
                 });
                 Client.Until(() => c.Ui(() => pi.IsDisposed));
                 Assert.Equal(1, Count(c, "<signatures>applied</signatures>"));
+            }
+        }
+
+        /// <summary>A birthday late in a month shows that month's star sign; 29 February keeps a day
+        /// of the month when the year changes to one without it, and OK saves that date.</summary>
+        [Fact]
+        public void BirthdayLateInAMonthAndAYearWithoutItsDaySaveRightly()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("alice", "123456");
+                WaitForList(c);
+                PersonalInfo pi = Own(c);
+                BaseInfo b = Client.Field<BaseInfo>(pi, "baseInfo1");
+                c.Ui(() =>
+                {
+                    b.cbBirthMon.SelectedIndex = 0;
+                    b.cbBirthDay.SelectedIndex = 24;
+                    Assert.Equal("水瓶座", b.cbConstellation.Text);
+                    b.cbBirthMon.SelectedIndex = 6;
+                    Assert.Equal("狮子座", b.cbConstellation.Text);
+                    b.cbBirYear.SelectedIndex = DateTime.Now.Year - 2000;
+                    b.cbBirthMon.SelectedIndex = 1;
+                    b.cbBirthDay.SelectedIndex = 28;
+                    b.cbBirYear.SelectedIndex = DateTime.Now.Year - 2001;
+                    Assert.Equal("1日", b.cbBirthDay.Text);
+                    Client.Call(pi, "btnOK_Click", pi, EventArgs.Empty);
+                });
+                Client.Until(() => c.Ui(() => pi.IsDisposed));
+                Assert.True(Logged(c, "<birthday>2001-02-01</birthday><zodiac>蛇</zodiac><constellation>水瓶座</constellation>"));
+            }
+        }
+
+        /// <summary>Before a card has come (here with no connection), a month picked before the year
+        /// gets its days once the year is picked.</summary>
+        [Fact]
+        public void MonthPickedBeforeTheYearGetsItsDaysWithTheYear()
+        {
+            Client.OnUiThread(() =>
+            {
+                PersonalInfo pi = new PersonalInfo(Offline(), null);
+                BaseInfo b = Client.Field<BaseInfo>(pi, "baseInfo1");
+                b.cbBirthMon.SelectedIndex = 1;
+                b.cbBirYear.SelectedIndex = DateTime.Now.Year - 2000;
+                Assert.Equal(29, b.cbBirthDay.Items.Count);
+                pi.Close();
+            });
+        }
+
+        /// <summary>A card without a birthday or a picture number fills my profile (and a contact's),
+        /// and OK saves it without a date.</summary>
+        [Fact]
+        public void CardWithoutBirthdayOrPictureLoadsAndSavesWithoutADate()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("alice", "123456");
+                WaitForList(c);
+                PersonalInfo pi = c.Ui(() =>
+                {
+                    PersonalInfo p = new PersonalInfo(Offline(), c.Form);
+                    p.Show();
+                    agsXMPP.protocol.iq.vcard.VcardIq card = new agsXMPP.protocol.iq.vcard.VcardIq(agsXMPP.protocol.client.IqType.result, null);
+                    card.Vcard.Fullname = "爱丽丝";
+                    card.Vcard.UName = "alice";
+                    card.Vcard.Age = "28";
+                    card.Vcard.Value = "10001";
+                    Client.Call(p, "VcardResult", null, card, null);
+                    FriendPersonal f = new FriendPersonal(Offline(), "alice");
+                    Client.Call(f, "VcardResult", null, card, null);
+                    Assert.Equal("爱丽丝(alice)", Client.Field<Label>(f, "lblUserName").Text);
+                    f.Dispose();
+                    BaseInfo b = Client.Field<BaseInfo>(p, "baseInfo1");
+                    Assert.Equal("爱丽丝", b.tbName.Text);
+                    Assert.Equal("", b.cbBirthMon.Text);
+                    Connection(p, CC.code.FormAccess.xmlConn);
+                    Client.Field<TextBox>(p, "tbSig").Text = "no date";
+                    Client.Call(p, "btnOK_Click", p, EventArgs.Empty);
+                    return p;
+                });
+                Client.Until(() => c.Ui(() => pi.IsDisposed));
+                lock (c.Log) Assert.DoesNotContain("<birthday>", c.Log.Single(l => l != null && l.Contains("<signatures>no date</signatures>")));
+            }
+        }
+
+        /// <summary>A save answered with an error is told, in my profile and in a contact's, and Apply
+        /// is enabled again; in mine OK sends the edits again and closes on their reply.</summary>
+        [Fact]
+        public void RefusedSaveIsToldAndOkSendsItAgain()
+        {
+            using (Client c = new Client())
+            {
+                c.Login("alice", "123456");
+                WaitForList(c);
+                PersonalInfo pi = Own(c);
+                System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+                c.Ui(() =>
+                {
+                    // Apply's save goes out on a connection that sends nothing, and its reply is an error.
+                    Connection(pi, Offline());
+                    Client.Field<TextBox>(pi, "tbSig").Text = "refused";
+                    Client.Call(pi, "btnApply_Click", pi, EventArgs.Empty);
+                    Connection(pi, CC.code.FormAccess.xmlConn);
+                    Timer closer = new Timer { Interval = 100 };
+                    closer.Tick += (s, e) =>
+                    {
+                        foreach (CC.msgbox.MessageBox m in Application.OpenForms.OfType<CC.msgbox.MessageBox>().ToList())
+                        {
+                            shown.Add(Client.Field<Label>(m, "lblMsg").Text);
+                            m.Close();
+                        }
+                    };
+                    closer.Start();
+                    Client.Call(pi, "UpdateVcardResult", null, new agsXMPP.protocol.client.IQ(agsXMPP.protocol.client.IqType.error), null);
+                    // The same in a contact's profile, for my remark on them.
+                    FriendPersonal fp = new FriendPersonal(Offline(), "bob");
+                    fp.Show();
+                    Client.Field<friendRemark>(fp, "friendRemark1").tbRemark.Text = "refused";
+                    Client.Call(fp, "btnApply_Click", fp, EventArgs.Empty);
+                    Client.Call(fp, "UpdateVcardResult", null, new agsXMPP.protocol.client.IQ(agsXMPP.protocol.client.IqType.error), null);
+                    closer.Stop();
+                    Assert.True(Client.Field<CC.UI.Misc.Button.Button>(fp, "btnApply").Enabled);
+                    fp.Close();
+                });
+                Assert.Equal(new[] { "保存失败!", "保存失败!" }, shown);
+                Assert.True(c.Ui(() => Client.Field<CC.UI.Misc.Button.Button>(pi, "btnApply").Enabled));
+                c.Ui(() => Client.Call(pi, "btnOK_Click", pi, EventArgs.Empty));
+                Client.Until(() => c.Ui(() => pi.IsDisposed));
+                Assert.Equal(1, Count(c, "<signatures>refused</signatures>"));
             }
         }
 

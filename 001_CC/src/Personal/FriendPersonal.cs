@@ -527,8 +527,10 @@ namespace CC.Personal
                             this.lblUserName.Text = vc.Fullname + "(" + vc.UName + ")";
                             // The avatar is an embedded resource picked by number, e.g. HeaderNum
                             // 7 gives "CC.UI.Resources.headerImg.tx7.jpg", scaled to the picture
-                            // box.
-                            this.picHeader.Image = ComImage.HandleImages(Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.headerImg.tx" + vc.HeaderNum + ".jpg")), this.picHeader.Size);
+                            // box. A number with no such resource leaves the picture as it is.
+                            System.IO.Stream header = AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.headerImg.tx" + vc.HeaderNum + ".jpg");
+                            if (header != null)
+                                this.picHeader.Image = ComImage.HandleImages(Image.FromStream(header), this.picHeader.Size);
                             if (ftype != "1")
                             {
                                 this.friendRemark1.tbRemark.Text = vc.Remark;
@@ -837,7 +839,7 @@ namespace CC.Personal
 
         /// <summary>
         /// Any reply, of whatever type, clears isUpdateRemark, and that releases the wait in
-        /// btnOK_Click.
+        /// btnOK_Click. An error reply is told first, and Apply is enabled again.
         /// </summary>
         private void UpdateVcardResult(object sender, IQ iq, object data)
         {
@@ -846,7 +848,15 @@ namespace CC.Personal
                 this.BeginInvoke(new IqCB(UpdateVcardResult), new object[] { sender, iq, data });
             }
             else
+            {
+                if (iq.Type != IqType.result)
+                {
+                    this.btnApply.Enabled = true;
+                    CC.msgbox.MessageBox mesbox = new CC.msgbox.MessageBox("保存失败!");
+                    mesbox.ShowDialog();
+                }
                 isUpdateRemark = false;
+            }
         }
         #endregion
         #region 子方法

@@ -104,12 +104,16 @@ namespace CC.Personal
                         // at age 0.
                         baseInfo1.cbAge.SelectedIndex = Convert.ToInt32(vc.Age);
                         // The year list counts back from the current year. Index 0 is this year,
-                        // and a birthday 30 years back selects index 30.
-                        baseInfo1.cbBirYear.SelectedIndex = DateTime.Now.Year - vc.Birthday.Year;
-                        // The month and day lists start at 1, so March maps to index 2 and the
-                        // 15th to index 14.
-                        baseInfo1.cbBirthMon.SelectedIndex = vc.Birthday.Month - 1;
-                        baseInfo1.cbBirthDay.SelectedIndex = vc.Birthday.Day - 1;
+                        // and a birthday 30 years back selects index 30. A card without a birthday
+                        // (DateTime.MinValue) leaves the date unselected.
+                        if (vc.Birthday != DateTime.MinValue)
+                        {
+                            baseInfo1.cbBirYear.SelectedIndex = DateTime.Now.Year - vc.Birthday.Year;
+                            // The month and day lists start at 1, so March maps to index 2 and the
+                            // 15th to index 14.
+                            baseInfo1.cbBirthMon.SelectedIndex = vc.Birthday.Month - 1;
+                            baseInfo1.cbBirthDay.SelectedIndex = vc.Birthday.Day - 1;
+                        }
                         baseInfo1.cbZodiac.Text = vc.Zodiac;
                         baseInfo1.cbConstellation.Text = vc.Constellation;
                         baseInfo1.cbBloodtype.SelectedItem = vc.BloodType;
@@ -146,8 +150,10 @@ namespace CC.Personal
 
                         // The built-in picture is picked by the card's HeaderNum. A value of 3
                         // loads resource "CC.UI.Resources.headerImg.tx3.jpg". A number with no
-                        // matching resource gives a null stream.
-                        picHeader.Image = ComImage.HandleImages(Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.headerImg.tx" + vc.HeaderNum + ".jpg")), picHeader.Size);
+                        // matching resource gives a null stream and leaves the picture as it is.
+                        System.IO.Stream header = CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.headerImg.tx" + vc.HeaderNum + ".jpg");
+                        if (header != null)
+                            picHeader.Image = ComImage.HandleImages(Image.FromStream(header), picHeader.Size);
                         this.HearderNum=Convert.ToInt32(vc.HeaderNum);
                         this.UserId = vc.Value;
                         this.UserName = vc.UName;
@@ -427,8 +433,7 @@ namespace CC.Personal
                 return;
             }
             // Apply is disabled before sending, so repeated clicks send nothing more until another
-            // edit enables it again. isAdd marks the save as in flight until a successful reply
-            // clears it.
+            // edit enables it again. isAdd marks the save as in flight until its reply clears it.
             btnApply.Enabled = false;
             
             this.isAdd = true;
@@ -442,10 +447,11 @@ namespace CC.Personal
             vc.Fullname = baseInfo1.tbName.Text;
             vc.Sex = baseInfo1.cbSex.Text;
             vc.Age = baseInfo1.cbAge.Text;
-            // The combo texts carry a unit suffix that is trimmed before parsing, so "1990年" gives
-            // 1990. Text that is not a number makes Convert.ToInt32 throw. A day that does not
-            // exist in the month, such as 30 with month 2, makes the DateTime constructor throw.
-            vc.Birthday = new DateTime(Convert.ToInt32(baseInfo1.cbBirYear.Text.Trim('年')), Convert.ToInt32(baseInfo1.cbBirthMon.Text.Trim('月')), Convert.ToInt32(baseInfo1.cbBirthDay.Text.Trim('日')));
+            // The combo texts carry a unit suffix, so "1990年", "3月" and "15日" read as 1990-03-15.
+            // A date left unselected, or one that does not exist, is not sent.
+            DateTime birthday;
+            if (DateTime.TryParseExact(baseInfo1.cbBirYear.Text + baseInfo1.cbBirthMon.Text + baseInfo1.cbBirthDay.Text, "yyyy年M月d日", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out birthday))
+                vc.Birthday = birthday;
             vc.Zodiac = baseInfo1.cbZodiac.Text;
             vc.Constellation = baseInfo1.cbConstellation.Text;
             vc.BloodType = baseInfo1.cbBloodtype.Text;
@@ -582,10 +588,19 @@ namespace CC.Personal
                         FormAccess.defaultFrom.GetNotiIcon();
                     } 
                     #endregion
-                    // On an error reply isOk stays set and the window stays open. The next
-                    // successful save will then close it.
                     if (isOk)
                         this.Close();
+                }
+                else
+                {
+                    // An error reply: the edits count as unsent again, Apply is enabled, and
+                    // neither Apply nor OK waits for this save any more.
+                    isAdd = false;
+                    isOk = false;
+                    isUpdate = true;
+                    IsUpdate = "1";
+                    CC.msgbox.MessageBox msg = new CC.msgbox.MessageBox("保存失败!");
+                    msg.ShowDialog();
                 }
             }
 

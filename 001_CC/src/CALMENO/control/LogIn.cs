@@ -209,6 +209,8 @@ namespace CC.control
             ctlUserList cul = (sender as Label).Parent as ctlUserList;
             cltUserName1.picHeader.Image = new Bitmap(CC.code.FormAccess.imgList.Images[Convert.ToInt32(cul.UI.HeaderNum)],new Size(21,21));
             cltUserName1.tbUserName.Text = cul.UI.UserName;
+            checkPassword.Checked = false;
+            cbAutoLogin.Checked = false;
             if (Convert.ToInt32(cul.UI.IsSavePassWord) > 0)
             {
                 tbPwd.Text = cul.UI.PassWord;
@@ -229,6 +231,8 @@ namespace CC.control
             ctlUserList cul = (sender as PictureBox).Parent as ctlUserList;
             cltUserName1.picHeader.Image = new Bitmap(CC.code.FormAccess.imgList.Images[Convert.ToInt32(cul.UI.HeaderNum)],new Size(21,21));
             cltUserName1.tbUserName.Text = cul.UI.UserName;
+            checkPassword.Checked = false;
+            cbAutoLogin.Checked = false;
             if (Convert.ToInt32(cul.UI.IsSavePassWord) > 0)
             {
                 tbPwd.Text = cul.UI.PassWord;

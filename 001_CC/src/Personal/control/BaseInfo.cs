@@ -64,12 +64,12 @@ namespace CC.Personal.control
             this.UserName = jid.User;
             this._connection = con;
             VcardIq vi = new VcardIq(IqType.get, new Jid(jid.Bare));
-            // The id is kept so that any callback already registered under it is dropped before
-            // sending.
-            packetId = vi.Id;
-            vi.Type = IqType.get;
+            // The id of the last request is kept so that its callback, if still registered, is
+            // dropped before sending.
             if (_connection.IqGrabber != null)
                 _connection.IqGrabber.Remove(packetId);
+            packetId = vi.Id;
+            vi.Type = IqType.get;
             _connection.IqGrabber.SendIq(vi, new IqCB(VcardResult), null);
             if (!FormAccess.isLevel)
                 if (!this.IsDisposed)
@@ -101,17 +101,20 @@ namespace CC.Personal.control
                         // fires the zodiac derivation. Setting the month fires the handler that
                         // reads the selected year and rebuilds the day list, which is empty before
                         // that. Index n means the year n years before now, matching the list built
-                        // in Bind.
-                        cbBirYear.SelectedIndex = DateTime.Now.Year - vc.Birthday.Year;
-                        cbBirthMon.SelectedIndex = vc.Birthday.Month - 1;
-                        cbBirthDay.SelectedIndex = vc.Birthday.Day - 1;
+                        // in Bind. A card without a birthday (DateTime.MinValue) sets no date.
+                        if (vc.Birthday != DateTime.MinValue)
+                        {
+                            cbBirYear.SelectedIndex = DateTime.Now.Year - vc.Birthday.Year;
+                            cbBirthMon.SelectedIndex = vc.Birthday.Month - 1;
+                            cbBirthDay.SelectedIndex = vc.Birthday.Day - 1;
+                        }
                         // Zodiac and star sign are assigned after the birthday, so the stored
                         // values replace those the date handlers just derived.
                         cbZodiac.Text = vc.Zodiac;
                         cbConstellation.Text = vc.Constellation;
-                        // The stored blood type is an index into cbBloodtype, where 0 is blank and
-                        // 5 is 其他.
-                        cbBloodtype.SelectedIndex = Convert.ToInt32(vc.BloodType);
+                        // The stored blood type is the item's text, such as "A型", as PersonalInfo
+                        // saves it.
+                        cbBloodtype.SelectedItem = vc.BloodType;
                         cbCountry.Text = vc.Country;
                         // City is set after province, because selecting a province refills cbCity.
                         cbProvince.Text = vc.Province;
@@ -154,6 +157,9 @@ namespace CC.Personal.control
             // The +1 skips the blank item 0 of cbZodiac, whose items run 鼠 to 猪. Example: 2020
             // gives 2016 % 12 = 0, so index 1 (鼠); 1990 gives 1986 % 12 = 6, so index 7 (马).
             cbZodiac.SelectedIndex = (year - 4) % 12 + 1;
+            // The day list of a chosen month follows the year, so 29日 of February needs a leap year.
+            if (cbBirthMon.SelectedIndex >= 0)
+                cbBirthMon_SelectedIndexChanged(sender, e);
             if (setApplyctrlEnable != null)
             {
                 setApplyctrlEnable();
@@ -162,7 +168,8 @@ namespace CC.Personal.control
 
         private void cbBirthMon_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (cbBirthMon.SelectedIndex < 0)
+            // The day list needs the year; the year handler builds it once a year is chosen.
+            if (cbBirthMon.SelectedIndex < 0 || cbBirYear.SelectedIndex < 0)
                 return;
             int year = Convert.ToInt32(cbBirYear.Items[cbBirYear.SelectedIndex].ToString().Trim(new char[] { '年' }));
             int mon = Convert.ToInt32(cbBirthMon.Items[cbBirthMon.SelectedIndex].ToString().Trim(new char[] { '月' }));
@@ -190,34 +197,34 @@ namespace CC.Personal.control
         }
         /// <summary>
         /// Returns an index into cbConstellation, whose item 0 is blank. Example: March 10 gives 3
-        /// (双鱼座). With no day chosen (-1), the first test with mon &lt;= month passes, so month 5
-        /// gives 5.
+        /// (双鱼座), January 25 gives 2 (水瓶座). With no day chosen (-1), the test of the month
+        /// itself passes, so month 5 gives 5.
         /// </summary>
         int ConsteConvert(int mon, int day)
         {
-            if (mon <= 1 && day <= 20)
+            if (mon < 1 || (mon == 1 && day <= 20))
                 return 1;
-            if (mon <= 2 && day <= 19)
+            if (mon < 2 || (mon == 2 && day <= 19))
                 return 2;
-            if (mon <= 3 && day <= 20)
+            if (mon < 3 || (mon == 3 && day <= 20))
                 return 3;
-            if (mon <= 4 && day <= 20)
+            if (mon < 4 || (mon == 4 && day <= 20))
                 return 4;
-            if (mon <= 5 && day <= 21)
+            if (mon < 5 || (mon == 5 && day <= 21))
                 return 5;
-            if (mon <= 6 && day <= 21)
+            if (mon < 6 || (mon == 6 && day <= 21))
                 return 6;
-            if (mon <= 7 && day <= 22)
+            if (mon < 7 || (mon == 7 && day <= 22))
                 return 7;
-            if (mon <= 8 && day <= 23)
+            if (mon < 8 || (mon == 8 && day <= 23))
                 return 8;
-            if (mon <= 9 && day <= 23)
+            if (mon < 9 || (mon == 9 && day <= 23))
                 return 9;
-            if (mon <= 10 && day <= 23)
+            if (mon < 10 || (mon == 10 && day <= 23))
                 return 10;
-            if (mon <= 11 && day <= 22)
+            if (mon < 11 || (mon == 11 && day <= 22))
                 return 11;
-            if (mon <= 12 && day <= 21)
+            if (mon < 12 || (mon == 12 && day <= 21))
                 return 12;
             // December 25 fails every test and ends here with 1 (摩羯座).
             return 1;
