@@ -38,7 +38,7 @@ namespace CC
             this.TitleName = "今日要闻";
             CC.Config.ClassName.CCOpenWin = (long)(this.Handle);
             webBrowser1.ScriptErrorsSuppressed = true;
-            webBrowser1.Url = new Uri(FormAccess.WebUrl + "/chatweb/OpenWinCC.aspx?UName=" + FormAccess.xmlConn.Username + "&Pwd=" + System.Web.HttpUtility.UrlEncode(FormAccess.xmlConn.Password.Replace("+", "%2B")));
+            webBrowser1.Url = new Uri(FormAccess.WebUrl + "/chatweb/OpenWinCC.aspx?UName=" + System.Web.HttpUtility.UrlEncode(FormAccess.xmlConn.Username) + "&Pwd=" + System.Web.HttpUtility.UrlEncode(FormAccess.xmlConn.Password.Replace("+", "%2B")));
             this.Closing += new System.ComponentModel.CancelEventHandler(frmOpenCCWin_Closing);
         }
 

@@ -942,6 +942,8 @@ namespace CC
 				int total = System.Convert.ToInt32(fa.Value);
 				PageCount = total / PageSize;
 				if (total % PageSize > 0) PageCount++;
+				lblpri.Visible = true;
+				lblNext.Visible = true;
 				if (PageCount > PageIndex)
 					lblNext.Enabled = true;
 				else
@@ -1305,8 +1307,8 @@ namespace CC
                     f = new agsXMPP.protocol.x.data.Field("sh", "name", agsXMPP.protocol.x.data.FieldType.text_multi);
                     f.Value = name;
                 }
-                // Reuses the contact-search PageIndex, so the window follows whatever page that
-                // search left. On page 1 this is Min "0" and Max "10".
+                // Reuses the contact-search PageIndex, which is 1 whenever the search tabs show
+                // (btnLast_Click sets it back), so this is Min "0" and Max "10".
                 f.Min = (PageSize * (PageIndex - 1)).ToString();
                 f.Max = (PageSize * PageIndex).ToString();
                 xdata.AddField(f);
@@ -1404,7 +1406,7 @@ namespace CC
                             // Adds a hidden companion column "ac" that holds the raw activation
                             // code. The visible "active" column gets display text instead.
                             DataGridViewTextBoxColumn column1 = new DataGridViewTextBoxColumn();
-                            column1.DataPropertyName = field.Var;
+                            column1.DataPropertyName = "ac";
                             column1.HeaderText = "激活状态";
                             column1.Name ="ac";
                             column1.Visible = false;

@@ -199,6 +199,20 @@ namespace CC.Tests
         }
 
         [Fact]
+        public void J40DoubleClickBringsBackTheHiddenGroupWindow()
+        {
+            using (Client c = LoggedIn("alice"))
+            {
+                frmGroupSendMsg f = Open(c, "9001");
+                // Without a window manager nothing is minimized here: a hidden window stands for it.
+                c.Ui(() => f.Hide());
+                c.Ui(() => Client.Call(Friends(c), "lvGroup_MouseDoubleClick", Friends(c).lvGroup, new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0)));
+                Assert.True(c.Ui(() => f.Visible));
+                Assert.Single(c.Ui(() => Application.OpenForms.OfType<frmGroupSendMsg>().ToArray()));
+            }
+        }
+
+        [Fact]
         public void J41MessageTypedAndSentReachesTheOtherMember()
         {
             using (Client c = LoggedIn("alice"))
@@ -410,6 +424,25 @@ namespace CC.Tests
         }
 
         [Fact]
+        public void J47RemovalReplyRemovesTheMemberAfterALeftClickInTheList()
+        {
+            using (Client c = LoggedIn("alice"))
+            {
+                frmGroupSendMsg f = Open(c, "9001");
+                RightClick(c, f, "bob");
+                // The left click comes before the server's reply is handled.
+                Start(c, () =>
+                {
+                    Client.Call(f, "tsmRemoveUser_Click", null, EventArgs.Empty);
+                    Client.Call(f, "lvFriendList_MouseClick", Members(f), new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+                });
+                Answer<Form>(c, x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
+                Client.Until(() => c.Ui(() => !Members(f).Items.ContainsKey("bob")));
+                Assert.True(c.Ui(() => Members(f).Items.ContainsKey("carol")));
+            }
+        }
+
+        [Fact]
         public void J47AdminRulesAnsweredByTheServerAreShown()
         {
             using (Client c = LoggedIn("alice"))
@@ -455,6 +488,50 @@ namespace CC.Tests
                 CC.Groups.ViewGroupInfo w = c.Ui(() => (CC.Groups.ViewGroupInfo)Control.FromHandle((IntPtr)Util.GroupInfoForms["9002"]));
                 Client.Until(() => c.Ui(() => Client.Field<Label>(Client.Field<CC.Groups.Ctrl.GroupInfo>(w, "groupInfo1"), "lblNum").Text == "80002"));
                 Assert.True(c.Ui(() => Client.Field<TextBox>(Client.Field<CC.Groups.Ctrl.GroupInfo>(w, "groupInfo1"), "tbTarget").ReadOnly));
+            }
+        }
+
+        /// <summary>Opens the group's information from its menu; returns the window once the details have come.</summary>
+        static CC.Groups.ViewGroupInfo ViewInfo(Client c, string groupId, string num)
+        {
+            RightClickGroup(c, groupId);
+            c.Ui(() => Client.Call(Friends(c), "tmsLooKGroupInfo_Click", null, EventArgs.Empty));
+            CC.Groups.ViewGroupInfo v = c.Ui(() => (CC.Groups.ViewGroupInfo)Control.FromHandle((IntPtr)Util.GroupInfoForms[groupId]));
+            Client.Until(() => c.Ui(() => Client.Field<Label>(Client.Field<CC.Groups.Ctrl.GroupInfo>(v, "groupInfo1"), "lblNum").Text == num));
+            return v;
+        }
+
+        [Fact]
+        public void J48ApplyRefusedByTheServerIsShownAndKeepsTheChange()
+        {
+            using (Client c = LoggedIn("bob"))
+            {
+                CC.Groups.ViewGroupInfo v = ViewInfo(c, "9001", "80001");
+                // bob leaves the group while its information is open; the change he then applies is refused.
+                Start(c, () => Client.Call(Friends(c), "tsmLogoutGroup_Click", null, EventArgs.Empty));
+                Answer<Form>(c, x => x is CC.msgbox.MsgConfimBox, x => x.DialogResult = DialogResult.OK);
+                Client.Until(() => c.Ui(() => Friends(c).lvGroup.Items.Count == 1));
+                Start(c, () =>
+                {
+                    Client.Field<RadioButton>(Client.Field<CC.Groups.Ctrl.GroupSet>(v, "groupSet1"), "rbShield1").Checked = true;
+                    Client.Call(v, "btnApply_Click", null, EventArgs.Empty);
+                });
+                Ok(c, "保存失败!");
+                Assert.True(c.Ui(() => Client.Field<Control>(v, "btnApply").Enabled && !v.IsDisposed));
+            }
+        }
+
+        [Fact]
+        public void J48ViewingGroupInformationAgainBringsBackItsHiddenWindow()
+        {
+            using (Client c = LoggedIn("alice"))
+            {
+                CC.Groups.ViewGroupInfo v = ViewInfo(c, "9001", "80001");
+                c.Ui(() => v.Hide());
+                RightClickGroup(c, "9001");
+                c.Ui(() => Client.Call(Friends(c), "tmsLooKGroupInfo_Click", null, EventArgs.Empty));
+                Assert.True(c.Ui(() => v.Visible));
+                Assert.Single(c.Ui(() => Application.OpenForms.OfType<CC.Groups.ViewGroupInfo>().ToArray()));
             }
         }
 
@@ -539,6 +616,51 @@ namespace CC.Tests
                 Ok(c, "添加成功!");
                 Client.Until(() => c.Ui(() => Friends(c).lvGroup.Items.Count == 1 && Friends(c).lvGroup.Items[0].Text == "五金商圈"));
                 Assert.True(Logged(c, "xmpp <- dave", "label=\"addGroup\""));
+            }
+        }
+
+        [Fact]
+        public void J51RowClickOffersActivationForANotActivatedGroupAndAContactSearchAfterwardsPages()
+        {
+            string seed = System.IO.Path.Combine((string)typeof(Client).GetField("ServerDir", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null), "seed.txt");
+            string text = System.IO.File.ReadAllText(seed);
+            // A circle that is not activated yet, for this test's server only.
+            System.IO.File.WriteAllText(seed, text + "\ndistrict 9003 80003 0 0 物流商圈\n");
+            try
+            {
+                using (Client c = new Client())
+                {
+                    c.Login("dave", "123456");
+                    Client.Until(() => c.Ui(() => Friends(c).Visible));
+                    Quiet(c);
+                    frmSeardUser s = Search(c, "", "商圈");
+                    DataGridView grid = c.Ui(() => Client.Field<DataGridView>(s, "dgvResult"));
+                    Func<string, string> click = name => c.Ui(() =>
+                    {
+                        int row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["name"].Value == name).Index;
+                        Client.Call(s, "dgvResult_CellClick", grid, new DataGridViewCellEventArgs(2, row));
+                        return Client.Field<CC.UI.Misc.Button.Button>(s, "btnAddFriend").Text;
+                    });
+                    Assert.Equal("激活商圈", click("物流商圈"));
+                    Assert.Equal("加入商圈", click("五金商圈"));
+
+                    // Back to the contact search: its results page again.
+                    c.Ui(() =>
+                    {
+                        Client.Call(s, "btnLast_Click", null, EventArgs.Empty);
+                        Client.Field<TabControl>(s, "tabControlEx1").SelectedIndex = 0;
+                        s.PageSize = 1;
+                        Client.Field<TextBox>(s, "txtNickName").Text = "a";
+                        Client.Call(s, "btnOK_Click", null, EventArgs.Empty);
+                    });
+                    Label next = c.Ui(() => Client.Field<Label>(s, "lblNext"));
+                    Client.Until(() => c.Ui(() => grid.Columns.Contains("un") && next.Enabled));
+                    Assert.True(c.Ui(() => next.Visible && Client.Field<Label>(s, "lblpri").Visible));
+                }
+            }
+            finally
+            {
+                System.IO.File.WriteAllText(seed, text);
             }
         }
 

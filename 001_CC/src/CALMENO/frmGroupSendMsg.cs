@@ -1562,7 +1562,10 @@ namespace CC
                                 // larger.
                                 if (bytePic.Length > 204800)
                                 {
-                                    bytePic = ComImage.ImageGdi(((Bitmap)System.Drawing.Image.FromFile(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage/" + pic.ImageMD5 + ".jpg")));
+                                    using (Bitmap big = (Bitmap)System.Drawing.Image.FromFile(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage/" + pic.ImageMD5 + ".jpg"))
+                                    {
+                                        bytePic = ComImage.ImageGdi(big);
+                                    }
                                 }
                                 if (bytePic.Length > 204800)
                                 {
@@ -1576,6 +1579,7 @@ namespace CC
                                     MyRTBBigImage.Clear();
                                     MyRTBBigImage.Dispose();
                                     this.btnSend.Enabled = true;
+                                    stm.Close();
                                     // Returning here abandons the whole message before conn.Send,
                                     // so neither the text nor any picture goes out. The button is
                                     // re-enabled first because it was disabled when the send
@@ -2211,7 +2215,7 @@ namespace CC
                         packetId = viq.Id;
                         if (CC.code.FormAccess.xmlConn.IqGrabber != null)
                             CC.code.FormAccess.xmlConn.IqGrabber.Remove(packetId);
-                        CC.code.FormAccess.xmlConn.IqGrabber.SendIq(viq, new IqCB(VcardRemoveUserResult), null);
+                        CC.code.FormAccess.xmlConn.IqGrabber.SendIq(viq, new IqCB(VcardRemoveUserResult), businessFriend.UserId);
                     }
                 }
             }
@@ -2226,11 +2230,11 @@ namespace CC
             {
                 if (iq.Type == IqType.result)
                 {
-                    // On a result reply, rows whose UserId matches the selected member are removed
-                    // from the list.
+                    // On a result reply, rows whose UserId matches the member the request removed
+                    // (passed as data) are removed from the list.
                     for (int i = 0; i < lvFriendList.Items.Count; i++)
                     {
-                        if (((CC.Common.Model.BusinessFriend)((CC.UI.Misc.listViewItem)lvFriendList.Items[i]).Value).UserId == businessFriend.UserId)
+                        if (((CC.Common.Model.BusinessFriend)((CC.UI.Misc.listViewItem)lvFriendList.Items[i]).Value).UserId == (string)data)
                         {
                             lvFriendList.Items.Remove(lvFriendList.Items[i]);
                         }

@@ -202,6 +202,13 @@ namespace CC.Groups
                     isApply = false;
                 }
             }
+            else
+            {
+                isApply = false;
+                btnApply.Enabled = true;
+                CC.msgbox.MessageBox msgBox = new CC.msgbox.MessageBox("保存失败!");
+                msgBox.ShowDialog();
+            }
         }
 
         private void plMidMid_Paint(object sender, PaintEventArgs e)
@@ -239,7 +246,8 @@ namespace CC.Groups
                 {
                     if (FormAccess.xmlConn.XmppConnectionState != agsXMPP.XmppConnectionState.Connected)
                     {
-                        this.Close();
+                        CC.msgbox.MessageBox msgBox = new CC.msgbox.MessageBox("请您先登录服务器!");
+                        msgBox.ShowDialog();
                         return;
                     }
                     Update();

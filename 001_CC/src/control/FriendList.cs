@@ -411,7 +411,7 @@ namespace CC.control
                 // Group info windows follow the same one-per-group rule, keyed by group id.
                 if (Util.GroupInfoForms.ContainsKey(businessDistrict.Id))
                 {
-                    Win32.SendMessage((IntPtr)Util.GroupInfoForms[businessDistrict.Id], 0, 0, 0);
+                    Win32.ShowWindow((IntPtr)Util.GroupInfoForms[businessDistrict.Id], 1);
                 }
                 else
                 {
@@ -592,7 +592,7 @@ namespace CC.control
                     }
                     if (Util.GroupChatForms.ContainsKey(businessDistrict.Id))
                     {
-                        Win32.SendMessage((IntPtr)Util.GroupChatForms[businessDistrict.Id], 0, 0, 0);
+                        Win32.ShowWindow((IntPtr)Util.GroupChatForms[businessDistrict.Id], 1);
                     }
                     else
                     {
