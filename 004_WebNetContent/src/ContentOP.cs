@@ -300,7 +300,8 @@ namespace Web.NetContent
             {
                 Encodings = RC.Encoding;
                 req = (HttpWebRequest)WebRequest.Create(RC.Url);
-                req.Headers = RC.Headers;
+                foreach (string key in RC.Headers.AllKeys)
+                    if (!WebHeaderCollection.IsRestricted(key)) req.Headers.Add(key, RC.Headers[key]);
 
                 if (RC.Referer != null && RC.Referer != "")
                 {
@@ -323,7 +324,8 @@ namespace Web.NetContent
                 res = (HttpWebResponse)req.GetResponse();
                 RC.StatusCode = res.StatusCode;
                 // From here RC.Headers holds the response headers, so passing the same RC to
-                // another request sends them as its request headers.
+                // another request sends them as its request headers, less those that only the
+                // request's own properties set (Date, Content-Length and the like).
                 RC.Headers = res.Headers;
                 if (res.StatusCode == HttpStatusCode.OK)
                 {
@@ -345,10 +347,11 @@ namespace Web.NetContent
 
 
                         // An empty or whitespace-only RC.Encoding triggers detection from the
-                        // bytes, and the detected name is written back to RC.Encoding.
+                        // bytes, and the detected name (or the default encoding's, where the
+                        // detector decides nothing) is written back to RC.Encoding.
                         if (Encodings.Trim().Length == 0)
                         {
-                            Encodings = AutoGetEncoding(ms);
+                            Encodings = AutoGetEncoding(ms) ?? EncodingT.WebName;
                         }
                         string strHtml = System.Text.Encoding.GetEncoding(Encodings).GetString(buf);
 
@@ -373,6 +376,7 @@ namespace Web.NetContent
                 {
                     RC.StatusDescription = ((HttpWebResponse)e.Response).StatusDescription;
                     RC.StatusCode = ((HttpWebResponse)e.Response).StatusCode;
+                    e.Response.Close();
                     return RC;
                 }
                 else if (e.Status == WebExceptionStatus.ConnectFailure)
@@ -394,6 +398,10 @@ namespace Web.NetContent
                 }
 
                 throw e;
+            }
+            finally
+            {
+                if (res != null) res.Close();
             }
             return RC;
         }
@@ -423,7 +431,8 @@ namespace Web.NetContent
             }
             DataCache oDataCache = new DataCache();
             req = (HttpWebRequest)WebRequest.Create(RC.Url);
-            req.Headers = RC.Headers;
+            foreach (string key in RC.Headers.AllKeys)
+                if (!WebHeaderCollection.IsRestricted(key)) req.Headers.Add(key, RC.Headers[key]);
 
             if (RC.Referer != null && RC.Referer != "")
             {
@@ -494,13 +503,14 @@ namespace Web.NetContent
             byte[] HeaderData = System.Text.Encoding.Default.GetBytes(RC.HttpHeaderString); //获得表头数据
 
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(new Uri(RC.Url));
-            req.Headers = RC.Headers;
+            foreach (string key in RC.Headers.AllKeys)
+                if (!WebHeaderCollection.IsRestricted(key)) req.Headers.Add(key, RC.Headers[key]);
             req.Accept = "image/jpeg, application/x-ms-application, image/gif, application/xaml+xml, image/pjpeg, application/x-ms-xbap, application/x-shockwave-flash, application/vnd.ms-excel, application/vnd.ms-powerpoint, application/msword, */*";
             req.Referer = RC.Url;
             req.ContentType = RC.ContentType;
             req.UserAgent = RC.UserAgent;
             req.Headers.Add("Accept-Language", "zh-cn");
-            RC.Headers.Add("Cache-Control", "no-cache");
+            req.Headers.Add("Cache-Control", "no-cache");
             if (oDataCache.GetCache(RC.CookieName) != null)
             {
                 req.Headers.Add("Cookie", oDataCache.GetCache(RC.CookieName).ToString());

@@ -396,5 +396,124 @@ namespace CC.Tests
                 Directory.Delete(pictures, true);
             }
         }
+
+        [Fact]
+        public void RichTextEditorKeepsPicturesAndFormattingOnCtrlEnterAndLetsGoOfTheSkin()
+        {
+            string emotion = Path.Combine(Application.StartupPath, "emotion"), photo = Path.Combine(Path.GetTempPath(), "cc-photo-" + Guid.NewGuid().ToString("N") + ".png");
+            Directory.CreateDirectory(emotion);
+            new Bitmap(20, 20).Save(Path.Combine(emotion, "smile.png"), System.Drawing.Imaging.ImageFormat.Png);
+            new Bitmap(30, 10).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
+            Form host = null;
+            CC.control.GRichTextBoxEX editor = null;
+            string pictures = null, rtf = null;
+            try
+            {
+                Client.OnUiThread(() =>
+                {
+                    host = new Form { ClientSize = new Size(400, 200) };
+                    editor = new CC.control.GRichTextBoxEX { Dock = DockStyle.Fill };
+                    editor.SendMessage += (s, e) => { pictures = editor.GRichTextBox.GetImageInfo(); rtf = e.Rtf; };
+                    host.Controls.Add(editor);
+                });
+                Client.queue.Add(() => Application.Run(host));
+                Client.Until(() => host.IsHandleCreated && host.Visible);
+                CC.Controls.GRichTextBox box = editor.GRichTextBox;
+                // The toolbar shows its icons from the start.
+                Assert.NotNull(host.Invoke(new Func<object>(() => Client.Field<CC.Controls.GButton>(editor, "btnemotion").BackgroundImage)));
+
+                // Bold text and a picture, sent with Ctrl+Enter: both go out and the box is emptied.
+                host.Invoke(new Action(() =>
+                {
+                    box.AppendText("再见");
+                    box.SelectAll();
+                    box.SelectionFont = new Font(box.Font, FontStyle.Bold);
+                    box.Select(box.TextLength, 0);
+                    box.InsertImage(photo);
+                    box.AppendText("\n");
+                    Client.Call(editor, "r_KeyUp", box, new KeyEventArgs(Keys.Control | Keys.Return));
+                    Assert.Equal("", box.Text);
+                }));
+                Assert.Equal("2," + photo + "|", pictures);
+                Assert.Contains("\\b", rtf);
+
+                // A picker used and closed, then the editor closed: the shared skin holds neither.
+                host.BeginInvoke(new Action(() => Client.Call(editor, "btnemotion_Click", editor, EventArgs.Empty)));
+                CC.control.EmotionForm picker = Open<CC.control.EmotionForm>();
+                CC.control.GEmotionList list = (CC.control.GEmotionList)All(picker).First(x => x is CC.control.GEmotionList);
+                host.Invoke(new Action(() => Client.Call(picker, "gEmotionList1_ItemSelected", list, new CC.control.GEmotionListItemEventArgs(list.innerList[0]))));
+                Client.Until(() => (bool)host.Invoke(new Func<bool>(() => picker.IsDisposed)));
+                host.Invoke(new Action(() => host.Close()));
+                Delegate skin = (Delegate)typeof(CC.Common.gowk.SkinConfig).GetField("SkinChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CC.Common.gowk.SkinConfig.Instance);
+                Assert.DoesNotContain(skin == null ? new Delegate[0] : skin.GetInvocationList(), d => d.Target == editor || d.Target == list);
+            }
+            finally
+            {
+                if (host != null && host.IsHandleCreated)
+                    host.Invoke(new Action(() => host.Close()));
+                Directory.Delete(emotion, true);
+                File.Delete(photo);
+            }
+        }
+
+        [Fact]
+        public void EmotionPickerPagesForwardAgainAndImportsFromItsFolderOrWithoutOne()
+        {
+            string emotion = Path.Combine(Application.StartupPath, "emotion"), pictures = Path.Combine(Path.GetTempPath(), "cc-emotion-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(emotion);
+            Directory.CreateDirectory(pictures);
+            // Three pages of 90.
+            for (int i = 0; i < 200; i++)
+                new Bitmap(4, 4).Save(Path.Combine(emotion, "e" + i + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+            new Bitmap(22, 22).Save(Path.Combine(pictures, "mine.png"), System.Drawing.Imaging.ImageFormat.Png);
+            Form host = null;
+            CC.control.GRichTextBoxEX editor = null;
+            try
+            {
+                Client.OnUiThread(() =>
+                {
+                    host = new Form { ClientSize = new Size(400, 200) };
+                    editor = new CC.control.GRichTextBoxEX { Dock = DockStyle.Fill };
+                    host.Controls.Add(editor);
+                });
+                Client.queue.Add(() => Application.Run(host));
+                Client.Until(() => host.IsHandleCreated && host.Visible);
+                CC.Controls.GRichTextBox box = editor.GRichTextBox;
+
+                // Forward, back, forward, forward: each page shows its own files, once.
+                host.BeginInvoke(new Action(() => Client.Call(editor, "btnemotion_Click", editor, EventArgs.Empty)));
+                CC.control.EmotionForm picker = Open<CC.control.EmotionForm>();
+                CC.control.GEmotionList list = (CC.control.GEmotionList)All(picker).First(x => x is CC.control.GEmotionList);
+                host.Invoke(new Action(() =>
+                {
+                    foreach (string button in new[] { "gButton2_Click", "gButton3_Click", "gButton2_Click", "gButton2_Click" })
+                        Client.Call(list, button, list, EventArgs.Empty);
+                }));
+                Assert.Equal(Directory.GetFiles(emotion), list.innerList.Cast<CC.control.Emotion>().Select(e => e.Path));
+
+                // Importing a file of the emotion folder itself inserts it.
+                string own = Path.Combine(emotion, "e5.png");
+                host.BeginInvoke(new Action(() => Client.Call(list, "btnSelect_Click", picker, EventArgs.Empty)));
+                ChooseFile(host, own);
+                Client.Until(() => (bool)host.Invoke(new Func<bool>(() => box.findPic(own) != null)));
+
+                // Without an emotion folder, an import makes it and inserts the picture.
+                Directory.Delete(emotion, true);
+                host.BeginInvoke(new Action(() => Client.Call(editor, "btnemotion_Click", editor, EventArgs.Empty)));
+                picker = Open<CC.control.EmotionForm>();
+                host.BeginInvoke(new Action(() => Client.Call(All(picker).First(x => x is CC.control.GEmotionList), "btnSelect_Click", picker, EventArgs.Empty)));
+                ChooseFile(host, Path.Combine(pictures, "mine.png"));
+                Client.Until(() => (bool)host.Invoke(new Func<bool>(() => box.findPic(Path.Combine(pictures, "mine.png")) != null)));
+                Assert.True(File.Exists(Path.Combine(emotion, "mine.png")));
+            }
+            finally
+            {
+                if (host != null && host.IsHandleCreated)
+                    host.Invoke(new Action(() => host.Close()));
+                if (Directory.Exists(emotion))
+                    Directory.Delete(emotion, true);
+                Directory.Delete(pictures, true);
+            }
+        }
     }
 }

@@ -56,5 +56,17 @@ namespace CC.Tests
             }
             Assert.Equal(17, forms);
         }
+
+        [Fact]
+        public void BitmapToRegionLeavesOutANamedTransparencyColour()
+        {
+            Bitmap bitmap = new Bitmap(4, 1);
+            bitmap.SetPixel(0, 0, Color.Magenta);
+            bitmap.SetPixel(1, 0, Color.Red);
+            bitmap.SetPixel(2, 0, Color.Red);
+            bitmap.SetPixel(3, 0, Color.Magenta);
+            Region region = CC.Controls.UT.BitmapToRegion(bitmap, Color.Magenta);
+            Assert.Equal(new[] { false, true, true, false }, Enumerable.Range(0, 4).Select(x => region.IsVisible(x, 0)));
+        }
     }
 }

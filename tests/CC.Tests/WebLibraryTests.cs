@@ -127,6 +127,31 @@ namespace CC.Tests
         }
 
         [Fact]
+        public void L02_AnEmptyPageIsReadWithTheDefaultEncoding()
+        {
+            string url = Serve(c => Send(c, 200, new byte[0]));
+            RequestConfig rc = co.GetHtml3(new RequestConfig { Url = url, Encoding = "" });
+            Assert.Equal("", rc.Html);
+            Assert.Equal(Encoding.Default.WebName, rc.Encoding);
+        }
+
+        [Fact]
+        public void L02_TheSameConfigFetchesAgainAndRedirectsGiveBackTheirConnection()
+        {
+            string url = Serve(c =>
+            {
+                if (c.Request.Url.AbsolutePath == "/moved")
+                    c.Response.RedirectLocation = "/page";
+                Send(c, c.Request.Url.AbsolutePath == "/moved" ? 302 : 200, Encoding.ASCII.GetBytes("page"));
+            }, 5);
+            RequestConfig rc = co.GetHtml3(new RequestConfig { Url = url + "page" });
+            Assert.Equal("page", co.GetHtml3(rc).Html);
+            // Redirects are not followed; each one leaves its connection free for the next.
+            for (int i = 0; i < 3; i++)
+                Assert.Equal("/page", co.GetHtml3(new RequestConfig { Url = url + "moved", Timeout = 5000 }).Headers["Location"]);
+        }
+
+        [Fact]
         public void L03_PostHtml2KeepsTheLoginCookieForGetHtml2()
         {
             string posted = null, type = null, cookie = null;

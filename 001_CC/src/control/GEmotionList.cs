@@ -262,8 +262,8 @@ namespace CC.control
             curPage++;
             int page =GetPage(innerList.Count);
             // Pages are appended to innerList one at a time as the user goes forward. A page is
-            // loaded only while the list holds fewer pages than the folder does.
-            if (page < pageCount)
+            // loaded only while the list does not yet hold it.
+            if (page <= curPage)
                 LoadEmotion();
             Invalidate();
         }
@@ -321,6 +321,7 @@ namespace CC.control
 		{
 			if( disposing )
 			{
+				CC.Common.gowk.SkinConfig.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
 				if( components != null )
 				{
 					components.Dispose();
@@ -457,15 +458,19 @@ namespace CC.control
             f.Filter = "*.gif/*.bmp/*.jpg/*.png|*.gif;*.bmp;*.jpg;*.png|所有文件|*.*";
             if (f.ShowDialog() == DialogResult.OK)
             {
-                // The chosen file is copied into the emotion folder, overwriting any file with the
-                // same name. The Emotion created here still points at the source path.
+                // The chosen file is copied into the emotion folder (made if missing), overwriting
+                // any file with the same name; a file of the folder itself is not copied. The
+                // Emotion created here still points at the source path.
                 string file = Path.Combine(Application.StartupPath, "emotion/" + Path.GetFileName(f.FileName));
-                File.Copy(f.FileName, file, true);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                if (Path.GetFullPath(f.FileName) != Path.GetFullPath(file))
+                    File.Copy(f.FileName, file, true);
                 Emotion emo = new Emotion();
                 emo.Image = Image.FromFile(f.FileName);
                 emo.Path = f.FileName;
                 // The new item goes to the end of innerList rather than into the page count, and
                 // it is reported right away as selected.
+                if (innerList == null) innerList = new EmotionList();
                 innerList.Add(emo);
                 if (ItemSelected != null) ItemSelected(this, new GEmotionListItemEventArgs(emo));
             }

@@ -54,8 +54,9 @@ namespace CC.control
             // resized.
             btnsend.Anchor = AnchorStyles.None;
             r.KeyUp += new KeyEventHandler(r_KeyUp);
+            InitialSkin();
             // The handler is attached to the shared skin instance, which keeps a reference to this
-            // control. Dispose never detaches it.
+            // control until Dispose detaches it.
             SkinConfig.Instance.SkinChanged += new EventHandler(Instance_SkinChanged);
         }
 
@@ -64,8 +65,8 @@ namespace CC.control
         /// </summary>
         private void InitialSkin()
         {
-            // All toolbar icons are reloaded from the current skin. This runs only on SkinChanged,
-            // because the constructor never calls it.
+            // All toolbar icons are loaded from the current skin, at construction and again on
+            // SkinChanged.
             SkinConfig skin = SkinConfig.Instance;
 
             btncapture.BackgroundImage = skin.GetImage("/gowk_skin/images/xTextBox/capture");
@@ -91,6 +92,7 @@ namespace CC.control
         {
             if (disposing)
             {
+                SkinConfig.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
                 if (components != null)
                 {
                     components.Dispose();
@@ -448,10 +450,13 @@ namespace CC.control
             // newline before this handler sees it.
             if (e.Control && e.KeyCode == Keys.Return)
             {
-                // Trailing newlines are trimmed so the Enter that arrives with Ctrl is not sent.
-                // Text set this way goes in as plain text, so formatting in the box does not
-                // survive a Ctrl+Enter send.
-                r.Text = r.Text.TrimEnd('\n');
+                // Trailing newlines are deleted so the Enter that arrives with Ctrl is not sent;
+                // the rest of the box, its formatting and pictures, stays as it is.
+                while (((RichTextBox)r).Text.EndsWith("\n"))
+                {
+                    r.Select(r.TextLength - 1, 1);
+                    r.SelectedText = "";
+                }
                 InvokeSendMessage();
             }
         }

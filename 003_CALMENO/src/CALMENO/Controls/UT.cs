@@ -101,14 +101,14 @@ namespace CC.Controls
             for (int j = 0; j < height; j++)
                 for (int i = 0; i < width; i++)
                 {
-                    if (bitmap.GetPixel(i, j) == transparencyColor)
+                    if (bitmap.GetPixel(i, j).ToArgb() == transparencyColor.ToArgb())
                         continue;
 
                     int x0 = i;
 
                     // Stops on the first transparent pixel or at width. The outer ++i then skips
                     // that pixel, which is already known to be transparent.
-                    while ((i < width) && (bitmap.GetPixel(i, j) != transparencyColor))
+                    while ((i < width) && (bitmap.GetPixel(i, j).ToArgb() != transparencyColor.ToArgb()))
                         ++i;
 
                     path.AddRectangle(new Rectangle(x0, j, i - x0, 1));
