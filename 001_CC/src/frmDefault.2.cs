@@ -169,8 +169,8 @@ namespace CC
                 }
                 try
                 {
-                    TcpClient tc = new TcpClient();
-                    tc.Connect(FormAccess.ServerIp, FormAccess.FilePort);
+                    using (TcpClient tc = new TcpClient())
+                        tc.Connect(FormAccess.ServerIp, FormAccess.FilePort);
                     tag = false;
                     OpenContent();
                 }
@@ -463,8 +463,9 @@ namespace CC
                     }
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 // This is outside the try, so a pending OpenUserName window is opened even when
                 // the loading above failed.
@@ -520,8 +521,7 @@ namespace CC
             {
 
                 DeleRosterItem delete_dri = new DeleRosterItem(this.XmppCon_OnRosterItem);
-                AsyncCallback cancelBack = new AsyncCallback(this.cancelBackRosterItem);
-                delete_dri.BeginInvoke(sender, item, cancelBack, delete_dri);
+                base.BeginInvoke(delete_dri, new object[] { sender, item });
             }
             else
             {
@@ -557,11 +557,11 @@ namespace CC
                         }
 
                         // Only named items are saved to the local send list. The item is filed
-                        // under its first group only, so it must carry at least one group.
+                        // under its first group only, and an item with no group under none.
                         if (!string.IsNullOrEmpty(item.Name))
                         {
                             SendMsgUser STU = new SendMsgUser(Application.StartupPath, XmppCon.Username);
-                            agsXMPP.protocol.Base.Group g = (agsXMPP.protocol.Base.Group)item.GetGroups().Item(0);
+                            agsXMPP.protocol.Base.Group g = item.GetGroups().Count > 0 ? (agsXMPP.protocol.Base.Group)item.GetGroups().Item(0) : new agsXMPP.protocol.Base.Group();
                             STU.GroupId = g.Id;
                             STU.GroupName = g.Name;
                             STU.friendName = item.Name;
@@ -573,8 +573,8 @@ namespace CC
                             group.GroupName = g.Name;
                             // OnLine values 1 through 6 count as online, and anything else leaves
                             // the user out of onLineUser. For example "3" is online, while "0" and
-                            // "7" are not.
-                            if (Convert.ToInt32(item.OnLine) > 0 && Convert.ToInt32(item.OnLine) < 7)
+                            // "7" are not. A user already in onLineUser keeps the entry.
+                            if (Convert.ToInt32(item.OnLine) > 0 && Convert.ToInt32(item.OnLine) < 7 && !FormAccess.onLineUser.ContainsKey(item.UserName))
                             {
                                 FormAccess.onLineUser.Add(item.UserName, item);
                             }
@@ -662,7 +662,7 @@ namespace CC
                         if (!string.IsNullOrEmpty(item.Name))
                         {
                             SendMsgUser STU = new SendMsgUser(Application.StartupPath, XmppCon.Username);
-                            agsXMPP.protocol.Base.Group g = (agsXMPP.protocol.Base.Group)item.GetGroups().Item(0);
+                            agsXMPP.protocol.Base.Group g = item.GetGroups().Count > 0 ? (agsXMPP.protocol.Base.Group)item.GetGroups().Item(0) : new agsXMPP.protocol.Base.Group();
                             STU.GroupId = g.Id;
                             STU.GroupName = g.Name;
                             STU.friendName = item.Name;
@@ -672,7 +672,7 @@ namespace CC
                             Common.group group = new Common.group();
                             group.Id = g.Id;
                             group.GroupName = g.Name;
-                            if (Convert.ToInt32(item.OnLine) > 0 && Convert.ToInt32(item.OnLine) < 7)
+                            if (Convert.ToInt32(item.OnLine) > 0 && Convert.ToInt32(item.OnLine) < 7 && !FormAccess.onLineUser.ContainsKey(item.UserName))
                             {
                                 FormAccess.onLineUser.Add(item.UserName, item);
                             }

@@ -85,6 +85,7 @@ namespace CC
                         MessageBox.Show("程序出错！"+ex.StackTrace);
                         XmppCon.Close();
                         Application.Exit();
+                        return;
                     }
                 }
                 // Picks the embedded avatar "head<Header>.gif"; GetManifestResourceStream returns
@@ -672,14 +673,14 @@ namespace CC
                     frmLogout.SetDesktopLocation(this.Left + (this.Width - frmLogout.Width) / 2, this.Top + (this.Height - frmLogout.Height) / 2);
                     frmLogout.ShowDialog();
                 }
-                else if (iq.Type == agsXMPP.protocol.client.IqType.result)
+                else if (iq.Type == agsXMPP.protocol.client.IqType.result && iq.Query is Auth)
                 {
 
                     string user = iq.From.User;
                     agsXMPP.ui.roster.RosterNode node = friendList1.rosterControl.GetItem(iq.From);
-                    // A result IQ is expected to carry an Auth query holding the contact's new
-                    // avatar; it is written to the roster node if one exists and to the local
-                    // message-friend table in every case.
+                    // A result IQ that carries an Auth query holds the contact's new avatar; it
+                    // is written to the roster node if one exists and to the local message-friend
+                    // table in every case. Other results (replies to requests) are left alone.
                     Auth au=iq.Query as Auth;
                     if (node != null)
                     {

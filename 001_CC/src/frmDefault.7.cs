@@ -231,6 +231,11 @@ namespace CC
                     {
                     }
                 }
+                else
+                {
+                    timeRepeaterTime.Enabled = true;
+                    timeRepeaterTime.Start();
+                }
             }
         }
 
@@ -307,9 +312,17 @@ namespace CC
                             rc.IsGetCookie = true;
                             // The sign-in post comes first with IsGetCookie set, so the repost
                             // requests below can send the session cookie. The stored password is
-                            // DES-encoded and is decoded only for this post.
-                            rc.PostInfo = "u=" + this.XmppCon.Username + "&p=" + Web.Common.Encrypt.DES.Decode(this.XmppCon.Password);
-                            co.PostHtml2(rc);
+                            // DES-encoded and is decoded, and form-encoded, only for this post. A
+                            // failed sign-in is ignored like a failed batch, so the timers below
+                            // still resume.
+                            rc.PostInfo = "u=" + this.XmppCon.Username + "&p=" + System.Web.HttpUtility.UrlEncode(Web.Common.Encrypt.DES.Decode(this.XmppCon.Password));
+                            try
+                            {
+                                co.PostHtml2(rc);
+                            }
+                            catch (Exception ex)
+                            {
+                            }
                             string[] ids = id.Split(',');
                             // The ids are posted in batches of at most 20, with the batch count
                             // rounded up. For example, 45 ids give 3 batches: 0–19, 20–39 and
@@ -455,8 +468,9 @@ namespace CC
                     Application.Run(new frmDefault());
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show("程序出错！" + ex.Message);
             }
         }
 

@@ -148,6 +148,47 @@ namespace CC.Tests
         }
 
         [Fact]
+        public void ScheduledRepostSignsInWithAnyPasswordAndKeepsItsTimesWhenTheSiteIsDown()
+        {
+            string seed = Path.Combine((string)typeof(Client).GetField("ServerDir", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), "seed.txt");
+            string text = File.ReadAllText(seed);
+            File.WriteAllText(seed, text.Replace("user dave 123456 ", "user dave 1&2+3%4 "));
+            try
+            {
+                using (Client c = new Client())
+                {
+                    c.Login("dave", "1&2+3%4");
+                    Client.Until(() => c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").Visible));
+                    // The server's answer at a scheduled minute: the ids to repost.
+                    agsXMPP.protocol.client.IQ due = new agsXMPP.protocol.client.IQ(agsXMPP.protocol.client.IqType.result) { Value = "2401,2402" };
+                    c.Ui(() => Client.Call(c.Form, "VcardResultId", null, due, null));
+                    Client.Until(() => Logged(c, "repost dave reposted 2401,2402"));
+
+                    // The web site unreachable: the times still to come stay scheduled.
+                    System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                    closed.Start();
+                    string down = "http://127.0.0.1:" + ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+                    closed.Stop();
+                    FormAccess.TradeUrl = FormAccess.MyTradeUrl = down;
+                    Assert.True(c.Ui(() =>
+                    {
+                        System.Collections.ArrayList times = Client.Field<System.Collections.ArrayList>(c.Form, "alRepeaterTime");
+                        Client.Field<Timer>(c.Form, "timeRepeaterTime").Stop();
+                        Client.Field<Timer>(c.Form, "timeRepeaterId").Stop();
+                        times.Clear();
+                        times.Add("23:59");
+                        Client.Call(c.Form, "VcardResultId", null, due, null);
+                        return Client.Field<Timer>(c.Form, "timeRepeaterId").Enabled;
+                    }));
+                }
+            }
+            finally
+            {
+                File.WriteAllText(seed, text);
+            }
+        }
+
+        [Fact]
         public void OfflineMessagesAndNoticesAreStoredQueuedAndOpened()
         {
             using (Client c = new Client())

@@ -53,6 +53,22 @@ namespace CC.Tests
             return c.Ui(() => List(c).rosterControl.GetItem(new Jid(user + "@127.0.0.1")).RosterItem);
         }
 
+        /// <summary>Raises an event of the connection on the calling thread, as the library's own thread does.</summary>
+        static void Raise(Client c, string name, params object[] args)
+        {
+            XmppClientConnection x = c.Ui(() => Client.Field<XmppClientConnection>(c.Form, "XmppCon"));
+            Client.Field<Delegate>(x, name).DynamicInvoke(new object[] { x }.Concat(args).ToArray());
+        }
+
+        /// <summary>A roster item as the server sends it, in the group of that id and name, or in none.</summary>
+        static RosterItem Friend(string user, string online, string groupId, string group)
+        {
+            RosterItem ri = new RosterItem { Jid = new Jid(user + "@127.0.0.1"), Name = user, UserName = user, Subscription = SubscriptionType.both, UserId = user, Header = "5", OnLine = online, FType = "1" };
+            if (group != null)
+                ri.AddGroup(group, groupId, "1", null);
+            return ri;
+        }
+
         /// <summary>The stand-in server stops; Start brings a new one up on the same ports.</summary>
         internal static void StopServer(Client c)
         {
@@ -507,6 +523,50 @@ namespace CC.Tests
                 Assert.Contains("黑名单:dave", tree);
                 Assert.True(CC.code.FormAccess.FriendList.ContainsKey("bob"));
                 Assert.True(c.Ui(() => Client.Field<bool>(c.Form, "IsLogin")));
+            }
+        }
+
+        // J20: a roster push comes on the connection's thread
+        [Fact]
+        public void ARosterItemFromTheConnectionsThreadIsShown()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                Raise(c, "OnRosterItem", Friend("erin", "1", "1", "我的好友"));
+                Client.Until(() => c.Ui(() => List(c).rosterControl.GetItem(new Jid("erin@127.0.0.1")) != null));
+                Assert.True(CC.code.FormAccess.FriendList.ContainsKey("erin"));
+            }
+        }
+
+        // J20: a batch of roster items, with a friend already online and one in no group
+        [Fact]
+        public void ARosterBatchWithAFriendOnlineAndOneInNoGroupIsApplied()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                XmppClientConnection bob = Other("bob");
+                Presence(bob, PresenceType.available, "1");
+                Client.Until(() => Item(c, "bob").OnLine == "1");
+                Raise(c, "OnRosterItems", (object)new[] { Friend("bob", "1", "1", "我的好友"), Friend("erin", "1", null, null), Friend("frank", "0", "3", "同事") });
+                Client.Until(() => CC.code.FormAccess.FriendList.ContainsKey("frank"));
+                Assert.True(CC.code.FormAccess.FriendList.ContainsKey("erin") && CC.code.FormAccess.onLineUser.ContainsKey("erin"));
+                Assert.NotNull(c.Ui(() => List(c).rosterControl.GetItem(new Jid("erin@127.0.0.1"))));
+                bob.Close();
+            }
+        }
+
+        // J31's reply: a saved remark is answered with a result that carries no avatar
+        [Fact]
+        public void AResultWithoutAnAvatarIsLeftAlone()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                IQ reply = new IQ(IqType.result) { From = new Jid(CC.code.FormAccess.ServerIp), To = new Jid("alice@" + CC.code.FormAccess.ServerIp + "/CC") };
+                c.Ui(() => Client.Call(c.Form, "XmppCon_OnIq", c.Form, reply));
+                Assert.True(c.Ui(() => List(c).Visible));
             }
         }
 

@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using Xunit;
 
 namespace CC.Tests
@@ -11,6 +15,24 @@ namespace CC.Tests
             {
                 Assert.True(c.Ui(() => Client.Field<CC.UI.Misc.panel>(c.Form, "panel9").Visible && Client.Field<CC.control.LogIn>(c.Form, "logIn1").Visible));
                 Assert.False(c.Ui(() => Client.Field<CC.control.FriendList>(c.Form, "friendList1").Visible));
+            }
+        }
+
+        [Fact]
+        public void AStartThatFailsSaysWhy()
+        {
+            // The helper batch file of a Windows install, which Mono cannot start.
+            string bat = Path.Combine(Application.StartupPath, "regActiveX.bat");
+            File.WriteAllText(bat, "regsvr32 /s cc.ocx\r\n");
+            try
+            {
+                Task<Client> start = Task.Run(() => new Client());
+                SessionTests.CloseDialog("程序出错");
+                Assert.Throws<AggregateException>(() => start.Wait());
+            }
+            finally
+            {
+                File.Delete(bat);
             }
         }
     }
