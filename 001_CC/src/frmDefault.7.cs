@@ -451,14 +451,21 @@ namespace CC
                 #endregion
 
 
-                // The batch file runs hidden, and startup does not wait for it to finish.
+                // The batch file runs hidden, and startup does not wait for it to finish, nor
+                // stops where it cannot be started.
                 Process progress = new Process();
                 progress.StartInfo.FileName = Application.StartupPath + "/regActiveX.bat";
                 progress.StartInfo.UseShellExecute = false;
                 progress.StartInfo.CreateNoWindow = true;
                 progress.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 if (File.Exists(progress.StartInfo.FileName))
-                    progress.Start();
+                    try
+                    {
+                        progress.Start();
+                    }
+                    catch
+                    {
+                    }
                 if (args.Length > 0)
                 {
                     Application.Run(new frmDefault());

@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -19,16 +17,15 @@ namespace CC.Tests
         }
 
         [Fact]
-        public void AStartThatFailsSaysWhy()
+        public void AHelperBatchFileThatCannotRunStopsNoStart()
         {
             // The helper batch file of a Windows install, which Mono cannot start.
             string bat = Path.Combine(Application.StartupPath, "regActiveX.bat");
             File.WriteAllText(bat, "regsvr32 /s cc.ocx\r\n");
             try
             {
-                Task<Client> start = Task.Run(() => new Client());
-                SessionTests.CloseDialog("程序出错");
-                Assert.Throws<AggregateException>(() => start.Wait());
+                using (Client c = new Client())
+                    Assert.True(c.Ui(() => Client.Field<CC.control.LogIn>(c.Form, "logIn1").Visible));
             }
             finally
             {
