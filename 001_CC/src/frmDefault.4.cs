@@ -82,8 +82,8 @@ namespace CC
                             {
                                 string musicUrl = CC.code.FormAccess.listTM[index].MusicUrl;
                                 // A MusicUrl that exists as given is used unchanged. Otherwise it
-                                // is tried relative to the startup folder. If neither exists, the
-                                // original string is still passed to SoundPlayer.
+                                // is tried relative to the startup folder. If neither exists, no
+                                // sound is played.
                                 if (System.IO.File.Exists(musicUrl))
                                 {
                                 }
@@ -91,7 +91,7 @@ namespace CC
                                 {
                                     musicUrl = System.Windows.Forms.Application.StartupPath + @"/" + musicUrl;
                                 }
-                                if (musicUrl != "")
+                                if (System.IO.File.Exists(musicUrl))
                                 {
                                     System.Media.SoundPlayer player = new System.Media.SoundPlayer(musicUrl);
                                     // Play is asynchronous, so the handler does not wait for the
@@ -116,7 +116,7 @@ namespace CC
                                 {
                                     str3 = System.Windows.Forms.Application.StartupPath + @"/" + str3;
                                 }
-                                if (str3 != "")
+                                if (System.IO.File.Exists(str3))
                                 {
                                     System.Media.SoundPlayer player2 = new System.Media.SoundPlayer(str3);
                                     player2.Play();
@@ -242,9 +242,9 @@ namespace CC
                                 if (!string.IsNullOrEmpty(msg.rosterItem.UserName))
                                 {
                                     CC.Common.SendMsgUser user = new CC.Common.SendMsgUser(System.Windows.Forms.Application.StartupPath, this.XmppCon.Username);
-                                    // Item(0) assumes the new roster item has at least one group.
-                                    // Only that first group is saved.
-                                    agsXMPP.protocol.Base.Group group = (agsXMPP.protocol.Base.Group) msg.rosterItem.GetGroups().Item(0);
+                                    // Only the first group is saved; an item without groups is
+                                    // saved without one.
+                                    agsXMPP.protocol.Base.Group group = (msg.rosterItem.GetGroups().Count > 0) ? ((agsXMPP.protocol.Base.Group) msg.rosterItem.GetGroups().Item(0)) : new agsXMPP.protocol.Base.Group();
                                     user.GroupId = group.Id;
                                     user.GroupName = group.Name;
                                     user.friendName = msg.rosterItem.UserName;
@@ -277,7 +277,7 @@ namespace CC
                                     SenderUserName = msg.From.User,
                                     MessType = Convert.ToInt32(msg.MsgType),
                                     FontName = " ",
-                                    SenderTrueName = (friend != null) ? friend.Alias : msg.auth.TrueName,
+                                    SenderTrueName = msg.auth.TrueName,
                                     ReceverTrueName = CC.code.FormAccess.auth.TrueName
                                 };
                                 log3.Save();

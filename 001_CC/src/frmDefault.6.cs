@@ -178,6 +178,7 @@ namespace CC
                     System.Windows.Forms.MessageBox.Show("程序出错！" + ex.StackTrace);
                     XmppCon.Close();
                     Application.Exit();
+                    return;
                 }
             }
             XmppCon.Open();

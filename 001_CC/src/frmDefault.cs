@@ -449,7 +449,7 @@ namespace CC
                         // no file is created.
                         if (imsg.MsgImage.Length > 0 && IsInsideFolder(path, path + name[0] + ".jpg"))
                         {
-                            file = File.Open(Application.StartupPath + "/Users/Group/" + XmppCon.Username + "/Activity/" + name[0] + ".jpg", FileMode.OpenOrCreate);
+                            file = File.Open(Application.StartupPath + "/Users/Group/" + XmppCon.Username + "/Activity/" + name[0] + ".jpg", FileMode.Create);
                             file.Write(imsg.MsgImage, 0, imsg.MsgImage.Length);
                             file.Close();
                         }
@@ -465,7 +465,7 @@ namespace CC
                         }
                         if (imsg.MsgImage.Length > 0 && IsInsideFolder(path, path + name[0] + ".jpg"))
                         {
-                            file = File.Open(Application.StartupPath + "/Users/" + XmppCon.Username + "/Activity/" + name[0] + ".jpg", FileMode.OpenOrCreate);
+                            file = File.Open(Application.StartupPath + "/Users/" + XmppCon.Username + "/Activity/" + name[0] + ".jpg", FileMode.Create);
                             file.Write(imsg.MsgImage, 0, imsg.MsgImage.Length);
                             file.Close();
                         }

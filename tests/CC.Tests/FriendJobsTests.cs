@@ -462,5 +462,25 @@ namespace CC.Tests
                 Assert.True(c.Ui(() => Application.OpenForms.OfType<CC.msgbox.MessageBox>().Any()));
             }
         }
+
+        [Fact]
+        public void J38ARosterNoticeWhoseItemHasNoGroupSavesTheFriend()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c, "carol");
+                new CC.Common.msgFriend(Application.StartupPath, "carol").delFriend("bob");
+                Peer bob = new Peer("bob");
+                bob.Conn.Send(new Message
+                {
+                    Type = MessageType.roster, To = new Jid("carol@" + CC.code.FormAccess.ServerIp), Body = "bob已成为您的好友", MsgType = "0",
+                    SendDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                    rosterItem = new agsXMPP.protocol.iq.roster.RosterItem { Jid = new Jid("bob@localhost"), Name = "bob", UserName = "bob", UserId = "10002", OnLine = "1" },
+                });
+                Client.Until(() => c.Ui(() => CC.code.FormAccess.NoReadMsg.Values.OfType<Message>().Any(m => m.Type == MessageType.roster)));
+                Assert.Contains("bob", new CC.Common.msgFriend(Application.StartupPath, "carol").select(false).Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r["fname"].ToString()));
+                Assert.True(c.Ui(() => CC.code.FormAccess.FriendList.ContainsKey("bob")));
+            }
+        }
     }
 }

@@ -312,6 +312,24 @@ namespace CC.Tests
             }
         }
 
+        // J11: the taskbar setting re-makes the main window's handle, which puts it last in
+        // Application.OpenForms, behind the settings window left open.
+        [Fact]
+        public void LogOutAfterTheTaskbarSettingClosesTheOtherWindowsAndEnds()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                c.Ui(() => Client.Call(c.Form, "picManage_Click", c.Form, EventArgs.Empty));
+                CC.manage.control.ucRoutine routine = c.Ui(() => Client.Field<Control>(Application.OpenForms.OfType<CC.manage.systemManage>().Single(), "panel3").Controls.OfType<CC.manage.control.ucRoutine>().Single());
+                c.Ui(() => { Client.Field<CheckBox>(routine, "cbShowIcon").Checked = false; routine.Save(); });
+                bool done = false;
+                c.Form.BeginInvoke(new Action(() => { Client.Call(c.Form, "tsmOff_Click", c.Form, EventArgs.Empty); done = true; }));
+                Client.Until(() => done);
+                Assert.True(c.Ui(() => LogIn(c).Visible && !Application.OpenForms.OfType<CC.manage.systemManage>().Any()));
+            }
+        }
+
         // J12
         [Fact]
         public void ExitAfterThePromptSendsOfflineClosesBothConnectionsAndEndsTheProgram()
@@ -469,6 +487,62 @@ namespace CC.Tests
                 LoggedIn(c);
                 System.Threading.Thread.Sleep(3000);
                 lock (c.Log) Assert.DoesNotContain(c.Log, l => l != null && l.Contains("type=\"xa\">bob|"));
+            }
+        }
+
+        // J18: invisible, busy and offline stay through the idle time.
+        [Fact]
+        public void IdleWhileInvisibleBusyOrOfflineKeepsThatStatus()
+        {
+            UserDb("alice", "update config set IsLock=1, minute=1");
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                FieldInfo idle = typeof(frmDefault).GetField("iTimeLen", BindingFlags.NonPublic | BindingFlags.Static);
+                ContextMenuStrip menu = c.Ui(() => Client.Field<ContextMenuStrip>(c.Form, "cmsStatus"));
+                Action<string> pick = text => menu.Items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
+                lock (c.Log) c.Log.Clear();
+                foreach (string status in new[] { "隐身", "忙碌中", "离线" })
+                {
+                    c.Ui(() => { pick(status); idle.SetValue(null, 58); });
+                    Client.Until(() => (int)idle.GetValue(null) > 61);
+                    Assert.EndsWith(status, c.Ui(() => Client.Field<Label>(c.Form, "lblUserName").Text));
+                }
+                c.Ui(() => { idle.SetValue(null, 0); pick("我有空"); });
+                Client.Until(() => Has(c, "type=\"available\">bob|"));
+                lock (c.Log) Assert.DoesNotContain(c.Log, l => l != null && l.Contains("type=\"xa\">bob|"));
+            }
+        }
+
+        // J22: the message sound, its file gone
+        [Fact]
+        public void AMessageWhoseSoundFileIsGoneStillArrives()
+        {
+            using (Client c = new Client())
+            {
+                LoggedIn(c);
+                c.Ui(() =>
+                {
+                    CC.Common.config.IsSound = true;
+                    CC.Common.config.RemindMode = 1;
+                    CC.code.FormAccess.listTM.Clear();
+                    CC.code.FormAccess.listTM.Add(new CC.Common.TipMusic("1", "0", "消息提示", "sound/gone.wav"));
+                });
+                try
+                {
+                    XmppClientConnection bob = Other("bob");
+                    bob.Send(new agsXMPP.protocol.client.Message
+                    {
+                        Type = MessageType.chat, To = new Jid("alice@" + CC.code.FormAccess.ServerIp), Body = "ring", MsgType = "0",
+                        SendDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), face = "", FontName = ""
+                    });
+                    Client.Until(() => c.Ui(() => CC.code.FormAccess.NoReadMsg.ContainsKey("bob")));
+                    bob.Close();
+                }
+                finally
+                {
+                    c.Ui(() => CC.code.FormAccess.listTM.Clear());
+                }
             }
         }
 

@@ -709,10 +709,9 @@ namespace CC
             IsLog = 2;
 
             //重点:清空当前application library中所有窗体(除了自己)
-            while (Application.OpenForms.Count > 1)
+            for (int index = Application.OpenForms.Count - 1; index >= 0; index--)
             {
-                int index = Application.OpenForms.Count - 1;
-                if (index > 0)
+                if (index < Application.OpenForms.Count)
                 {
                     if (Application.OpenForms[index] != this)
                     {
