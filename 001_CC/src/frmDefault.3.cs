@@ -603,15 +603,14 @@ namespace CC
                             {
                                 string filename = FormAccess.listTM[tmIndex].MusicUrl;
                                 // MusicUrl is used as is when that file exists, otherwise relative
-                                // to the startup folder; if neither exists the raw value is still
-                                // handed to SoundPlayer.
+                                // to the startup folder; if neither exists no sound is played.
                                 if (File.Exists(filename))
                                 {
 
                                 }
                                 else if (File.Exists(Application.StartupPath + "/" + filename))
                                     filename = Application.StartupPath + "/" + filename;
-                                if (filename != "")
+                                if (File.Exists(filename))
                                 {
                                     SoundPlayer notify = new SoundPlayer(filename);
                                     notify.Play();
@@ -638,7 +637,7 @@ namespace CC
                             }
                             else if (File.Exists(Application.StartupPath + "/" + filename))
                                 filename = Application.StartupPath + "/" + filename;
-                            if (filename !="")
+                            if (File.Exists(filename))
                             {
                                 SoundPlayer notify = new SoundPlayer(filename);
                                 notify.Play();

@@ -543,10 +543,13 @@ namespace CC.Tests
                     CC.Common.config.RemindMode = 1;
                     CC.code.FormAccess.listTM.Clear();
                     CC.code.FormAccess.listTM.Add(new CC.Common.TipMusic("1", "0", "消息提示", "sound/gone.wav"));
+                    CC.code.FormAccess.listTM.Add(new CC.Common.TipMusic("2", "1", "上线提示", "sound/gone.wav"));
                 });
                 try
                 {
                     XmppClientConnection bob = Other("bob");
+                    Presence(bob, PresenceType.available, "1");
+                    Client.Until(() => Item(c, "bob").OnLine == "1");
                     bob.Send(new agsXMPP.protocol.client.Message
                     {
                         Type = MessageType.chat, To = new Jid("alice@" + CC.code.FormAccess.ServerIp), Body = "ring", MsgType = "0",
