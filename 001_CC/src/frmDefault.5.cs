@@ -646,7 +646,7 @@ namespace CC
             iTimeLen++;
             if (iTimeLen >= CC.Common.config.minute * 60)
             {
-                if ((DefaultLogin == 3 && isSuoPin) || DefaultLogin == 2 || DefaultLogin == 7 || DefaultLogin == 8)
+                if ((DefaultLogin == 3 && isSuoPin) || DefaultLogin == 2 || DefaultLogin == (int)CC.Show.StealthShow || DefaultLogin == (int)CC.Show.OfflineShow)
                     return;
                 DefaultLogin = 3;
                 SetLblName();

@@ -683,7 +683,7 @@ namespace CC
 
         public string GetUrl(string returnUrl)
         {
-            string Url = code.FormAccess.WebUrl + "/chatweb/ReturnUrl.aspx?UName=" + System.Web.HttpUtility.UrlDecode(XmppCon.Username) + "&Pwd=" + System.Web.HttpUtility.UrlDecode(Functions.EPas("md5", Encrypt.DES.Decode(XmppCon.Password), 16)) + "&ReturnUrl=" + System.Web.HttpUtility.UrlDecode(returnUrl);
+            string Url = code.FormAccess.WebUrl + "/chatweb/ReturnUrl.aspx?UName=" + System.Web.HttpUtility.UrlEncode(XmppCon.Username) + "&Pwd=" + System.Web.HttpUtility.UrlEncode(Functions.EPas("md5", Encrypt.DES.Decode(XmppCon.Password), 16)) + "&ReturnUrl=" + System.Web.HttpUtility.UrlEncode(returnUrl);
             
             return Url;
         }

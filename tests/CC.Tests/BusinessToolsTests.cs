@@ -256,7 +256,7 @@ namespace CC.Tests
                 // The business centre goes to the browser (none here: the click leaves the client
                 // running) with the address GetUrl builds.
                 c.Ui(() => Client.Call(c.Form, "picShop_Click", c.Form, EventArgs.Empty));
-                Assert.Equal(FormAccess.WebUrl + "/chatweb/ReturnUrl.aspx?UName=alice&Pwd=" + Web.Common.Functions.EPas("md5", "123456", 16) + "&ReturnUrl=" + FormAccess.MemberUrl,
+                Assert.Equal(FormAccess.WebUrl + "/chatweb/ReturnUrl.aspx?UName=alice&Pwd=" + Web.Common.Functions.EPas("md5", "123456", 16) + "&ReturnUrl=" + System.Web.HttpUtility.UrlEncode(FormAccess.MemberUrl),
                     c.Ui(() => c.Form.GetUrl(FormAccess.MemberUrl)));
             }
         }
