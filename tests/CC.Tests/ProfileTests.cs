@@ -438,16 +438,7 @@ namespace CC.Tests
                     Client.Field<TextBox>(pi, "tbSig").Text = "refused";
                     Client.Call(pi, "btnApply_Click", pi, EventArgs.Empty);
                     Connection(pi, CC.code.FormAccess.xmlConn);
-                    Timer closer = new Timer { Interval = 100 };
-                    closer.Tick += (s, e) =>
-                    {
-                        foreach (CC.msgbox.MessageBox m in Application.OpenForms.OfType<CC.msgbox.MessageBox>().ToList())
-                        {
-                            shown.Add(Client.Field<Label>(m, "lblMsg").Text);
-                            m.Close();
-                        }
-                    };
-                    closer.Start();
+                    Timer closer = Closer(shown);
                     Client.Call(pi, "UpdateVcardResult", null, new agsXMPP.protocol.client.IQ(agsXMPP.protocol.client.IqType.error), null);
                     // The same in a contact's profile, for my remark on them.
                     FriendPersonal fp = new FriendPersonal(Offline(), "bob");
@@ -467,6 +458,22 @@ namespace CC.Tests
             }
         }
 
+        /// <summary>A timer on the UI thread that notes and closes every message box.</summary>
+        static Timer Closer(System.Collections.Generic.List<string> shown)
+        {
+            Timer closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (CC.msgbox.MessageBox m in Application.OpenForms.OfType<CC.msgbox.MessageBox>().ToList())
+                {
+                    shown.Add(Client.Field<Label>(m, "lblMsg").Text);
+                    m.Close();
+                }
+            };
+            closer.Start();
+            return closer;
+        }
+
         /// <summary>With no connection, Apply in either profile window shows the message and sends
         /// nothing.</summary>
         [Fact]
@@ -478,16 +485,7 @@ namespace CC.Tests
                 CC.code.FormAccess.xmlConn = new agsXMPP.XmppClientConnection();
                 typeof(agsXMPP.XmppClientConnection).GetProperty("MyJID").GetSetMethod(true).Invoke(CC.code.FormAccess.xmlConn, new object[] { new agsXMPP.Jid("alice", "127.0.0.1", "CC") });
                 System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
-                Timer closer = new Timer { Interval = 100 };
-                closer.Tick += (s, e) =>
-                {
-                    foreach (CC.msgbox.MessageBox m in Application.OpenForms.OfType<CC.msgbox.MessageBox>().ToList())
-                    {
-                        shown.Add(Client.Field<Label>(m, "lblMsg").Text);
-                        m.Close();
-                    }
-                };
-                closer.Start();
+                Timer closer = Closer(shown);
                 FriendPersonal fp = new FriendPersonal(CC.code.FormAccess.xmlConn, "bob");
                 fp.Show();
                 Client.Field<friendRemark>(fp, "friendRemark1").tbRemark.Text = "unsent";
