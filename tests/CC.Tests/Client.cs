@@ -217,6 +217,11 @@ namespace CC.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray().Reverse())
                     try { f.BeginInvoke(new Action(f.Close)); }
                     catch (InvalidOperationException) { }
+            // The fonts and images of the closed windows are finalized now, while no window
+            // draws: libgdiplus could crash (a double free in GdipDeleteFont) where its finalizer
+            // thread deleted fonts while the next client drew.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
     }
 }
