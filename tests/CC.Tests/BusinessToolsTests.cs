@@ -368,6 +368,26 @@ namespace CC.Tests
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
 
+        /// <summary>
+        /// An editor in a window of the test's, run on the UI thread: no window of the program holds
+        /// the editor. host is set before the window runs, so that a test's finally can close it.
+        /// </summary>
+        static CC.control.GRichTextBoxEX Editor(out Form host)
+        {
+            Form h = null;
+            CC.control.GRichTextBoxEX editor = null;
+            Client.OnUiThread(() =>
+            {
+                h = new Form { ClientSize = new Size(400, 200) };
+                editor = new CC.control.GRichTextBoxEX { Dock = DockStyle.Fill };
+                h.Controls.Add(editor);
+            });
+            host = h;
+            Client.queue.Add(() => Application.Run(h));
+            Client.Until(() => h.IsHandleCreated && h.Visible);
+            return editor;
+        }
+
         [Fact]
         public void RichTextEditorPicksImportsInsertsAndSends()
         {
@@ -378,20 +398,11 @@ namespace CC.Tests
             new Bitmap(22, 22).Save(Path.Combine(pictures, "mine.png"), System.Drawing.Imaging.ImageFormat.Png);
             new Bitmap(30, 10).Save(Path.Combine(pictures, "photo.png"), System.Drawing.Imaging.ImageFormat.Png);
             Form host = null;
-            CC.control.GRichTextBoxEX editor = null;
             System.Collections.Generic.List<string> sent = new System.Collections.Generic.List<string>();
             try
             {
-                Client.OnUiThread(() =>
-                {
-                    host = new Form { ClientSize = new Size(400, 200) };
-                    editor = new CC.control.GRichTextBoxEX { Dock = DockStyle.Fill };
-                    editor.SendMessage += (s, e) => sent.Add(e.Text);
-                    host.Controls.Add(editor);
-                });
-                // No window of the program holds the editor: a window of the test's runs it.
-                Client.queue.Add(() => Application.Run(host));
-                Client.Until(() => host.IsHandleCreated && host.Visible);
+                CC.control.GRichTextBoxEX editor = Editor(out host);
+                editor.SendMessage += (s, e) => sent.Add(e.Text);
                 CC.Controls.GRichTextBox box = editor.GRichTextBox;
 
                 // The emoticon button: the picker lists the emotion folder; picking one inserts it.
@@ -446,19 +457,11 @@ namespace CC.Tests
             new Bitmap(20, 20).Save(Path.Combine(emotion, "smile.png"), System.Drawing.Imaging.ImageFormat.Png);
             new Bitmap(30, 10).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
             Form host = null;
-            CC.control.GRichTextBoxEX editor = null;
             string pictures = null, rtf = null;
             try
             {
-                Client.OnUiThread(() =>
-                {
-                    host = new Form { ClientSize = new Size(400, 200) };
-                    editor = new CC.control.GRichTextBoxEX { Dock = DockStyle.Fill };
-                    editor.SendMessage += (s, e) => { pictures = editor.GRichTextBox.GetImageInfo(); rtf = e.Rtf; };
-                    host.Controls.Add(editor);
-                });
-                Client.queue.Add(() => Application.Run(host));
-                Client.Until(() => host.IsHandleCreated && host.Visible);
+                CC.control.GRichTextBoxEX editor = Editor(out host);
+                editor.SendMessage += (s, e) => { pictures = editor.GRichTextBox.GetImageInfo(); rtf = e.Rtf; };
                 CC.Controls.GRichTextBox box = editor.GRichTextBox;
                 // The toolbar shows its icons from the start.
                 Assert.NotNull(host.Invoke(new Func<object>(() => Client.Field<CC.Controls.GButton>(editor, "btnemotion").BackgroundImage)));
@@ -508,17 +511,9 @@ namespace CC.Tests
                 new Bitmap(4, 4).Save(Path.Combine(emotion, "e" + i + ".png"), System.Drawing.Imaging.ImageFormat.Png);
             new Bitmap(22, 22).Save(Path.Combine(pictures, "mine.png"), System.Drawing.Imaging.ImageFormat.Png);
             Form host = null;
-            CC.control.GRichTextBoxEX editor = null;
             try
             {
-                Client.OnUiThread(() =>
-                {
-                    host = new Form { ClientSize = new Size(400, 200) };
-                    editor = new CC.control.GRichTextBoxEX { Dock = DockStyle.Fill };
-                    host.Controls.Add(editor);
-                });
-                Client.queue.Add(() => Application.Run(host));
-                Client.Until(() => host.IsHandleCreated && host.Visible);
+                CC.control.GRichTextBoxEX editor = Editor(out host);
                 CC.Controls.GRichTextBox box = editor.GRichTextBox;
 
                 // Forward, back, forward, forward: each page shows its own files, once.
