@@ -33,7 +33,7 @@ namespace CC.Tests
             string users = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Users");
             if (Directory.Exists(users))
                 Directory.Delete(users, true);
-            File.Copy(Path.Combine(Root, "001_CC/obj/Debug/net48/user.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "user.db"), true);
+            File.Copy(Path.Combine(Root, "CC/obj/Debug/net48/user.db"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "user.db"), true);
             // Mono's file dialog opens in the folder it used last (~/.mono/mwf_config), or on the
             // desktop where that folder is gone; the tests type a full path and press Open, which
             // it refuses while that folder does not exist.
