@@ -16,7 +16,7 @@ namespace CC.Tests
 
         private static string[] Sources()
         {
-            return new[] { "CC/src", "003_CALMENO/src" }
+            return new[] { "CC/src" }
                 .SelectMany(d => Directory.GetFiles(Path.Combine(Root, d), "*.cs", SearchOption.AllDirectories)).ToArray();
         }
 
