@@ -13,7 +13,7 @@ using Xunit;
 
 namespace CC.Tests
 {
-    /// <summary>The library jobs L01–L10 of Web.NetContent and 005_WebConfig.</summary>
+    /// <summary>The library jobs L01–L10 of Web.NetContent and Web.Config.</summary>
     public class WebLibraryTests
     {
         private readonly ContentOP co = new ContentOP();
