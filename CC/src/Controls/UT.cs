@@ -125,8 +125,7 @@ namespace CC.Controls
             // The image is scaled to 24x24 before the icon is made.
             Image thumb = image.GetThumbnailImage(24,24,null,IntPtr.Zero);
             Bitmap icon = thumb as Bitmap;
-            IntPtr IconH = icon.GetHicon();
-            return Icon.FromHandle(IconH);
+            return Icon.FromHandle(icon.GetHicon());
         }
 
         public static Image GetDisableImage(Image image)
