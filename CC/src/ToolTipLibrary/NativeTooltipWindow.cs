@@ -42,7 +42,7 @@ namespace ToolTipLibrary
             cp.ClassName = TOOLTIP_CLASS;
             // 0x80000000 is WS_POPUP, needed so the tooltip floats as its own window; TTS_BALLOON
             // gives the balloon shape.
-            cp.Style = unchecked((int)0x80000000) |  (int)TTS_BALLOON;
+            cp.Style = unchecked((int)0x80000000) | TTS_BALLOON;
             cp.Caption = null;
             return cp;
         }
