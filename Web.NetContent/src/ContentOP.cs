@@ -18,8 +18,7 @@ namespace Web.NetContent
         /// </summary>
         public string regularExpressionsOfHTML(string TempContent)
         {
-            TempContent = Regex.Replace(TempContent, @"<[^>]*>", "");
-            return TempContent;
+            return Regex.Replace(TempContent, @"<[^>]*>", "");
         }
         public string ClearStyle(string strHtml)
         {
@@ -49,7 +48,6 @@ namespace Web.NetContent
                                   "<table>",
                                   "",
                                   };
-            string testStrOld = regexstr[0];
             string resultStrNew = strHtml;
             for (int i = 0; i < regexstr.Length; i++)
             {
@@ -95,7 +93,6 @@ namespace Web.NetContent
             //去除链接
             string[] regexstr = { "<a.*?>" };
             string[] regstr = { "" };
-            string testStrOld = regexstr[0];
             string resultStrNew = strHtml;
             for (int i = 0; i < regexstr.Length; i++)
             {
@@ -119,7 +116,6 @@ namespace Web.NetContent
             string[] regexstr = { "<img[^>]*?>.*?</img>", 
                                   "<img[^>]*?/>" };
             string[] regstr = { "", "" };
-            string testStrOld = regexstr[0];
             string resultStrNew = strHtml;
             for (int i = 0; i < regexstr.Length; i++)
             {
@@ -136,7 +132,6 @@ namespace Web.NetContent
             //  去除JS
             string[] regexstr = { "<script[^>]*?>.*?</script>" };
             string[] regstr = { "" };
-            string testStrOld = regexstr[0];
             string resultStrNew = strHtml;
             for (int i = 0; i < regexstr.Length; i++)
             {
@@ -153,7 +148,6 @@ namespace Web.NetContent
             //  去除注释
             string[] regexstr = { "<!--(.*?)-->" };
             string[] regstr = { "" };
-            string testStrOld = regexstr[0];
             string resultStrNew = strHtml;
             for (int i = 0; i < regexstr.Length; i++)
             {
@@ -209,7 +203,6 @@ namespace Web.NetContent
             };//过滤的规则
 
 
-            string newReg = aryReg[0];
             string strOutput = strHtml;
             for (int i = 0; i < aryReg.Length; i++)
             {
@@ -291,7 +284,7 @@ namespace Web.NetContent
             HttpWebResponse res = null;
             Stream resstrem = null;
             string Encodings;
-            Encoding EncodingT = System.Text.Encoding.Default;//初始化编码
+            Encoding defaultEncoding = System.Text.Encoding.Default;//初始化编码
             // The cookie is read from DataCache under RC.CookieName, where PostHtml2 stores it
             // when IsGetCookie is set.
             DataCache oDataCache = new DataCache();
@@ -351,7 +344,7 @@ namespace Web.NetContent
                         // detector decides nothing) is written back to RC.Encoding.
                         if (Encodings.Trim().Length == 0)
                         {
-                            Encodings = AutoGetEncoding(ms) ?? EncodingT.WebName;
+                            Encodings = AutoGetEncoding(ms) ?? defaultEncoding.WebName;
                         }
                         string strHtml = System.Text.Encoding.GetEncoding(Encodings).GetString(buf);
 
@@ -384,7 +377,7 @@ namespace Web.NetContent
                     // The count starts from the caller's value. From 0 the request is tried five
                     // times in all: counts 1 to 4 retry, and 5 logs, sets RC.Status and returns
                     // with Html unchanged.
-                    ReConnHttp = ReConnHttp = ReConnHttp + 1;
+                    ReConnHttp = ReConnHttp + 1;
                     if (ReConnHttp >= 5)
                     {
                         Utils.WriteLogFile("/Error/Connect", "ReConnHttp:" + ReConnHttp);
@@ -521,7 +514,6 @@ namespace Web.NetContent
             req.AllowWriteStreamBuffering = false;
             req.ServicePoint.Expect100Continue = RC.Expect100Continue;
             req.Timeout = RC.Timeout;
-            long length = FormData.Length + HeaderData.Length + FooterData.Length;//得到请求流长度
 
 
 
@@ -543,24 +535,15 @@ namespace Web.NetContent
                 int Readsize = 4096;
                 byte[] buffer = new byte[Readsize];
 
-                long length2 = 0;//已发送的字节数
-
-                DateTime startTime = DateTime.Now;
-
                 Readsize = br.Read(buffer, 0, Readsize);
                 Stream sendStream = req.GetRequestStream();
                 while (Readsize > 0)
                 {
                     sendStream.Write(buffer, 0, Readsize);
-                    length2 += Readsize;//更新已发送的字节数
-
-                    TimeSpan ts = DateTime.Now - startTime;
-                    double t = ts.TotalSeconds;
-
                     Readsize = br.Read(buffer, 0, Readsize);
                 }
                 sendStream.Close();
-                WebResponse httpWResp = (WebResponse)req.GetResponse();
+                WebResponse httpWResp = req.GetResponse();
 
                 Stream responseStream = httpWResp.GetResponseStream();
                 StreamReader myStreamReader = new StreamReader(responseStream, System.Text.Encoding.Default);
@@ -612,16 +595,14 @@ namespace Web.NetContent
             byte[] bytes = new byte[fileStream.Length];
             fileStream.Read(bytes, 0, bytes.Length);
             fileStream.Close();
-            Stream stream = new MemoryStream(bytes) as Stream;
-            return stream;
+            return new MemoryStream(bytes);
 
         }
         #endregion Myfunction
 
         public string DownFile(string URL, string SaveName)
         {
-            string autoName = DownFiles(URL, SaveName);
-            return autoName;
+            return DownFiles(URL, SaveName);
         }
         public string DownFiles(string URL, string SaveName)
         {
@@ -707,13 +688,13 @@ namespace Web.NetContent
         /// <param name="str">提取范围</param>
         /// <param name="start">开始</param>
         /// <param name="last">结束</param>
-        /// <param name="n">是否提取第一个</param>
+        /// <param name="wrapInMarkers">是否提取第一个</param>
         /// <returns></returns>
-        public string GetContentRE(string str, string start, string last, bool n)
+        public string GetContentRE(string str, string start, string last, bool wrapInMarkers)
         {
-            // n = true wraps each match in its markers. It does not limit the result to the first
-            // match.
-            return GetContentRE(str, start, last, "(.*?)", n, false, "", "", -1, 1);
+            // wrapInMarkers = true wraps each match in its markers. It does not limit the result to
+            // the first match.
+            return GetContentRE(str, start, last, "(.*?)", wrapInMarkers, false, "", "", -1, 1);
         }
         /// <summary>
         /// 正则提取指定内容
@@ -755,14 +736,14 @@ namespace Web.NetContent
         /// <param name="start">开始范围</param>
         /// <param name="last">结束范围</param>
         /// <param name="REx">要匹配的正则表达式</param>
-        /// <param name="n">是否全部返回</param>
+        /// <param name="wrapInMarkers">是否全部返回</param>
         /// <param name="Dstr">是否单引号换成双引号，IE下写函数换一下</param>
         /// <param name="Separator">存储的分割符，string.Empty为只匹配第一个</param>
         /// <param name="IndexOf">检查不包含该字符的，略过</param>
         /// <param name="McCount">循化匹配次数，为-1全部页显示</param>
         /// <param name="RegexGroup">返回哪个匹配组</param>
         /// <returns>返回匹配到的内容，并添加到字符串</returns>
-        public string GetContentRE(string str, string start, string last, string REx, bool n, bool Dstr, string Separator, string IndexOf, int McCount, int RegexGroup)
+        public string GetContentRE(string str, string start, string last, string REx, bool wrapInMarkers, bool Dstr, string Separator, string IndexOf, int McCount, int RegexGroup)
         {
             // start and last go into the pattern unescaped, so '.', '(' or '?' in a marker act as
             // regex syntax and need escaping for a literal match. No options are set, so matching
@@ -771,10 +752,10 @@ namespace Web.NetContent
             string newstart;
             string Rex = REx;//第一个定义为正则表达式
             string newlast;
-            string Axek;
-            Regex newaxek;
+            string pattern;
+            Regex regex;
             string Source;
-            MatchCollection newaxek2;
+            MatchCollection matches;
             int i;
             // Dstr turns single quotes into double quotes in both markers before the pattern is
             // built, and the output uses the swapped markers too.
@@ -788,22 +769,22 @@ namespace Web.NetContent
                 newstart = start;
                 newlast = last;
             }
-            Axek = newstart + Rex + newlast;
-            string z = "";
-            newaxek = new Regex(Axek);
+            pattern = newstart + Rex + newlast;
+            string result = "";
+            regex = new Regex(pattern);
             Source = str;
-            newaxek2 = newaxek.Matches(Source);
+            matches = regex.Matches(Source);
             // A negative McCount, or one at least the match count, takes every match. With 5
             // matches, McCount 3 uses the first three, 10 uses all five and 0 uses none.
-            if ((McCount) >= newaxek2.Count)
+            if ((McCount) >= matches.Count)
             {
-                McCount = newaxek2.Count;
+                McCount = matches.Count;
             }
             if (McCount <= -1)
             {
-                McCount = newaxek2.Count;
+                McCount = matches.Count;
             }
-            if (n == false)
+            if (wrapInMarkers == false)
             {
                 for (i = 0; i <= (McCount - 1); i++)
                 {
@@ -813,19 +794,19 @@ namespace Web.NetContent
                         // "," give "a,b,". An empty Separator still joins all matches, just with
                         // nothing between them. A RegexGroup the pattern lacks yields an empty
                         // value, not an exception.
-                        z = (z + newaxek2[i].Groups[RegexGroup].Value.Trim() + Separator);
+                        result = (result + matches[i].Groups[RegexGroup].Value.Trim() + Separator);
                     }
                     else
                     {
                         // Only items whose trimmed value contains IndexOf are kept.
-                        if (newaxek2[i].Groups[RegexGroup].Value.Trim().IndexOf(IndexOf) != -1)
+                        if (matches[i].Groups[RegexGroup].Value.Trim().IndexOf(IndexOf) != -1)
                         {
-                            z = (z + newaxek2[i].Groups[RegexGroup].Value.Trim() + Separator);
+                            result = (result + matches[i].Groups[RegexGroup].Value.Trim() + Separator);
                         }
                     }
                 }
             }
-            else if (n == T)
+            else if (wrapInMarkers == T)
             {
                 for (i = 0; i <= (McCount - 1); i++)
                 {
@@ -833,18 +814,18 @@ namespace Web.NetContent
                     {
                         // Each item is rebuilt as start + value + Separator + last, so the
                         // separator sits before the end marker.
-                        z = (z + newstart + newaxek2[i].Groups[RegexGroup].Value.Trim() + Separator + newlast);
+                        result = (result + newstart + matches[i].Groups[RegexGroup].Value.Trim() + Separator + newlast);
                     }
                     else
                     {
-                        if (newaxek2[i].Groups[RegexGroup].Value.Trim().IndexOf(IndexOf) != -1)
+                        if (matches[i].Groups[RegexGroup].Value.Trim().IndexOf(IndexOf) != -1)
                         {
-                            z = (z + newstart + newaxek2[i].Groups[RegexGroup].Value.Trim() + Separator + newlast);
+                            result = (result + newstart + matches[i].Groups[RegexGroup].Value.Trim() + Separator + newlast);
                         }
                     }
                 }
             }
-            return ((z == "") ? "" : z);
+            return result;
         }
   
         #endregion
