@@ -38,7 +38,7 @@ namespace Web.Config
         { 
             // This reads the current web request, so it works only while a request is being
             // handled. With no request, HttpContext.Current is null and this line throws.
-            string currentdomaim = HttpContext.Current.Request.Url.Host.ToString();
+            string currentdomaim = HttpContext.Current.Request.Url.Host;
            
             // These checks use Contains, not an exact match, so a host that merely includes one of
             // these names still gets that name. The first match wins, so the order of the checks
