@@ -431,7 +431,7 @@ namespace CC.Personal
         /// Index of the tab now shown: 0 basic, 1 contact, 2 job, 3 remark. ConvertImage reads and
         /// updates it.
         /// </summary>
-        private int Lv = 0;
+        private int currentTab = 0;
         private XmppClientConnection _connection;
         #region 构造函数
         public FriendPersonal(XmppClientConnection con, string FriendUserId)
@@ -637,7 +637,7 @@ namespace CC.Personal
         #region 头标签
         private void lblBase_Click(object sender, EventArgs e)
         {
-            if (Lv != 0)
+            if (currentTab != 0)
             {
                 friendRemark1.Visible = false;
                 friendRemark1.Location = new Point(0, 500);
@@ -653,7 +653,7 @@ namespace CC.Personal
 
         private void lblContact_Click(object sender, EventArgs e)
         {
-            if (Lv != 1)
+            if (currentTab != 1)
             {
                 friendRemark1.Visible = false;
                 friendRemark1.Location = new Point(0, 500);
@@ -668,7 +668,7 @@ namespace CC.Personal
 
         private void lblJob_Click(object sender, EventArgs e)
         {
-            if (Lv != 2)
+            if (currentTab != 2)
             {
                 friendRemark1.Visible = false;
                 friendRemark1.Location = new Point(0, 500);
@@ -687,7 +687,7 @@ namespace CC.Personal
         /// </summary>
         private void lblRemark_Click(object sender, EventArgs e)
         {
-            if (Lv !=3)
+            if (currentTab !=3)
             {                
                 webInfo1.Visible = false;
                 webInfo1.Location = new Point(0,500);
@@ -699,15 +699,15 @@ namespace CC.Personal
         #endregion
         #region 标签切换 头像切换
         /// <summary>
-        /// Gives the tab num the selected image and the tab Lv the unselected one, then records
-        /// num. When num equals Lv nothing is redrawn, so the first call from Load leaves the
+        /// Gives the tab newTab the selected image and the tab currentTab the unselected one, then records
+        /// newTab. When newTab equals currentTab nothing is redrawn, so the first call from Load leaves the
         /// designer images in place.
         /// </summary>
-        private void ConvertImage(int num)
+        private void ConvertImage(int newTab)
         {
-            if (Lv != num)
+            if (currentTab != newTab)
             {
-                switch (num)
+                switch (newTab)
                 {
                     case 0:
                         lblBase.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.lxxx_dqbj.gif"));
@@ -726,7 +726,7 @@ namespace CC.Personal
                         lblRemark.Refresh();
                         break;
                 }
-                switch (Lv)
+                switch (currentTab)
                 {
                     case 0:
                         lblBase.Image = Image.FromStream(AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.lxxx_fdqbj.gif"));
@@ -745,7 +745,7 @@ namespace CC.Personal
                         lblRemark.Refresh();
                         break;
                 }
-                Lv = num;
+                currentTab = newTab;
             }
         }
         #endregion
@@ -889,8 +889,7 @@ namespace CC.Personal
         #region 窗口消息
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
-            int Msg = m.Msg;
-            switch (Msg)
+            switch (m.Msg)
             {
                 // This custom message reloads the profile with the remark available and brings the
                 // window forward. Every message, this one included, still goes to the base

@@ -28,7 +28,7 @@ namespace CC.Personal
       
         private bool isMouseDown = false;
         private Point mouseOffset;
-        private int Lv = 0;
+        private int currentTab = 0;
         private string isupdate;
         private bool update = false;
 
@@ -249,7 +249,7 @@ namespace CC.Personal
 
         private void lblBase_Click(object sender, EventArgs e)
         {
-            if (!(Lv == 0))
+            if (!(currentTab == 0))
             {
                 foreach (Control uc in panel1.Controls)
                 {
@@ -268,13 +268,13 @@ namespace CC.Personal
         /// <summary>
         /// 把lable变成动态
         /// </summary>
-        private void ConvertImage(int num)
+        private void ConvertImage(int newTab)
         {
-            // Lv holds the shown tab, 0 to 3. Only the new tab gets the active label image and is
+            // currentTab holds the shown tab, 0 to 3. Only the new tab gets the active label image and is
             // shown, and only the old one is switched back and parked.
-            if (!(Lv == num))
+            if (!(currentTab == newTab))
             {
-                switch (num)
+                switch (newTab)
                 {
                     case 0:
                         lblBase.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.lxxx_dqbj.gif"));
@@ -302,7 +302,7 @@ namespace CC.Personal
                         break;
                 }
 
-                switch (Lv)
+                switch (currentTab)
                 {
                     case 0:
                         lblBase.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.lxxx_fdqbj.gif"));
@@ -330,7 +330,7 @@ namespace CC.Personal
                         break;
                 }
 
-                Lv = num;
+                currentTab = newTab;
             }
             // This runs on every tab click, even on the tab already shown. That clears IsUpdate
             // and disables Apply, but isUpdate keeps recording earlier edits.
@@ -375,7 +375,7 @@ namespace CC.Personal
         }
         private void lblContact_Click(object sender, EventArgs e)
         {
-            if (!(Lv == 1))
+            if (!(currentTab == 1))
             {
                 foreach (Control uc in panel1.Controls)
                 {
@@ -391,7 +391,7 @@ namespace CC.Personal
 
         private void lblJob_Click(object sender, EventArgs e)
         {
-            if (!(Lv == 2))
+            if (!(currentTab == 2))
             {
                 foreach (Control uc in panel1.Controls)
                 {
@@ -407,7 +407,7 @@ namespace CC.Personal
 
         private void lblRemark_Click(object sender, EventArgs e)
         {
-            if (!(Lv == 3))
+            if (!(currentTab == 3))
             {
                 foreach (Control uc in panel1.Controls)
                 {
@@ -525,7 +525,7 @@ namespace CC.Personal
                     {
                         // -1 means the system window is not open. Otherwise it receives message
                         // 10000 with 10 as the last argument.
-                        Win32.SendMessage((IntPtr)ClassName.SystemManage, 10000, 0, 10);
+                        Win32.SendMessage((IntPtr)ClassName.SystemManage, Windows.APP_WPARAM_ACTIVE, 0, 10);
                     }
                     #region “ 图像转换 ”
                     // An empty sex field uses the same icon set as "男". Any other non-empty text
@@ -666,12 +666,11 @@ namespace CC.Personal
 
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
-            int message = m.Msg;
-            switch (message)
+            switch (m.Msg)
             {
                 // Message 10000 restores a minimized form and brings it to the front. The message
                 // still goes on to base.WndProc.
-                case 10000:
+                case Windows.APP_WPARAM_ACTIVE:
                     {
                         if (this.WindowState == FormWindowState.Minimized)
                             WindowState = FormWindowState.Normal;
