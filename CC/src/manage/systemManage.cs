@@ -663,11 +663,10 @@ namespace CC.manage
         public static extern IntPtr SendMessage(IntPtr hWnd, int msg, int wparam, int lparam);
         protected override void WndProc(ref   Message  m)   
         {  
-            int iMsg = (int)m.Msg;  
             // Other windows reach this dialog by sending message 10000 to the handle kept in
             // ClassName.SystemManage, with a page number in LParam. base.WndProc still runs for
             // this message afterwards.
-            if (iMsg==10000)//监听发送过来的窗口消息
+            if (m.Msg==Windows.APP_WPARAM_ACTIVE)//监听发送过来的窗口消息
             {
                 // LParam 10 only rebinds the signature page and leaves the window as it is, so
                 // this path never reaches case 10 of ShowPanel.
