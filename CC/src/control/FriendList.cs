@@ -141,12 +141,12 @@ namespace CC.control
         /// <param name="e"></param>
         private void treeView_MouseMove(object sender, MouseEventArgs e)
         {
-            agsXMPP.ui.roster.RosterNode test = rosterControl.treeView.GetNodeAt(e.X, e.Y) as agsXMPP.ui.roster.RosterNode;
-            if (test != null)
+            agsXMPP.ui.roster.RosterNode rosterNode = rosterControl.treeView.GetNodeAt(e.X, e.Y) as agsXMPP.ui.roster.RosterNode;
+            if (rosterNode != null)
             {
                 // A node without a parent is a group header. Hovering over a header, or over empty
                 // space, clears the current node and starts the hide countdown.
-                if (test.Parent == null)
+                if (rosterNode.Parent == null)
                 {
                     FormAccess.node = null;
                     onHideDetails(this);
@@ -253,21 +253,21 @@ namespace CC.control
                         try
                         {
                             Control control = this.Parent;
-                            int left1 = 0;
+                            int parentScreenLeft = 0;
                             // This loop sums Left over every ancestor, unlike the loop above. A
-                            // parent at 10 inside a form at 300 gives left1 = 310.
+                            // parent at 10 inside a form at 300 gives parentScreenLeft = 310.
                             while (control != null)
                             {
-                                left1 += control.Left;
+                                parentScreenLeft += control.Left;
                                 control = control.Parent;
                             }
                             // If there is less room to the left of the panel than the details
                             // window's width, the window opens to the right of the parent.
                             // Otherwise it opens to the left of this control.
-                            if (left1 < frmuser.Width)
-                                frmuser.Left = left1 + this.Parent.Width;
+                            if (parentScreenLeft < frmuser.Width)
+                                frmuser.Left = parentScreenLeft + this.Parent.Width;
                             else
-                                frmuser.Left = left1 + this.Left - frmuser.Width;
+                                frmuser.Left = parentScreenLeft + this.Left - frmuser.Width;
                         }
                         catch (Exception)
                         {
@@ -540,17 +540,17 @@ namespace CC.control
             {
                 if (iq.Type == IqType.result)
                 {
-                    string[] ss = iq.Value.Split('|');
+                    string[] reply = iq.Value.Split('|');
                     // The reply value is read as "groupId|status". Status "1" means leaving
                     // failed, and "-1" means an administrator must be set first. Any other status
                     // counts as success, so the group's row and its unread entry are removed.
-                    if (ss[1] == "1")
+                    if (reply[1] == "1")
                     {
                         MessageBox msg1 = new MessageBox("退出失败!");
                         msg1.ShowDialog();
                         return;
                     }
-                    if (ss[1] == "-1")
+                    if (reply[1] == "-1")
                     {
                         MessageBox msg1 = new MessageBox("请先设置一个管理员再退出该群！");
                         msg1.ShowDialog();
@@ -559,15 +559,15 @@ namespace CC.control
                     // Only the first row whose group id matches is removed.
                     for (int i = 0; i < lvGroup.Items.Count; i++)
                     {
-                        if (((CC.Common.Model.BusinessDistrict)((listViewItem)lvGroup.Items[i]).Value).Id == ss[0])
+                        if (((CC.Common.Model.BusinessDistrict)((listViewItem)lvGroup.Items[i]).Value).Id == reply[0])
                         {
                             lvGroup.Items.Remove(lvGroup.Items[i]);
                             break;
                         }
                     }
-                    if (FormAccess.NoReadMsg.ContainsKey(ss[0]))
+                    if (FormAccess.NoReadMsg.ContainsKey(reply[0]))
                     {
-                        FormAccess.NoReadMsg.Remove(ss[0]);
+                        FormAccess.NoReadMsg.Remove(reply[0]);
                     }
                 }
             }
