@@ -88,10 +88,10 @@ namespace CC.control
                 Rectangle rect = GetItemRectangle(i);
                 if (i == index)
                 {
-                    Rectangle r2 = rect;
-                    r2.Width-=2;
-                    r2.Height-=2;
-                    g.DrawRectangle(new Pen(Color.Gray), r2);
+                    Rectangle frame = rect;
+                    frame.Width-=2;
+                    frame.Height-=2;
+                    g.DrawRectangle(new Pen(Color.Gray), frame);
                 }
               
                 // The image sits 2 pixels inside its cell on every side, so the gray hover frame
@@ -168,7 +168,7 @@ namespace CC.control
         {
             // Hit testing reads the current cursor position rather than event coordinates, so
             // OnClick can use it as well.
-            Rectangle rect = ES;
+            Rectangle rect = EmotionArea;
             Point pt = PointToClient(MousePosition);
             if (rect.Contains(pt))
             {
@@ -200,7 +200,7 @@ namespace CC.control
         /// <summary>
         /// 表情区域的矩形
         /// </summary>
-		Rectangle ES
+		Rectangle EmotionArea
         {
             get
             {
@@ -289,13 +289,13 @@ namespace CC.control
             if (innerList == null) innerList = new EmotionList();
             //计算当前页索引
             int fromIndex=COLUMNS*ROWS*curPage;
-            string[] fs = Directory.GetFiles(dir);
+            string[] files = Directory.GetFiles(dir);
             // Only the current page's slice of the folder listing is read, and it is appended to
             // the end of innerList. List positions match file positions only while pages are
             // loaded in order.
-            for (int i = fromIndex; i < fromIndex + (COLUMNS * ROWS) && i < fs.Length; i++)
+            for (int i = fromIndex; i < fromIndex + (COLUMNS * ROWS) && i < files.Length; i++)
             {
-                string f = fs[i];
+                string f = files[i];
                 // The check is a case-sensitive substring search, so ".GIF" is skipped.
                 if (".gif .bmp .jpg .jpeg .png .ico .psd ".IndexOf(Path.GetExtension(f)) == -1)
                 {

@@ -390,10 +390,10 @@ namespace CC.control
             item.Image = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.szl_dh.png"));
         }
 
-        public void SetStatus(int num)
+        public void SetStatus(int status)
         {
-            DefaultLog = num;
-            switch(num)
+            DefaultLog = status;
+            switch(status)
             {
                 case 1:
                     picStatus.Visible = false;
