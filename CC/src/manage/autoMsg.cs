@@ -75,17 +75,15 @@ namespace CC.manage
         }
         private void cbFontName_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string TempFontName = this.cbFontName.Text;
             // The new font takes size and style from the whole box's Font, not from the selection.
-            this.RecordBoxFont = new Font(TempFontName, this.RTBRecord.Font.Size, this.RTBRecord.Font.Style);    
+            this.RecordBoxFont = new Font(this.cbFontName.Text, this.RTBRecord.Font.Size, this.RTBRecord.Font.Style);    
             this.RTBRecord.SelectionFont = this.RecordBoxFont;
         }
         private void cbFontSize_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string TempFontSize = this.cbFontSize.Text;
             // The list items are whole numbers from 8 to 36. Text that is not an integer would
             // make ToInt32 throw a FormatException.
-            this.RecordBoxFont = new Font(this.RTBRecord.Font.FontFamily.Name, (float)Convert.ToInt32(TempFontSize), this.RTBRecord.Font.Style);
+            this.RecordBoxFont = new Font(this.RTBRecord.Font.FontFamily.Name, (float)Convert.ToInt32(this.cbFontSize.Text), this.RTBRecord.Font.Style);
             this.RTBRecord.SelectionFont = this.RecordBoxFont;
         }
         private void picbold_Click(object sender, EventArgs e)
