@@ -85,7 +85,7 @@ namespace CC
         /// <summary>
         /// 此商圈的工号名称集合
         /// </summary>
-        private Hashtable htable = new Hashtable();
+        private Hashtable clickedMembers = new Hashtable();
 
         /// <summary>
         /// 成员名称用户 ID
@@ -303,32 +303,32 @@ namespace CC
                 this.lvFriendList.Columns.Add(columnHeader);
                 foreach (RosterItem item in ri)
                 {
-                    String[] str = new String[2];
-                    str[0] = item.UserId;
+                    String[] subItems = new String[2];
+                    subItems[0] = item.UserId;
                     // UserId must be unique within the roster, because Hashtable.Add throws on a
                     // repeat.
                     userList.Add(item.UserId, item.UserName);
-                    String strdis = "";
+                    String displayName = "";
                     // Alias "2" and "1" append the labels shown. The promote and demote handlers
                     // later add or strip the "(管理员)" suffix on the item text.
                     if (item.Alias == "2")
                     {
-                        str[1] = item.Name + "(激活者)";
-                        strdis = item.Name + "(激活者)";
+                        subItems[1] = item.Name + "(激活者)";
+                        displayName = item.Name + "(激活者)";
                     }
                     else if (item.Alias == "1")
                     {
-                        str[1] = item.Name + "(管理员)";
-                        strdis = item.Name + "(管理员)";
+                        subItems[1] = item.Name + "(管理员)";
+                        displayName = item.Name + "(管理员)";
                     }
                     else
                     {
-                        str[1] = item.Name;
-                        strdis = item.Name;
+                        subItems[1] = item.Name;
+                        displayName = item.Name;
                     }
 
                     //用户IQ对象定义
-                    CC.UI.Misc.listViewItem li = new CC.UI.Misc.listViewItem(strdis, new CC.Common.Model.BusinessFriend(item.UserId, item.UserName, item.IsShield, item.UserType, item.HeaderNum, item.IsValidate, item.Alias), str);
+                    CC.UI.Misc.listViewItem li = new CC.UI.Misc.listViewItem(displayName, new CC.Common.Model.BusinessFriend(item.UserId, item.UserName, item.IsShield, item.UserType, item.HeaderNum, item.IsValidate, item.Alias), subItems);
                     // Name is set to UserName so that lvFriendList.Items.Find can locate the row
                     // by user name after a role change.
                     li.Name = item.UserName;
@@ -343,41 +343,41 @@ namespace CC
                     else if (item.OnLine == "2" || item.OnLine == "4" || item.OnLine == "6")
                     {
                         //获取ImageList中是否存在相应的图片
-                        Int32 numIndex = Convert.ToInt32(item.Header);
+                        Int32 header = Convert.ToInt32(item.Header);
                         // Composites are cached in the shared image list under a string key,
                         // Header + 50 here, so members with the same header share one entry.
                         // Example: header 7 uses key "57".
-                        Int32 numexit = this.lvFriendList.SmallImageList.Images.IndexOfKey((numIndex + 50).ToString());
-                        if (numexit != -1)
+                        Int32 cachedIndex = this.lvFriendList.SmallImageList.Images.IndexOfKey((header + 50).ToString());
+                        if (cachedIndex != -1)
                         {
-                            li.ImageIndex = numexit;
+                            li.ImageIndex = cachedIndex;
                         }
                         else
                         {
-                            Image im = this.lvFriendList.SmallImageList.Images[numIndex];
+                            Image im = this.lvFriendList.SmallImageList.Images[header];
                             // AddStrip returns the index of the image just added. The key is set
                             // on it so the next lookup finds it.
-                            Int32 num = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
-                            li.ImageIndex = num;
-                            this.lvFriendList.SmallImageList.Images.SetKeyName(num, (numIndex + 50).ToString());
+                            Int32 addedIndex = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
+                            li.ImageIndex = addedIndex;
+                            this.lvFriendList.SmallImageList.Images.SetKeyName(addedIndex, (header + 50).ToString());
                         }
                     }
                     else if (item.OnLine == "3" || item.OnLine == "5")
                     {
                         //获取ImageList中是否存在相应的图片
-                        Int32 numIndex = Convert.ToInt32(item.Header);
+                        Int32 header = Convert.ToInt32(item.Header);
                         // The same caching under Header + 75. Example: header 7 uses key "82".
-                        Int32 numexit = this.lvFriendList.SmallImageList.Images.IndexOfKey((numIndex + 75).ToString());
-                        if (numexit != -1)
+                        Int32 cachedIndex = this.lvFriendList.SmallImageList.Images.IndexOfKey((header + 75).ToString());
+                        if (cachedIndex != -1)
                         {
-                            li.ImageIndex = numexit;
+                            li.ImageIndex = cachedIndex;
                         }
                         else
                         {
-                            Image im = this.lvFriendList.SmallImageList.Images[numIndex];
-                            Int32 num = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
-                            li.ImageIndex = num;
-                            this.lvFriendList.SmallImageList.Images.SetKeyName(num, (numIndex + 75).ToString());
+                            Image im = this.lvFriendList.SmallImageList.Images[header];
+                            Int32 addedIndex = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
+                            li.ImageIndex = addedIndex;
+                            this.lvFriendList.SmallImageList.Images.SetKeyName(addedIndex, (header + 75).ToString());
                         }
                     }
                     else
@@ -451,8 +451,7 @@ namespace CC
                     if (this.lvFriendList.InvokeRequired)
                     {
                         listViewDelegate d = new listViewDelegate(this.SetListViewItem);
-                        object[] complexForm = { ri };
-                        this.lvFriendList.Invoke(d, complexForm);
+                        this.lvFriendList.Invoke(d, new object[] { ri });
                     }
                     else
                     {
@@ -486,8 +485,7 @@ namespace CC
                 if (lblGroupName.InvokeRequired)
                 {
                     DeleteSet d = SetControl;
-                    object[] arrobj = { iq };
-                    this.Invoke(d, arrobj);
+                    this.Invoke(d, new object[] { iq });
                 }
                 else
                 {
@@ -544,20 +542,20 @@ namespace CC
             {
                 foreach (System.Data.DataRow dr in ds.Tables[0].Rows)
                 {
-                    string hs = "";
+                    string rowKey = "";
                     // The key is the MD5 of all column values joined together. A row already shown
                     // in this window is skipped, so running the replay again adds only new rows.
                     // Every column must hold a string, because the loop casts each value.
                     foreach (string item in dr.ItemArray)
                     {
-                        hs += item;
+                        rowKey += item;
                     }
-                    hs = CC.Common.Utils.CreateMD5Hash(hs);
-                    if (hashMsg.ContainsKey(hs))
+                    rowKey = CC.Common.Utils.CreateMD5Hash(rowKey);
+                    if (hashMsg.ContainsKey(rowKey))
                     { }
                     else
                     {
-                        hashMsg.Add(hs, hs);
+                        hashMsg.Add(rowKey, rowKey);
                         // This is a static switch. Once set, it stays off for every control in the
                         // process.
                         Control.CheckForIllegalCrossThreadCalls = false;
@@ -582,8 +580,7 @@ namespace CC
                         MyRTB.Font = new Font("宋体", 10);
                         // The stored time uses '@' where ':' belongs, and it is turned back before
                         // parsing. Example: "12@30@05" becomes "12:30:05".
-                        string sendtime = sendTrueName + "(" + Convert.ToDateTime(dr["senddate"].ToString().Replace("@", ":")).ToString("HH:mm:ss") + ")";
-                        MyRTB.AppendText(sendtime);
+                        MyRTB.AppendText(sendTrueName + "(" + Convert.ToDateTime(dr["senddate"].ToString().Replace("@", ":")).ToString("HH:mm:ss") + ")");
                         MyRTB.Tag = dr["sender"].ToString();
                         // The header is built in a throw-away box so that its colour and font
                         // travel as RTF without disturbing the record's selection.
@@ -1147,8 +1144,8 @@ namespace CC
               
                 img.Save(savepath);
                
-                String Ssavepath = IMLibrary.Class.Hasher.GetMD5Hash(savepath);
-                string ImgPath = Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage/" + Ssavepath + ".jpg";
+                String imageName = IMLibrary.Class.Hasher.GetMD5Hash(savepath);
+                string ImgPath = Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage/" + imageName + ".jpg";
                 if(!System.IO.File.Exists(ImgPath))
                 {
                     System.IO.File.Delete(savepath);
@@ -1157,7 +1154,7 @@ namespace CC
                 
 
 
-                RTBSend.addGifControl(Ssavepath, img);
+                RTBSend.addGifControl(imageName, img);
             }
         }
 
@@ -1187,7 +1184,7 @@ namespace CC
             }
             else
             {
-                CC.frmSendMsgLog srg=new frmSendMsgLog(CC.code.FormAccess.xmlConn);
+                new frmSendMsgLog(CC.code.FormAccess.xmlConn);
                 Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 3);
             }
 
@@ -1444,8 +1441,7 @@ namespace CC
                 //设置颜色和字体
                 MyRTBSend.ForeColor = Color.Blue;
                 MyRTBSend.Font = new Font("宋体", 10);
-                string sendTrueName = "您处于离线状态,无法发送消息,请上线后再试!";
-                MyRTBSend.AppendText(sendTrueName);
+                MyRTBSend.AppendText("您处于离线状态,无法发送消息,请上线后再试!");
                 //多次添加时会出现 和别人发送的信息的两个符号在一起的现象 就在这种情况下插入两个空格连接
                 RTBRecord.AppendRtf(MyRTBSend.Rtf);
                 RTBRecord.AppendText("  ");
@@ -1469,8 +1465,7 @@ namespace CC
                         //设置颜色和字体
                         MyRTBSend.ForeColor = Color.Blue;
                         MyRTBSend.Font = new Font("宋体", 10);
-                        string sendTrueName = "发送消息内容超长，请分条发送。";
-                        MyRTBSend.AppendText(sendTrueName);
+                        MyRTBSend.AppendText("发送消息内容超长，请分条发送。");
                         //多次添加时会出现 和别人发送的信息的两个符号在一起的现象 就在这种情况下插入两个空格连接
                         RTBRecord.AppendRtf(MyRTBSend.Rtf);
                          RTBRecord.AppendText("  ");
@@ -1491,8 +1486,8 @@ namespace CC
                         m.Body = RTBSend.Text;
                         // The same timestamp goes into the packet, the echoed header line and the
                         // log record, so all three agree.
-                        DateTime dr = CC.code.FormAccess.LogTime;
-                        m.SendDate = dr.ToString();
+                        DateTime sendTime = CC.code.FormAccess.LogTime;
+                        m.SendDate = sendTime.ToString();
                         m.SenderId = CC.code.FormAccess.auth.UserId;
                         m.SendHead = CC.code.FormAccess.auth.Header;
                         m.OnLine = "1";
@@ -1572,8 +1567,7 @@ namespace CC
                                     IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTBBigImage = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                                     MyRTBBigImage.ForeColor = Color.Blue;
                                     MyRTBBigImage.Font = new Font("宋体", 10);
-                                    string sendBigImage = "图片过大,无法发送!";
-                                    MyRTBBigImage.AppendText(sendBigImage);
+                                    MyRTBBigImage.AppendText("图片过大,无法发送!");
                                     RTBRecord.AppendRtf(MyRTBBigImage.Rtf);
                                         this.RTBRecord.AppendText("  ");
                                     MyRTBBigImage.Clear();
@@ -1595,8 +1589,8 @@ namespace CC
                             }
                         }
 
-                        DirectoryInfo myurs = new DirectoryInfo(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/Activity");
-                        if (!myurs.Exists) myurs.Create();
+                        DirectoryInfo activityDir = new DirectoryInfo(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/Activity");
+                        if (!activityDir.Exists) activityDir.Create();
 
 
                         // The text packet goes out first. The pictures follow separately through
@@ -1607,17 +1601,14 @@ namespace CC
                         if (strEmot.Trim() != "")
                         {
                             // Runs only when at least one picture name was collected.
-                            CC.Common.asyncCallback.DeleteSendImg GUIsendImg = new CC.Common.asyncCallback.DeleteSendImg(SendImage);
-                            asyncCallback obj1 = new asyncCallback();                           
-                            obj1.SendImg(GUIsendImg,strEmot, arrListEmot, groupId);
+                            new asyncCallback().SendImg(new CC.Common.asyncCallback.DeleteSendImg(SendImage), strEmot, arrListEmot, groupId);
                         }
 
 
                         IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTB = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                         MyRTB.ForeColor = Color.Red;
                         MyRTB.Font = new Font("宋体", 10);
-                        string sendTrueName = CC.code.FormAccess.auth.TrueName + "(" + dr.ToString("HH:mm:ss") + ")";
-                        MyRTB.AppendText(sendTrueName);
+                        MyRTB.AppendText(CC.code.FormAccess.auth.TrueName + "(" + sendTime.ToString("HH:mm:ss") + ")");
                         //多次添加时会出现 和别人发送的信息的两个符号在一起的现象 就在这种情况下插入两个空格连接
                         RTBRecord.AppendRtf(MyRTB.Rtf);
                          RTBRecord.AppendText("  ");
@@ -1713,21 +1704,20 @@ namespace CC
         public void SendImage(string fileName, string userId, System.Collections.ArrayList arrImg)
         {
             //发送表情
-            string filenameLastSend = fileName;
             // Trimming the trailing '|' keeps the split from producing an empty last name, so
-            // FileName and arrImg have the same count. Example: "a…|b…|" gives two names.
-            string[] FileName = filenameLastSend.Trim(new char[] { '|' }).Split('|');
-            for (int i = 0; i < FileName.Length; i++)
+            // fileNames and arrImg have the same count. Example: "a…|b…|" gives two names.
+            string[] fileNames = fileName.Trim(new char[] { '|' }).Split('|');
+            for (int i = 0; i < fileNames.Length; i++)
             {
-                agsXMPP.image.ImageMsg run = new agsXMPP.image.ImageMsg();
-                run.SendId = CC.code.FormAccess.xmlConn.MyJID.User;
-                run.ReceverId = userId;
-                run.MsgHeader = "GroupImg";
+                agsXMPP.image.ImageMsg imageMsg = new agsXMPP.image.ImageMsg();
+                imageMsg.SendId = CC.code.FormAccess.xmlConn.MyJID.User;
+                imageMsg.ReceverId = userId;
+                imageMsg.MsgHeader = "GroupImg";
                 // The index lines up with the names because SendMsg builds both lists together.
-                run.MsgImage = (byte[])arrImg[i];
-                run.FileName = FileName[i];
-                run.Length = run.getMsgLength;
-                CC.code.FormAccess.clientScoket.Send(run.msgBytes);
+                imageMsg.MsgImage = (byte[])arrImg[i];
+                imageMsg.FileName = fileNames[i];
+                imageMsg.Length = imageMsg.getMsgLength;
+                CC.code.FormAccess.clientScoket.Send(imageMsg.msgBytes);
                 // Waits one second after each picture, so n pictures hold the calling thread for
                 // at least n seconds.
                 System.Threading.Thread.Sleep(1000);
@@ -1748,8 +1738,7 @@ namespace CC
                 //设置颜色和字体
                 MyRTBSend.ForeColor = Color.Blue;
                 MyRTBSend.Font = new Font("宋体", 10);
-                string sendTrueName = "您处于离线状态,无法发送消息,请上线后再试!";
-                MyRTBSend.AppendText(sendTrueName);
+                MyRTBSend.AppendText("您处于离线状态,无法发送消息,请上线后再试!");
                 //多次添加时会出现 和别人发送的信息的两个符号在一起的现象 就在这种情况下插入两个空格连接
                 RTBRecord.AppendRtf(MyRTBSend.Rtf);
                   RTBRecord.AppendText("  ");
@@ -1764,8 +1753,8 @@ namespace CC
                 m.To = new Jid(groupId + "@127.0.0.1");
                 m.From = conn.MyJID;
                 m.Body = sendmsg;
-                DateTime dr = CC.code.FormAccess.LogTime;
-                m.SendDate = dr.ToString();
+                DateTime sendTime = CC.code.FormAccess.LogTime;
+                m.SendDate = sendTime.ToString();
                 m.SenderId = CC.code.FormAccess.auth.UserId;
                 m.SendHead = CC.code.FormAccess.auth.Header;
                 m.OnLine = "1";
@@ -1775,8 +1764,7 @@ namespace CC
                 IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTB = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                 MyRTB.ForeColor = Color.Red;
                 MyRTB.Font = new Font("宋体", 10);
-                string sendTrueName = CC.code.FormAccess.auth.TrueName + "(" + dr.ToString("HH:mm:ss") + ")";
-                MyRTB.AppendText(sendTrueName);
+                MyRTB.AppendText(CC.code.FormAccess.auth.TrueName + "(" + sendTime.ToString("HH:mm:ss") + ")");
                 RTBRecord.AppendRtf(MyRTB.Rtf);
                 RTBRecord.AppendText("  ");
                 MyRTB.Clear();
@@ -1885,9 +1873,9 @@ namespace CC
                     this.businessFriend = (CC.Common.Model.BusinessFriend)(((CC.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value);
                     // Members are remembered by UserId so that the promote and demote replies,
                     // which carry only the UserId, can find the row again.
-                    if (!(htable.ContainsKey(this.businessFriend.UserId)))
+                    if (!(clickedMembers.ContainsKey(this.businessFriend.UserId)))
                     {
-                        htable.Add(this.businessFriend.UserId, businessFriend);
+                        clickedMembers.Add(this.businessFriend.UserId, businessFriend);
                     }
                     // Kept for tsmSendMsg_Click, which registers it in FriendList.
                     this.rItem = (RosterItem)(((CC.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value2);
@@ -2098,11 +2086,11 @@ namespace CC
                     if (vtype == "0")
                     {
                         Vcard v = iq.Vcard;
-                        // Only members right-clicked in this window are in htable, so no other
+                        // Only members right-clicked in this window are in clickedMembers, so no other
                         // rows are relabelled.
-                        if (htable.ContainsKey(v.UName))
+                        if (clickedMembers.ContainsKey(v.UName))
                         {
-                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)htable[v.UName];
+                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)clickedMembers[v.UName];
                             // Find matches the item Name, which SetListViewItem set to the
                             // UserName.
                             ListViewItem[] items = lvFriendList.Items.Find(f.UserName, true);
@@ -2168,9 +2156,9 @@ namespace CC
                     if (vtype == "1")
                     {
                         Vcard v = iq.Vcard;
-                        if (htable.ContainsKey(v.UName))
+                        if (clickedMembers.ContainsKey(v.UName))
                         {
-                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)htable[v.UName];
+                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)clickedMembers[v.UName];
                             ListViewItem[] items = lvFriendList.Items.Find(f.UserName, true);
                             for (int i = 0; i < items.Length; i++)
                             {
@@ -2470,10 +2458,10 @@ namespace CC
         {
             // The sender's Tag must hold a UserId. Ids not in userList, which is filled from the
             // roster, are ignored.
-            IMLibrary.ExtRichTextBox.MyExtRichTextBox da = sender as IMLibrary.ExtRichTextBox.MyExtRichTextBox;
-            if (userList.ContainsKey(da.Tag.ToString()))
+            IMLibrary.ExtRichTextBox.MyExtRichTextBox header = sender as IMLibrary.ExtRichTextBox.MyExtRichTextBox;
+            if (userList.ContainsKey(header.Tag.ToString()))
             {
-                string strName = userList[da.Tag.ToString()].ToString();
+                string strName = userList[header.Tag.ToString()].ToString();
                 bool showJudge = true;
                 if (Util.ChatForms.ContainsKey(strName))
                 {
