@@ -120,28 +120,28 @@ namespace CC
             box.SelectionColor = titleColor;
             box.SelectionFont = new Font("宋体", 10);
             string msgtext = (body ?? "").Replace("<br />", "\n").Replace("<br/>", "\n").Replace("<br>", "\n");
-            int seltextlen = box.TextLength;
+            int bodyStart = box.TextLength;
             if (!string.IsNullOrEmpty(face))
             {
                 string[] allGif = face.Split('|');
-                int lastn = 0; int nallunm = 0;
-                for (int nall = 0; nall < allGif.Length - 1; nall++)
+                int streamPos = 0; int textPos = 0;
+                for (int i = 0; i < allGif.Length - 1; i++)
                 {
-                    string[] str1 = allGif[nall].Split(',');
-                    int number = Convert.ToInt32(str1[0]) - lastn;
+                    string[] entry = allGif[i].Split(',');
+                    int number = Convert.ToInt32(entry[0]) - streamPos;
                     if (number < 0)
                         number = 0;
-                    if (number > msgtext.Length - nallunm)
-                        number = msgtext.Length - nallunm;
-                    box.AppendText(msgtext.Substring(nallunm, number));
+                    if (number > msgtext.Length - textPos)
+                        number = msgtext.Length - textPos;
+                    box.AppendText(msgtext.Substring(textPos, number));
                     box.SelectionStart = box.TextLength;
-                    nallunm += number;
-                    lastn += number;
+                    textPos += number;
+                    streamPos += number;
                     Image im;
-                    if (str1[1].Length >= 32)
+                    if (entry[1].Length >= 32)
                     {
-                        string path = Path.Combine(imageDir, str1[1] + ".jpg");
-                        if (Path.GetFileName(str1[1]) != str1[1])
+                        string path = Path.Combine(imageDir, entry[1] + ".jpg");
+                        if (Path.GetFileName(entry[1]) != entry[1])
                             im = CC.Util.imageError;
                         else if (File.Exists(path))
                         {
@@ -151,23 +151,23 @@ namespace CC
                         else
                             im = CC.Util.imageWait;
                     }
-                    else if (box.findPic(str1[1]) != null)
-                        im = box.findPic(str1[1]).Image;
+                    else if (box.findPic(entry[1]) != null)
+                        im = box.findPic(entry[1]).Image;
                     else
                     {
-                        try { im = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + str1[1] + ".gif")); }
+                        try { im = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + entry[1] + ".gif")); }
                         catch { im = CC.Util.imageError; }
                     }
-                    box.addGifControl(str1[1], im);
-                    lastn++;
+                    box.addGifControl(entry[1], im);
+                    streamPos++;
                 }
-                box.AppendText(msgtext.Substring(nallunm) + "  " + '\n');
+                box.AppendText(msgtext.Substring(textPos) + "  " + '\n');
             }
             else
             {
                 box.AppendText(msgtext + '\n');
             }
-            box.Select(seltextlen, box.TextLength - seltextlen);
+            box.Select(bodyStart, box.TextLength - bodyStart);
             string[] fonts = (fontName ?? "").Split('|');
             if (fonts.Length > 8)
             {
@@ -352,7 +352,7 @@ namespace CC
         {
             if (CC.Config.ClassName.SystemManage == -1)
                 new CC.manage.systemManage();
-            Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, (uint)WM_SET_SHOWFORM, 0, page);
+            Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, WM_SET_SHOWFORM, 0, page);
         }
 
         private void tsbtnMsgLog_Click(object sender, EventArgs e)
@@ -360,7 +360,7 @@ namespace CC
             CC.code.FormAccess.showMsgUName = userName;
             if (CC.Config.ClassName.MessageLog == -1)
                 new frmSendMsgLog(CC.code.FormAccess.xmlConn);
-            Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 1);
+            Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, WM_SET_SHOWFORM, 0, 1);
         }
 
         private void TsbtnFace_Click(object sender, EventArgs e)
@@ -457,8 +457,7 @@ namespace CC
             agsXMPP.protocol.client.Message m = Send(RTBSend.Text, RTBSend.GetImageInfo(), font);
             if (strEmot != "")
             {
-                CC.Common.asyncCallback.DeleteSendImg GUIsendImg = new CC.Common.asyncCallback.DeleteSendImg(SendImage);
-                new asyncCallback().SendImg(GUIsendImg, strEmot, arrListEmot, userName);
+                new asyncCallback().SendImg(new CC.Common.asyncCallback.DeleteSendImg(SendImage), strEmot, arrListEmot, userName);
             }
             AppendMsg(RTBRecord, CC.code.FormAccess.auth.TrueName + "(" + Convert.ToDateTime(m.SendDate).ToString("HH:mm:ss") + ")", Color.Red, m.Body, m.face, font, SendImageDir);
             RTBSend.Clear();
@@ -528,17 +527,17 @@ namespace CC
         /// </summary>
         public void SendImage(string fileName, string userId, System.Collections.ArrayList arrImg)
         {
-            string[] FileName = fileName.Trim(new char[] { '|' }).Split('|');
-            for (int i = 0; i < FileName.Length; i++)
+            string[] fileNames = fileName.Trim(new char[] { '|' }).Split('|');
+            for (int i = 0; i < fileNames.Length; i++)
             {
-                agsXMPP.image.ImageMsg run = new agsXMPP.image.ImageMsg();
-                run.SendId = CC.code.FormAccess.xmlConn.MyJID.User;
-                run.ReceverId = userId;
-                run.MsgHeader = "Img";
-                run.MsgImage = (byte[])arrImg[i];
-                run.FileName = FileName[i];
-                run.Length = run.getMsgLength;
-                CC.code.FormAccess.clientScoket.Send(run.msgBytes);
+                agsXMPP.image.ImageMsg imageMsg = new agsXMPP.image.ImageMsg();
+                imageMsg.SendId = CC.code.FormAccess.xmlConn.MyJID.User;
+                imageMsg.ReceverId = userId;
+                imageMsg.MsgHeader = "Img";
+                imageMsg.MsgImage = (byte[])arrImg[i];
+                imageMsg.FileName = fileNames[i];
+                imageMsg.Length = imageMsg.getMsgLength;
+                CC.code.FormAccess.clientScoket.Send(imageMsg.msgBytes);
                 System.Threading.Thread.Sleep(1000);
             }
         }
