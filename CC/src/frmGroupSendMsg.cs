@@ -1164,12 +1164,12 @@ namespace CC
             // last argument is passed through to that window's WM_SET_SHOWFORM handler.
             if (CC.Config.ClassName.SystemManage != -1)
             {
-                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, (uint)WM_SET_SHOWFORM, 0, 1);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, WM_SET_SHOWFORM, 0, 1);
             }
             else
             {
                 CC.manage.systemManage fs = new CC.manage.systemManage();
-                Win32.SendMessage(fs.Handle, (uint)WM_SET_SHOWFORM, 0,1);
+                Win32.SendMessage(fs.Handle, WM_SET_SHOWFORM, 0,1);
             }
 
         }
@@ -1180,12 +1180,12 @@ namespace CC
             CC.code.FormAccess.showMsgUName = groupId;
             if (CC.Config.ClassName.MessageLog != -1)
             {
-                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 3);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, WM_SET_SHOWFORM, 0, 3);
             }
             else
             {
                 new frmSendMsgLog(CC.code.FormAccess.xmlConn);
-                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 3);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, WM_SET_SHOWFORM, 0, 3);
             }
 
         }      
@@ -2336,7 +2336,7 @@ namespace CC
         {
             if (CC.Config.ClassName.SystemManage != -1)
             {
-                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, (uint)WM_SET_SHOWFORM, 0, 6);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, WM_SET_SHOWFORM, 0, 6);
             }
             else
             {
@@ -2344,7 +2344,7 @@ namespace CC
                 // The new handle is stored so later clicks reuse this window instead of creating
                 // another.
                 CC.Config.ClassName.SystemManage = (long)fs.Handle;
-                Win32.SendMessage(fs.Handle, (uint)WM_SET_SHOWFORM, 0, 6);
+                Win32.SendMessage(fs.Handle, WM_SET_SHOWFORM, 0, 6);
             }
         }
 
