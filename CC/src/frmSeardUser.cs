@@ -935,11 +935,11 @@ namespace CC
                     }
                 }
                 //分页
-				agsXMPP.protocol.x.data.Field fa = xdata.GetField("FORM_TYPE");
+				agsXMPP.protocol.x.data.Field formType = xdata.GetField("FORM_TYPE");
 				// The server reports the total hit count as the value of the FORM_TYPE field. For
 				// example, total 25 with PageSize 10 gives 2 full pages plus 1 for the remainder,
 				// so 3 pages.
-				int total = System.Convert.ToInt32(fa.Value);
+				int total = System.Convert.ToInt32(formType.Value);
 				PageCount = total / PageSize;
 				if (total % PageSize > 0) PageCount++;
 				lblpri.Visible = true;
@@ -1146,8 +1146,8 @@ namespace CC
                     }
                     else
                     {
-                        agsXMPP.protocol.client.IQ iq1 = null;
-                        iq1 = new agsXMPP.protocol.iq.search.SearchIq();
+                        agsXMPP.protocol.client.IQ iq = null;
+                        iq = new agsXMPP.protocol.iq.search.SearchIq();
                         agsXMPP.protocol.x.data.Data xdata = new agsXMPP.protocol.x.data.Data(agsXMPP.protocol.x.data.XDataFormType.submit);
 
                         agsXMPP.protocol.x.data.Field f;
@@ -1155,14 +1155,14 @@ namespace CC
                         f.Value = id;
                         xdata.AddField(f);
 
-                        (iq1 as agsXMPP.protocol.iq.search.SearchIq).Query.Data = xdata;
-                        iq1.To = FormAccess.xmlConn.MyJID;
-                        iq1.Type = AddGroupIqType;
+                        (iq as agsXMPP.protocol.iq.search.SearchIq).Query.Data = xdata;
+                        iq.To = FormAccess.xmlConn.MyJID;
+                        iq.Type = AddGroupIqType;
                         // Shares _IdSearchRequest with the searches, so joining cancels any search
                         // reply still pending, and the reverse.
                         if (_IdSearchRequest != null) FormAccess.xmlConn.IqGrabber.Remove(_IdSearchRequest);
-                        _IdSearchRequest = iq1.Id;
-                        FormAccess.xmlConn.IqGrabber.SendIq(iq1, new agsXMPP.IqCB(OnAddGroupResult), null);
+                        _IdSearchRequest = iq.Id;
+                        FormAccess.xmlConn.IqGrabber.SendIq(iq, new agsXMPP.IqCB(OnAddGroupResult), null);
                     }
                 }
                 else
@@ -1405,12 +1405,12 @@ namespace CC
                             _dataTable.Columns.Add(field.Var, typeof(string));
                             // Adds a hidden companion column "ac" that holds the raw activation
                             // code. The visible "active" column gets display text instead.
-                            DataGridViewTextBoxColumn column1 = new DataGridViewTextBoxColumn();
-                            column1.DataPropertyName = "ac";
-                            column1.HeaderText = "激活状态";
-                            column1.Name ="ac";
-                            column1.Visible = false;
-                            dgvResult.Columns.Add(column1);
+                            DataGridViewTextBoxColumn acColumn = new DataGridViewTextBoxColumn();
+                            acColumn.DataPropertyName = "ac";
+                            acColumn.HeaderText = "激活状态";
+                            acColumn.Name ="ac";
+                            acColumn.Visible = false;
+                            dgvResult.Columns.Add(acColumn);
                             _dataTable.Columns.Add("ac", typeof(string));
                         }
                         else
@@ -1549,8 +1549,8 @@ namespace CC
                     // means failed and "-1" means already a member. The window closes whatever the
                     // value.
                     agsXMPP.protocol.x.data.Field f = xdata.GetField("FORM_TYPE");
-                    int i = System.Convert.ToInt32(f.Value);
-                    if (i > 0)
+                    int code = System.Convert.ToInt32(f.Value);
+                    if (code > 0)
                     {
                         agsXMPP.protocol.x.data.Item[] items = xdata.GetItems();
                         if (items.Length > 0)
