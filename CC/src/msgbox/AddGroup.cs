@@ -234,17 +234,17 @@ namespace CC.msgbox
             {
                 agsXMPP.protocol.client.IQ iq = null;
                 iq = new agsXMPP.protocol.iq.search.SearchIq(agsXMPP.protocol.client.IqType.set);
-                agsXMPP.protocol.x.data.Data dataGytz = new agsXMPP.protocol.x.data.Data(agsXMPP.protocol.x.data.XDataFormType.submit);
-                agsXMPP.protocol.x.data.Field fieldGytzzt = new agsXMPP.protocol.x.data.Field("fuid", "fuid", agsXMPP.protocol.x.data.FieldType.hidden);
-                fieldGytzzt.Value = this.FId;
-                dataGytz.AddField(fieldGytzzt);
+                agsXMPP.protocol.x.data.Data xdata = new agsXMPP.protocol.x.data.Data(agsXMPP.protocol.x.data.XDataFormType.submit);
+                agsXMPP.protocol.x.data.Field f = new agsXMPP.protocol.x.data.Field("fuid", "fuid", agsXMPP.protocol.x.data.FieldType.hidden);
+                f.Value = this.FId;
+                xdata.AddField(f);
 
-                fieldGytzzt = new agsXMPP.protocol.x.data.Field("gid", "gid", agsXMPP.protocol.x.data.FieldType.hidden);
-                fieldGytzzt.Value = this.GId;
-                dataGytz.AddField(fieldGytzzt);
+                f = new agsXMPP.protocol.x.data.Field("gid", "gid", agsXMPP.protocol.x.data.FieldType.hidden);
+                f.Value = this.GId;
+                xdata.AddField(f);
 
 
-                ((agsXMPP.protocol.iq.search.SearchIq)iq).Query.Data = dataGytz;
+                ((agsXMPP.protocol.iq.search.SearchIq)iq).Query.Data = xdata;
                 iq.To = CC.code.FormAccess.xmlConn.MyJID;
                 if (CC.code.FormAccess.xmlConn.XmppConnectionState != agsXMPP.XmppConnectionState.Connected)
                 {
@@ -258,20 +258,20 @@ namespace CC.msgbox
             {
                 agsXMPP.protocol.client.IQ iq = null;
                 iq = new agsXMPP.protocol.iq.search.SearchIq(agsXMPP.protocol.client.IqType.error);
-                agsXMPP.protocol.x.data.Data dataGytz = new agsXMPP.protocol.x.data.Data(agsXMPP.protocol.x.data.XDataFormType.submit);
-                agsXMPP.protocol.x.data.Field fieldGytzzt = new agsXMPP.protocol.x.data.Field("fuid", "fuid", agsXMPP.protocol.x.data.FieldType.hidden);
-                fieldGytzzt.Value = this.FId;
-                dataGytz.AddField(fieldGytzzt);
+                agsXMPP.protocol.x.data.Data xdata = new agsXMPP.protocol.x.data.Data(agsXMPP.protocol.x.data.XDataFormType.submit);
+                agsXMPP.protocol.x.data.Field f = new agsXMPP.protocol.x.data.Field("fuid", "fuid", agsXMPP.protocol.x.data.FieldType.hidden);
+                f.Value = this.FId;
+                xdata.AddField(f);
 
-                fieldGytzzt = new agsXMPP.protocol.x.data.Field("gid", "gid", agsXMPP.protocol.x.data.FieldType.hidden);
-                fieldGytzzt.Value = this.GId;
-                dataGytz.AddField(fieldGytzzt);
+                f = new agsXMPP.protocol.x.data.Field("gid", "gid", agsXMPP.protocol.x.data.FieldType.hidden);
+                f.Value = this.GId;
+                xdata.AddField(f);
 
-                fieldGytzzt = new agsXMPP.protocol.x.data.Field("msg", "msg", agsXMPP.protocol.x.data.FieldType.hidden);
-                fieldGytzzt.Value = this.tbRefusal.Text;
-                dataGytz.AddField(fieldGytzzt);
+                f = new agsXMPP.protocol.x.data.Field("msg", "msg", agsXMPP.protocol.x.data.FieldType.hidden);
+                f.Value = this.tbRefusal.Text;
+                xdata.AddField(f);
 
-                ((agsXMPP.protocol.iq.search.SearchIq)iq).Query.Data = dataGytz;
+                ((agsXMPP.protocol.iq.search.SearchIq)iq).Query.Data = xdata;
                 iq.To = CC.code.FormAccess.xmlConn.MyJID;
                 if (CC.code.FormAccess.xmlConn.XmppConnectionState != agsXMPP.XmppConnectionState.Connected)
                 {
@@ -310,17 +310,17 @@ namespace CC.msgbox
                 // An approval is an IQ of type set that carries fuid and gid as hidden fields of a
                 // submitted data form.
                 iq = new agsXMPP.protocol.iq.search.SearchIq(agsXMPP.protocol.client.IqType.set);
-                agsXMPP.protocol.x.data.Data dataGytz = new agsXMPP.protocol.x.data.Data(agsXMPP.protocol.x.data.XDataFormType.submit);
-                agsXMPP.protocol.x.data.Field fieldGytzzt = new agsXMPP.protocol.x.data.Field("fuid", "fuid", agsXMPP.protocol.x.data.FieldType.hidden);
-                fieldGytzzt.Value = this.FId;
-                dataGytz.AddField(fieldGytzzt);
+                agsXMPP.protocol.x.data.Data xdata = new agsXMPP.protocol.x.data.Data(agsXMPP.protocol.x.data.XDataFormType.submit);
+                agsXMPP.protocol.x.data.Field f = new agsXMPP.protocol.x.data.Field("fuid", "fuid", agsXMPP.protocol.x.data.FieldType.hidden);
+                f.Value = this.FId;
+                xdata.AddField(f);
 
-                fieldGytzzt = new agsXMPP.protocol.x.data.Field("gid", "gid", agsXMPP.protocol.x.data.FieldType.hidden);
-                fieldGytzzt.Value = this.GId;
-                dataGytz.AddField(fieldGytzzt);
+                f = new agsXMPP.protocol.x.data.Field("gid", "gid", agsXMPP.protocol.x.data.FieldType.hidden);
+                f.Value = this.GId;
+                xdata.AddField(f);
 
 
-                ((agsXMPP.protocol.iq.search.SearchIq)iq).Query.Data = dataGytz;
+                ((agsXMPP.protocol.iq.search.SearchIq)iq).Query.Data = xdata;
                 // The IQ is addressed to the user's own JID on the shared connection, not to the
                 // requester.
                 iq.To = CC.code.FormAccess.xmlConn.MyJID;
@@ -338,22 +338,22 @@ namespace CC.msgbox
                 // A refusal goes out as an IQ of type error instead of set; the type is what tells
                 // the two answers apart, since both carry the same fuid and gid fields.
                 iq = new agsXMPP.protocol.iq.search.SearchIq(agsXMPP.protocol.client.IqType.error);
-                agsXMPP.protocol.x.data.Data dataGytz = new agsXMPP.protocol.x.data.Data(agsXMPP.protocol.x.data.XDataFormType.submit);
-                agsXMPP.protocol.x.data.Field fieldGytzzt = new agsXMPP.protocol.x.data.Field("fuid", "fuid", agsXMPP.protocol.x.data.FieldType.hidden);
-                fieldGytzzt.Value = this.FId;
-                dataGytz.AddField(fieldGytzzt);
+                agsXMPP.protocol.x.data.Data xdata = new agsXMPP.protocol.x.data.Data(agsXMPP.protocol.x.data.XDataFormType.submit);
+                agsXMPP.protocol.x.data.Field f = new agsXMPP.protocol.x.data.Field("fuid", "fuid", agsXMPP.protocol.x.data.FieldType.hidden);
+                f.Value = this.FId;
+                xdata.AddField(f);
 
-                fieldGytzzt = new agsXMPP.protocol.x.data.Field("gid", "gid", agsXMPP.protocol.x.data.FieldType.hidden);
-                fieldGytzzt.Value = this.GId;
-                dataGytz.AddField(fieldGytzzt);
+                f = new agsXMPP.protocol.x.data.Field("gid", "gid", agsXMPP.protocol.x.data.FieldType.hidden);
+                f.Value = this.GId;
+                xdata.AddField(f);
 
-                fieldGytzzt = new agsXMPP.protocol.x.data.Field("msg", "msg", agsXMPP.protocol.x.data.FieldType.hidden);
+                f = new agsXMPP.protocol.x.data.Field("msg", "msg", agsXMPP.protocol.x.data.FieldType.hidden);
                 // This is sent even when the box is empty, so the server then gets an empty
                 // reason.
-                fieldGytzzt.Value = this.tbRefusal.Text;
-                dataGytz.AddField(fieldGytzzt);
+                f.Value = this.tbRefusal.Text;
+                xdata.AddField(f);
 
-                ((agsXMPP.protocol.iq.search.SearchIq)iq).Query.Data = dataGytz;
+                ((agsXMPP.protocol.iq.search.SearchIq)iq).Query.Data = xdata;
                 iq.To = CC.code.FormAccess.xmlConn.MyJID;
                 // The connection is checked only after the IQ is built. When it fails, the method
                 // returns before Close, so the dialog stays open for another try.
@@ -387,7 +387,7 @@ namespace CC.msgbox
             // instead of a second one being opened.
             if (Util.PersonalForms.ContainsKey(username))
             {
-                CC.Common.Win32.SendMessage((IntPtr)Util.PersonalForms[username], -100, 0, 0); ;
+                CC.Common.Win32.SendMessage((IntPtr)Util.PersonalForms[username], -100, 0, 0);
             }
             else
             {
