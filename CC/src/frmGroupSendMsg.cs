@@ -594,50 +594,50 @@ namespace CC
                         string msgtext = dr["message"].ToString().Replace("<br />", "\n").Replace("<br/>", "\n").Replace("<br>", "\n");
 
                         //如果输入内容含有表情数据  (表情要在发送方显示 ,包含有图片信息)
-                        int seltextlen = RTBRecord.TextLength;
+                        int bodyStart = RTBRecord.TextLength;
 
 
                         if (faceInfo != "")
                         {
                             string[] allGif;
                             allGif = faceInfo.Split('|'); //包含图片的信息
-                            int lastn = 0; int n = 0; int nallunm = 0;
+                            int streamPos = 0; int n = 0; int textPos = 0;
                             // Each entry of faceInfo is "position,name". Splitting on '|' leaves
                             // an empty piece after the final separator, so the loop stops one
                             // short of the end. Positions count pictures as well as characters,
                             // which is why they differ from offsets into msgtext.
-                            for (int nall = 0; nall < allGif.Length - 1; nall++)
+                            for (int i = 0; i < allGif.Length - 1; i++)
                             {
-                                String[] str1;
-                                str1 = allGif[nall].Split(',');
-                                n = Convert.ToInt32(str1[0]); //图片的位置   表情的位置
-                                // lastn is the position reached in the combined stream of text and
-                                // pictures, where each picture counts as one slot. nallunm is the
+                                String[] entry;
+                                entry = allGif[i].Split(',');
+                                n = Convert.ToInt32(entry[0]); //图片的位置   表情的位置
+                                // streamPos is the position reached in the combined stream of text and
+                                // pictures, where each picture counts as one slot. textPos is the
                                 // number of msgtext characters already written. Example: msgtext
                                 // "abc" with faceInfo "2,x|4,y|" writes "ab", then picture x, then
                                 // "c", then picture y, and leaves an empty tail.
-                                int number = n - lastn;
+                                int number = n - streamPos;
                                 // A position lower than the one already reached gives a negative
                                 // count. It is clamped to zero so Substring never gets a negative
                                 // length, and to what is left of msgtext, which is shorter than the
                                 // sent text where a "<br />" became '\n'.
                                 if (number < 0)
                                     number = 0;
-                                if (number > msgtext.Length - nallunm)
-                                    number = msgtext.Length - nallunm;
-                                RTBRecord.AppendText(msgtext.Substring(nallunm, number));
+                                if (number > msgtext.Length - textPos)
+                                    number = msgtext.Length - textPos;
+                                RTBRecord.AppendText(msgtext.Substring(textPos, number));
 
                                 RTBRecord.SelectionStart = RTBRecord.TextLength;
-                                // nallunm advances by the text just written, and lastn now equals
+                                // textPos advances by the text just written, and streamPos now equals
                                 // n. The picture itself adds one more slot below.
-                                nallunm += number;
-                                lastn += n - lastn;
+                                textPos += number;
+                                streamPos += n - streamPos;
                                 Image im = null;
                                 // A name of 32 or more characters is a picture stored as a .jpg.
                                 // Anything shorter is an emoticon loaded from the embedded
                                 // "face.<name>.gif" resources. SendMsg applies the same length
                                 // rule, so picture names must never be shorter than that.
-                                if (str1[1].Length >= 32)
+                                if (entry[1].Length >= 32)
                                 {
                                     // The user's own pictures are read from their sendImage
                                     // folder. Pictures from other members are expected under
@@ -645,7 +645,7 @@ namespace CC
                                     if (dr["senderusername"].ToString() == this.conn.MyJID.User)
                                     {
                                         string sendImageDir = Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage";
-                                        string sendImagePath = sendImageDir + "/" + str1[1] + ".jpg";
+                                        string sendImagePath = sendImageDir + "/" + entry[1] + ".jpg";
                                         // The file name comes from the stored record, so the
                                         // combined path is checked to stay inside the folder
                                         // before anything is opened. A name that resolves
@@ -677,7 +677,7 @@ namespace CC
                                     else
                                     {
                                         string activityDir = Application.StartupPath + "/Users/Group/" + this.conn.MyJID.User + "/Activity";
-                                        string activityPath = activityDir + "/" + str1[1] + ".jpg";
+                                        string activityPath = activityDir + "/" + entry[1] + ".jpg";
                                         if (!IsInFolder(activityDir, activityPath))
                                         {
                                             im = CC.Util.imageError;
@@ -706,11 +706,11 @@ namespace CC
                                     // An emoticon already present in the record is reused instead
                                     // of decoding the resource again. A name with no matching
                                     // resource shows the error image.
-                                    if (this.RTBRecord.findPic(str1[1]) == null)
+                                    if (this.RTBRecord.findPic(entry[1]) == null)
                                     {
                                         try
                                         {
-                                            im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + str1[1] + ".gif"));
+                                            im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + entry[1] + ".gif"));
                                         }
                                         catch
                                         {
@@ -718,28 +718,28 @@ namespace CC
                                         }
                                     }
                                     else
-                                        im = (this.RTBRecord.findPic(str1[1])).Image;
+                                        im = (this.RTBRecord.findPic(entry[1])).Image;
                                 }
-                                // Only an inserted picture advances lastn past its slot.
+                                // Only an inserted picture advances streamPos past its slot.
                                 if (im != null)
                                 {
-                                    RTBRecord.addGifControl(str1[1], im);
-                                    lastn++;
+                                    RTBRecord.addGifControl(entry[1], im);
+                                    streamPos++;
                                 }
                             }
                             //然后添加后面的文本
-                            int nnm = msgtext.Length - nallunm;
+                            int tailLength = msgtext.Length - textPos;
                             // The tail is whatever msgtext remains after the last picture. These
                             // clamps keep both the start and the length inside the string when
                             // stored positions run past its end.
-                            if (nnm < 0) nnm = 0;
-                            if (nallunm < 0)
-                                nallunm = 0;
-                            if (nnm > msgtext.Length - nallunm)
+                            if (tailLength < 0) tailLength = 0;
+                            if (textPos < 0)
+                                textPos = 0;
+                            if (tailLength > msgtext.Length - textPos)
                             {
-                                nnm = msgtext.Length - nallunm;
+                                tailLength = msgtext.Length - textPos;
                             }
-                            RTBRecord.AppendText(msgtext.Substring(nallunm, nnm) + "  " + '\n');
+                            RTBRecord.AppendText(msgtext.Substring(textPos, tailLength) + "  " + '\n');
                         }
                         else   //没有图片则仅仅加上文本即可
                         {
@@ -747,7 +747,7 @@ namespace CC
 
                         }
                         //为每次添加文本添加指定的颜色,字体
-                        RTBRecord.Select(seltextlen, RTBRecord.TextLength - seltextlen);
+                        RTBRecord.Select(bodyStart, RTBRecord.TextLength - bodyStart);
                         // FontName is the string SendMsg builds:
                         // "name|A|B|G|R|size|italic|underline|bold|". Rows without it keep the
                         // record's default style.
@@ -1617,49 +1617,49 @@ namespace CC
                         // Must be read before RTBSend is cleared further down.
                         string faceInfo = RTBSend.GetImageInfo();
                         string msgtext = RTBSend.Text;
-                        int seltextlen = RTBRecord.TextLength;
+                        int bodyStart = RTBRecord.TextLength;
                         if (faceInfo != "")
                         {
                             string[] allGif;
                             allGif = faceInfo.Split('|');
-                            // Here lastn counts msgtext characters consumed and nall is the
-                            // position in the combined stream, the reverse of the names used in
+                            // Here textPos counts msgtext characters consumed and streamPos is the
+                            // position in the combined stream, as in
                             // SetNoRead. Example: "abc" with "2,x|4,y|" takes Substring(0,2), then
                             // Substring(2,1), then an empty tail.
-                            int lastn = 0; int n = 0; int nall = 0;
-                            for (int nallnum = 0; nallnum < allGif.Length - 1; nallnum++)
+                            int textPos = 0; int n = 0; int streamPos = 0;
+                            for (int i = 0; i < allGif.Length - 1; i++)
                             {
-                                String[] str1;
-                                str1 = allGif[nallnum].Split(',');
-                                n = Convert.ToInt32(str1[0]); //表情的位置
-                                // n - nall is the length of text before this picture. Positions
-                                // must rise through the list, because a position behind nall gives
+                                String[] entry;
+                                entry = allGif[i].Split(',');
+                                n = Convert.ToInt32(entry[0]); //表情的位置
+                                // n - streamPos is the length of text before this picture. Positions
+                                // must rise through the list, because a position behind streamPos gives
                                 // Substring a negative length.
-                                RTBRecord.AppendText(msgtext.Substring(lastn, n - nall));
+                                RTBRecord.AppendText(msgtext.Substring(textPos, n - streamPos));
                                 RTBRecord.SelectionStart = RTBRecord.TextLength;
-                                lastn += n - nall;
-                                nall += n - nall;
+                                textPos += n - streamPos;
+                                streamPos += n - streamPos;
                                 Image im = null;
                                 // Pictures are re-read from the sendImage folder under the name
                                 // they were saved with by tsbtnCutPic_Click, tsbCut_Click or
                                 // Paste.
-                                if (str1[1].Length >= 32)
+                                if (entry[1].Length >= 32)
                                 {
-                                    im = System.Drawing.Image.FromStream(File.OpenRead(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage/" + str1[1] + ".jpg"));
+                                    im = System.Drawing.Image.FromStream(File.OpenRead(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage/" + entry[1] + ".jpg"));
                                   
                                 }
                                 else
                                 {
-                                    if (RTBRecord.findPic(str1[1]) == null)
-                                        im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + str1[1] + ".gif"));
+                                    if (RTBRecord.findPic(entry[1]) == null)
+                                        im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + entry[1] + ".gif"));
                                     else
-                                        im = (RTBRecord.findPic(str1[1])).Image;
+                                        im = (RTBRecord.findPic(entry[1])).Image;
                                 }
-                                RTBRecord.addGifControl(str1[1], im);
+                                RTBRecord.addGifControl(entry[1], im);
                                 //添加添加一次索引加一个1
-                                nall++;
+                                streamPos++;
                             }
-                            RTBRecord.AppendText(msgtext.Substring(lastn, msgtext.Length - lastn) + "  " + '\n');
+                            RTBRecord.AppendText(msgtext.Substring(textPos, msgtext.Length - textPos) + "  " + '\n');
 
                         }
                         else
@@ -1667,9 +1667,9 @@ namespace CC
                             RTBRecord.AppendText(msgtext + '\n');
 
                         }
-                        // Only the body just appended, from seltextlen to the end, is restyled, so
+                        // Only the body just appended, from bodyStart to the end, is restyled, so
                         // the header keeps its own red style.
-                        RTBRecord.Select(seltextlen, RTBRecord.TextLength - seltextlen);
+                        RTBRecord.Select(bodyStart, RTBRecord.TextLength - bodyStart);
                         RTBRecord.SelectionFont = this.RTBSend.Font;
                         RTBRecord.SelectionColor = this.RTBSend.ForeColor;
                         RTBRecord.Select(RTBRecord.TextLength, 0);
