@@ -174,7 +174,7 @@ namespace CC
             BindFont();
             // Closing removes the window from Util.GroupChatForms, so the group can be opened
             // again later.
-            this.Closing += new System.ComponentModel.CancelEventHandler(frmSendMessage_Closing);
+            this.Closing += new System.ComponentModel.CancelEventHandler(frmGroupSendMsg_Closing);
             // The first window seeds the shared message font from the designer font, and later
             // windows adopt it. A font change in one window therefore carries over to windows
             // opened afterwards.
@@ -495,7 +495,7 @@ namespace CC
         }
         #endregion
 
-        public void frmSendMessage_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        public void frmGroupSendMsg_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             Util.GroupChatForms.Remove(groupId);
         }
