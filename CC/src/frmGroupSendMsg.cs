@@ -85,7 +85,7 @@ namespace CC
         /// <summary>
         /// 此商圈的工号名称集合
         /// </summary>
-        private Hashtable htable = new Hashtable();
+        private Hashtable clickedMembers = new Hashtable();
 
         /// <summary>
         /// 成员名称用户 ID
@@ -174,7 +174,7 @@ namespace CC
             BindFont();
             // Closing removes the window from Util.GroupChatForms, so the group can be opened
             // again later.
-            this.Closing += new System.ComponentModel.CancelEventHandler(frmSendMessage_Closing);
+            this.Closing += new System.ComponentModel.CancelEventHandler(frmGroupSendMsg_Closing);
             // The first window seeds the shared message font from the designer font, and later
             // windows adopt it. A font change in one window therefore carries over to windows
             // opened afterwards.
@@ -303,32 +303,32 @@ namespace CC
                 this.lvFriendList.Columns.Add(columnHeader);
                 foreach (RosterItem item in ri)
                 {
-                    String[] str = new String[2];
-                    str[0] = item.UserId;
+                    String[] subItems = new String[2];
+                    subItems[0] = item.UserId;
                     // UserId must be unique within the roster, because Hashtable.Add throws on a
                     // repeat.
                     userList.Add(item.UserId, item.UserName);
-                    String strdis = "";
+                    String displayName = "";
                     // Alias "2" and "1" append the labels shown. The promote and demote handlers
                     // later add or strip the "(管理员)" suffix on the item text.
                     if (item.Alias == "2")
                     {
-                        str[1] = item.Name + "(激活者)";
-                        strdis = item.Name + "(激活者)";
+                        subItems[1] = item.Name + "(激活者)";
+                        displayName = item.Name + "(激活者)";
                     }
                     else if (item.Alias == "1")
                     {
-                        str[1] = item.Name + "(管理员)";
-                        strdis = item.Name + "(管理员)";
+                        subItems[1] = item.Name + "(管理员)";
+                        displayName = item.Name + "(管理员)";
                     }
                     else
                     {
-                        str[1] = item.Name;
-                        strdis = item.Name;
+                        subItems[1] = item.Name;
+                        displayName = item.Name;
                     }
 
                     //用户IQ对象定义
-                    CC.UI.Misc.listViewItem li = new CC.UI.Misc.listViewItem(strdis, new CC.Common.Model.BusinessFriend(item.UserId, item.UserName, item.IsShield, item.UserType, item.HeaderNum, item.IsValidate, item.Alias), str);
+                    CC.UI.Misc.listViewItem li = new CC.UI.Misc.listViewItem(displayName, new CC.Common.Model.BusinessFriend(item.UserId, item.UserName, item.IsShield, item.UserType, item.HeaderNum, item.IsValidate, item.Alias), subItems);
                     // Name is set to UserName so that lvFriendList.Items.Find can locate the row
                     // by user name after a role change.
                     li.Name = item.UserName;
@@ -343,41 +343,41 @@ namespace CC
                     else if (item.OnLine == "2" || item.OnLine == "4" || item.OnLine == "6")
                     {
                         //获取ImageList中是否存在相应的图片
-                        Int32 numIndex = Convert.ToInt32(item.Header);
+                        Int32 header = Convert.ToInt32(item.Header);
                         // Composites are cached in the shared image list under a string key,
                         // Header + 50 here, so members with the same header share one entry.
                         // Example: header 7 uses key "57".
-                        Int32 numexit = this.lvFriendList.SmallImageList.Images.IndexOfKey((numIndex + 50).ToString());
-                        if (numexit != -1)
+                        Int32 cachedIndex = this.lvFriendList.SmallImageList.Images.IndexOfKey((header + 50).ToString());
+                        if (cachedIndex != -1)
                         {
-                            li.ImageIndex = numexit;
+                            li.ImageIndex = cachedIndex;
                         }
                         else
                         {
-                            Image im = this.lvFriendList.SmallImageList.Images[numIndex];
+                            Image im = this.lvFriendList.SmallImageList.Images[header];
                             // AddStrip returns the index of the image just added. The key is set
                             // on it so the next lookup finds it.
-                            Int32 num = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
-                            li.ImageIndex = num;
-                            this.lvFriendList.SmallImageList.Images.SetKeyName(num, (numIndex + 50).ToString());
+                            Int32 addedIndex = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
+                            li.ImageIndex = addedIndex;
+                            this.lvFriendList.SmallImageList.Images.SetKeyName(addedIndex, (header + 50).ToString());
                         }
                     }
                     else if (item.OnLine == "3" || item.OnLine == "5")
                     {
                         //获取ImageList中是否存在相应的图片
-                        Int32 numIndex = Convert.ToInt32(item.Header);
+                        Int32 header = Convert.ToInt32(item.Header);
                         // The same caching under Header + 75. Example: header 7 uses key "82".
-                        Int32 numexit = this.lvFriendList.SmallImageList.Images.IndexOfKey((numIndex + 75).ToString());
-                        if (numexit != -1)
+                        Int32 cachedIndex = this.lvFriendList.SmallImageList.Images.IndexOfKey((header + 75).ToString());
+                        if (cachedIndex != -1)
                         {
-                            li.ImageIndex = numexit;
+                            li.ImageIndex = cachedIndex;
                         }
                         else
                         {
-                            Image im = this.lvFriendList.SmallImageList.Images[numIndex];
-                            Int32 num = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
-                            li.ImageIndex = num;
-                            this.lvFriendList.SmallImageList.Images.SetKeyName(num, (numIndex + 75).ToString());
+                            Image im = this.lvFriendList.SmallImageList.Images[header];
+                            Int32 addedIndex = this.lvFriendList.SmallImageList.Images.AddStrip(ComImage.AddImageSignPic(im, Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Status.zxzt_ml.gif"))));
+                            li.ImageIndex = addedIndex;
+                            this.lvFriendList.SmallImageList.Images.SetKeyName(addedIndex, (header + 75).ToString());
                         }
                     }
                     else
@@ -451,8 +451,7 @@ namespace CC
                     if (this.lvFriendList.InvokeRequired)
                     {
                         listViewDelegate d = new listViewDelegate(this.SetListViewItem);
-                        object[] complexForm = { ri };
-                        this.lvFriendList.Invoke(d, complexForm);
+                        this.lvFriendList.Invoke(d, new object[] { ri });
                     }
                     else
                     {
@@ -486,8 +485,7 @@ namespace CC
                 if (lblGroupName.InvokeRequired)
                 {
                     DeleteSet d = SetControl;
-                    object[] arrobj = { iq };
-                    this.Invoke(d, arrobj);
+                    this.Invoke(d, new object[] { iq });
                 }
                 else
                 {
@@ -497,7 +495,7 @@ namespace CC
         }
         #endregion
 
-        public void frmSendMessage_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        public void frmGroupSendMsg_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             Util.GroupChatForms.Remove(groupId);
         }
@@ -544,20 +542,20 @@ namespace CC
             {
                 foreach (System.Data.DataRow dr in ds.Tables[0].Rows)
                 {
-                    string hs = "";
+                    string rowKey = "";
                     // The key is the MD5 of all column values joined together. A row already shown
                     // in this window is skipped, so running the replay again adds only new rows.
                     // Every column must hold a string, because the loop casts each value.
                     foreach (string item in dr.ItemArray)
                     {
-                        hs += item;
+                        rowKey += item;
                     }
-                    hs = CC.Common.Utils.CreateMD5Hash(hs);
-                    if (hashMsg.ContainsKey(hs))
+                    rowKey = CC.Common.Utils.CreateMD5Hash(rowKey);
+                    if (hashMsg.ContainsKey(rowKey))
                     { }
                     else
                     {
-                        hashMsg.Add(hs, hs);
+                        hashMsg.Add(rowKey, rowKey);
                         // This is a static switch. Once set, it stays off for every control in the
                         // process.
                         Control.CheckForIllegalCrossThreadCalls = false;
@@ -582,8 +580,7 @@ namespace CC
                         MyRTB.Font = new Font("宋体", 10);
                         // The stored time uses '@' where ':' belongs, and it is turned back before
                         // parsing. Example: "12@30@05" becomes "12:30:05".
-                        string sendtime = sendTrueName + "(" + Convert.ToDateTime(dr["senddate"].ToString().Replace("@", ":")).ToString("HH:mm:ss") + ")";
-                        MyRTB.AppendText(sendtime);
+                        MyRTB.AppendText(sendTrueName + "(" + Convert.ToDateTime(dr["senddate"].ToString().Replace("@", ":")).ToString("HH:mm:ss") + ")");
                         MyRTB.Tag = dr["sender"].ToString();
                         // The header is built in a throw-away box so that its colour and font
                         // travel as RTF without disturbing the record's selection.
@@ -597,50 +594,50 @@ namespace CC
                         string msgtext = dr["message"].ToString().Replace("<br />", "\n").Replace("<br/>", "\n").Replace("<br>", "\n");
 
                         //如果输入内容含有表情数据  (表情要在发送方显示 ,包含有图片信息)
-                        int seltextlen = RTBRecord.TextLength;
+                        int bodyStart = RTBRecord.TextLength;
 
 
                         if (faceInfo != "")
                         {
                             string[] allGif;
                             allGif = faceInfo.Split('|'); //包含图片的信息
-                            int lastn = 0; int n = 0; int nallunm = 0;
+                            int streamPos = 0; int n = 0; int textPos = 0;
                             // Each entry of faceInfo is "position,name". Splitting on '|' leaves
                             // an empty piece after the final separator, so the loop stops one
                             // short of the end. Positions count pictures as well as characters,
                             // which is why they differ from offsets into msgtext.
-                            for (int nall = 0; nall < allGif.Length - 1; nall++)
+                            for (int i = 0; i < allGif.Length - 1; i++)
                             {
-                                String[] str1;
-                                str1 = allGif[nall].Split(',');
-                                n = Convert.ToInt32(str1[0]); //图片的位置   表情的位置
-                                // lastn is the position reached in the combined stream of text and
-                                // pictures, where each picture counts as one slot. nallunm is the
+                                String[] entry;
+                                entry = allGif[i].Split(',');
+                                n = Convert.ToInt32(entry[0]); //图片的位置   表情的位置
+                                // streamPos is the position reached in the combined stream of text and
+                                // pictures, where each picture counts as one slot. textPos is the
                                 // number of msgtext characters already written. Example: msgtext
                                 // "abc" with faceInfo "2,x|4,y|" writes "ab", then picture x, then
                                 // "c", then picture y, and leaves an empty tail.
-                                int number = n - lastn;
+                                int number = n - streamPos;
                                 // A position lower than the one already reached gives a negative
                                 // count. It is clamped to zero so Substring never gets a negative
                                 // length, and to what is left of msgtext, which is shorter than the
                                 // sent text where a "<br />" became '\n'.
                                 if (number < 0)
                                     number = 0;
-                                if (number > msgtext.Length - nallunm)
-                                    number = msgtext.Length - nallunm;
-                                RTBRecord.AppendText(msgtext.Substring(nallunm, number));
+                                if (number > msgtext.Length - textPos)
+                                    number = msgtext.Length - textPos;
+                                RTBRecord.AppendText(msgtext.Substring(textPos, number));
 
                                 RTBRecord.SelectionStart = RTBRecord.TextLength;
-                                // nallunm advances by the text just written, and lastn now equals
+                                // textPos advances by the text just written, and streamPos now equals
                                 // n. The picture itself adds one more slot below.
-                                nallunm += number;
-                                lastn += n - lastn;
+                                textPos += number;
+                                streamPos += n - streamPos;
                                 Image im = null;
                                 // A name of 32 or more characters is a picture stored as a .jpg.
                                 // Anything shorter is an emoticon loaded from the embedded
                                 // "face.<name>.gif" resources. SendMsg applies the same length
                                 // rule, so picture names must never be shorter than that.
-                                if (str1[1].Length >= 32)
+                                if (entry[1].Length >= 32)
                                 {
                                     // The user's own pictures are read from their sendImage
                                     // folder. Pictures from other members are expected under
@@ -648,7 +645,7 @@ namespace CC
                                     if (dr["senderusername"].ToString() == this.conn.MyJID.User)
                                     {
                                         string sendImageDir = Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage";
-                                        string sendImagePath = sendImageDir + "/" + str1[1] + ".jpg";
+                                        string sendImagePath = sendImageDir + "/" + entry[1] + ".jpg";
                                         // The file name comes from the stored record, so the
                                         // combined path is checked to stay inside the folder
                                         // before anything is opened. A name that resolves
@@ -680,7 +677,7 @@ namespace CC
                                     else
                                     {
                                         string activityDir = Application.StartupPath + "/Users/Group/" + this.conn.MyJID.User + "/Activity";
-                                        string activityPath = activityDir + "/" + str1[1] + ".jpg";
+                                        string activityPath = activityDir + "/" + entry[1] + ".jpg";
                                         if (!IsInFolder(activityDir, activityPath))
                                         {
                                             im = CC.Util.imageError;
@@ -709,11 +706,11 @@ namespace CC
                                     // An emoticon already present in the record is reused instead
                                     // of decoding the resource again. A name with no matching
                                     // resource shows the error image.
-                                    if (this.RTBRecord.findPic(str1[1]) == null)
+                                    if (this.RTBRecord.findPic(entry[1]) == null)
                                     {
                                         try
                                         {
-                                            im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + str1[1] + ".gif"));
+                                            im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + entry[1] + ".gif"));
                                         }
                                         catch
                                         {
@@ -721,28 +718,28 @@ namespace CC
                                         }
                                     }
                                     else
-                                        im = (this.RTBRecord.findPic(str1[1])).Image;
+                                        im = (this.RTBRecord.findPic(entry[1])).Image;
                                 }
-                                // Only an inserted picture advances lastn past its slot.
+                                // Only an inserted picture advances streamPos past its slot.
                                 if (im != null)
                                 {
-                                    RTBRecord.addGifControl(str1[1], im);
-                                    lastn++;
+                                    RTBRecord.addGifControl(entry[1], im);
+                                    streamPos++;
                                 }
                             }
                             //然后添加后面的文本
-                            int nnm = msgtext.Length - nallunm;
+                            int tailLength = msgtext.Length - textPos;
                             // The tail is whatever msgtext remains after the last picture. These
                             // clamps keep both the start and the length inside the string when
                             // stored positions run past its end.
-                            if (nnm < 0) nnm = 0;
-                            if (nallunm < 0)
-                                nallunm = 0;
-                            if (nnm > msgtext.Length - nallunm)
+                            if (tailLength < 0) tailLength = 0;
+                            if (textPos < 0)
+                                textPos = 0;
+                            if (tailLength > msgtext.Length - textPos)
                             {
-                                nnm = msgtext.Length - nallunm;
+                                tailLength = msgtext.Length - textPos;
                             }
-                            RTBRecord.AppendText(msgtext.Substring(nallunm, nnm) + "  " + '\n');
+                            RTBRecord.AppendText(msgtext.Substring(textPos, tailLength) + "  " + '\n');
                         }
                         else   //没有图片则仅仅加上文本即可
                         {
@@ -750,7 +747,7 @@ namespace CC
 
                         }
                         //为每次添加文本添加指定的颜色,字体
-                        RTBRecord.Select(seltextlen, RTBRecord.TextLength - seltextlen);
+                        RTBRecord.Select(bodyStart, RTBRecord.TextLength - bodyStart);
                         // FontName is the string SendMsg builds:
                         // "name|A|B|G|R|size|italic|underline|bold|". Rows without it keep the
                         // record's default style.
@@ -1147,8 +1144,8 @@ namespace CC
               
                 img.Save(savepath);
                
-                String Ssavepath = IMLibrary.Class.Hasher.GetMD5Hash(savepath);
-                string ImgPath = Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage/" + Ssavepath + ".jpg";
+                String imageName = IMLibrary.Class.Hasher.GetMD5Hash(savepath);
+                string ImgPath = Application.StartupPath + "/Users/" + conn.MyJID.User + "/sendImage/" + imageName + ".jpg";
                 if(!System.IO.File.Exists(ImgPath))
                 {
                     System.IO.File.Delete(savepath);
@@ -1157,7 +1154,7 @@ namespace CC
                 
 
 
-                RTBSend.addGifControl(Ssavepath, img);
+                RTBSend.addGifControl(imageName, img);
             }
         }
 
@@ -1167,12 +1164,12 @@ namespace CC
             // last argument is passed through to that window's WM_SET_SHOWFORM handler.
             if (CC.Config.ClassName.SystemManage != -1)
             {
-                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, (uint)WM_SET_SHOWFORM, 0, 1);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, WM_SET_SHOWFORM, 0, 1);
             }
             else
             {
                 CC.manage.systemManage fs = new CC.manage.systemManage();
-                Win32.SendMessage(fs.Handle, (uint)WM_SET_SHOWFORM, 0,1);
+                Win32.SendMessage(fs.Handle, WM_SET_SHOWFORM, 0,1);
             }
 
         }
@@ -1183,12 +1180,12 @@ namespace CC
             CC.code.FormAccess.showMsgUName = groupId;
             if (CC.Config.ClassName.MessageLog != -1)
             {
-                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 3);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, WM_SET_SHOWFORM, 0, 3);
             }
             else
             {
-                CC.frmSendMsgLog srg=new frmSendMsgLog(CC.code.FormAccess.xmlConn);
-                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, (uint)WM_SET_SHOWFORM, 0, 3);
+                new frmSendMsgLog(CC.code.FormAccess.xmlConn);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.MessageLog, WM_SET_SHOWFORM, 0, 3);
             }
 
         }      
@@ -1444,8 +1441,7 @@ namespace CC
                 //设置颜色和字体
                 MyRTBSend.ForeColor = Color.Blue;
                 MyRTBSend.Font = new Font("宋体", 10);
-                string sendTrueName = "您处于离线状态,无法发送消息,请上线后再试!";
-                MyRTBSend.AppendText(sendTrueName);
+                MyRTBSend.AppendText("您处于离线状态,无法发送消息,请上线后再试!");
                 //多次添加时会出现 和别人发送的信息的两个符号在一起的现象 就在这种情况下插入两个空格连接
                 RTBRecord.AppendRtf(MyRTBSend.Rtf);
                 RTBRecord.AppendText("  ");
@@ -1469,8 +1465,7 @@ namespace CC
                         //设置颜色和字体
                         MyRTBSend.ForeColor = Color.Blue;
                         MyRTBSend.Font = new Font("宋体", 10);
-                        string sendTrueName = "发送消息内容超长，请分条发送。";
-                        MyRTBSend.AppendText(sendTrueName);
+                        MyRTBSend.AppendText("发送消息内容超长，请分条发送。");
                         //多次添加时会出现 和别人发送的信息的两个符号在一起的现象 就在这种情况下插入两个空格连接
                         RTBRecord.AppendRtf(MyRTBSend.Rtf);
                          RTBRecord.AppendText("  ");
@@ -1491,8 +1486,8 @@ namespace CC
                         m.Body = RTBSend.Text;
                         // The same timestamp goes into the packet, the echoed header line and the
                         // log record, so all three agree.
-                        DateTime dr = CC.code.FormAccess.LogTime;
-                        m.SendDate = dr.ToString();
+                        DateTime sendTime = CC.code.FormAccess.LogTime;
+                        m.SendDate = sendTime.ToString();
                         m.SenderId = CC.code.FormAccess.auth.UserId;
                         m.SendHead = CC.code.FormAccess.auth.Header;
                         m.OnLine = "1";
@@ -1572,8 +1567,7 @@ namespace CC
                                     IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTBBigImage = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                                     MyRTBBigImage.ForeColor = Color.Blue;
                                     MyRTBBigImage.Font = new Font("宋体", 10);
-                                    string sendBigImage = "图片过大,无法发送!";
-                                    MyRTBBigImage.AppendText(sendBigImage);
+                                    MyRTBBigImage.AppendText("图片过大,无法发送!");
                                     RTBRecord.AppendRtf(MyRTBBigImage.Rtf);
                                         this.RTBRecord.AppendText("  ");
                                     MyRTBBigImage.Clear();
@@ -1595,8 +1589,8 @@ namespace CC
                             }
                         }
 
-                        DirectoryInfo myurs = new DirectoryInfo(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/Activity");
-                        if (!myurs.Exists) myurs.Create();
+                        DirectoryInfo activityDir = new DirectoryInfo(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/Activity");
+                        if (!activityDir.Exists) activityDir.Create();
 
 
                         // The text packet goes out first. The pictures follow separately through
@@ -1607,17 +1601,14 @@ namespace CC
                         if (strEmot.Trim() != "")
                         {
                             // Runs only when at least one picture name was collected.
-                            CC.Common.asyncCallback.DeleteSendImg GUIsendImg = new CC.Common.asyncCallback.DeleteSendImg(SendImage);
-                            asyncCallback obj1 = new asyncCallback();                           
-                            obj1.SendImg(GUIsendImg,strEmot, arrListEmot, groupId);
+                            new asyncCallback().SendImg(new CC.Common.asyncCallback.DeleteSendImg(SendImage), strEmot, arrListEmot, groupId);
                         }
 
 
                         IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTB = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                         MyRTB.ForeColor = Color.Red;
                         MyRTB.Font = new Font("宋体", 10);
-                        string sendTrueName = CC.code.FormAccess.auth.TrueName + "(" + dr.ToString("HH:mm:ss") + ")";
-                        MyRTB.AppendText(sendTrueName);
+                        MyRTB.AppendText(CC.code.FormAccess.auth.TrueName + "(" + sendTime.ToString("HH:mm:ss") + ")");
                         //多次添加时会出现 和别人发送的信息的两个符号在一起的现象 就在这种情况下插入两个空格连接
                         RTBRecord.AppendRtf(MyRTB.Rtf);
                          RTBRecord.AppendText("  ");
@@ -1626,49 +1617,49 @@ namespace CC
                         // Must be read before RTBSend is cleared further down.
                         string faceInfo = RTBSend.GetImageInfo();
                         string msgtext = RTBSend.Text;
-                        int seltextlen = RTBRecord.TextLength;
+                        int bodyStart = RTBRecord.TextLength;
                         if (faceInfo != "")
                         {
                             string[] allGif;
                             allGif = faceInfo.Split('|');
-                            // Here lastn counts msgtext characters consumed and nall is the
-                            // position in the combined stream, the reverse of the names used in
+                            // Here textPos counts msgtext characters consumed and streamPos is the
+                            // position in the combined stream, as in
                             // SetNoRead. Example: "abc" with "2,x|4,y|" takes Substring(0,2), then
                             // Substring(2,1), then an empty tail.
-                            int lastn = 0; int n = 0; int nall = 0;
-                            for (int nallnum = 0; nallnum < allGif.Length - 1; nallnum++)
+                            int textPos = 0; int n = 0; int streamPos = 0;
+                            for (int i = 0; i < allGif.Length - 1; i++)
                             {
-                                String[] str1;
-                                str1 = allGif[nallnum].Split(',');
-                                n = Convert.ToInt32(str1[0]); //表情的位置
-                                // n - nall is the length of text before this picture. Positions
-                                // must rise through the list, because a position behind nall gives
+                                String[] entry;
+                                entry = allGif[i].Split(',');
+                                n = Convert.ToInt32(entry[0]); //表情的位置
+                                // n - streamPos is the length of text before this picture. Positions
+                                // must rise through the list, because a position behind streamPos gives
                                 // Substring a negative length.
-                                RTBRecord.AppendText(msgtext.Substring(lastn, n - nall));
+                                RTBRecord.AppendText(msgtext.Substring(textPos, n - streamPos));
                                 RTBRecord.SelectionStart = RTBRecord.TextLength;
-                                lastn += n - nall;
-                                nall += n - nall;
+                                textPos += n - streamPos;
+                                streamPos += n - streamPos;
                                 Image im = null;
                                 // Pictures are re-read from the sendImage folder under the name
                                 // they were saved with by tsbtnCutPic_Click, tsbCut_Click or
                                 // Paste.
-                                if (str1[1].Length >= 32)
+                                if (entry[1].Length >= 32)
                                 {
-                                    im = System.Drawing.Image.FromStream(File.OpenRead(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage/" + str1[1] + ".jpg"));
+                                    im = System.Drawing.Image.FromStream(File.OpenRead(Application.StartupPath + "/Users/" + this.conn.MyJID.User + "/sendImage/" + entry[1] + ".jpg"));
                                   
                                 }
                                 else
                                 {
-                                    if (RTBRecord.findPic(str1[1]) == null)
-                                        im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + str1[1] + ".gif"));
+                                    if (RTBRecord.findPic(entry[1]) == null)
+                                        im = System.Drawing.Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.face." + entry[1] + ".gif"));
                                     else
-                                        im = (RTBRecord.findPic(str1[1])).Image;
+                                        im = (RTBRecord.findPic(entry[1])).Image;
                                 }
-                                RTBRecord.addGifControl(str1[1], im);
+                                RTBRecord.addGifControl(entry[1], im);
                                 //添加添加一次索引加一个1
-                                nall++;
+                                streamPos++;
                             }
-                            RTBRecord.AppendText(msgtext.Substring(lastn, msgtext.Length - lastn) + "  " + '\n');
+                            RTBRecord.AppendText(msgtext.Substring(textPos, msgtext.Length - textPos) + "  " + '\n');
 
                         }
                         else
@@ -1676,9 +1667,9 @@ namespace CC
                             RTBRecord.AppendText(msgtext + '\n');
 
                         }
-                        // Only the body just appended, from seltextlen to the end, is restyled, so
+                        // Only the body just appended, from bodyStart to the end, is restyled, so
                         // the header keeps its own red style.
-                        RTBRecord.Select(seltextlen, RTBRecord.TextLength - seltextlen);
+                        RTBRecord.Select(bodyStart, RTBRecord.TextLength - bodyStart);
                         RTBRecord.SelectionFont = this.RTBSend.Font;
                         RTBRecord.SelectionColor = this.RTBSend.ForeColor;
                         RTBRecord.Select(RTBRecord.TextLength, 0);
@@ -1713,21 +1704,20 @@ namespace CC
         public void SendImage(string fileName, string userId, System.Collections.ArrayList arrImg)
         {
             //发送表情
-            string filenameLastSend = fileName;
             // Trimming the trailing '|' keeps the split from producing an empty last name, so
-            // FileName and arrImg have the same count. Example: "a…|b…|" gives two names.
-            string[] FileName = filenameLastSend.Trim(new char[] { '|' }).Split('|');
-            for (int i = 0; i < FileName.Length; i++)
+            // fileNames and arrImg have the same count. Example: "a…|b…|" gives two names.
+            string[] fileNames = fileName.Trim(new char[] { '|' }).Split('|');
+            for (int i = 0; i < fileNames.Length; i++)
             {
-                agsXMPP.image.ImageMsg run = new agsXMPP.image.ImageMsg();
-                run.SendId = CC.code.FormAccess.xmlConn.MyJID.User;
-                run.ReceverId = userId;
-                run.MsgHeader = "GroupImg";
+                agsXMPP.image.ImageMsg imageMsg = new agsXMPP.image.ImageMsg();
+                imageMsg.SendId = CC.code.FormAccess.xmlConn.MyJID.User;
+                imageMsg.ReceverId = userId;
+                imageMsg.MsgHeader = "GroupImg";
                 // The index lines up with the names because SendMsg builds both lists together.
-                run.MsgImage = (byte[])arrImg[i];
-                run.FileName = FileName[i];
-                run.Length = run.getMsgLength;
-                CC.code.FormAccess.clientScoket.Send(run.msgBytes);
+                imageMsg.MsgImage = (byte[])arrImg[i];
+                imageMsg.FileName = fileNames[i];
+                imageMsg.Length = imageMsg.getMsgLength;
+                CC.code.FormAccess.clientScoket.Send(imageMsg.msgBytes);
                 // Waits one second after each picture, so n pictures hold the calling thread for
                 // at least n seconds.
                 System.Threading.Thread.Sleep(1000);
@@ -1748,8 +1738,7 @@ namespace CC
                 //设置颜色和字体
                 MyRTBSend.ForeColor = Color.Blue;
                 MyRTBSend.Font = new Font("宋体", 10);
-                string sendTrueName = "您处于离线状态,无法发送消息,请上线后再试!";
-                MyRTBSend.AppendText(sendTrueName);
+                MyRTBSend.AppendText("您处于离线状态,无法发送消息,请上线后再试!");
                 //多次添加时会出现 和别人发送的信息的两个符号在一起的现象 就在这种情况下插入两个空格连接
                 RTBRecord.AppendRtf(MyRTBSend.Rtf);
                   RTBRecord.AppendText("  ");
@@ -1764,8 +1753,8 @@ namespace CC
                 m.To = new Jid(groupId + "@127.0.0.1");
                 m.From = conn.MyJID;
                 m.Body = sendmsg;
-                DateTime dr = CC.code.FormAccess.LogTime;
-                m.SendDate = dr.ToString();
+                DateTime sendTime = CC.code.FormAccess.LogTime;
+                m.SendDate = sendTime.ToString();
                 m.SenderId = CC.code.FormAccess.auth.UserId;
                 m.SendHead = CC.code.FormAccess.auth.Header;
                 m.OnLine = "1";
@@ -1775,8 +1764,7 @@ namespace CC
                 IMLibrary.ExtRichTextBox.MyExtRichTextBox MyRTB = new IMLibrary.ExtRichTextBox.MyExtRichTextBox();
                 MyRTB.ForeColor = Color.Red;
                 MyRTB.Font = new Font("宋体", 10);
-                string sendTrueName = CC.code.FormAccess.auth.TrueName + "(" + dr.ToString("HH:mm:ss") + ")";
-                MyRTB.AppendText(sendTrueName);
+                MyRTB.AppendText(CC.code.FormAccess.auth.TrueName + "(" + sendTime.ToString("HH:mm:ss") + ")");
                 RTBRecord.AppendRtf(MyRTB.Rtf);
                 RTBRecord.AppendText("  ");
                 MyRTB.Clear();
@@ -1885,9 +1873,9 @@ namespace CC
                     this.businessFriend = (CC.Common.Model.BusinessFriend)(((CC.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value);
                     // Members are remembered by UserId so that the promote and demote replies,
                     // which carry only the UserId, can find the row again.
-                    if (!(htable.ContainsKey(this.businessFriend.UserId)))
+                    if (!(clickedMembers.ContainsKey(this.businessFriend.UserId)))
                     {
-                        htable.Add(this.businessFriend.UserId, businessFriend);
+                        clickedMembers.Add(this.businessFriend.UserId, businessFriend);
                     }
                     // Kept for tsmSendMsg_Click, which registers it in FriendList.
                     this.rItem = (RosterItem)(((CC.UI.Misc.listViewItem)lvFriendList.SelectedItems[0]).Value2);
@@ -2098,11 +2086,11 @@ namespace CC
                     if (vtype == "0")
                     {
                         Vcard v = iq.Vcard;
-                        // Only members right-clicked in this window are in htable, so no other
+                        // Only members right-clicked in this window are in clickedMembers, so no other
                         // rows are relabelled.
-                        if (htable.ContainsKey(v.UName))
+                        if (clickedMembers.ContainsKey(v.UName))
                         {
-                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)htable[v.UName];
+                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)clickedMembers[v.UName];
                             // Find matches the item Name, which SetListViewItem set to the
                             // UserName.
                             ListViewItem[] items = lvFriendList.Items.Find(f.UserName, true);
@@ -2168,9 +2156,9 @@ namespace CC
                     if (vtype == "1")
                     {
                         Vcard v = iq.Vcard;
-                        if (htable.ContainsKey(v.UName))
+                        if (clickedMembers.ContainsKey(v.UName))
                         {
-                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)htable[v.UName];
+                            CC.Common.Model.BusinessFriend f = (CC.Common.Model.BusinessFriend)clickedMembers[v.UName];
                             ListViewItem[] items = lvFriendList.Items.Find(f.UserName, true);
                             for (int i = 0; i < items.Length; i++)
                             {
@@ -2348,7 +2336,7 @@ namespace CC
         {
             if (CC.Config.ClassName.SystemManage != -1)
             {
-                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, (uint)WM_SET_SHOWFORM, 0, 6);
+                Win32.SendMessage((IntPtr)CC.Config.ClassName.SystemManage, WM_SET_SHOWFORM, 0, 6);
             }
             else
             {
@@ -2356,7 +2344,7 @@ namespace CC
                 // The new handle is stored so later clicks reuse this window instead of creating
                 // another.
                 CC.Config.ClassName.SystemManage = (long)fs.Handle;
-                Win32.SendMessage(fs.Handle, (uint)WM_SET_SHOWFORM, 0, 6);
+                Win32.SendMessage(fs.Handle, WM_SET_SHOWFORM, 0, 6);
             }
         }
 
@@ -2470,10 +2458,10 @@ namespace CC
         {
             // The sender's Tag must hold a UserId. Ids not in userList, which is filled from the
             // roster, are ignored.
-            IMLibrary.ExtRichTextBox.MyExtRichTextBox da = sender as IMLibrary.ExtRichTextBox.MyExtRichTextBox;
-            if (userList.ContainsKey(da.Tag.ToString()))
+            IMLibrary.ExtRichTextBox.MyExtRichTextBox header = sender as IMLibrary.ExtRichTextBox.MyExtRichTextBox;
+            if (userList.ContainsKey(header.Tag.ToString()))
             {
-                string strName = userList[da.Tag.ToString()].ToString();
+                string strName = userList[header.Tag.ToString()].ToString();
                 bool showJudge = true;
                 if (Util.ChatForms.ContainsKey(strName))
                 {
