@@ -448,7 +448,7 @@ namespace CC
                             }
 
                             this.MsgId = RowmsgSend["senderusername"].ToString();
-                            flag = true;
+                            blinkOn = true;
                             headernum = RowmsgSend["sendheadernum"].ToString();
                             try
                             {

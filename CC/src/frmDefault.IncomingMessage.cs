@@ -25,13 +25,13 @@ namespace CC
                 // Duplicates are found by hashing the inner XML, not by an id. Two messages with
                 // identical content therefore count as one, even when sent on purpose. hashMsg is
                 // never pruned here, so it grows for the life of the form.
-                string str = CC.Common.Utils.CreateMD5Hash(msg.InnerXml);
-                if (!this.hashMsg.ContainsKey(str))
+                string msgHash = CC.Common.Utils.CreateMD5Hash(msg.InnerXml);
+                if (!this.hashMsg.ContainsKey(msgHash))
                 {
                     // The hash is recorded before the blacklist check. A blacklisted message is
                     // still remembered, and a later identical one is dropped at the duplicate
                     // check.
-                    this.hashMsg.Add(str, str);
+                    this.hashMsg.Add(msgHash, msgHash);
                     agsXMPP.protocol.iq.roster.RosterItem friend = null;
                     if (CC.code.FormAccess.FriendList.Contains(msg.From.User))
                     {
@@ -47,11 +47,11 @@ namespace CC
                         // roster messages skip the blacklist check, so they always pass through.
                         if ((msg.Type != agsXMPP.protocol.client.MessageType.groupchat) && (CC.code.FormAccess.FriendList.Contains(msg.From.User) && (msg.Type != agsXMPP.protocol.client.MessageType.roster)) && (friend.GetGroups().Count > 0))
                         {
-                            agsXMPP.protocol.Base.Group item = (agsXMPP.protocol.Base.Group) friend.GetGroups().Item(0);
+                            agsXMPP.protocol.Base.Group firstGroup = (agsXMPP.protocol.Base.Group) friend.GetGroups().Item(0);
                             // The blacklist test is a substring match on the first group's name.
                             // Returning here skips the sound, routing, logging and the unread
                             // queue.
-                            if (item.Name.Contains("黑名单"))
+                            if (firstGroup.Name.Contains("黑名单"))
                             {
                                 return;
                             }
@@ -102,24 +102,24 @@ namespace CC
                         }
                         else
                         {
-                            int num2 = CC.code.FormAccess.listTM.FindIndex(delegate (CC.Common.TipMusic p)
+                            int index = CC.code.FormAccess.listTM.FindIndex(delegate (CC.Common.TipMusic p)
                             {
                                 return p.Type == "4";
                             });
-                            if (num2 > -1)
+                            if (index > -1)
                             {
-                                string str3 = CC.code.FormAccess.listTM[num2].MusicUrl;
-                                if (System.IO.File.Exists(str3))
+                                string musicUrl = CC.code.FormAccess.listTM[index].MusicUrl;
+                                if (System.IO.File.Exists(musicUrl))
                                 {
                                 }
-                                else if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"/" + str3))
+                                else if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + @"/" + musicUrl))
                                 {
-                                    str3 = System.Windows.Forms.Application.StartupPath + @"/" + str3;
+                                    musicUrl = System.Windows.Forms.Application.StartupPath + @"/" + musicUrl;
                                 }
-                                if (System.IO.File.Exists(str3))
+                                if (System.IO.File.Exists(musicUrl))
                                 {
-                                    System.Media.SoundPlayer player2 = new System.Media.SoundPlayer(str3);
-                                    player2.Play();
+                                    System.Media.SoundPlayer player = new System.Media.SoundPlayer(musicUrl);
+                                    player.Play();
                                 }
                             }
                         }
@@ -178,8 +178,8 @@ namespace CC
                                 CC.code.FormAccess.NoReadMsg.Add(key, msg);
                             }
                             this.MsgId = key;
-                            this.flag = true;
-                            // flag and headernum are reset here together with timeNoti.Start, so
+                            this.blinkOn = true;
+                            // blinkOn and headernum are reset here together with timeNoti.Start, so
                             // the tray icon flashes for this message.
                             this.headernum = "";
                             try
@@ -198,7 +198,7 @@ namespace CC
                         }
                         else if (msg.Type == agsXMPP.protocol.client.MessageType.offline)
                         {
-                            CC.Common.MessageLog log2 = new CC.Common.MessageLog(System.Windows.Forms.Application.StartupPath, this.XmppCon.Username) {
+                            CC.Common.MessageLog log = new CC.Common.MessageLog(System.Windows.Forms.Application.StartupPath, this.XmppCon.Username) {
                                 SenderId = msg.auth.UserId,
                                 ReceiverId = CC.code.FormAccess.auth.UserId,
                                 ReceiverHeaderNum = CC.code.FormAccess.auth.Header,
@@ -212,22 +212,22 @@ namespace CC
                                 SenderTrueName = msg.auth.TrueName,
                                 ReceverTrueName = CC.code.FormAccess.auth.TrueName
                             };
-                            log2.Save();
-                            string str2 = Guid.NewGuid().ToString();
-                            if (!CC.code.FormAccess.NoReadMsg.ContainsKey(str2))
+                            log.Save();
+                            string key = Guid.NewGuid().ToString();
+                            if (!CC.code.FormAccess.NoReadMsg.ContainsKey(key))
                             {
-                                CC.code.FormAccess.NoReadMsg.Add(str2, msg);
+                                CC.code.FormAccess.NoReadMsg.Add(key, msg);
                             }
-                            this.MsgId = str2;
-                            this.flag = true;
+                            this.MsgId = key;
+                            this.blinkOn = true;
                             this.headernum = "";
                             try
                             {
                                 this.notifyIcon1.Icon = new Icon(System.Windows.Forms.Application.StartupPath + @"/icon/i" + msg.auth.Header + ".ico");
                             }
-                            catch (Exception exception2)
+                            catch (Exception exception)
                             {
-                                System.Windows.Forms.MessageBox.Show(exception2.Message);
+                                System.Windows.Forms.MessageBox.Show(exception.Message);
                             }
                             this.timeNoti.Start();
                         }
@@ -265,7 +265,7 @@ namespace CC
                                     // entry, whose group would still drop the friend's messages.
                                     CC.code.FormAccess.FriendList[msg.rosterItem.UserName] = msg.rosterItem;
                                 }
-                                CC.Common.MessageLog log3 = new CC.Common.MessageLog(System.Windows.Forms.Application.StartupPath, this.XmppCon.Username) {
+                                CC.Common.MessageLog log = new CC.Common.MessageLog(System.Windows.Forms.Application.StartupPath, this.XmppCon.Username) {
                                     SenderId = msg.auth.UserId,
                                     ReceiverId = CC.code.FormAccess.auth.UserId,
                                     ReceiverHeaderNum = CC.code.FormAccess.auth.Header,
@@ -280,22 +280,22 @@ namespace CC
                                     SenderTrueName = msg.auth.TrueName,
                                     ReceverTrueName = CC.code.FormAccess.auth.TrueName
                                 };
-                                log3.Save();
-                                string str4 = Guid.NewGuid().ToString();
-                                if (!CC.code.FormAccess.NoReadMsg.ContainsKey(str4))
+                                log.Save();
+                                string key = Guid.NewGuid().ToString();
+                                if (!CC.code.FormAccess.NoReadMsg.ContainsKey(key))
                                 {
-                                    CC.code.FormAccess.NoReadMsg.Add(str4, msg);
+                                    CC.code.FormAccess.NoReadMsg.Add(key, msg);
                                 }
-                                this.MsgId = str4;
-                                this.flag = true;
+                                this.MsgId = key;
+                                this.blinkOn = true;
                                 this.headernum = "";
                                 try
                                 {
                                     this.notifyIcon1.Icon = new Icon(System.Windows.Forms.Application.StartupPath + @"/icon/i" + msg.auth.Header + ".ico");
                                 }
-                                catch (Exception exception3)
+                                catch (Exception exception)
                                 {
-                                    System.Windows.Forms.MessageBox.Show(exception3.Message);
+                                    System.Windows.Forms.MessageBox.Show(exception.Message);
                                 }
                                 this.timeNoti.Start();
                             }

@@ -551,18 +551,18 @@ namespace CC
             }
             else
             {
-                if (flag)
+                if (blinkOn)
                 {
                     if (headernum != "" && headernum != "-1")
                         notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "/icon/i" + headernum + ".ico");
                     else
                         notifyIcon1.Icon = new System.Drawing.Icon(Application.StartupPath + "/icon/xttz16X16.ico");
-                    flag = false;
+                    blinkOn = false;
                 }
                 else
                 {
                     notifyIcon1.Icon = new System.Drawing.Icon(GetIcon());
-                    flag = true;
+                    blinkOn = true;
                 }
 
                 int se = 53;
@@ -577,7 +577,7 @@ namespace CC
 
                             RosterNode x1 = friendList1.rosterControl.GetItem(new Jid(x.From.User + "@localhost"));
 
-                            if (flag)
+                            if (blinkOn)
                             {
                                 if (FormAccess.FriendList.ContainsKey(x.From.User))
                                 {

@@ -108,7 +108,7 @@ namespace CC
                     }
                 }
                 MsgId = msg.From.User;
-                flag = true;
+                blinkOn = true;
                 headernum = msg.auth.Header;
                 try
                 {
@@ -277,7 +277,7 @@ namespace CC
                         CC.code.FormAccess.NoReadMsg.Add(msg.From.User + "|group", msg);
                     }
                     MsgId = msg.From.User + "|group";
-                    flag = true;
+                    blinkOn = true;
                     headernum = "group";
                     try
                     {
@@ -298,7 +298,7 @@ namespace CC
                     CC.code.FormAccess.NoReadMsg.Add(key, msg);
                 }
                 MsgId = key;
-                flag = true;
+                blinkOn = true;
                 headernum = "";
                 try
                 {

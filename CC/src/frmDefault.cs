@@ -610,7 +610,7 @@ namespace CC
             fsm.RTBRecord.ScrollToCaret();
         }
         //闪动
-        private bool flag = false;
+        private bool blinkOn = false;
         private string headernum = "";
         #endregion
         /// <summary>
