@@ -30,8 +30,7 @@ namespace CC
         {
             if (this.InvokeRequired)
             {
-                agsXMPP.IqCB iqcb = new agsXMPP.IqCB(RerepleaseBuyResult);
-                this.BeginInvoke(iqcb, new object[] { sender, iq, data });
+                this.BeginInvoke(new agsXMPP.IqCB(RerepleaseBuyResult), new object[] { sender, iq, data });
 
             }
             else
@@ -57,8 +56,7 @@ namespace CC
                         {
                          Win32.SendMessage((IntPtr)Config.ClassName.ReRelease, 10001, 0, 1);
                         }
-                        Double Interval = 3000;
-                        CC.Common.Utils.SetTimeout(Interval, SendBuyInfo, new object[] { null });
+                        CC.Common.Utils.SetTimeout(3000, SendBuyInfo, new object[] { null });
                     }
                 }
             }
@@ -69,11 +67,11 @@ namespace CC
         /// <summary>
         /// 得到在线状态
         /// </summary>
-        /// <param name="num"></param>
+        /// <param name="onLineType"></param>
         /// <returns></returns>
-        private PresenceType GetPressType(int num)
+        private PresenceType GetPressType(int onLineType)
         {
-            switch (num)
+            switch (onLineType)
             {
                 case 1: return PresenceType.available;
                 case 2: return PresenceType.busy;
@@ -312,8 +310,8 @@ namespace CC
             ucMember1.Visible = false;
             friendList1.Visible = true;
             MinimumSize = new Size(260, 40);
-            Width = width;
-            width = -1;
+            Width = friendListWidth;
+            friendListWidth = -1;
             if (Width < 260)
             {
                 Width = 260;
@@ -327,9 +325,9 @@ namespace CC
 
             ucMember1.lblTitle.Text = "商务中心";
             ucMember1.webBrowser1.Url = new Uri(code.FormAccess.WebUrl + "/chatweb/member.aspx?UName=" + XmppCon.Username + "&Pwd="+ System.Web.HttpUtility.UrlEncode(PassWord));
-            if (width == -1)
+            if (friendListWidth == -1)
             {
-                width = Width;
+                friendListWidth = Width;
               
             }
             friendList1.Hide();
@@ -345,9 +343,9 @@ namespace CC
         {
             ucMember1.lblTitle.Text = "最新商机";
             ucMember1.webBrowser1.Url = new Uri(code.FormAccess.WebUrl + "/chatweb/News.aspx?Name=" + XmppCon.Username + "&Pwd=" + System.Web.HttpUtility.UrlEncode(PassWord));
-            if (width == -1)
+            if (friendListWidth == -1)
             {
-                width = Width;
+                friendListWidth = Width;
             }
 
             MinimumSize = new Size(360, 40);
@@ -364,9 +362,9 @@ namespace CC
         {
             ucMember1.lblTitle.Text = "最新活动";
             ucMember1.webBrowser1.Url = new Uri(code.FormAccess.WebUrl + "/chatweb/Activity.aspx?Name=" + XmppCon.Username + "&Pwd=" + System.Web.HttpUtility.UrlEncode(PassWord));
-            if (width == -1)
+            if (friendListWidth == -1)
             {
-                width = Width;
+                friendListWidth = Width;
              
             }
             MinimumSize = new Size(360, 40);
@@ -384,9 +382,9 @@ namespace CC
 
             ucMember1.lblTitle.Text = "物流专线信息";
            
-            if (width == -1)
+            if (friendListWidth == -1)
             {
-                width = Width;
+                friendListWidth = Width;
                 
             }
             MinimumSize = new Size(360, 40);
@@ -403,9 +401,9 @@ namespace CC
         private void picJob_Click(object sender, EventArgs e)
         {
             ucMember1.lblTitle.Text = "人才信息";
-            if (width == -1)
+            if (friendListWidth == -1)
             {
-                width = Width;
+                friendListWidth = Width;
                 
             }
             MinimumSize = new Size(360, 40);
@@ -565,67 +563,67 @@ namespace CC
                     blinkOn = true;
                 }
 
-                int se = 53;
+                int imageIndex = 53;
                 if (FormAccess.NoReadMsg.Count > 0)
                 {
                     foreach (KeyValuePair<string, object> item in new List<KeyValuePair<string, object>>(FormAccess.NoReadMsg))
                     {
-                        agsXMPP.protocol.client.Message x = (agsXMPP.protocol.client.Message)item.Value;
+                        agsXMPP.protocol.client.Message unread = (agsXMPP.protocol.client.Message)item.Value;
 
-                        if (x.MsgType == "1" || x.MsgType == "0")
+                        if (unread.MsgType == "1" || unread.MsgType == "0")
                         {
 
-                            RosterNode x1 = friendList1.rosterControl.GetItem(new Jid(x.From.User + "@localhost"));
+                            RosterNode node = friendList1.rosterControl.GetItem(new Jid(unread.From.User + "@localhost"));
 
                             if (blinkOn)
                             {
-                                if (FormAccess.FriendList.ContainsKey(x.From.User))
+                                if (FormAccess.FriendList.ContainsKey(unread.From.User))
                                 {
-                                    RosterItem ri = (RosterItem)FormAccess.FriendList[x.From.User];
+                                    RosterItem ri = (RosterItem)FormAccess.FriendList[unread.From.User];
 
-                                    se = SetUserIndex(ri, true);
+                                    imageIndex = SetUserIndex(ri, true);
                                 }
                             }
-                            if (x1 != null)
+                            if (node != null)
                             {
-                                x1.ImageIndex = se;
-                                x1.SelectedImageIndex = se;
+                                node.ImageIndex = imageIndex;
+                                node.SelectedImageIndex = imageIndex;
 
-                                if (x1.Parent != null)
+                                if (node.Parent != null)
                                 {
-                                    if (!x1.Parent.IsExpanded)
+                                    if (!node.Parent.IsExpanded)
                                     {
-                                        if (se == 53)
+                                        if (imageIndex == 53)
                                         {
-                                            x1.Parent.Text = "                ";
+                                            node.Parent.Text = "                ";
                                         }
                                         else
                                         {
-                                            x1.Parent.Text = x1.Parent.Name + "[" + ((RosterNode)x1.Parent).OnLinesCount + "/" + x1.Parent.Nodes.Count + "]";
+                                            node.Parent.Text = node.Parent.Name + "[" + ((RosterNode)node.Parent).OnLinesCount + "/" + node.Parent.Nodes.Count + "]";
                                         }
 
                                     }
                                     else
                                     {
-                                        if (x1.Parent.Text == "                ")
-                                        { x1.Parent.Text = x1.Parent.Name + "[" + ((RosterNode)x1.Parent).OnLinesCount + "/" + x1.Parent.Nodes.Count + "]"; }
+                                        if (node.Parent.Text == "                ")
+                                        { node.Parent.Text = node.Parent.Name + "[" + ((RosterNode)node.Parent).OnLinesCount + "/" + node.Parent.Nodes.Count + "]"; }
                                     }
                                 }
 
-                                TreeNode[] t = friendList1.tvRecent.Nodes.Find(x.From.User, true);
-                                if (t.Length > 0)
+                                TreeNode[] recentNodes = friendList1.tvRecent.Nodes.Find(unread.From.User, true);
+                                if (recentNodes.Length > 0)
                                 {
-                                    foreach (TreeNode tmp in t)
+                                    foreach (TreeNode recentNode in recentNodes)
                                     {
-                                        tmp.ImageIndex = se;
-                                        tmp.SelectedImageIndex = se;
+                                        recentNode.ImageIndex = imageIndex;
+                                        recentNode.SelectedImageIndex = imageIndex;
                                     }
                                 }
 
                             }
                             else
                             {
-                                if (x.MsgType == "1")
+                                if (unread.MsgType == "1")
                                 {
                                     FormAccess.NoReadMsg.Remove(item.Key);
                                 }
@@ -683,9 +681,8 @@ namespace CC
 
         public string GetUrl(string returnUrl)
         {
-            string Url = code.FormAccess.WebUrl + "/chatweb/ReturnUrl.aspx?UName=" + System.Web.HttpUtility.UrlEncode(XmppCon.Username) + "&Pwd=" + System.Web.HttpUtility.UrlEncode(Functions.EPas("md5", Encrypt.DES.Decode(XmppCon.Password), 16)) + "&ReturnUrl=" + System.Web.HttpUtility.UrlEncode(returnUrl);
+            return code.FormAccess.WebUrl + "/chatweb/ReturnUrl.aspx?UName=" + System.Web.HttpUtility.UrlEncode(XmppCon.Username) + "&Pwd=" + System.Web.HttpUtility.UrlEncode(Functions.EPas("md5", Encrypt.DES.Decode(XmppCon.Password), 16)) + "&ReturnUrl=" + System.Web.HttpUtility.UrlEncode(returnUrl);
             
-            return Url;
         }
 
         #region 好友列表菜单事件
@@ -776,11 +773,11 @@ namespace CC
 
                     Data data = new Data(XDataFormType.submit);
 
-                    Field FriendName = new Field("sh", "MoveToBack", FieldType.Jid);
-                    FriendName.Value = RiFriend.UserName;
-                    FriendName.GroupId = "81";
+                    Field field = new Field("sh", "MoveToBack", FieldType.Jid);
+                    field.Value = RiFriend.UserName;
+                    field.GroupId = "81";
 
-                    data.AddField(FriendName);
+                    data.AddField(field);
 
                     ((agsXMPP.protocol.iq.search.SearchIq)iq).Query.Data = data;
                     iq.To = FormAccess.xmlConn.MyJID;
@@ -791,7 +788,7 @@ namespace CC
                     // No longer a stranger: the next login finds the user in the blacklist only.
                     new CC.Common.friend(Application.StartupPath, XmppCon.Username).del("82", RiFriend.UserId);
 
-                    friendList1.rosterControl.RemoveRosterItem(new Jid(Convert.ToString(RiFriend.UserName).Trim() + "@localhost"));
+                    friendList1.rosterControl.RemoveRosterItem(new Jid(RiFriend.UserName.Trim() + "@localhost"));
 
                     if (FormAccess.FriendList.ContainsKey(RiFriend.UserName))
                     {
@@ -823,7 +820,7 @@ namespace CC
                 {
                     CC.Common.friend f = new CC.Common.friend(Application.StartupPath, XmppCon.Username);
                     f. del("82", RiFriend.UserId);
-                    friendList1.rosterControl.RemoveRosterItem(new Jid(Convert.ToString(RiFriend.UserName).Trim() + "@localhost"));
+                    friendList1.rosterControl.RemoveRosterItem(new Jid(RiFriend.UserName.Trim() + "@localhost"));
                     if (FormAccess.FriendList.ContainsKey(RiFriend.UserName))
                     {
                         FormAccess.FriendList.Remove(RiFriend.UserName);

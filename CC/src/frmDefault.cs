@@ -147,7 +147,7 @@ namespace CC
         private int getPressCount = 0;
         private int SelNum = 0;
         private bool isSuoPin = false;
-        private int width = -1;
+        private int friendListWidth = -1;
         private int IsLog = 0;
         private string pId = "";
         private ArrayList alRepeaterTime = new ArrayList();
