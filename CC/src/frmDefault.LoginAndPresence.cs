@@ -359,7 +359,7 @@ namespace CC
                 int OldOnLineStatus = 8;
                 if (pres.Type == PresenceType.available)
                 {
-                    bool IsLog=false;
+                    bool wasOnline=false;
                     //存储用户在线状态
                     if (!FormAccess.onLineUser.ContainsKey(pres.From.User))
                     {
@@ -372,9 +372,9 @@ namespace CC
                             // number, and roster is null here if the stored value is not a
                             // RosterItem.
                             OldOnLineStatus = Convert.ToInt32(roster.OnLine);
-                            // IsLog is true only when the previous status was 1 to 6, that is some
+                            // wasOnline is true only when the previous status was 1 to 6, that is some
                             // kind of online; 0 (offline) and 7 (invisible) or higher give false.
-                            IsLog = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
+                            wasOnline = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
                             roster.OnLine = "1";
                             FormAccess.onLineUser.Add(pres.From.User, FormAccess.FriendList[pres.From.User]);
                             #endregion
@@ -386,7 +386,7 @@ namespace CC
 
                         #region 修改更新判定
                         OldOnLineStatus = Convert.ToInt32(roster.OnLine);
-                        IsLog = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
+                        wasOnline = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
                         roster.OnLine = "1";
                         // Removing and adding again keeps one entry per user; a plain Add on an
                         // existing key would throw ArgumentException.
@@ -410,7 +410,7 @@ namespace CC
                 else if (pres.Type == PresenceType.away || pres.Type == PresenceType.chat || pres.Type == PresenceType.dnd || pres.Type == PresenceType.xa)
                 {
                     string ConStatus=GetPressIndex(pres.Type).ToString();
-                    bool IsLog = false;
+                    bool wasOnline = false;
                     if (!FormAccess.onLineUser.ContainsKey(pres.From.User))
                     {
                         if (FormAccess.FriendList.ContainsKey(pres.From.User))
@@ -419,7 +419,7 @@ namespace CC
                             
                             #region 修改更新判定
                             OldOnLineStatus = Convert.ToInt32(roster.OnLine);
-                            IsLog = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
+                            wasOnline = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
                             roster.OnLine = ConStatus;
                             FormAccess.onLineUser.Add(pres.From.User, FormAccess.FriendList[pres.From.User]);
                             #endregion
@@ -431,7 +431,7 @@ namespace CC
 
                         #region 修改更新判定
                         OldOnLineStatus = Convert.ToInt32(roster.OnLine);
-                        IsLog = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
+                        wasOnline = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
                         roster.OnLine = ConStatus;
                         FormAccess.onLineUser.Remove(pres.From.User);
                         FormAccess.onLineUser.Add(pres.From.User, roster);
@@ -450,7 +450,7 @@ namespace CC
                 else if (pres.Type == PresenceType.busy || pres.Type == PresenceType.eat)
                 {
                     string ConStatus = GetPressIndex(pres.Type).ToString();
-                    bool IsLog = false;
+                    bool wasOnline = false;
                     if (!FormAccess.onLineUser.ContainsKey(pres.From.User))
                     {
                         if (FormAccess.FriendList.ContainsKey(pres.From.User))
@@ -459,7 +459,7 @@ namespace CC
 
                             #region 修改判定
                             OldOnLineStatus = Convert.ToInt32(roster.OnLine);
-                            IsLog = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
+                            wasOnline = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
                             roster.OnLine = ConStatus;
                             FormAccess.onLineUser.Add(pres.From.User, FormAccess.FriendList[pres.From.User]);
                             #endregion
@@ -471,7 +471,7 @@ namespace CC
 
                         #region 修改判定
                         OldOnLineStatus = Convert.ToInt32(roster.OnLine);
-                        IsLog = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
+                        wasOnline = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
                         roster.OnLine = ConStatus;
                         FormAccess.onLineUser.Remove(pres.From.User);
                         FormAccess.onLineUser.Add(pres.From.User, roster);
@@ -491,14 +491,14 @@ namespace CC
                 {
                     // An invisible contact is taken out of onLineUser, so the next available
                     // presence goes through the FriendList branch and counts as coming online.
-                    bool IsLog = false;
+                    bool wasOnline = false;
                     if (FormAccess.onLineUser.ContainsKey(pres.From.User))
                     {
                         roster = FormAccess.onLineUser[pres.From.User] as RosterItem;
 
                         #region 修改判定
                         OldOnLineStatus = Convert.ToInt32(roster.OnLine);
-                        IsLog = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
+                        wasOnline = (Convert.ToInt32(roster.OnLine) >= 1 && Convert.ToInt32(roster.OnLine) < 7);
                         //在线状态更新为隐身
                         roster.OnLine = "7";
                         FormAccess.onLineUser.Remove(pres.From.User);
@@ -668,7 +668,6 @@ namespace CC
                     CC.msgbox.MsgLogout frmLogout = new CC.msgbox.MsgLogout();
                     frmLogout.TopMost = true;
                     this.Refresh();
-                    int l = this.Left + (this.Width - frmLogout.Width) / 2;
                     frmLogout.SetDesktopLocation(this.Left + (this.Width - frmLogout.Width) / 2, this.Top + (this.Height - frmLogout.Height) / 2);
                     frmLogout.ShowDialog();
                 }
