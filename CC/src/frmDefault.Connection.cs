@@ -139,9 +139,9 @@ namespace CC
                     // ScanPort runs on a thread-pool thread through the delegate's BeginInvoke so
                     // the UI thread keeps pumping messages while it polls. ScanPortCancel receives
                     // the delegate as AsyncState so it can call EndInvoke.
-                    DeleteIsConnect delete_ScanPort = new DeleteIsConnect(ScanPort);
+                    DeleteIsConnect scanPort = new DeleteIsConnect(ScanPort);
                     AsyncCallback cancelBack = new AsyncCallback(ScanPortCancel);
-                    delete_ScanPort.BeginInvoke(cancelBack, delete_ScanPort);
+                    scanPort.BeginInvoke(cancelBack, scanPort);
                 }
             }
         }
@@ -153,9 +153,9 @@ namespace CC
         /// </summary>
         private void ScanPort()
         {
-            bool tag = true;
+            bool retry = true;
             int i = 0;
-            while (tag && IsLog != 2)
+            while (retry && IsLog != 2)
             {
                 i++;
                 // The counter counts attempts, not time. WM_SETTEXT is used here only as the
@@ -164,19 +164,19 @@ namespace CC
                 {
                     msgbox.MessageBox mb = new msgbox.MessageBox("网络超时,请稍后再试!");
                     mb.ShowDialog();
-                    tag = false;
+                    retry = false;
                     break;
                 }
                 try
                 {
                     using (TcpClient tc = new TcpClient())
                         tc.Connect(FormAccess.ServerIp, FormAccess.FilePort);
-                    tag = false;
+                    retry = false;
                     OpenContent();
                 }
                 catch
                 {
-                    tag = true;
+                    retry = true;
                     Thread.Sleep(5000);
                 }
             }
@@ -355,12 +355,12 @@ namespace CC
                     }
 
 
-                    Common.friend dbo_group = new Common.friend(Application.StartupPath, XmppCon.Username);
+                    Common.friend dbo_friend = new Common.friend(Application.StartupPath, XmppCon.Username);
                     // Strangers are loaded from the local database and limited to
                     // config.StrangerCount rows. Each becomes a roster item in the "陌生人" group
                     // with FType "-1", subscription both and a JID of the form name@localhost.
                     // Example: a row with user name "abc" gives the JID abc@localhost.
-                    DataSet ds = dbo_group.select(82, Common.config.StrangerCount);
+                    DataSet ds = dbo_friend.select(82, Common.config.StrangerCount);
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
@@ -386,11 +386,11 @@ namespace CC
                         }
                     }
 
-                    dbo_group = new Common.friend(Application.StartupPath, XmppCon.Username);
+                    dbo_friend = new Common.friend(Application.StartupPath, XmppCon.Username);
                     // Recent chats are limited to config.RecentCount rows. Each node's Tag is a
                     // string[4] laid out as friendid, friendname, headernum, groupid, and code
                     // reading the tag depends on that index order.
-                    ds = dbo_group.select(83, Common.config.RecentCount);
+                    ds = dbo_friend.select(83, Common.config.RecentCount);
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         foreach (DataRow dr in ds.Tables[0].Rows)
@@ -873,9 +873,9 @@ namespace CC
                 }
                 else if (info.HasFeature("http://jabber.org/protocol/bytestreams"))
                 {
-                    Jid jid2 = iq.From;
-                    if (!Util.Services.Proxy.Contains(jid2))
-                        Util.Services.Proxy.Add(jid2);
+                    Jid proxy = iq.From;
+                    if (!Util.Services.Proxy.Contains(proxy))
+                        Util.Services.Proxy.Add(proxy);
                 }
             }
         }
