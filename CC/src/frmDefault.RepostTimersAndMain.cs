@@ -134,14 +134,14 @@ namespace CC
             // goes to that window instead of creating a new one.
             if (CC.Config.ClassName.SeardUser != -1)
             {
-                Win32.SendMessage((IntPtr)ClassName.SeardUser, 0x2711, 0, 0);
+                Win32.SendMessage((IntPtr)ClassName.SeardUser, 10001, 0, 0);
             }
             else
             {
                 frmSeardUser form = new frmSeardUser(this);
                 // Reading Handle creates the new form's window, so the message can be delivered
                 // before the form is shown.
-                Win32.SendMessage(form.Handle, 0x2711, 0, 0);
+                Win32.SendMessage(form.Handle, 10001, 0, 0);
             }
         }
 
@@ -183,9 +183,9 @@ namespace CC
             viTime.Type = IqType.get;
             viTime.To = new agsXMPP.Jid(this.XmppCon.Username);
             // Any earlier callback under this id is dropped before VcardResultRT is registered.
-            this.pId = viTime.Id;
+            this.timeIqId = viTime.Id;
             if (this.XmppCon.IqGrabber != null)
-                this.XmppCon.IqGrabber.Remove(this.pId);
+                this.XmppCon.IqGrabber.Remove(this.timeIqId);
             this.XmppCon.IqGrabber.SendIq(viTime, new IqCB(VcardResultRT), null);
         }
 
@@ -205,10 +205,10 @@ namespace CC
                             // Outer commas are trimmed so that a trailing comma does not yield an
                             // empty time. For example, "08:00,12:30," becomes ["08:00", "12:30"].
                             strTime = strTime.Trim(',');
-                            string[] tStr = strTime.Split(',');
-                            foreach (string str in tStr)
+                            string[] times = strTime.Split(',');
+                            foreach (string time in times)
                             {
-                                alRepeaterTime.Add(str);
+                                alRepeaterTime.Add(time);
                             }
                             if (alRepeaterTime.Count > 0)
                             {
@@ -258,9 +258,9 @@ namespace CC
                     viId.Type = IqType.set;
                     viId.To = new agsXMPP.Jid(this.XmppCon.Username);
                     viId.Value = alRepeaterTime[0].ToString();
-                    this.pid1 = viId.Id;
+                    this.repostIqId = viId.Id;
                     if (this.XmppCon.IqGrabber != null)
-                        this.XmppCon.IqGrabber.Remove(this.pid1);
+                        this.XmppCon.IqGrabber.Remove(this.repostIqId);
                     this.XmppCon.IqGrabber.SendIq(viId, new IqCB(VcardResultId), null);
                     // The entry is dropped and the timer stopped so that later ticks in the same
                     // minute do not send it twice. VcardResultId restarts the timer.
@@ -327,26 +327,26 @@ namespace CC
                             // The ids are posted in batches of at most 20, with the batch count
                             // rounded up. For example, 45 ids give 3 batches: 0–19, 20–39 and
                             // 40–44.
-                            int page = ids.Length / 20;
+                            int batchCount = ids.Length / 20;
                             if (ids.Length % 20 > 0)
                             {
-                                page = page + 1;
+                                batchCount = batchCount + 1;
                             }
-                            int count = 20;
-                            int iX = 0;
-                            string str = "";
-                            for (int i = 0; i < page; i++)
+                            int batchEnd = 20;
+                            int batchStart = 0;
+                            string rids = "";
+                            for (int i = 0; i < batchCount; i++)
                             {
-                                iX = i * 20;
-                                count = (i + 1) * 20;
-                                if (count > ids.Length)
+                                batchStart = i * 20;
+                                batchEnd = (i + 1) * 20;
+                                if (batchEnd > ids.Length)
                                 {
-                                    count = ids.Length;
+                                    batchEnd = ids.Length;
                                 }
-                                str = "";
-                                for (int j = iX; j < count; j++)
+                                rids = "";
+                                for (int j = batchStart; j < batchEnd; j++)
                                 {
-                                    str += ids[j] + ",";
+                                    rids += ids[j] + ",";
                                 }
                                 // Later batches reuse the cookie from sign-in rather than fetching
                                 // a new one.
@@ -354,7 +354,7 @@ namespace CC
                                 rc.Url = FormAccess.MyTradeUrl + "/member/trade/ashx/ManagePost.ashx";
                                 // The trailing comma that the inner loop adds to rid is trimmed
                                 // here.
-                                rc.PostInfo = "type=repost&Page=1&keyword=&rid=" + str.Trim(',') + "&s=1";
+                                rc.PostInfo = "type=repost&Page=1&keyword=&rid=" + rids.Trim(',') + "&s=1";
                                 rc.Referer = FormAccess.MyTradeUrl + "/member/trade/SpeedPost-ReInfo10.html";
                                 string html = "";
                                 // A failed batch is ignored, and the remaining batches are still
@@ -453,15 +453,15 @@ namespace CC
 
                 // The batch file runs hidden, and startup does not wait for it to finish, nor
                 // stops where it cannot be started.
-                Process progress = new Process();
-                progress.StartInfo.FileName = Application.StartupPath + "/regActiveX.bat";
-                progress.StartInfo.UseShellExecute = false;
-                progress.StartInfo.CreateNoWindow = true;
-                progress.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                if (File.Exists(progress.StartInfo.FileName))
+                Process process = new Process();
+                process.StartInfo.FileName = Application.StartupPath + "/regActiveX.bat";
+                process.StartInfo.UseShellExecute = false;
+                process.StartInfo.CreateNoWindow = true;
+                process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                if (File.Exists(process.StartInfo.FileName))
                     try
                     {
-                        progress.Start();
+                        process.Start();
                     }
                     catch
                     {

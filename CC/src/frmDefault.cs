@@ -149,9 +149,9 @@ namespace CC
         private bool isSuoPin = false;
         private int friendListWidth = -1;
         private int IsLog = 0;
-        private string pId = "";
+        private string timeIqId = "";
         private ArrayList alRepeaterTime = new ArrayList();
-        private string pid1 = "";
+        private string repostIqId = "";
         #endregion
 
         #region 构造函数
