@@ -40,7 +40,7 @@ namespace CC
             // window gets a message instead of a second copy.
             if (Util.PersonalForms.ContainsKey(RiFriend.UserName))
             {
-                Win32.SendMessage((IntPtr)Util.PersonalForms[RiFriend.UserName], 0x0000 - 100, 0, 0);
+                Win32.SendMessage((IntPtr)Util.PersonalForms[RiFriend.UserName], -100, 0, 0);
             }
             else
             {
@@ -264,9 +264,9 @@ namespace CC
                 // Deletion is a set search IQ sent to the user's own JID, with a data form whose
                 // "sh" field names the action "delFriend" and whose value is the friend's user
                 // name.
-                Field andField = new Field("sh", "delFriend", FieldType.TextMulti);
-                andField.Value = RiFriend.UserName;
-                data.AddField(andField);
+                Field field = new Field("sh", "delFriend", FieldType.TextMulti);
+                field.Value = RiFriend.UserName;
+                data.AddField(field);
                 search.Query.Data = data;
                 search.To = FormAccess.xmlConn.MyJID;
                 search.Type = IqType.set;
@@ -276,7 +276,7 @@ namespace CC
                 friend.delFriend(RiFriend.UserName);
                 // The roster JID is the trimmed user name plus "@localhost"; for example, "alice "
                 // becomes "alice@localhost".
-                friendList1.rosterControl.RemoveRosterItem(new Jid(Convert.ToString(RiFriend.UserName).Trim() + "@localhost"));
+                friendList1.rosterControl.RemoveRosterItem(new Jid(RiFriend.UserName.Trim() + "@localhost"));
                 // The ContainsKey checks let a friend that is missing from either cache be skipped
                 // without an exception.
                 if (FormAccess.FriendList.ContainsKey(RiFriend.UserName))
@@ -309,12 +309,12 @@ namespace CC
             {
                 agsXMPP.protocol.iq.search.SearchIq search = new agsXMPP.protocol.iq.search.SearchIq();
                 Data data = new Data(XDataFormType.Submit);
-                Field andField = new Field("sh", "MoveToBack", FieldType.TextSingle);
-                andField.Value = RiFriend.UserName;
+                Field field = new Field("sh", "MoveToBack", FieldType.TextSingle);
+                field.Value = RiFriend.UserName;
                 // Group id "81" is the blacklist group. The same id goes to the server, to the
                 // local store and to the roster item, so all three agree.
-                andField.GroupId = "81";
-                data.AddField(andField);
+                field.GroupId = "81";
+                data.AddField(field);
                 search.Query.Data = data;
                 search.To = FormAccess.xmlConn.MyJID;
                 search.Type = IqType.set;
@@ -324,7 +324,7 @@ namespace CC
                 friend.updateGroup(RiFriend.UserName, "81");
                 // The node is removed and then added again, so that it appears under the blacklist
                 // group. Only the item's first group is rewritten.
-                friendList1.rosterControl.RemoveRosterItem(new Jid(Convert.ToString(RiFriend.UserName).Trim() + "@localhost"));
+                friendList1.rosterControl.RemoveRosterItem(new Jid(RiFriend.UserName.Trim() + "@localhost"));
                 if (FormAccess.FriendList.ContainsKey(RiFriend.UserName))
                 {
                     agsXMPP.protocol.iq.roster.RosterItem rosterItem = (agsXMPP.protocol.iq.roster.RosterItem)(FormAccess.FriendList[RiFriend.UserName]);
@@ -543,9 +543,9 @@ namespace CC
                 // blacklist menu.
                 agsXMPP.protocol.iq.search.SearchIq search = new agsXMPP.protocol.iq.search.SearchIq();
                 Data data = new Data(XDataFormType.Submit);
-                Field andField = new Field("sh", "delFriend", FieldType.TextMulti);
-                andField.Value = RiFriend.UserName;
-                data.AddField(andField);
+                Field field = new Field("sh", "delFriend", FieldType.TextMulti);
+                field.Value = RiFriend.UserName;
+                data.AddField(field);
                 search.Query.Data = data;
                 search.To = FormAccess.xmlConn.MyJID;
                 search.Type = IqType.set;
@@ -553,7 +553,7 @@ namespace CC
                 //删除本地friend
                 msgFriend friend = new msgFriend(Application.StartupPath, XmppCon.Username);
                 friend.delFriend(RiFriend.UserName);
-                friendList1.rosterControl.RemoveRosterItem(new Jid(Convert.ToString(RiFriend.UserName).Trim() + "@localhost"));
+                friendList1.rosterControl.RemoveRosterItem(new Jid(RiFriend.UserName.Trim() + "@localhost"));
                 if (FormAccess.FriendList.ContainsKey(RiFriend.UserName))
                 {
                     FormAccess.FriendList.Remove(RiFriend.UserName);
@@ -624,9 +624,9 @@ namespace CC
                     // The old online value is read before it is overwritten, so the roster control
                     // gets both the new state and the previous one. A null value converts to 0; a
                     // non-numeric one throws.
-                    int olProcess = Convert.ToInt32(item.OnLine);
+                    int oldOnLine = Convert.ToInt32(item.OnLine);
                     item.OnLine = process;
-                    friendList1.rosterControl.AddRosterItem(item, olProcess);
+                    friendList1.rosterControl.AddRosterItem(item, oldOnLine);
                 }
             }
 
@@ -660,7 +660,7 @@ namespace CC
             // Same lookup as tmsLookLinkInfo_Click: one profile window per user name.
             if (Util.PersonalForms.ContainsKey(RiFriend.UserName))
             {
-                Win32.SendMessage((IntPtr)Util.PersonalForms[RiFriend.UserName], 0x0000 - 100, 0, 0);
+                Win32.SendMessage((IntPtr)Util.PersonalForms[RiFriend.UserName], -100, 0, 0);
             }
             else
             {

@@ -534,10 +534,10 @@ namespace CC
         /// <summary>
         /// 切换选项卡图片
         /// </summary>
-        /// <param name="num">选中的选项卡</param>
-        private void SetImage(int num)
+        /// <param name="tabIndex">选中的选项卡</param>
+        private void SetImage(int tabIndex)
         {
-            switch (num)
+            switch (tabIndex)
             {
                 case 0:
                     picFriendList.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_hy_A2.gif"));
@@ -579,7 +579,7 @@ namespace CC
                     picJob.BackgroundImage = Image.FromStream(CC.UI.Shared.AssemblyWinUI.GetManifestResourceStream("CC.UI.Resources.From.Login.dl_rc_A1.gif"));
                     break;
             }
-            SelNum = num;
+            SelNum = tabIndex;
             this.Refresh();
         }
 
@@ -805,8 +805,7 @@ namespace CC
                         Win32.SendMessage((IntPtr)CC.Config.ClassName.ReRelease, 10001, 0, 0);
                     }
                     double time = 3 * 1000;
-                    System.Action<object> dlgt = new System.Action<object>(SendSaleInfo);
-                    CC.Common.Utils.SetTimeout(time, dlgt,new object[]{null});
+                    CC.Common.Utils.SetTimeout(time, SendSaleInfo,new object[]{null});
                     
                     //让发送供应信息的代码再次执行
                 }

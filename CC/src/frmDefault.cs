@@ -123,7 +123,7 @@ namespace CC
         /// <summary>
         /// Group expand state for the roster tree, keyed by node text plus group id.
         /// </summary>
-        private Hashtable SelectNode = new Hashtable();
+        private Hashtable groupExpanded = new Hashtable();
         private Hashtable htNode = new Hashtable();
         private panel panel9;
         private control.LogIn logIn1;
@@ -648,26 +648,26 @@ namespace CC
             }
             if (ro != null && ro.IsSelected && ro.Level == 0 && e.Button == MouseButtons.Left)
             {
-                // SelectNode tracks whether each group is expanded, keyed by "text|groupId", e.g.
+                // groupExpanded tracks whether each group is expanded, keyed by "text|groupId", e.g.
                 // "Friends|12". The value "1" means expanded and "0" means collapsed. The first
                 // double-click on a group that is not yet tracked always expands it.
-                if (SelectNode.ContainsKey(ro.Text+"|"+ro.GroupId))
+                if (groupExpanded.ContainsKey(ro.Text+"|"+ro.GroupId))
                 {
-                    if (SelectNode[ro.Text + "|" + ro.GroupId].ToString() == "1")
+                    if (groupExpanded[ro.Text + "|" + ro.GroupId].ToString() == "1")
                     {
                         ro.Collapse();
-                        SelectNode[ro.Text + "|" + ro.GroupId] = "0";
+                        groupExpanded[ro.Text + "|" + ro.GroupId] = "0";
                     }
                     else
                     {
                         ro.Expand();
-                        SelectNode[ro.Text + "|" + ro.GroupId] = "1";
+                        groupExpanded[ro.Text + "|" + ro.GroupId] = "1";
                     }
                 }
                 else
                 {
                     ro.Expand();
-                    SelectNode.Add(ro.Text + "|" + ro.GroupId, "1");
+                    groupExpanded.Add(ro.Text + "|" + ro.GroupId, "1");
                 }
             }
         }
