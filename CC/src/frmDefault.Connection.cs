@@ -561,7 +561,7 @@ namespace CC
                         if (!string.IsNullOrEmpty(item.Name))
                         {
                             SendMsgUser STU = new SendMsgUser(Application.StartupPath, XmppCon.Username);
-                            agsXMPP.protocol.Base.Group g = item.GetGroups().Count > 0 ? (agsXMPP.protocol.Base.Group)item.GetGroups().Item(0) : new agsXMPP.protocol.Base.Group();
+                            agsXMPP.protocol.Base.Group g = item.GetGroups().Count > 0 ? item.GetGroups().Item(0) : new agsXMPP.protocol.Base.Group();
                             STU.GroupId = g.Id;
                             STU.GroupName = g.Name;
                             STU.friendName = item.Name;
@@ -662,7 +662,7 @@ namespace CC
                         if (!string.IsNullOrEmpty(item.Name))
                         {
                             SendMsgUser STU = new SendMsgUser(Application.StartupPath, XmppCon.Username);
-                            agsXMPP.protocol.Base.Group g = item.GetGroups().Count > 0 ? (agsXMPP.protocol.Base.Group)item.GetGroups().Item(0) : new agsXMPP.protocol.Base.Group();
+                            agsXMPP.protocol.Base.Group g = item.GetGroups().Count > 0 ? item.GetGroups().Item(0) : new agsXMPP.protocol.Base.Group();
                             STU.GroupId = g.Id;
                             STU.GroupName = g.Name;
                             STU.friendName = item.Name;

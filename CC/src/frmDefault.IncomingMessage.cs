@@ -47,7 +47,7 @@ namespace CC
                         // roster messages skip the blacklist check, so they always pass through.
                         if ((msg.Type != agsXMPP.protocol.client.MessageType.groupchat) && (CC.code.FormAccess.FriendList.Contains(msg.From.User) && (msg.Type != agsXMPP.protocol.client.MessageType.roster)) && (friend.GetGroups().Count > 0))
                         {
-                            agsXMPP.protocol.Base.Group firstGroup = (agsXMPP.protocol.Base.Group) friend.GetGroups().Item(0);
+                            agsXMPP.protocol.Base.Group firstGroup = friend.GetGroups().Item(0);
                             // The blacklist test is a substring match on the first group's name.
                             // Returning here skips the sound, routing, logging and the unread
                             // queue.
@@ -244,7 +244,7 @@ namespace CC
                                     CC.Common.SendMsgUser user = new CC.Common.SendMsgUser(System.Windows.Forms.Application.StartupPath, this.XmppCon.Username);
                                     // Only the first group is saved; an item without groups is
                                     // saved without one.
-                                    agsXMPP.protocol.Base.Group group = (msg.rosterItem.GetGroups().Count > 0) ? ((agsXMPP.protocol.Base.Group) msg.rosterItem.GetGroups().Item(0)) : new agsXMPP.protocol.Base.Group();
+                                    agsXMPP.protocol.Base.Group group = (msg.rosterItem.GetGroups().Count > 0) ? msg.rosterItem.GetGroups().Item(0) : new agsXMPP.protocol.Base.Group();
                                     user.GroupId = group.Id;
                                     user.GroupName = group.Name;
                                     user.friendName = msg.rosterItem.UserName;

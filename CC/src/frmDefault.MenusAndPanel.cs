@@ -328,8 +328,8 @@ namespace CC
                 if (FormAccess.FriendList.ContainsKey(RiFriend.UserName))
                 {
                     agsXMPP.protocol.iq.roster.RosterItem rosterItem = (agsXMPP.protocol.iq.roster.RosterItem)(FormAccess.FriendList[RiFriend.UserName]);
-                    ((agsXMPP.protocol.Base.Group)rosterItem.GetGroups().Item(0)).Name = "黑名单";
-                    ((agsXMPP.protocol.Base.Group)rosterItem.GetGroups().Item(0)).Id = "81";
+                    rosterItem.GetGroups().Item(0).Name = "黑名单";
+                    rosterItem.GetGroups().Item(0).Id = "81";
                     // Re-adding happens only when the friend is cached in FriendList; otherwise
                     // the friend just disappears from the tree.
                     friendList1.rosterControl.AddRosterItem(rosterItem, XmppCon.Username);

@@ -219,7 +219,7 @@ namespace CC
                                 }
                                 else
                                 {
-                                    faceImage = ((PictureBox)groupForm.RTBRecord.findPic(faceInfo[1])).Image;
+                                    faceImage = groupForm.RTBRecord.findPic(faceInfo[1]).Image;
                                 }
                             }
                             if (faceImage != null)

@@ -107,7 +107,7 @@ namespace CC
                                     
                                     // Only the contact's first group is replaced, so each contact
                                     // is assumed to belong to at least one group.
-                                    agsXMPP.protocol.Base.Group g = ((agsXMPP.protocol.Base.Group)ri.GetGroups().Item(0));
+                                    agsXMPP.protocol.Base.Group g = ri.GetGroups().Item(0);
                                     ri.RemoveGroup(g.Name);
                                     // This is the default group named in the confirmation prompt.
                                     // The contact is re-added to the tree under it, with id "2".

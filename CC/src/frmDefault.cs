@@ -484,7 +484,7 @@ namespace CC
                             
                             for (int i = 0; i < name.Length; i++)
                             {
-                                MyPicture pic = (fsm.RTBRecord as CC.UI.Forms.RichTextBoxEx).findPic(name[i]);
+                                MyPicture pic = fsm.RTBRecord.findPic(name[i]);
                                 if (pic != null)
                                 {
                                     // This handler can run off the UI thread. Image and scroll
@@ -523,7 +523,7 @@ namespace CC
                             frmSendMessage fsm = (frmSendMessage)Control.FromHandle((IntPtr)Util.ChatForms[imsg.SendId]);
                             for (int i = 0; i < name.Length; i++)
                             {
-                                MyPicture pic = (fsm.RTBRecord as CC.UI.Forms.RichTextBoxEx).findPic(name[i]);
+                                MyPicture pic = fsm.RTBRecord.findPic(name[i]);
                                 if (pic != null)
                                 {
                                     if (pic.InvokeRequired)
