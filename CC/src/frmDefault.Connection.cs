@@ -184,8 +184,8 @@ namespace CC
 
         private void ScanPortCancel(IAsyncResult ir)
         {
-            DeleteIsConnect dfp = ir.AsyncState as DeleteIsConnect;
-            dfp.EndInvoke(ir);
+            DeleteIsConnect scanPort = ir.AsyncState as DeleteIsConnect;
+            scanPort.EndInvoke(ir);
         }
 
         private void XmppCon_OnSaslStart(object sender, SaslEventArgs args)
@@ -520,8 +520,7 @@ namespace CC
             if (base.InvokeRequired)
             {
 
-                DeleRosterItem delete_dri = new DeleRosterItem(this.XmppCon_OnRosterItem);
-                base.BeginInvoke(delete_dri, new object[] { sender, item });
+                base.BeginInvoke(new DeleRosterItem(this.XmppCon_OnRosterItem), new object[] { sender, item });
             }
             else
             {
@@ -560,13 +559,13 @@ namespace CC
                         // under its first group only, and an item with no group under none.
                         if (!string.IsNullOrEmpty(item.Name))
                         {
-                            SendMsgUser STU = new SendMsgUser(Application.StartupPath, XmppCon.Username);
+                            SendMsgUser sendUser = new SendMsgUser(Application.StartupPath, XmppCon.Username);
                             agsXMPP.protocol.Base.Group g = item.GetGroups().Count > 0 ? item.GetGroups().Item(0) : new agsXMPP.protocol.Base.Group();
-                            STU.GroupId = g.Id;
-                            STU.GroupName = g.Name;
-                            STU.friendName = item.Name;
-                            STU.FriendId = item.UserId;
-                            STU.Save();
+                            sendUser.GroupId = g.Id;
+                            sendUser.GroupName = g.Name;
+                            sendUser.friendName = item.Name;
+                            sendUser.FriendId = item.UserId;
+                            sendUser.Save();
 
                             Common.group group = new Common.group();
                             group.Id = g.Id;
@@ -661,13 +660,13 @@ namespace CC
 
                         if (!string.IsNullOrEmpty(item.Name))
                         {
-                            SendMsgUser STU = new SendMsgUser(Application.StartupPath, XmppCon.Username);
+                            SendMsgUser sendUser = new SendMsgUser(Application.StartupPath, XmppCon.Username);
                             agsXMPP.protocol.Base.Group g = item.GetGroups().Count > 0 ? item.GetGroups().Item(0) : new agsXMPP.protocol.Base.Group();
-                            STU.GroupId = g.Id;
-                            STU.GroupName = g.Name;
-                            STU.friendName = item.Name;
-                            STU.FriendId = item.UserId;
-                            STU.Save();
+                            sendUser.GroupId = g.Id;
+                            sendUser.GroupName = g.Name;
+                            sendUser.friendName = item.Name;
+                            sendUser.FriendId = item.UserId;
+                            sendUser.Save();
 
                             Common.group group = new Common.group();
                             group.Id = g.Id;

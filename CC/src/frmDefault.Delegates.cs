@@ -62,7 +62,7 @@ namespace CC
         private delegate void DeleteSetRosterItem(agsXMPP.protocol.iq.roster.RosterItem[] items);
         private delegate void OnMessageDelegate(object sender, agsXMPP.protocol.client.Message msg);
         private delegate void OnPresenceDelegate(object sender, Presence pres);
-        private delegate void DeleRosterItems(agsXMPP.protocol.iq.roster.RosterItem[] item);
+        private delegate void DeleRosterItems(agsXMPP.protocol.iq.roster.RosterItem[] items);
 
         /// <summary>
         /// Callback signatures used to marshal roster, message, presence, update and picture work

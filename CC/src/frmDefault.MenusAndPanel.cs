@@ -380,10 +380,10 @@ namespace CC
                 else
                 {
                     //获取消息
-                    Message Get = new Message();
-                    Get.Type = MessageType.chat;
-                    Get.SenderId = XmppCon.Username;
-                    XmppCon.Send(Get);
+                    Message pollMsg = new Message();
+                    pollMsg.Type = MessageType.chat;
+                    pollMsg.SenderId = XmppCon.Username;
+                    XmppCon.Send(pollMsg);
                     //获取小区
                     IQ iqd = new IQ();
                     iqd.Query = new agsXMPP.protocol.iq.businessdistrict.BusinessDistrict();

@@ -804,8 +804,7 @@ namespace CC
                     {
                         Win32.SendMessage((IntPtr)CC.Config.ClassName.ReRelease, 10001, 0, 0);
                     }
-                    double time = 3 * 1000;
-                    CC.Common.Utils.SetTimeout(time, SendSaleInfo,new object[]{null});
+                    CC.Common.Utils.SetTimeout(3 * 1000, SendSaleInfo,new object[]{null});
                     
                     //让发送供应信息的代码再次执行
                 }

@@ -261,7 +261,7 @@ namespace CC
         /// Opens the main form for a given user name. It repeats the default setup, then marks the
         /// login control as open and keeps the name in OpenUserName.
         /// </summary>
-        public frmDefault(string Name)
+        public frmDefault(string userName)
         {
             InitializeComponent();
             plMidMid.Controls.Remove(panel1);
@@ -329,7 +329,7 @@ namespace CC
             // Unlike the default constructor, this one does not hook AfterLabelEdit or MouseDown
             // on the roster tree, and it does not subscribe to OnRosterItems.
             logIn1.IsOpen = true;
-            this.OpenUserName = Name;
+            this.OpenUserName = userName;
 
             AsyncCallback ac = new AsyncCallback(CancelUpdateCC);
             UpdateCC u = new UpdateCC(updateCC);
