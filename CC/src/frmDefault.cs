@@ -123,7 +123,7 @@ namespace CC
         /// <summary>
         /// Group expand state for the roster tree, keyed by node text plus group id.
         /// </summary>
-        private Hashtable SelectNode = new Hashtable();
+        private Hashtable groupExpanded = new Hashtable();
         private Hashtable htNode = new Hashtable();
         private panel panel9;
         private control.LogIn logIn1;
@@ -147,11 +147,11 @@ namespace CC
         private int getPressCount = 0;
         private int SelNum = 0;
         private bool isSuoPin = false;
-        private int width = -1;
+        private int friendListWidth = -1;
         private int IsLog = 0;
-        private string pId = "";
+        private string timeIqId = "";
         private ArrayList alRepeaterTime = new ArrayList();
-        private string pid1 = "";
+        private string repostIqId = "";
         #endregion
 
         #region 构造函数
@@ -261,7 +261,7 @@ namespace CC
         /// Opens the main form for a given user name. It repeats the default setup, then marks the
         /// login control as open and keeps the name in OpenUserName.
         /// </summary>
-        public frmDefault(string Name)
+        public frmDefault(string userName)
         {
             InitializeComponent();
             plMidMid.Controls.Remove(panel1);
@@ -329,7 +329,7 @@ namespace CC
             // Unlike the default constructor, this one does not hook AfterLabelEdit or MouseDown
             // on the roster tree, and it does not subscribe to OnRosterItems.
             logIn1.IsOpen = true;
-            this.OpenUserName = Name;
+            this.OpenUserName = userName;
 
             AsyncCallback ac = new AsyncCallback(CancelUpdateCC);
             UpdateCC u = new UpdateCC(updateCC);
@@ -484,7 +484,7 @@ namespace CC
                             
                             for (int i = 0; i < name.Length; i++)
                             {
-                                MyPicture pic = (fsm.RTBRecord as CC.UI.Forms.RichTextBoxEx).findPic(name[i]);
+                                MyPicture pic = fsm.RTBRecord.findPic(name[i]);
                                 if (pic != null)
                                 {
                                     // This handler can run off the UI thread. Image and scroll
@@ -523,7 +523,7 @@ namespace CC
                             frmSendMessage fsm = (frmSendMessage)Control.FromHandle((IntPtr)Util.ChatForms[imsg.SendId]);
                             for (int i = 0; i < name.Length; i++)
                             {
-                                MyPicture pic = (fsm.RTBRecord as CC.UI.Forms.RichTextBoxEx).findPic(name[i]);
+                                MyPicture pic = fsm.RTBRecord.findPic(name[i]);
                                 if (pic != null)
                                 {
                                     if (pic.InvokeRequired)
@@ -610,7 +610,7 @@ namespace CC
             fsm.RTBRecord.ScrollToCaret();
         }
         //闪动
-        private bool flag = false;
+        private bool blinkOn = false;
         private string headernum = "";
         #endregion
         /// <summary>
@@ -648,26 +648,26 @@ namespace CC
             }
             if (ro != null && ro.IsSelected && ro.Level == 0 && e.Button == MouseButtons.Left)
             {
-                // SelectNode tracks whether each group is expanded, keyed by "text|groupId", e.g.
+                // groupExpanded tracks whether each group is expanded, keyed by "text|groupId", e.g.
                 // "Friends|12". The value "1" means expanded and "0" means collapsed. The first
                 // double-click on a group that is not yet tracked always expands it.
-                if (SelectNode.ContainsKey(ro.Text+"|"+ro.GroupId))
+                if (groupExpanded.ContainsKey(ro.Text+"|"+ro.GroupId))
                 {
-                    if (SelectNode[ro.Text + "|" + ro.GroupId].ToString() == "1")
+                    if (groupExpanded[ro.Text + "|" + ro.GroupId].ToString() == "1")
                     {
                         ro.Collapse();
-                        SelectNode[ro.Text + "|" + ro.GroupId] = "0";
+                        groupExpanded[ro.Text + "|" + ro.GroupId] = "0";
                     }
                     else
                     {
                         ro.Expand();
-                        SelectNode[ro.Text + "|" + ro.GroupId] = "1";
+                        groupExpanded[ro.Text + "|" + ro.GroupId] = "1";
                     }
                 }
                 else
                 {
                     ro.Expand();
-                    SelectNode.Add(ro.Text + "|" + ro.GroupId, "1");
+                    groupExpanded.Add(ro.Text + "|" + ro.GroupId, "1");
                 }
             }
         }
