@@ -46,7 +46,7 @@ namespace CC
                     {
                         Config.Rereplease.SendBuyPage = 0;
                         Config.Rereplease.IsBuy = false;
-                        Win32.SendMessage((IntPtr)Config.ClassName.ReRelease, 10001, 0, 4);
+                        Win32.SendMessage((IntPtr)Config.ClassName.ReRelease, Config.Windows.SENDPROGRESS, 0, 4);
                         MessageBox msg = new MessageBox("求购信息已经重发完毕!");
                         msg.Show();
                     }
@@ -54,7 +54,7 @@ namespace CC
                     {
                         if (Config.ClassName.ReRelease != -1)
                         {
-                         Win32.SendMessage((IntPtr)Config.ClassName.ReRelease, 10001, 0, 1);
+                         Win32.SendMessage((IntPtr)Config.ClassName.ReRelease, Config.Windows.SENDPROGRESS, 0, 1);
                         }
                         CC.Common.Utils.SetTimeout(3000, SendBuyInfo, new object[] { null });
                     }
@@ -212,12 +212,12 @@ namespace CC
         {
             if (Config.ClassName.PersonalInfo != -1)
             {
-                Win32.SendMessage((IntPtr)Config.ClassName.PersonalInfo, 10000, 0, 1);
+                Win32.SendMessage((IntPtr)Config.ClassName.PersonalInfo, Config.Windows.APP_WPARAM_ACTIVE, 0, 1);
             }
             else
             {
                 CC.Personal.PersonalInfo per = new CC.Personal.PersonalInfo(XmppCon, this);
-                Win32.SendMessage(per.Handle, 10000, 0, 1);
+                Win32.SendMessage(per.Handle, Config.Windows.APP_WPARAM_ACTIVE, 0, 1);
             }
           
             
@@ -294,12 +294,12 @@ namespace CC
             if (Config.ClassName.SystemManage != -1)
             {
 
-                Win32.SendMessage((IntPtr)Config.ClassName.SystemManage, 10000, 0, 1);
+                Win32.SendMessage((IntPtr)Config.ClassName.SystemManage, Config.Windows.APP_WPARAM_ACTIVE, 0, 1);
             }
             else
             {
                 CC.manage.systemManage manage = new CC.manage.systemManage();
-                Win32.SendMessage(manage.Handle, 10000, 0, 1);
+                Win32.SendMessage(manage.Handle, Config.Windows.APP_WPARAM_ACTIVE, 0, 1);
             }
 
         }
@@ -460,24 +460,24 @@ namespace CC
                 {
                     if (Config.ClassName.SeardUser != -1)
                     {
-                        Win32.SendMessage((IntPtr)Config.ClassName.SeardUser, 10001, 0, 0);
+                        Win32.SendMessage((IntPtr)Config.ClassName.SeardUser, Config.ClassName.BussinessDistrictFind, 0, 0);
                     }
                     else
                     {
                         CC.frmSeardUser frm = new frmSeardUser(this);
-                        Win32.SendMessage(frm.Handle, 10001, 0, 0);
+                        Win32.SendMessage(frm.Handle, Config.ClassName.BussinessDistrictFind, 0, 0);
                     }
                 }
                 else
                 {
                     if (Config.ClassName.SeardUser != -1)
                     {
-                        Win32.SendMessage((IntPtr)Config.ClassName.SeardUser, 10000, 0, 0);
+                        Win32.SendMessage((IntPtr)Config.ClassName.SeardUser, Config.ClassName.BussinessDistrictHandle, 0, 0);
                     }
                     else
                     {
                         CC.frmSeardUser frm = new frmSeardUser(this);
-                        Win32.SendMessage(frm.Handle, 10000, 0, 0);
+                        Win32.SendMessage(frm.Handle, Config.ClassName.BussinessDistrictHandle, 0, 0);
                     }
                 }
             }

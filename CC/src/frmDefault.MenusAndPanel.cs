@@ -234,12 +234,12 @@ namespace CC
             // it.
             if (ClassName.MessageLog != -1) //判断该窗口是否已经打开
             {
-                Win32.SendMessage((IntPtr) ClassName.MessageLog, 10000, 0, 1);
+                Win32.SendMessage((IntPtr) ClassName.MessageLog, Windows.APP_WPARAM_ACTIVE, 0, 1);
             }
             else
             {
                 frmSendMsgLog form = new frmSendMsgLog(FormAccess.xmlConn); 
-                Win32.SendMessage((IntPtr) ClassName.MessageLog, 10000, 0, 1); //打开窗口
+                Win32.SendMessage((IntPtr) ClassName.MessageLog, Windows.APP_WPARAM_ACTIVE, 0, 1); //打开窗口
             }
         }
         /// <summary>
@@ -507,7 +507,7 @@ namespace CC
             // existing one.
             if (ClassName.ReRelease != -1)
             {
-                Win32.SendMessage((IntPtr)ClassName.ReRelease, 10000, 0, 0);
+                Win32.SendMessage((IntPtr)ClassName.ReRelease, Windows.APP_WPARAM_ACTIVE, 0, 0);
             }
             else
             {
@@ -676,12 +676,12 @@ namespace CC
             FormAccess.showMsgUName = RiFriend.UserName;
             if (ClassName.MessageLog != -1) //判断该窗口是否已经打开
             {
-                Win32.SendMessage((IntPtr)ClassName.MessageLog, 10000, 0, 1);
+                Win32.SendMessage((IntPtr)ClassName.MessageLog, Windows.APP_WPARAM_ACTIVE, 0, 1);
             }
             else
             {
                 frmSendMsgLog form = new frmSendMsgLog(FormAccess.xmlConn);
-                Win32.SendMessage((IntPtr)ClassName.MessageLog, 10000, 0, 1); //打开窗口
+                Win32.SendMessage((IntPtr)ClassName.MessageLog, Windows.APP_WPARAM_ACTIVE, 0, 1); //打开窗口
             }
         }
 
@@ -783,14 +783,14 @@ namespace CC
             //如果查找用户窗口已经打开则将它设置为最前端显示
             if (ClassName.SeardUser != -1)
             {
-                Win32.SendMessage((IntPtr)ClassName.SeardUser, 10001, 0, 0);
+                Win32.SendMessage((IntPtr)ClassName.SeardUser, ClassName.BussinessDistrictFind, 0, 0);
             }
             else
             {
                 frmSeardUser form = new frmSeardUser(this);
                 // The new form's own handle is used, because it has no registered handle to look
                 // up yet.
-                Win32.SendMessage(form.Handle, 10001, 0, 0);
+                Win32.SendMessage(form.Handle, ClassName.BussinessDistrictFind, 0, 0);
             }
         }
 

@@ -793,7 +793,7 @@ namespace CC
                             CC.Config.Rereplease.SendSalePage = 0;
                             CC.Config.Rereplease.IsSale = false;
                             CC.Config.Rereplease.SaleId = "";
-                            Win32.SendMessage((IntPtr)CC.Config.ClassName.ReRelease,10001,0,3);
+                            Win32.SendMessage((IntPtr)CC.Config.ClassName.ReRelease,CC.Config.Windows.SENDPROGRESS,0,3);
 
                             CC.msgbox.MessageBox m = new CC.msgbox.MessageBox("供应信息已经重发完毕!");
                             m.Show();
@@ -802,7 +802,7 @@ namespace CC
                     }
                     if (!(CC.Config.ClassName.ReRelease==-1))
                     {
-                        Win32.SendMessage((IntPtr)CC.Config.ClassName.ReRelease, 10001, 0, 0);
+                        Win32.SendMessage((IntPtr)CC.Config.ClassName.ReRelease, CC.Config.Windows.SENDPROGRESS, 0, 0);
                     }
                     CC.Common.Utils.SetTimeout(3 * 1000, SendSaleInfo,new object[]{null});
                     

@@ -134,14 +134,14 @@ namespace CC
             // goes to that window instead of creating a new one.
             if (CC.Config.ClassName.SeardUser != -1)
             {
-                Win32.SendMessage((IntPtr)ClassName.SeardUser, 10001, 0, 0);
+                Win32.SendMessage((IntPtr)ClassName.SeardUser, ClassName.BussinessDistrictFind, 0, 0);
             }
             else
             {
                 frmSeardUser form = new frmSeardUser(this);
                 // Reading Handle creates the new form's window, so the message can be delivered
                 // before the form is shown.
-                Win32.SendMessage(form.Handle, 10001, 0, 0);
+                Win32.SendMessage(form.Handle, ClassName.BussinessDistrictFind, 0, 0);
             }
         }
 
