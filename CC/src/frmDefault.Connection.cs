@@ -94,7 +94,7 @@ namespace CC
                     // The three poll timers and the idle timer are stopped before the client goes
                     // offline so that group-message, notification and detail polling, and the
                     // idle away (SendPresn connects), don't fire against a dead connection.
-                    IsLog = 1;
+                    loginState = 1;
 
                     timeGetGroupMsg.Enabled = false;
                     timeGetGroupMsg.Stop();
@@ -149,13 +149,13 @@ namespace CC
         /// <summary>
         /// Retries until a plain TCP connect to ServerIp on FilePort succeeds, then calls
         /// OpenContent once. Attempts are 5000 ms apart; the loop ends after the timeout prompt and
-        /// once the login is cancelled or the user logs out (IsLog 2).
+        /// once the login is cancelled or the user logs out (loginState 2).
         /// </summary>
         private void ScanPort()
         {
             bool retry = true;
             int i = 0;
-            while (retry && IsLog != 2)
+            while (retry && loginState != 2)
             {
                 i++;
                 // The counter counts attempts, not time. WM_SETTEXT is used here only as the

@@ -109,7 +109,7 @@ namespace CC
         /// </summary>
         public void LoginCancel()
         {
-            IsLog = 2;
+            loginState = 2;
             cmsStatus.Items.Clear();
             cmsRightMenu.Items.Clear();
             cmsRightMenu.Items.Add(tsmOpen);
@@ -228,14 +228,14 @@ namespace CC
         {
             CC.code.FormAccess.time = timerDisPDetails;
             timerDisPDetails.Enabled = true;
-            CC.code.FormAccess.isLevel = true;
+            CC.code.FormAccess.isLeave = true;
 
         }
         private void picHeader_MouseHover(object sender, EventArgs e)
         {
             if (frmuser == null || frmuser.IsDisposed)
                 frmuser = new frmUserDetails(this);
-            CC.code.FormAccess.isLevel = false;
+            CC.code.FormAccess.isLeave = false;
 
             Point P = new Point();
             GetCursorPos(ref P);
@@ -666,7 +666,7 @@ namespace CC
                 }
             }
             timerDisPDetails.Enabled = false;
-            CC.code.FormAccess.isLevel = true;
+            CC.code.FormAccess.isLeave = true;
 
 
         }

@@ -38,7 +38,7 @@ namespace CC
             else
             {
                 loging1.lblMsg.Text = "验证成功,正在获取个人信息";
-                IsLog = 0;
+                loginState = 0;
                 this.Refresh();
                 FormAccess.xmlConn = XmppCon;
                 // The login IQ carries an Auth query with profile fields; sex, avatar number and

@@ -369,9 +369,9 @@ namespace CC
         /// <param name="e"></param>
         private void timeGetGroupMsg_Tick(object sender, EventArgs e)
         {
-            // Runs only while logged in (IsLog 0). If the stream is not bound, the tick tries to
+            // Runs only while logged in (loginState 0). If the stream is not bound, the tick tries to
             // reconnect and sends nothing; only a later tick, after binding, polls.
-            if (IsLog == 0)
+            if (loginState == 0)
             {
                 if (XmppCon.XmppConnectionState != XmppConnectionState.Bound)
                 {
@@ -704,9 +704,9 @@ namespace CC
             System.Windows.Forms.Application.RemoveMessageFilter(lm);
             this.LocationChanged += null;
             this.SizeChanged += null;
-            // The poll tick only acts when IsLog is 0, so setting 2 keeps it idle even if the
+            // The poll tick only acts when loginState is 0, so setting 2 keeps it idle even if the
             // timer fires again.
-            IsLog = 2;
+            loginState = 2;
 
             //重点:清空当前application library中所有窗体(除了自己)
             for (int index = Application.OpenForms.Count - 1; index >= 0; index--)

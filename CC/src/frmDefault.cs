@@ -148,7 +148,7 @@ namespace CC
         private int SelNum = 0;
         private bool isSuoPin = false;
         private int friendListWidth = -1;
-        private int IsLog = 0;
+        private int loginState = 0;
         private string timeIqId = "";
         private ArrayList alRepeaterTime = new ArrayList();
         private string repostIqId = "";

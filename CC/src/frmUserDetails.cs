@@ -44,7 +44,7 @@ namespace CC
             VcardIq vi = new VcardIq(IqType.get, new Jid(jid.Bare));
             packetId = vi.Id;
             con.IqGrabber.SendIq(vi, new IqCB(VcardResult), null);
-            if (!FormAccess.isLevel && !this.IsDisposed)
+            if (!FormAccess.isLeave && !this.IsDisposed)
                 this.Show();
         }
 
@@ -76,13 +76,13 @@ namespace CC
         /// </summary>
         public void hides()
         {
-            if (FormAccess.isLevel)
+            if (FormAccess.isLeave)
                 Hide();
         }
 
         private void frmUserDetails_MouseEnter(object sender, EventArgs e)
         {
-            FormAccess.isLevel = false;
+            FormAccess.isLeave = false;
             if (FormAccess.time != null)
                 FormAccess.time.Stop();
         }
@@ -91,7 +91,7 @@ namespace CC
         {
             if (!Bounds.Contains(Control.MousePosition))
             {
-                FormAccess.isLevel = true;
+                FormAccess.isLeave = true;
                 if (FormAccess.time != null)
                     FormAccess.time.Start();
             }

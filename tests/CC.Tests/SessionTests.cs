@@ -279,8 +279,8 @@ namespace CC.Tests
                     CC.control.Loging loging = c.Ui(() => Client.Field<CC.control.Loging>(c.Form, "loging1"));
                     Label cancel = Client.Field<Label>(loging, "lblCancel");
                     Assert.True(c.Ui(() => loging.Visible && cancel.Visible && loging.ClientRectangle.Contains(cancel.Bounds)), c.Ui(() => cancel.Bounds + " in " + loging.Bounds));
-                    // The failed connect has started the retries (IsLog 1), as a user sees it before the click.
-                    Client.Until(() => c.Ui(() => Client.Field<int>(c.Form, "IsLog")) == 1);
+                    // The failed connect has started the retries (loginState 1), as a user sees it before the click.
+                    Client.Until(() => c.Ui(() => Client.Field<int>(c.Form, "loginState")) == 1);
                     c.Ui(() => Client.Call(loging, "lblCancel_Click", cancel, EventArgs.Empty));
                     Assert.True(c.Ui(() => LogIn(c).Visible && !loging.Visible));
                 }
@@ -482,7 +482,7 @@ namespace CC.Tests
                 StopServer(c);
                 try
                 {
-                    Client.Until(() => c.Ui(() => Client.Field<int>(c.Form, "IsLog")) == 1);
+                    Client.Until(() => c.Ui(() => Client.Field<int>(c.Form, "loginState")) == 1);
                     System.Threading.Thread.Sleep(3000);
                     lock (c.Log) c.Log.Clear();
                 }

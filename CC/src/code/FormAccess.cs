@@ -59,7 +59,7 @@ namespace CC.code
         /// </summary>
         public static string defaultIcon = "licon.ico";
         public static string defultIconGif = "CC.UI.Resources.From.lIcon.gif";
-        public static bool isLevel;
+        public static bool isLeave;
         public static RosterNode node;
         public static RosterNode priNode;
         public static System.Windows.Forms.Timer time;

@@ -70,7 +70,7 @@ namespace CC.control
 
         private void picHeader_MouseEnter(object sender, EventArgs e)
         {
-            FormAccess.isLevel = false;
+            FormAccess.isLeave = false;
             Point curPoint = new Point();
             GetCursorPos(ref curPoint);
             // This uses the same left-or-right placement rule as ShowDetail, but measured from
@@ -103,7 +103,7 @@ namespace CC.control
         private void picHeader_MouseLeave(object sender, EventArgs e)
         {
             timerDisPDetails.Enabled = true;
-            FormAccess.isLevel = true;
+            FormAccess.isLeave = true;
         }
 
         private void timerDisPDetails_Tick(object sender, EventArgs e)
@@ -121,7 +121,7 @@ namespace CC.control
                 this.frmuser.Hide();
             }
             timerDisPDetails.Enabled = false;
-            FormAccess.isLevel = true;
+            FormAccess.isLeave = true;
         }
         public void DetailHide()
         {
@@ -188,7 +188,7 @@ namespace CC.control
                 timerDisPDetails.Start();
             }
             isGetDetail = false;
-            FormAccess.isLevel = true;
+            FormAccess.isLeave = true;
         }
         /// <summary>
         /// 当鼠标指向树节点并停止
@@ -241,7 +241,7 @@ namespace CC.control
 
                 if (left + 50 < curPoint.X && curPoint.X < left + 90)
                 {
-                    FormAccess.isLevel = false;
+                    FormAccess.isLeave = false;
                     // isGetDetail stops a second lookup while the cursor stays on the same node.
                     // It is cleared on a node change, on mouse leave and on every hide request.
                     if (!isGetDetail)
@@ -316,7 +316,7 @@ namespace CC.control
                 this.frmuser.hides();
             }
             timerDisPDetails.Enabled = false;
-            FormAccess.isLevel = true;
+            FormAccess.isLeave = true;
             // Clearing node lets the next hover over the same contact show its details again.
             FormAccess.node = null;
         }

@@ -71,7 +71,7 @@ namespace CC.Personal.control
             packetId = vi.Id;
             vi.Type = IqType.get;
             _connection.IqGrabber.SendIq(vi, new IqCB(VcardResult), null);
-            if (!FormAccess.isLevel)
+            if (!FormAccess.isLeave)
                 if (!this.IsDisposed)
                     this.Show();
 
