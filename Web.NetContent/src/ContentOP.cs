@@ -748,7 +748,6 @@ namespace Web.NetContent
             // start and last go into the pattern unescaped, so '.', '(' or '?' in a marker act as
             // regex syntax and need escaping for a literal match. No options are set, so matching
             // is case-sensitive and '.' does not cross a newline.
-            bool T = true;
             string newstart;
             string Rex = REx;//第一个定义为正则表达式
             string newlast;
@@ -806,7 +805,7 @@ namespace Web.NetContent
                     }
                 }
             }
-            else if (wrapInMarkers == T)
+            else if (wrapInMarkers)
             {
                 for (i = 0; i <= (McCount - 1); i++)
                 {
