@@ -36,9 +36,9 @@ namespace CC.Common
             set { type = value; }
             get { return type; }
         }
-        public StatusInfo(string ConnStr, string userName)
+        public StatusInfo(string connstr, string userName)
         {
-            connstr = ConnStr + @"/Users/" + userName + @"/msg.db";           
+            this.connstr = connstr + @"/Users/" + userName + @"/msg.db";           
         }
         public string ConnStr
         {
@@ -58,15 +58,15 @@ namespace CC.Common
             System.Data.CLink.Source = "Data Source=" + connstr;
             System.Data.CLink.SourceProviderName = source;
             string sql = "";
-            string[,] _params;
-            _params = new string[,]
+            string[,] param;
+            param = new string[,]
 			{
 				{ "@name",name },
 				{ "@onlinetype",onlinetype },
 				{ "@type",type}
 			};
             sql = "insert into statusinfo(name,onlinetype,type) values(@name,@onlinetype,@type)";
-            Pols.Data.ExecuteNonQuery(sql, _params);
+            Pols.Data.ExecuteNonQuery(sql, param);
         }
         public void Save(StatusInfo si)
         {

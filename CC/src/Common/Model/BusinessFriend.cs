@@ -7,7 +7,7 @@ namespace CC.Common.Model
     /// </summary>
     public class BusinessFriend
     {
-        public BusinessFriend(string userId, string userName, string isShield, string userType, string headerNum, string isValidate, string alias)
+        public BusinessFriend(string userId, string userName, string isShield, string userType, string headerNum, string isValidate, string isManage)
         {
             UserId = userId;
             UserName = userName;
@@ -15,7 +15,7 @@ namespace CC.Common.Model
             UserType = userType;
             HeaderNum = headerNum;
             IsValidate = isValidate;
-            IsManage = alias == "1" || alias == "2" ? alias : "0";
+            IsManage = isManage == "1" || isManage == "2" ? isManage : "0";
         }
 
         public string UserId { get; set; }
