@@ -73,8 +73,7 @@ namespace CC.Common
             CLink.SourceProviderName = source;
 
             // Clears replies of every type. Del(int) clears only one type.
-            string sqlstr = "delete from autoreply";
-            Data.ExecuteNonQuery(sqlstr);
+            Data.ExecuteNonQuery("delete from autoreply");
         }
 
         /// <summary>
@@ -98,8 +97,7 @@ namespace CC.Common
             CLink.Source = "Data Source=" + connstr;
             CLink.SourceProviderName = source;
             // type is an int, so only its digits go into the query text.
-            string sqlstr = "select * from autoreply where type=" + type.ToString();
-            return Data.ExecuteDataSet(sqlstr).Tables[0];
+            return Data.ExecuteDataSet("select * from autoreply where type=" + type.ToString()).Tables[0];
         }
     }
 }

@@ -50,8 +50,7 @@ namespace CC.Common
             // query.
             System.Data.CLink.Source = "Data Source=" + connstr;
             System.Data.CLink.SourceProviderName = source;
-            string sql = "select * from statusinfo where type!=-1 order by onlinetype asc";
-            return Pols.Data.ExecuteDataSet(sql).Tables[0];
+            return Pols.Data.ExecuteDataSet("select * from statusinfo where type!=-1 order by onlinetype asc").Tables[0];
         }
         public void Save()
         {
@@ -78,8 +77,7 @@ namespace CC.Common
             // Removes every row, not only this status.
             System.Data.CLink.Source = "Data Source=" + connstr;
             System.Data.CLink.SourceProviderName = source;
-            string sql = "delete from statusinfo";
-            Pols.Data.ExecuteNonQuery(sql);
+            Pols.Data.ExecuteNonQuery("delete from statusinfo");
         }
     }
 }

@@ -117,8 +117,7 @@ namespace CC.Common
             CLink.Source = "Data Source=" + connstr;
             CLink.SourceProviderName = source;
             // Newest rows come first, by id descending.
-            string sqlstr = "select * from tipMusic order by id desc";
-            return Data.ExecuteDataSet(sqlstr).Tables[0];
+            return Data.ExecuteDataSet("select * from tipMusic order by id desc").Tables[0];
         }
     }
 }

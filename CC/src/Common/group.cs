@@ -183,10 +183,7 @@ namespace CC.Common
         {
             CLink.Source = "Data Source=" + connstr;
             CLink.SourceProviderName = source;
-            string strsql = "";
-            strsql = "select * from chatgroup";
-
-            return Pols.Data.ExecuteDataSet(strsql);
+            return Pols.Data.ExecuteDataSet("select * from chatgroup");
         }
     }
 }
