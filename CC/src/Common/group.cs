@@ -133,12 +133,12 @@ namespace CC.Common
             Pols.Data.ExecuteNonQuery(strsql, param);
         }
 
-        public void Save(bool flag)
+        public void Save(bool upsert)
         {
             CLink.Source = "Data Source=" + connstr;
             CLink.SourceProviderName = source;
             string strsql = "";
-            string[,] param, param1;
+            string[,] param, countParam;
             param = new string[5, 2] {
 				
 				{"@GroupId", GroupId},
@@ -149,11 +149,11 @@ namespace CC.Common
 			};
             // Only GroupId is bound here, so the count decides between update and insert.
             strsql = "select count(1) from chatgroup where GroupId=@GroupId";
-            param1 = new string[1, 2] {
+            countParam = new string[1, 2] {
 				
 				{"@GroupId", GroupId}
 			};
-			if (Convert.ToInt32(Pols.Data.ExecuteScalar(strsql, param1)) > 0)
+			if (Convert.ToInt32(Pols.Data.ExecuteScalar(strsql, countParam)) > 0)
 			{
                 // Updates every row with this GroupId, not just one.
                 strsql = "update chatgroup set GroupId=@GroupId,GroupName=@GroupName,[Type]=@Type,AddTime=@AddTime,OrderId=@OrderId where GroupId=@GroupId";
