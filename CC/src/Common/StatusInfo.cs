@@ -36,9 +36,9 @@ namespace CC.Common
             set { type = value; }
             get { return type; }
         }
-        public StatusInfo(string ConnStr, string userName)
+        public StatusInfo(string connstr, string userName)
         {
-            connstr = ConnStr + @"/Users/" + userName + @"/msg.db";           
+            this.connstr = connstr + @"/Users/" + userName + @"/msg.db";           
         }
         public string ConnStr
         {
@@ -50,23 +50,22 @@ namespace CC.Common
             // query.
             System.Data.CLink.Source = "Data Source=" + connstr;
             System.Data.CLink.SourceProviderName = source;
-            string sql = "select * from statusinfo where type!=-1 order by onlinetype asc";
-            return Pols.Data.ExecuteDataSet(sql).Tables[0];
+            return Pols.Data.ExecuteDataSet("select * from statusinfo where type!=-1 order by onlinetype asc").Tables[0];
         }
         public void Save()
         {
             System.Data.CLink.Source = "Data Source=" + connstr;
             System.Data.CLink.SourceProviderName = source;
             string sql = "";
-            string[,] _params;
-            _params = new string[,]
+            string[,] param;
+            param = new string[,]
 			{
 				{ "@name",name },
 				{ "@onlinetype",onlinetype },
 				{ "@type",type}
 			};
             sql = "insert into statusinfo(name,onlinetype,type) values(@name,@onlinetype,@type)";
-            Pols.Data.ExecuteNonQuery(sql, _params);
+            Pols.Data.ExecuteNonQuery(sql, param);
         }
         public void Save(StatusInfo si)
         {
@@ -78,8 +77,7 @@ namespace CC.Common
             // Removes every row, not only this status.
             System.Data.CLink.Source = "Data Source=" + connstr;
             System.Data.CLink.SourceProviderName = source;
-            string sql = "delete from statusinfo";
-            Pols.Data.ExecuteNonQuery(sql);
+            Pols.Data.ExecuteNonQuery("delete from statusinfo");
         }
     }
 }
