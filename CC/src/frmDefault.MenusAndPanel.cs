@@ -134,7 +134,7 @@ namespace CC
                     {
                         //如果是退出系统，将设置为离线
                         UserInfo user = new UserInfo(Application.StartupPath);
-                        user.LogIn(XmppCon.Username);
+                        user.LogOut(XmppCon.Username);
                         DefaultLogin = (int) CC.Show.OfflineShow;
                         // Offline presence must go out before XmppCon.Close, because nothing can
                         // be sent once the stream is closed.
@@ -173,7 +173,7 @@ namespace CC
                     WindowState = FormWindowState.Minimized;
                     //如果是退出系统，将设置为离线
                     UserInfo user = new UserInfo(Application.StartupPath);
-                    user.LogIn(XmppCon.Username);
+                    user.LogOut(XmppCon.Username);
                     DefaultLogin = (int) CC.Show.OfflineShow;
                     SendPresn();
                     XmppCon.Close(); //关闭服务器链接

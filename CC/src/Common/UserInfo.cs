@@ -56,7 +56,7 @@ namespace CC.Common
         /// <summary>
         /// Marks the account as no longer logged in.
         /// </summary>
-        public void LogIn(string userName)
+        public void LogOut(string userName)
         {
             Link();
             Pols.Data.ExecuteNonQuery("update userinfo set isLogin=0 where UserName=@UserName", new string[,] { { "@UserName", userName } });
