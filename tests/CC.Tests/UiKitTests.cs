@@ -16,8 +16,7 @@ namespace CC.Tests
 
         private static string[] Sources()
         {
-            return new[] { "CC/src" }
-                .SelectMany(d => Directory.GetFiles(Path.Combine(Root, d), "*.cs", SearchOption.AllDirectories)).ToArray();
+            return Directory.GetFiles(Path.Combine(Root, "CC/src"), "*.cs", SearchOption.AllDirectories);
         }
 
         [Fact]
