@@ -1361,6 +1361,7 @@ namespace CC
                 dgvResult.SuspendLayout();
 
 
+                dgvResult.DataSource = null;
                 _dataTable.Rows.Clear();
                 _dataTable.Columns.Clear();
                 dgvResult.Columns.Clear();

@@ -610,8 +610,22 @@ namespace CC.Tests
                 c.Login("dave", "123456");
                 Client.Until(() => c.Ui(() => Friends(c).Visible));
                 Quiet(c);
-                frmSeardUser s = Search(c, "80001", "");
-                Assert.Equal("五金商圈", c.Ui(() => Client.Field<DataGridView>(s, "dgvResult").Rows[0].Cells["name"].Value));
+                frmSeardUser s = Search(c, "80002", "");
+                DataGridView grid = c.Ui(() => Client.Field<DataGridView>(s, "dgvResult"));
+                // 上一步, then a second search in the same window: its result is the one joined.
+                c.Ui(() =>
+                {
+                    Client.Call(s, "btnLast_Click", null, EventArgs.Empty);
+                    Client.Field<TextBox>(s, "tbGroupNum").Text = "80001";
+                    Client.Call(s, "lGroupSearch_Click", null, EventArgs.Empty);
+                });
+                Client.Until(() => c.Ui(() => grid.Rows.Count == 1 && (string)grid.Rows[0].Cells["nm"].Value == "80001"));
+                Assert.Equal("五金商圈", c.Ui(() => grid.Rows[0].Cells["name"].Value));
+                c.Ui(() =>
+                {
+                    grid.Rows[0].Selected = true;
+                    Client.Call(s, "dgvResult_CellClick", grid, new DataGridViewCellEventArgs(2, 0));
+                });
                 Start(c, () => Client.Call(s, "btnAddFriend_Click", null, EventArgs.Empty));
                 Ok(c, "添加成功!");
                 Client.Until(() => c.Ui(() => Friends(c).lvGroup.Items.Count == 1 && Friends(c).lvGroup.Items[0].Text == "五金商圈"));
